@@ -1,0 +1,17 @@
+/*
+ * Snapshot of a device's type and id, copied from a DeviceEventDescriptor.
+ */
+namespace BriraDor
+{
+    public class Device
+    {
+        public DeviceType DeviceType;
+        public string DeviceId;
+
+        public Device(DeviceEventDescriptor ded)
+        {
+            this.DeviceType = ded.DeviceType;
+            DeviceId = ded.DeviceId;
+        }
+    }
+}

@@ -1,0 +1,1014 @@
+/*
+ * Runs as a Windows service that asks for device-interface arrival notifications and decides, for
+ * each arrival, whether to start the desktop application in the active user's session. OnStart
+ * installs ServiceControlHandler as the control callback and registers the service handle for
+ * notifications, and it keeps the notification handle so it can be unregistered on stop or
+ * shutdown. Each device event goes through the handler, which parses the interface path and, for
+ * USB devices, queries WMI to fill a DeviceEventDescriptor. If that does not identify the device,
+ * the handler scans removable drives for a version file, then checks the user's settings file and
+ * the install folder in the registry. Both the launch and the settings read use the active
+ * session's token, so the service must run under an account that can query other sessions' tokens.
+ */
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Management;
+using System.Runtime.InteropServices;
+using System.Security.Principal;
+using System.ServiceProcess;
+using System.Text;
+using System.Text.RegularExpressions;
+using Microsoft.Win32;
+using System.Threading;
+
+namespace BriraDor
+{
+    public class DeviceDetectionService : ServiceBase
+    {
+        /// <summary>
+        /// Win32 process-creation flags that StartProcessAsCurrentUser combines into
+        /// dwCreationFlags.
+        /// </summary>
+        private const int CREATE_UNICODE_ENVIRONMENT = 0x00000400;
+        private const int DETACHED_PROCESS = 0x00000008;
+        private const int CREATE_NO_WINDOW = 0x08000000;
+        private const int CREATE_NEW_CONSOLE = 0x00000010;
+
+        /// <summary>
+        /// Sentinel meaning no session was found; both session searches start from it and fall back
+        /// to the console session when it is still set after enumeration.
+        /// </summary>
+        private const UInt32 INVALID_SESSION_ID = 0xFFFFFFFF;
+        /// <summary>
+        /// Zero stands for the local server in the WTS session APIs.
+        /// </summary>
+        private static readonly IntPtr WTS_CURRENT_SERVER_HANDLE = IntPtr.Zero;
+
+        /// <summary>
+        /// Registry value name and HKLM subkey that GetInstallDirectory reads to find the
+        /// application folder.
+        /// </summary>
+        private const string _JALTETOR_DESKTOP_APP_KEY = "JalteTorDesktopApp";
+        private const string _INSTALL_SPOTS_SUB_KEY_PATH = @"Software\JalteTor\InstallSpots";
+        
+        IntPtr deviceNotifyHandle;
+        /// <summary>
+        /// Notification handle from RegisterDeviceNotification, kept so the stop and shutdown path
+        /// can unregister it.
+        /// </summary>
+        IntPtr deviceEventHandle;
+        /// <summary>
+        /// The delegate is held in a field because native code keeps the callback pointer; a
+        /// delegate referenced only by a local could be garbage-collected while the service still
+        /// receives controls.
+        /// </summary>
+        WinApi.ServiceControlHandlerEx myCallback;
+
+        /// <summary>
+        /// Failures here are logged, not thrown, so the service reports started even when
+        /// notifications could not be set up; startWithErrors only changes the final log text.
+        /// </summary>
+        protected override void OnStart(string[] args)
+        {
+            bool startWithErrors = false;
+            int iLastError;
+
+            try
+            {
+                Logger.Log(EventLogEntryType.Information, 11001, "Device detection service started.");
+
+                base.OnStart(args);
+                Logger.Log(EventLogEntryType.Information, 11011, "Registering service control handler.");
+
+                // Sends controls to ServiceControlHandler, which receives the event type and event
+                // data pointer that device notifications need.
+                myCallback = new WinApi.ServiceControlHandlerEx(ServiceControlHandler);
+                WinApi.RegisterServiceCtrlHandlerEx(ServiceName, myCallback, IntPtr.Zero);
+
+                // Success is judged from the base class's ServiceHandle; a zero handle is logged
+                // with the last Win32 error and the start goes on.
+                if (this.ServiceHandle == IntPtr.Zero)
+                {
+                    iLastError = Marshal.GetLastWin32Error();
+                    Logger.Log(EventLogEntryType.Error, 11112, $"Could not register service control handler. Win error code 0x{iLastError:X8}");
+                    startWithErrors = true;
+                }
+
+                Logger.Log(EventLogEntryType.Information, 11031, "Registering for device notifications.");
+                // The filter sets only the structure size and the device-interface type; all other
+                // members keep their default values.
+                WinApi.DEV_BROADCAST_DEVICEINTERFACE DevBroadcastDeviceInterface = new WinApi.DEV_BROADCAST_DEVICEINTERFACE();
+                int devBroadcastDevInterfaceSize = Marshal.SizeOf(DevBroadcastDeviceInterface);
+                DevBroadcastDeviceInterface.dbcc_size = devBroadcastDevInterfaceSize;
+                DevBroadcastDeviceInterface.dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE;
+                
+                IntPtr DevBroadcastDeviceInterfacePtr = new IntPtr();
+                // The filter is copied into unmanaged memory because RegisterDeviceNotification
+                // takes a raw pointer.
+                DevBroadcastDeviceInterfacePtr = Marshal.AllocHGlobal(devBroadcastDevInterfaceSize);
+                Marshal.StructureToPtr(DevBroadcastDeviceInterface, DevBroadcastDeviceInterfacePtr, true);
+                // Notifications go to the service handle, so they arrive as
+                // SERVICE_CONTROL_DEVICEEVENT controls on ServiceControlHandler, not as window
+                // messages. The flags argument reuses the value 5, which Win32 reads as
+                // DEVICE_NOTIFY_SERVICE_HANDLE plus DEVICE_NOTIFY_ALL_INTERFACE_CLASSES, so
+                // arrivals of every interface class are delivered.
+                deviceEventHandle = WinApi.RegisterDeviceNotification(this.ServiceHandle,
+                    DevBroadcastDeviceInterfacePtr, DBT_DEVTYP_DEVICEINTERFACE);
+
+                if (deviceEventHandle == IntPtr.Zero)
+                {
+                    iLastError = Marshal.GetLastWin32Error();
+                    Logger.Log(EventLogEntryType.Error, 11113, $"Could not register for device notifications. Win error code 0x{iLastError:X8}");
+                    startWithErrors = true;
+                }
+
+                Logger.Log(EventLogEntryType.Information, 11013, $"Service started {(startWithErrors ? "with errors" : "successfully")}");
+            }
+            catch (Exception e)
+            {
+                // Any exception ends OnStart after it is logged, and the service keeps running
+                // without whichever registrations were not reached.
+                Logger.Log(11111, e);
+            }
+        }
+
+        /// <summary>
+        /// The placeholder takes an id whose backslashes are already doubled, as WQL string
+        /// literals require.
+        /// </summary>
+        private string WmiDeviceQuery = "SELECT Caption, DeviceID, HardwareID, Manufacturer, Name From Win32_PnPEntity WHERE PNPDeviceID='{0}'";
+        /// <summary>
+        /// Used both as the device-type code in broadcast headers and as the registration flags in
+        /// OnStart.
+        /// </summary>
+        private int DBT_DEVTYP_DEVICEINTERFACE = 5;
+        private uint WM_DEVICECHANGE = 0x0219;
+        private uint WM_SHNOTIFY = 0x0401;
+        /// <summary>
+        /// Only the arrival code is acted on; every other event type returns early.
+        /// </summary>
+        private uint DBT_DEVICEARRIVAL = 0x8000;
+        private uint DBT_DEVICEREMOVECOMPLETE = 0x8004;
+        private List<Device> DeviceList;
+
+        public DeviceDetectionService()
+        {
+        }
+
+        /// <summary>
+        /// Hides ServiceBase.Stop and only writes a log entry; the stop and shutdown path in
+        /// ServiceControlHandler calls base.Stop directly.
+        /// </summary>
+        public void Stop()
+        {
+            Logger.Log(EventLogEntryType.Information, 11002, "Device detection service shutting down.");
+        }
+
+        private uint ShellNofityId { get; set; }
+
+        /// <summary>
+        /// Every control reaches this method, and it always reports NO_ERROR, because exceptions
+        /// from any step, a failed launch included, are swallowed. The checks run in a fixed order
+        /// so that stop and shutdown are handled before any other early return.
+        /// </summary>
+        private int ServiceControlHandler(int iControl, int iEventType, IntPtr EventData,
+            IntPtr Context)
+        {
+            const int SERVICE_CONTROL_STOP = 0x00000001;
+            const int SERVICE_CONTROL_SHUTDOWN = 0x00000005;
+            const int SERVICE_CONTROL_DEVICEEVENT = 0x0000000B;
+
+            try
+            {
+                int iLastError;
+
+                if (
+                    SERVICE_CONTROL_STOP == iControl ||
+                    SERVICE_CONTROL_SHUTDOWN == iControl
+                   )
+                {
+                    // Stop and shutdown unregister the device notification first and then stop
+                    // through the base class; this branch runs even when the desktop application
+                    // is already running.
+                    Logger.Log(EventLogEntryType.Information, 11032, "Stop or Shutdown signalled - unregistering from device notifications.");
+                    if (WinApi.UnregisterDeviceNotification(deviceEventHandle) == 0)
+                    {
+                        iLastError = Marshal.GetLastWin32Error();
+                        Logger.Log(EventLogEntryType.Error, 11331, $"Could not unregister from device notifications. Win error code 0x{iLastError:X8}.");
+                    }
+
+                    base.Stop();
+                    return WinApi.NO_ERROR;
+                }
+
+                // A running process with the name checked here ends handling for every control
+                // other than stop and shutdown, before the control and event types are looked at.
+                Process[] processes = Process.GetProcessesByName("goproapp");
+                if (processes.Length > 0)
+                {
+                    Logger.Log(EventLogEntryType.Information, 11034, "JalteTorApp is already running. Nothing to do.");
+                    return WinApi.NO_ERROR;
+                }
+
+                // Only device-event controls carry a DEV_BROADCAST structure in EventData, so all
+                // other controls stop here.
+                if (SERVICE_CONTROL_DEVICEEVENT != iControl)
+                {
+                    Logger.Log(EventLogEntryType.Information, 11033, $"Received control signal 0x{iControl:X8} is not SERVICE_CONTROL_DEVICEEVENT (0x{SERVICE_CONTROL_DEVICEEVENT:X8}). Nothing to do.");
+                    return WinApi.NO_ERROR;
+                }
+
+                if (DBT_DEVICEARRIVAL != iEventType)
+                {
+                    Logger.Log(EventLogEntryType.Information, 11033, $"Received event signal 0x{iEventType:X4} is not DBT_DEVICEARRIVAL (0x{DBT_DEVICEARRIVAL:X4}). Nothing to do.");
+                    return WinApi.NO_ERROR;
+                }
+
+                // Only the common header is read at first, because the full interface layout is
+                // valid only after dbch_devicetype confirms it.
+                WinApi.DEV_BROADCAST_HDR dev_broadcast_hdr = (WinApi.DEV_BROADCAST_HDR)Marshal.PtrToStructure(EventData, typeof(WinApi.DEV_BROADCAST_HDR));
+
+                if (DBT_DEVTYP_DEVICEINTERFACE == dev_broadcast_hdr.dbch_devicetype)
+                {
+                    Logger.Log(EventLogEntryType.Information, 11035, "Device broadcast header is for Device Interface - Processing.");
+
+                    WinApi.DEV_BROADCAST_DEVICEINTERFACE deviceInterface =
+                      (WinApi.DEV_BROADCAST_DEVICEINTERFACE)Marshal.PtrToStructure(EventData, typeof(WinApi.DEV_BROADCAST_DEVICEINTERFACE));
+
+                    // dbcc_name is decoded as UTF-16 and cut at the first NUL, but only when that
+                    // NUL is at index 2 or later. The result is trimmed and upper-cased so that
+                    // the USB search and the WMI match both see the same form.
+                    string devicePnpId = Encoding.Unicode.GetString(deviceInterface.dbcc_name);
+                    int null_pos = devicePnpId.IndexOf('\0');
+                    if (null_pos > 1)
+                    {
+                        devicePnpId = devicePnpId.Remove(null_pos);
+                    }
+                    devicePnpId = devicePnpId.Trim();
+                    devicePnpId = devicePnpId.ToUpper();
+
+                    Logger.Log(EventLogEntryType.Information, 11036, $"Processing PnP device with id {devicePnpId}.");
+
+                    // A path such as \\?\USB#VID_1234&PID_5678#ABC#{guid} splits on # into four
+                    // parts, and the first three identify the PnP device; fewer than three parts
+                    // ends handling.
+                    string[] deviceIdParts = devicePnpId.Split('#');
+                    if (deviceIdParts.Length < 3)
+                    {
+                        Logger.Log(EventLogEntryType.Warning, 11036, $"PnP device id {devicePnpId} contain 3 or more parts (separated by #). Exiting.");
+                        return WinApi.NO_ERROR;
+                    }
+
+                    bool deviceIsUsb = false;
+                    // Tracing that path: IndexOf("USB") finds 4 in \\?\USB, so the part becomes
+                    // USB, and the search id becomes USB\\VID_1234&PID_5678\\ABC, which WQL reads
+                    // as USB\VID_1234&PID_5678\ABC. Paths without USB skip the WMI query.
+                    int DevTypeIndex = deviceIdParts[0].IndexOf("USB");
+                    if (DevTypeIndex >= 0)
+                    {
+                        deviceIdParts[0] = deviceIdParts[0].Substring(DevTypeIndex);
+                        deviceIsUsb = true;
+                    }
+
+                    // WMI expects the backslashes in the device id to be escaped
+                    string deviceIdSearch = deviceIdParts[0] + @"\\" + deviceIdParts[1] + @"\\" + deviceIdParts[2];
+
+                    // Clear makes every field start as Unknown or empty. The descriptor is a
+                    // struct, so QueryWmiDatabase must receive it by ref for its changes to reach
+                    // this method.
+                    DeviceEventDescriptor currentDeviceEventDescriptor = new DeviceEventDescriptor();
+                    currentDeviceEventDescriptor.Clear();
+                    currentDeviceEventDescriptor.EventType = DeviceEventType.DeviceArrival;
+
+                    if (deviceIsUsb)
+                    {
+                        string sWmiQuery = string.Format(WmiDeviceQuery, deviceIdSearch);
+                        QueryWmiDatabase(sWmiQuery, ref currentDeviceEventDescriptor);
+                    }
+
+                    // Only an MtpCamera result launches straight away; every other result,
+                    // including MscCamera, MscCard and a skipped or empty WMI query, falls back to
+                    // the drive scan.
+                    bool ShouldLaunchGDA = (DeviceType.MtpCamera == currentDeviceEventDescriptor.DeviceType);
+                    if (!ShouldLaunchGDA)
+                    {
+                        Logger.Log(EventLogEntryType.Information, 11036, "Device is PTP - checking drives.");
+                        // The scan checks every removable drive, not only the one that arrived, so
+                        // any such drive with MISC\version.txt at its root sets the launch flag.
+                        DriveInfo[] allDrives = DriveInfo.GetDrives();
+                        foreach (var drive in allDrives)
+                        {
+                            if (drive.DriveType == DriveType.Removable && VersionFileExists(drive.Name))
+                                ShouldLaunchGDA = true;
+                        }
+                    }
+                    else
+                    {
+                        Logger.Log(EventLogEntryType.Information, 11036, "Device is an MTP camera - Launch GDA is set.");
+                    }
+
+                    if (ShouldLaunchGDA)
+                    {
+                        // A positive detection can still be overridden by the user's settings; a
+                        // missing, unreadable or unparsable settings file gives false and blocks
+                        // the launch.
+                        ShouldLaunchGDA = GetAutoLaunchValueFromSettingsFile();
+                    }
+
+                    // This second running check uses a different process name from the early check
+                    // above.
+                    if (ShouldLaunchGDA && !IsJalteTorRunning())
+                    {
+                        Logger.Log(EventLogEntryType.Information, 11036, "Launching GDA.");
+                        // An empty install folder from the registry means nothing is started.
+                        string programPath = GetInstallDirectory();
+
+                        if (!string.IsNullOrWhiteSpace(programPath))
+                        {
+                            // Passes no command line, the install folder as working directory, and
+                            // visible false, which selects CREATE_NO_WINDOW and SW_HIDE in
+                            // StartProcessAsCurrentUser.
+                            StartProcessAsCurrentUser(Path.Combine(programPath, "JalteTor.exe"), null, programPath, false);
+                        }
+                    }
+                }
+                else
+                {
+                    Logger.Log(EventLogEntryType.Information, 11035, $"Device broadcast header is not for a device interface (5). Received {dev_broadcast_hdr.dbch_devicetype}.");
+                }
+            }
+            catch (Exception)
+            {
+            }
+
+            return WinApi.NO_ERROR;
+        }
+
+        private bool IsJalteTorRunning()
+        {
+            return Process.GetProcessesByName("JalteTor").Any();
+        }
+
+        /// <summary>
+        /// Reads through the 64-bit registry view, so the same key is found whether this process
+        /// runs as 32-bit or 64-bit. A missing subkey gives an empty string, which the caller
+        /// treats as do not launch.
+        /// </summary>
+        public string GetInstallDirectory()
+        {
+            var reg1 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+            var key = reg1.OpenSubKey(_INSTALL_SPOTS_SUB_KEY_PATH);
+
+            if (key == null)
+            {
+                Logger.Log(EventLogEntryType.Warning, 11036, $"Application folder not found!");
+                return string.Empty;
+            }
+
+            var appFolder = key.GetValue(_JALTETOR_DESKTOP_APP_KEY).ToString();
+            Logger.Log(EventLogEntryType.Information, 11036, $"Application folder {appFolder} found.");
+            return appFolder;
+        }
+
+        /// <summary>
+        /// Fills the descriptor only when the first result has a Manufacturer containing the
+        /// expected text and also has a Caption and a DeviceID. Every early return keeps the Clear
+        /// values, so the caller sees DeviceType Unknown.
+        /// </summary>
+        private void QueryWmiDatabase(string sWmiQuery, ref DeviceEventDescriptor l_DeviceEventDescriptor)
+        {
+            Logger.Log(EventLogEntryType.Information, 11036, $"Performing WMI query {sWmiQuery}.");
+
+            ManagementObjectCollection WmiPropCol = null;
+            using (ManagementObjectSearcher WmiSearcher = new ManagementObjectSearcher(sWmiQuery))
+            {
+                WmiPropCol = WmiSearcher.Get();
+            }
+
+            // Reading Count runs the query, so a device that is gone or an id that matches nothing
+            // ends here.
+            if (WmiPropCol.Count < 1)
+            {
+                Logger.Log(EventLogEntryType.Information, 11036, "No entries found.");
+                return;
+            }
+
+            int iCount = WmiPropCol.Count;
+            // The results are copied into an array so the collection can be disposed before the
+            // properties are read; only element 0 is used even when several entries match.
+            ManagementObject[] mgmt_AllObjects = new ManagementObject[WmiPropCol.Count];
+            WmiPropCol.CopyTo(mgmt_AllObjects, 0);
+            WmiPropCol.Dispose();
+            PropertyDataCollection mgmtProperties = mgmt_AllObjects[0].Properties;
+            Logger.Log(EventLogEntryType.Information, 11036, $"Found {iCount} entries. Processing only entry 0.");
+
+            if (null == mgmtProperties["Manufacturer"] || mgmtProperties["Manufacturer"].Value == null)
+            {
+                Logger.Log(EventLogEntryType.Warning, 14330, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nManufacturer not specified in entry. Exiting.");
+                return;
+            }
+            string Manufacturer = mgmtProperties["Manufacturer"].Value.ToString().Trim();
+            if (!Manufacturer.Contains("JalteTor"))
+            {
+                Logger.Log(EventLogEntryType.Information, 11036, $"Device with Manufacturer {Manufacturer} is not a JalteTor device. Exiting.");
+                return;
+            }
+
+            if (null == mgmtProperties["Caption"] || mgmtProperties["Caption"].Value == null)
+            {
+                Logger.Log(EventLogEntryType.Warning, 14331, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nCaption not specified in entry. Exiting.");
+                return;
+            }
+            string DevCaption = mgmtProperties["Caption"].Value.ToString();
+
+            if (null == mgmtProperties["DeviceID"] || mgmtProperties["DeviceID"].Value == null)
+            {
+                Logger.Log(EventLogEntryType.Warning, 14332, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nDeviceID not specified in entry. Exiting.");
+                return;
+            }
+            string DevDeviceID = mgmtProperties["DeviceID"].Value.ToString();
+
+            l_DeviceEventDescriptor.Manufacturer = Manufacturer;
+            l_DeviceEventDescriptor.Caption = DevCaption;
+            l_DeviceEventDescriptor.DeviceId = DevDeviceID;
+
+            // The WMI Caption is passed on as a drive path: the helpers append MISC to it or
+            // compare it with a drive root such as E:\.
+            l_DeviceEventDescriptor.DeviceType = GetDeviceType(l_DeviceEventDescriptor.EventType, DevDeviceID, Manufacturer, DevCaption);
+
+            // HardwareID holds an array; only its second entry is kept, and only when there are at
+            // least two.
+            string[] HwIds = (string[])mgmtProperties["HardwareID"].Value;
+            if (null != HwIds && 1 < HwIds.Length)
+                l_DeviceEventDescriptor.HardwareId = HwIds[1];
+        }
+
+        /// <summary>
+        /// Checks run in order and the first match wins. With the expected manufacturer, a caption
+        /// containing the fixed model text gives MtpCamera, a version file under the caption path
+        /// gives MscCamera, and a drive that is not ready and whose root equals the caption gives
+        /// CameraNoMemoryCard. Without that manufacturer, a version file gives MscCard and a MISC
+        /// folder without the version file gives MscCamera. Any exception gives Unknown.
+        /// </summary>
+        private DeviceType GetDeviceType(DeviceEventType eventType, string deviceId, string manufacturer, string caption)
+        {
+            DeviceType deviceType = DeviceType.Unknown;
+
+            try
+            {
+                if (manufacturer.Contains("JalteTor"))
+                {
+                    if (caption.Contains("HERO"))
+                    {
+                        deviceType = DeviceType.MtpCamera;
+                    }
+                    else if (IsMscCamera(eventType, deviceId, caption))
+                    {
+                        deviceType = DeviceType.MscCamera;
+                    }
+                    else if (HasNoMemoryCard(eventType, deviceId, caption))
+                    {
+                        deviceType = DeviceType.CameraNoMemoryCard;
+                    }
+                    else
+                    {
+                        deviceType = DeviceType.Unknown;
+                    }
+                }
+                else if (IsMscCard(eventType, deviceId, caption))
+                {
+                    deviceType = DeviceType.MscCard;
+                }
+                else if (IsHeroOrHero2(eventType, deviceId, caption))
+                {
+                    deviceType = DeviceType.MscCamera;
+                }
+                else
+                {
+                    deviceType = DeviceType.Unknown;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(11336, ex);
+                return DeviceType.Unknown;
+            }
+
+            return deviceType;
+        }
+
+        /// <summary>
+        /// Matches when a drive's root text equals the caption exactly, for example both E:\, and
+        /// that drive reports not ready; for any other event type it returns false.
+        /// </summary>
+        private bool HasNoMemoryCard(DeviceEventType eventType, string deviceId, string caption)
+        {
+            try
+            {
+                if (DeviceEventType.DeviceArrival == eventType)
+                {
+                    var allDrives = DriveInfo.GetDrives();
+                    foreach (var drive in allDrives)
+                    {
+                        if (drive.RootDirectory.ToString() == caption && !drive.IsReady)
+                            return true;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(11335, ex);
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// On arrival, returns true when MISC\version.txt exists under the caption path; exceptions
+        /// are logged and give false.
+        /// </summary>
+        private bool IsMscCamera(DeviceEventType eventType, string deviceId, string caption)
+        {
+            try
+            {
+                if (DeviceEventType.DeviceArrival == eventType)
+                {
+                    if (VersionFileExists(caption))
+                        return true;
+                }
+                else if (DeviceEventType.DeviceDeparture == eventType)
+                {
+                    foreach (Device d in DeviceList)
+                    {
+                        if (d.DeviceId.Contains(deviceId))
+                            return true;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.Log(11334, e);
+            }
+
+            return false;
+
+        }
+
+        /// <summary>
+        /// Runs the same test as IsMscCamera; the two differ only in the event id logged on an
+        /// exception.
+        /// </summary>
+        private bool IsMscCard(DeviceEventType eventType, string deviceId, string caption)
+        {
+            try
+            {
+                if (DeviceEventType.DeviceArrival == eventType)
+                {
+                    if (VersionFileExists(caption))
+                        return true;
+                }
+                else if (DeviceEventType.DeviceDeparture == eventType)
+                {
+                    foreach (Device d in DeviceList)
+                    {
+                        if (d.DeviceId.Contains(deviceId))
+                            return true;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.Log(11333, e);
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// The path is built by plain concatenation, so the argument must end in a separator: E:\
+        /// gives E:\MISC\version.txt. DriveInfo names, which the drive scan passes in, end in a
+        /// backslash.
+        /// </summary>
+        private bool VersionFileExists(string caption)
+        {
+            Logger.Log(EventLogEntryType.Information, 11036, "Searching to version.txt on PTP device.");
+            try
+            {
+                var fileName = $"{caption}MISC\\version.txt";
+
+                if (File.Exists(fileName))
+                    return true;
+            }
+            catch (Exception e)
+            {
+                Logger.Log(11332, e);
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// On arrival, hands deviceId and caption to the two-argument overload, which tests the
+        /// caption as a drive path.
+        /// </summary>
+        private bool IsHeroOrHero2(DeviceEventType eventType, string deviceId, string caption)
+        {
+            if (DeviceEventType.DeviceArrival == eventType)
+            {
+                if (IsHeroOrHero2(deviceId, caption))
+                    return true;
+            }
+            else if (DeviceEventType.DeviceDeparture == eventType)
+            {
+                foreach (Device d in DeviceList)
+                {
+                    if (d.DeviceId == deviceId)
+                        return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Returns true only when a MISC folder exists under the path and MISC\version.txt does
+        /// not, so it never agrees with VersionFileExists on the same path.
+        /// </summary>
+        private bool IsHeroOrHero2(string deviceId, string drivePath)
+        {
+            // MISC folder exists in Hero 1/Hero 2
+            string MiscPath = string.Format("{0}MISC", drivePath);
+            if (false == Directory.Exists(MiscPath))
+                return false;
+
+            // version file does not exists in Hero 1/Hero 2
+            string VersionFilePath = string.Format("{0}MISC\\version.txt", drivePath);
+            if (true == File.Exists(VersionFilePath))
+                return false;
+
+            return true;
+        }
+
+        /// <summary>
+        /// Produces a primary token for the active user's session, which CreateProcessAsUser needs;
+        /// the caller owns phUserToken and must close it. Returns false when the session has no
+        /// signed-in user or the duplication fails.
+        /// </summary>
+        static private bool GetSessionUserToken(ref IntPtr phUserToken)
+        {
+            var bResult = false;
+            var hImpersonationToken = IntPtr.Zero;
+            var activeSessionId = INVALID_SESSION_ID;
+            var pSessionInfo = IntPtr.Zero;
+            var sessionCount = 0;
+
+            // Get a handle to the user access token for the current active session.
+            if (WinApi.WTSEnumerateSessions(WTS_CURRENT_SERVER_HANDLE, 0, 1, ref pSessionInfo, ref sessionCount) != 0)
+            {
+                var arrayElementSize = Marshal.SizeOf(typeof(WinApi.WTS_SESSION_INFO));
+                var current = (long)pSessionInfo;
+
+                // When several sessions are active, the last one enumerated wins.
+                for (var i = 0; i < sessionCount; i++)
+                {
+                    var si = (WinApi.WTS_SESSION_INFO)Marshal.PtrToStructure((IntPtr)current, typeof(WinApi.WTS_SESSION_INFO));
+                    current += arrayElementSize;
+
+                    if (si.State == WinApi.WTS_CONNECTSTATE_CLASS.WTSActive)
+                    {
+                        activeSessionId = si.SessionID;
+                    }
+                }
+            }
+
+            // If enumerating did not work, fall back to the old method
+            if (activeSessionId == INVALID_SESSION_ID)
+            {
+                activeSessionId = WinApi.WTSGetActiveConsoleSessionId();
+            }
+            
+            // WTSQueryUserToken requires the caller to run as LocalSystem, the account
+            // ProjectInstaller sets. The impersonation token it returns is closed once the primary
+            // copy exists.
+            if (WinApi.WTSQueryUserToken(activeSessionId, ref hImpersonationToken) != 0)
+            {
+                // Convert the impersonation token to a primary token
+                bResult = WinApi.DuplicateTokenEx(hImpersonationToken, 0, IntPtr.Zero,
+                    (int)WinApi.SECURITY_IMPERSONATION_LEVEL.SecurityImpersonation,
+                    (int)WinApi.TOKEN_TYPE.TokenPrimary, ref phUserToken);
+
+                WinApi.CloseHandle(hImpersonationToken);
+            }
+
+            return bResult;
+        }
+
+        /// <summary>
+        /// Each failing step throws with the last Win32 error, and those exceptions reach the
+        /// caller. The finally block closes the token, the environment block and both process
+        /// handles whether or not the launch succeeded, so the started process is not tracked
+        /// afterwards. Returns true only when nothing was thrown.
+        /// </summary>
+        public static bool StartProcessAsCurrentUser(string appPath, string cmdLine = null, string workDir = null, bool visible = true)
+        {
+            var hUserToken = IntPtr.Zero;
+            var startInfo = new WinApi.STARTUPINFO();
+            var procInfo = new WinApi.PROCESS_INFORMATION();
+            var pEnv = IntPtr.Zero;
+            int iResultOfCreateProcessAsUser;
+
+            // cb must hold the structure size before CreateProcessAsUser reads STARTUPINFO.
+            startInfo.cb = Marshal.SizeOf(typeof(WinApi.STARTUPINFO));
+
+            Logger.Log(EventLogEntryType.Information, 11037, $"Launching GDA at {appPath}.");
+            try
+            {
+                if (!GetSessionUserToken(ref hUserToken))
+                {
+                    throw new Exception("StartProcessAsCurrentUser: GetSessionUserToken failed. Win error code " + Marshal.GetLastWin32Error()); ;
+                }
+
+                // With visible false this gives 0x400 | 0x8 | 0x08000000 = 0x08000408; visible
+                // true replaces the last flag with CREATE_NEW_CONSOLE, 0x10.
+                uint dwCreationFlags = CREATE_UNICODE_ENVIRONMENT | DETACHED_PROCESS | (uint)(visible ? CREATE_NEW_CONSOLE : CREATE_NO_WINDOW);
+                startInfo.wShowWindow = (short)(visible ? WinApi.SW.SW_SHOW : WinApi.SW.SW_HIDE);
+                // Targets the interactive desktop of the user's window station; with a null value
+                // the new process would inherit the calling service's desktop.
+                startInfo.lpDesktop = "winsta0\\default";
+
+                // Builds the environment from the user's profile, with false meaning nothing is
+                // inherited from the service; CREATE_UNICODE_ENVIRONMENT matches the Unicode block
+                // this returns.
+                if (!WinApi.CreateEnvironmentBlock(ref pEnv, hUserToken, false))
+                {
+                    throw new Exception("StartProcessAsCurrentUser: CreateEnvironmentBlock failed. Win error code " + Marshal.GetLastWin32Error());
+                }
+
+                if (!WinApi.CreateProcessAsUser(hUserToken,
+                    appPath, // Specifies the module to be executed
+                    cmdLine, // Specifies the command line to be executed
+                    IntPtr.Zero, // Process handle not inheritable
+                    IntPtr.Zero, // Thread handle not inheritable
+                    false, // Set handle inheritance to FALSE
+                    dwCreationFlags,  // Creation flags
+                    pEnv, // Use the environment of the session user
+                    workDir, // Working directory
+                    ref startInfo, // Pointer to STARTUPINFO structure that specifies main window storage type
+                    out procInfo                // Pointer to PROCESS_INFORMATION structure
+                    ))
+                {
+                    throw new Exception("StartProcessAsCurrentUser: CreateProcessAsUser failed. Win error code " + Marshal.GetLastWin32Error());
+                }
+
+                iResultOfCreateProcessAsUser = Marshal.GetLastWin32Error();
+            }
+            finally
+            {
+                Logger.Log(EventLogEntryType.Information, 11037, "Clearning up post-launch.");
+                WinApi.CloseHandle(hUserToken);
+                if (pEnv != IntPtr.Zero)
+                {
+                    WinApi.DestroyEnvironmentBlock(pEnv);
+                }
+                WinApi.CloseHandle(procInfo.hThread);
+                WinApi.CloseHandle(procInfo.hProcess);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Defaults to false: an empty read, a missing key or a non-boolean value all disable
+        /// launching.
+        /// </summary>
+        private bool GetAutoLaunchValueFromSettingsFile()
+        {
+            Logger.Log(EventLogEntryType.Information, 11036, "Checking auto-launch setting.");
+
+            var bAutoLaunchGDA = false;
+
+            var settingsJson = ReadSettingsFile();
+            if (settingsJson != string.Empty)
+            {
+                var keyValues = ParseSettingsFile(settingsJson);
+                bAutoLaunchGDA = GetBoolValue(keyValues, "AutoLaunchGDA");
+            }
+
+            return bAutoLaunchGDA;
+        }
+
+        /// <summary>
+        /// Returns the full path of the user's settings file, or an empty string when no user
+        /// token, duplicated token or identity can be obtained. It repeats the session search from
+        /// GetSessionUserToken and then impersonates that user while reading LocalApplicationData.
+        /// </summary>
+        private string GetAppDataFolder()
+        {
+            IntPtr hImpersonationToken = IntPtr.Zero;            
+            string appDataFolder = string.Empty;
+            var hUserToken = IntPtr.Zero;
+            var activeSessionId = INVALID_SESSION_ID;
+            var pSessionInfo = IntPtr.Zero;
+            var sessionCount = 0;
+
+            Logger.Log(EventLogEntryType.Information, 11036, "Getting users active session id.");
+            try
+            {
+                // Get a handle to the user access token for the current active session.
+                if (WinApi.WTSEnumerateSessions(WTS_CURRENT_SERVER_HANDLE, 0, 1, ref pSessionInfo, ref sessionCount) != 0)
+                {
+                    var arrayElementSize = Marshal.SizeOf(typeof(WinApi.WTS_SESSION_INFO));
+                    var current = (long)pSessionInfo;
+
+                    for (var i = 0; i < sessionCount; i++)
+                    {
+                        var si = (WinApi.WTS_SESSION_INFO)Marshal.PtrToStructure((IntPtr)current, typeof(WinApi.WTS_SESSION_INFO));
+                        current += arrayElementSize;
+
+                        if (si.State == WinApi.WTS_CONNECTSTATE_CLASS.WTSActive)
+                        {
+                            activeSessionId = si.SessionID;
+                        }
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.Log(11338, e);
+            }
+
+            // If enumerating did not work, fall back to the old method
+            if (activeSessionId == INVALID_SESSION_ID)
+            {
+                Logger.Log(EventLogEntryType.Warning, 11036, "Unable to retrieve user active session id. Using old method.");
+                activeSessionId = WinApi.WTSGetActiveConsoleSessionId();
+            }
+
+            Logger.Log(EventLogEntryType.Information, 11036, $"Active user session 1 found is 0x{activeSessionId:X8}. Retrieving user token.");
+
+            try
+            { 
+                if (WinApi.WTSQueryUserToken(activeSessionId, ref hUserToken) != 0)
+                {
+                    // Return a better access token to impersonate user with
+                    bool success = WinApi.DuplicateTokenEx(hUserToken, 0, IntPtr.Zero, (int)WinApi.SECURITY_IMPERSONATION_LEVEL.SecurityImpersonation, (int)WinApi.TOKEN_TYPE.TokenPrimary, ref hImpersonationToken);
+                    // A failed duplication is only logged. The zero token then makes the
+                    // WindowsIdentity constructor throw, the outer catch logs it, and the result
+                    // stays empty.
+                    if (!success)
+                    {
+                        Logger.Log(EventLogEntryType.Error, 11338, $"Could not duplicate token for session id 0x{activeSessionId:X8}");
+                    }
+                    
+                    var newId = new WindowsIdentity(hImpersonationToken);
+                    // Disposing the context undoes the impersonation, so the thread returns to the
+                    // service account when the block ends.
+                    using (WindowsImpersonationContext impersonatedUser = newId.Impersonate())
+                    {
+                        if (impersonatedUser != null)
+                        {
+                            // Check the identity.
+                            var current = WindowsIdentity.GetCurrent(TokenAccessLevels.MaximumAllowed);
+
+                            if (current != null && current.User != null)
+                            {
+                                Logger.Log(EventLogEntryType.Information, 11036, $"After Impersonation succeeded:\nUser Name: {current.Name}\nSID: {current.User.Value}");
+                                // The folder is resolved while the thread impersonates the session
+                                // user, and the fixed subfolder and file name are appended to it.
+                                appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\JalteTor\\goproapp.json";
+                            }
+                            else
+                            {
+                                Logger.Log(EventLogEntryType.Error, 11338, "Could not get identity or identity user.");
+                            }
+
+                            WinApi.CloseHandle(hUserToken);
+                        }
+                    }
+                }
+                else
+                {
+                    Logger.Log(EventLogEntryType.Warning, 11338, $"Failed to query user token for session id 0x{activeSessionId:X8}.");
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.Log(11338, e);
+            }
+
+            return appDataFolder;
+        }
+
+        /// <summary>
+        /// Any read failure, including an empty path from GetAppDataFolder, is logged and gives an
+        /// empty string, which the caller treats as no settings.
+        /// </summary>
+        private string ReadSettingsFile()
+        {
+            var settingsFile = GetAppDataFolder();
+
+            var settingsJson = string.Empty;
+
+            try
+            {
+                settingsJson = File.ReadAllText(settingsFile);
+            }
+            catch (FileNotFoundException fne)
+            {
+                Logger.Log(11337, fne);
+            }
+            catch (Exception e)
+            {
+                Logger.Log(11337, e);
+            }
+
+            return settingsJson;
+        }
+
+        /// <summary>
+        /// Splits the text with string operations instead of a JSON parser: tabs, line breaks,
+        /// braces and quotes are deleted, pairs are split on commas and each pair on colons. For
+        /// {"AutoLaunchGDA":true,"x":1} this gives AutoLaunchGDA→true and x→1. Spaces are kept, so
+        /// a key written after ", " starts with a space. A value holding a colon splits into extra
+        /// pieces, and an unmatched last piece is dropped.
+        /// </summary>
+        private Dictionary<string, string> ParseSettingsFile(string settingsJson)
+        {
+            Logger.Log(EventLogEntryType.Information, 11036, "Parsing settings file.");
+
+            settingsJson = Regex.Replace(settingsJson, @"\t|\n|\r|{|}", "");
+            settingsJson = Regex.Replace(settingsJson, "\"", "");
+
+            var keyvalues = new Dictionary<string, string>();
+            try
+            {
+                var jsonPairs = settingsJson.Split(',');
+                foreach (var jsonPair in jsonPairs)
+                {
+                    var jsonKeyValue = jsonPair.Split(':');
+                    var key = string.Empty;
+                    var value = string.Empty;
+                    var isKey = true;
+                    foreach (var item in jsonKeyValue)
+                    {
+                        if (isKey)
+                        {
+                            key = item;
+                            isKey = false;
+                        }
+                        else
+                        {
+                            value = item;
+                            isKey = true;
+
+                            // A repeated key makes Add throw; the catch logs it and returns the
+                            // pairs added so far.
+                            keyvalues.Add(key, value);
+                        }
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.Log(11339, e);
+            }
+
+            return keyvalues;
+        }
+        /// <summary>
+        /// Convert.ToBoolean accepts true or false in any case with surrounding whitespace, so "
+        /// true" parses; any other text logs a FormatException and gives false.
+        /// </summary>
+        private bool GetBoolValue(Dictionary<string, string> keyValues, string key)
+        {
+            var bValue = false;
+
+            if (keyValues.ContainsKey(key))
+            {
+                var value = keyValues[key];
+                try
+                {
+                    bValue = Convert.ToBoolean(value);
+                }
+                catch (FormatException fe)
+                {
+                    Logger.Log(11339, fe);
+                    bValue = false;
+                }
+            }
+
+            return bValue;
+        }
+
+
+
+        /// <summary>
+        /// Uses the same service name that ProjectInstaller registers.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.ServiceName = "BriraDorService";
+        }
+    }
+}

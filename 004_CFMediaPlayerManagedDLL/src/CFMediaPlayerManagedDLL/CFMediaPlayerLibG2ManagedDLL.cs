@@ -1,0 +1,435 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.Versioning;
+using System.Security;
+using System.Security.AccessControl;
+using System.Security.Policy;
+using System.Security.Principal;
+using Microsoft.Win32.SafeHandles;
+
+namespace CFMediaPlayerManagedDLL
+{
+    public partial class CFMediaPlayerPlayListEntryTransitionVisualManaged : IDisposable
+    {
+        /// <summary>
+        /// Null until something assigns the native transition; every method returns NotInitialized
+        /// while it is null.
+        /// </summary>
+        private unsafe CFMediaPlayerPlayListEntryTransitionVisual* uo;
+
+        public unsafe CFMediaPlayerPlayListEntryTransitionVisualManaged()
+        {
+            this.uo = null;
+        }
+
+        /// <summary>
+        /// Hands out the native pointer without passing ownership; a null destination returns
+        /// NullPointer.
+        /// </summary>
+        public unsafe int GetUnmanaged(CFMediaPlayerPlayListEntryTransitionVisual** t)
+        {
+            int code;
+            var u = this.uo;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else if (t == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
+            else
+            {
+                *t = (CFMediaPlayerPlayListEntryTransitionVisual*)u; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
+            }
+            return code;
+        }
+
+        public unsafe int SetDurationSeconds(double duration)
+        {
+            int code;
+            var u = this.uo;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                // The visual transition is cast to the common transition base so the audible and
+                // visual wrappers share one native duration setter.
+                code = (int)Module1.SetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)u, duration);
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// The output pointer is passed through unchecked, so a null pointer reaches native code.
+        /// </summary>
+        public unsafe int GetDurationSeconds(double* duration)
+        {
+            int code;
+            var u = this.uo;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.GetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)u, duration);
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// True only while a native transition is held; it does not check whether that transition
+        /// is usable.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool IsValid()
+        {
+            uint v;
+            var u = this.uo;
+            if (u == null) v = 0;
+            else v = 1;
+            return v != 0;
+        }
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
+        {
+            if (a) this.AfterDestruct();
+            else this.AfterDestructFinalDelete();
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+
+    public partial class CFMediaPlayerPlayListEntryTransitionAudibleManaged : IDisposable
+    {
+        private unsafe CFMediaPlayerPlayListEntryTransitionAudible* uo;
+
+        public unsafe CFMediaPlayerPlayListEntryTransitionAudibleManaged()
+        {
+            this.uo = null;
+        }
+
+        /// <summary>
+        /// Same contract as the visual wrapper: returns the pointer without passing ownership.
+        /// </summary>
+        public unsafe int GetUnmanaged(CFMediaPlayerPlayListEntryTransitionAudible** t)
+        {
+            int code;
+            var u = this.uo;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else if (t == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
+            else
+            {
+                *t = (CFMediaPlayerPlayListEntryTransitionAudible*)u; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
+            }
+            return code;
+        }
+
+        public unsafe int SetDurationSeconds(double duration)
+        {
+            int code;
+            var u = this.uo;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                // Casts to the shared transition base, like the visual wrapper does.
+                code = (int)Module1.SetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)u, duration);
+            }
+            return code;
+        }
+
+        public unsafe int GetDurationSeconds(double* duration)
+        {
+            int code;
+            var u = this.uo;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.GetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)u, duration);
+            }
+            return code;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool IsValid()
+        {
+            uint v;
+            var u = this.uo;
+            if (u == null) v = 0;
+            else v = 1;
+            return v != 0;
+        }
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
+        {
+            if (a) this.AfterDestruct();
+            else this.AfterDestructFinalDelete();
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+
+
+    public partial class CFMediaPlayerPlayListEntryAudibleManaged : IDisposable
+    {
+        protected unsafe CFMediaPlayerPlayListEntryAudible* nativeEntry;
+
+        public unsafe CFMediaPlayerPlayListEntryAudibleManaged()
+        {
+            this.nativeEntry = null;
+        }
+
+        /// <summary>
+        /// Takes ownership of *entry and clears the caller's pointer, so the caller no longer holds
+        /// it. A second call returns AlreadyInitialized and leaves *entry untouched.
+        /// </summary>
+        public unsafe int InitManaged(CFMediaPlayerPlayListEntryAudible** entry)
+        {
+            int code;
+            if (this.nativeEntry != null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorAlreadyInitialized;
+            else if (entry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
+            else
+            {
+                this.nativeEntry = *entry;
+                *entry = null;
+                code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
+            }
+            return code;
+        }
+
+        public unsafe int GetUnmanaged(CFMediaPlayerPlayListEntryAudible** pl)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else if (pl == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
+            else
+            {
+                *pl = (CFMediaPlayerPlayListEntryAudible*)u; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// Positions and values are normalized; adding a node goes through the native range setter.
+        /// </summary>
+        public virtual unsafe int AddRampedGainNodeValue(double normedPosition, double normedValue)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.SetAudibleEntryRange((CFMediaPlayerPlayListEntryAudible*)u, normedPosition, normedValue);
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// The trailing true is a fixed flag passed to the native track-range setter.
+        /// </summary>
+        public virtual unsafe int SetRampedGainNodeValue(uint nodeIndex, double normedPosition, double normedValue)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.SetAudibleEntryTrackRange((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedPosition, normedValue, true);
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// This overload takes only a value, and it goes to the native track-duration call rather
+        /// than the range setter.
+        /// </summary>
+        public virtual unsafe int SetRampedGainNodeValue(uint nodeIndex, double normedValue)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.SetAudibleEntryTrackDuration((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedValue);
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// nodeIndex is not bounds-checked here; out-of-range handling and the output pointers are
+        /// left to native code.
+        /// </summary>
+        public virtual unsafe int GetRampedGainNodeValue(uint nodeIndex, double* normedPosition, double* normedValue)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.GetAudibleEntryTrackRange((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedPosition, normedValue);
+            }
+            return code;
+        }
+
+        public virtual unsafe int RemoveRampedGainNode(uint nodeIndex)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.ClearAudibleEntryTrack((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex);
+            }
+            return code;
+        }
+
+        public virtual unsafe int GetRampedGainNodeCount(uint* count)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.GetAudibleEntryTrackCount((CFMediaPlayerPlayListEntryAudible*)u, count);
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// Asks native code for the gain at a normalized position and writes it through
+        /// normedValue.
+        /// </summary>
+        public virtual unsafe int GetRampedGainValue(double normedPosition, double* normedValue)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.GetAudibleEntryTimeOffset((CFMediaPlayerPlayListEntryAudible*)u, normedPosition, normedValue);
+            }
+            return code;
+        }
+
+        public virtual unsafe int ClearRampedGain()
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.ResetAudibleEntry((CFMediaPlayerPlayListEntryAudible*)u);
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// Both durations are in seconds and reach native code unvalidated, so negative values are
+        /// not rejected here.
+        /// </summary>
+        public virtual unsafe int SetFadeDuration(double fadeInDurationSeconds, double fadeOutDurationSeconds)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.SetAudibleEntryVolume((CFMediaPlayerPlayListEntryAudible*)u, fadeInDurationSeconds, fadeOutDurationSeconds);
+            }
+            return code;
+        }
+
+        public virtual unsafe int GetFadeDuration(double* fadeInDurationSeconds, double* fadeOutDurationSeconds)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.GetAudibleEntryVolume((CFMediaPlayerPlayListEntryAudible*)u, fadeInDurationSeconds, fadeOutDurationSeconds);
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// playRate and playScale form a rate fraction that native code uses, together with the
+        /// normalized position, to compute the fade.
+        /// </summary>
+        public virtual unsafe int GetFadeValue(uint playRate, uint playScale, double normedPosition, double* normedFade)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.GetAudibleEntrySample((CFMediaPlayerPlayListEntryAudible*)u, playRate, playScale, normedPosition, normedFade);
+            }
+            return code;
+        }
+
+        public virtual unsafe int ClearFade()
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.ClearAudibleEntry((CFMediaPlayerPlayListEntryAudible*)u);
+            }
+            return code;
+        }
+
+        /// <summary>
+        /// Writes through an unchecked output pointer, as do the other getters in this class.
+        /// </summary>
+        public unsafe int GetAudioSampleRate(uint* audioSampleRateOut)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.GetAudibleEntryStart((CFMediaPlayerPlayListEntryAudible*)u, audioSampleRateOut);
+            }
+            return code;
+        }
+
+        public unsafe int GetAudioDuration(uint* audioDurationOut)
+        {
+            int code;
+            var u = this.nativeEntry;
+            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            else
+            {
+                code = (int)Module1.GetAudibleEntryEnd((CFMediaPlayerPlayListEntryAudible*)u, audioDurationOut);
+            }
+            return code;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool IsValid()
+        {
+            uint v;
+            var u = this.nativeEntry;
+            if (u == null) v = 0;
+            else v = 1;
+            return v != 0;
+        }
+
+        /// <summary>
+        /// Same split as the other wrappers: true means an explicit Dispose, false the finalizer
+        /// path.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
+        {
+            if (a) this.AfterDestruct();
+            else this.AfterDestructFinalDelete();
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

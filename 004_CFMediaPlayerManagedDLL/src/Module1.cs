@@ -1,0 +1,761 @@
+internal partial class Module1 {
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe std._Container_base_aux* AssignContainerBase(std._Container_base_aux* a, std._Container_base_aux* b) {
+        return a;
+    }
+
+    internal static unsafe sbyte* GetLogicErrorMessage(std.logic_error* a) {
+        return GetStringData((ContainerBase*)((byte*)a + 12));
+    }
+
+    internal static unsafe sbyte* GetRuntimeErrorMessage(std.runtime_error* a) {
+        return GetStringData((ContainerBase*)((byte*)a + 12));
+    }
+
+    internal static unsafe ATL.CAtlException* SetExceptionHResult(ATL.CAtlException* a, int hr) {
+        *(int*)a = hr;
+        return a;
+    }
+
+    internal static unsafe int DestroyComCriticalSection(ATL.CComCriticalSection* a) {
+        DeleteCriticalSection((_RTL_CRITICAL_SECTION*)a);
+        return 0;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe ATL.CComBSTR* AssignBstr(ATL.CComBSTR* a, ATL.CComBSTR* src) {
+        char* b;
+        char* bstrSrc = *(char**)src;
+        // A null source stays null. Only a failed copy of a non-null BSTR throws E_OUTOFMEMORY,
+        // and the target is already overwritten by then.
+        if (bstrSrc == null) {
+            b = null;
+        }
+        else {
+            // Copies by byte length, so embedded nulls and odd-length contents are kept.
+            b = SysAllocStringByteLen((sbyte*)bstrSrc, SysStringByteLen(bstrSrc));
+        }
+        *(char**)a = b;
+        if (*(char**)src != null && b == null) {
+            ThrowAtlException(-2147024882);
+        }
+        return a;
+    }
+
+    internal static unsafe char* CopyBstrToBuffer(ATL.CComBSTR* a) {
+        char* bstr = *(char**)a;
+        if (bstr == null) {
+            return null;
+        }
+        return SysAllocStringByteLen((sbyte*)bstr, SysStringByteLen(bstr));
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool IsBstrEmpty(ATL.CComBSTR* a) {
+        return *(char**)a == null;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe ATL.CComVariant* AssignVariant(ATL.CComVariant* a, ATL.CComVariant* varSrc) {
+        *(short*)a = 0;
+        int hr = VariantCopy((tagVARIANT*)a, (tagVARIANT*)varSrc);
+        // On failure the target becomes VT_ERROR (10) holding the HRESULT before the exception is
+        // thrown, so it never holds a half-copied value.
+        if (hr < 0) {
+            *(short*)a = 10;
+            *(int*)((byte*)a + 8) = hr;
+            ThrowAtlException(hr);
+        }
+        return a;
+    }
+
+    internal static unsafe int CopyVariantValue(ATL.CComVariant* a, tagVARIANT* pSrc) {
+        return VariantCopy((tagVARIANT*)a, pSrc);
+    }
+
+    internal static unsafe void CopyVariantOrThrow(ATL.CComVariant* a, tagVARIANT* pSrc) {
+        int hr = VariantCopy((tagVARIANT*)a, pSrc);
+        if (hr < 0) {
+            *(short*)a = 10;
+            *(int*)((byte*)a + 8) = hr;
+            ThrowAtlException(hr);
+        }
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe ATL.CHandle* MoveHandleFrom(ATL.CHandle* a, ATL.CHandle* h) {
+        // Ownership moves: the source handle is cleared, so only the target closes it.
+        void* b = *(void**)h;
+        *(void**)h = null;
+        *(void**)a = b;
+        return a;
+    }
+
+    internal static unsafe void AttachHandle(ATL.CHandle* a, void* h) {
+        *(void**)a = h;
+    }
+
+    internal static unsafe void* DetachHandle(ATL.CHandle* a) {
+        void* b = *(void**)a;
+        *(void**)a = null;
+        return b;
+    }
+
+    internal static unsafe ATL.CAtlReleaseManagedClassFactories* ToClassFactoryReleaser(ATL.CAtlReleaseManagedClassFactories* a) {
+        return a;
+    }
+
+    internal static unsafe void RegisterCleanupOnExitA() {
+        // Registered with the managed atexit list, so CleanupOnExitA runs at module unload.
+        _atexit_m((delegate*<void>)(&CleanupOnExitA));
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe ATL.CRegKey* MoveRegKeyFrom(ATL.CRegKey* a, ATL.CRegKey* key) {
+        // Ownership moves; both the source's handle and the +4 field are zeroed, and the target's
+        // +4 field is reset.
+        HKEY__* hKey = *(HKEY__**)key;
+        *(HKEY__**)key = null;
+        *(int*)((byte*)key + 4) = 0;
+        *(HKEY__**)a = hKey;
+        *(int*)((byte*)a + 4) = 0;
+        return a;
+    }
+
+    internal static unsafe HKEY__* DetachRegKey(ATL.CRegKey* a) {
+        HKEY__* hKey = *(HKEY__**)a;
+        *(HKEY__**)a = null;
+        *(int*)((byte*)a + 4) = 0;
+        return hKey;
+    }
+
+    internal static unsafe void AttachRegKey(ATL.CRegKey* a, HKEY__* hKey) {
+        *(HKEY__**)a = hKey;
+        *(int*)((byte*)a + 4) = 0;
+    }
+
+    internal static int GetStubSignature() {
+        return 1128679492;
+    }
+
+    /// <summary>
+    /// The bit 0 flag selects whether the memory itself is freed after destruction; without it only
+    /// the contents are torn down, as for arrays or objects not on the heap.
+    /// </summary>
+    internal static unsafe void* DestroyRalneRioMetadataRepresentation(CFMediaPlayerClipboardRepresentationRalneRioMetadata* a, uint b) {
+        DestroyRalneRioMetadata(a);
+        if ((b & 1u) != 0u) {
+            delete((void*)a);
+        }
+        return (void*)a;
+    }
+
+    internal static unsafe void* DestroySerializationObject(CFMediaPlayerSerializationObject* a, uint b) {
+        DestroySerializationObject(a);
+        if ((b & 1u) != 0u) {
+            delete((void*)a);
+        }
+        return (void*)a;
+    }
+
+    internal static unsafe void RegisterCleanupOnExitB() {
+        _atexit_m((delegate*<void>)(&CleanupOnExitB));
+    }
+
+    internal static unsafe void* DestroyPlayListEntryRepresentation(CFMediaPlayerClipboardRepresentationPlayListEntry* a, uint b) {
+        DestroyPlayListEntry(a);
+        if ((b & 1u) != 0u) {
+            delete((void*)a);
+        }
+        return (void*)a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeAssignOps* AssignNativeHandleBase(NativeAssignOps* a, NativeAssignOps* b) {
+        return a;
+    }
+
+    internal static unsafe void RegisterCleanupOnExitC() {
+        _atexit_m((delegate*<void>)(&CleanupOnExitC));
+    }
+
+    internal static unsafe void* DestroyPlayListTransitionRepresentation(CFMediaPlayerClipboardRepresentationPlayListEntryTransition* a, uint b) {
+        DestroyPlayListEntryTransition(a);
+        if ((b & 1u) != 0u) {
+            delete((void*)a);
+        }
+        return (void*)a;
+    }
+
+    internal static uint GetDefaultConversionMode() {
+        return 3u;
+    }
+
+    internal static unsafe ATL.ATLSTRINGRESOURCEIMAGE* LoadStringResourceImage(HINSTANCE__* hInstance, uint id) {
+        // String resources are stored in blocks of 16 (type 6): block = id / 16 + 1. For id 37
+        // that is block 3, and the entry is picked inside that block by id.
+        HRSRC__* resource = FindResourceA(hInstance, (ushort)((id >> 4) + 1u), 6);
+        if (resource == null) {
+            return null;
+        }
+        return GetStringResourceImage(hInstance, resource, id);
+    }
+
+    internal static unsafe ATL.ATLSTRINGRESOURCEIMAGE* LoadStringResourceImageForLanguage(HINSTANCE__* hInstance, uint id, ushort wLanguage) {
+        // Same block arithmetic as the call without a language, restricted to wLanguage.
+        HRSRC__* resource = FindResourceExA(hInstance, 6, (ushort)((id >> 4) + 1u), wLanguage);
+        if (resource == null) {
+            return null;
+        }
+        return GetStringResourceImage(hInstance, resource, id);
+    }
+
+    internal static unsafe void RegisterCleanupOnExitD() {
+        _atexit_m((delegate*<void>)(&CleanupOnExitD));
+    }
+
+    internal static unsafe void* GetStringDataBuffer(ATL.CStringData* a) {
+        return (void*)((byte*)a + 16);
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool IsStringDataLocked(ATL.CStringData* a) {
+        // A negative reference count at +12 marks the data as locked; a count above 1 marks it as
+        // shared.
+        return *(int*)((byte*)a + 12) < 0;
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool IsStringDataShared(ATL.CStringData* a) {
+        return *(int*)((byte*)a + 12) > 1;
+    }
+
+    internal static unsafe CFMediaPlayerImporterUserData* TakeImporterUserData(CFMediaPlayerPlayListRenderInfoVisualNodeVideo.ImportProperties* a) {
+        // Hands ownership of the user-data pointer to the caller and clears the field, so it is
+        // not released twice.
+        CFMediaPlayerImporterUserData* userData = *(CFMediaPlayerImporterUserData**)((byte*)a + 180);
+        *(int*)((byte*)a + 180) = 0;
+        return userData;
+    }
+
+    /// <summary>
+    /// Clears the string and the scalar fields; +140 and +144 are set to 6 and 8 rather than zero.
+    /// </summary>
+    internal static unsafe void ResetImportProperties(CFMediaPlayerPlayListRenderInfoVisualNodeVideo.ImportProperties* a) {
+        AssignChar((ContainerBase*)((byte*)a + 16), (sbyte)0);
+        *(long*)((byte*)a + 48) = 0L;
+        *(int*)((byte*)a + 56) = 0;
+        *(int*)((byte*)a + 148) = 0;
+        *(sbyte*)((byte*)a + 152) = 0;
+        *(sbyte*)((byte*)a + 60) = 0;
+        *(int*)((byte*)a + 64) = 0;
+        *(int*)((byte*)a + 72) = 0;
+        *(int*)((byte*)a + 68) = 0;
+        *(int*)((byte*)a + 140) = 6;
+        *(int*)((byte*)a + 144) = 8;
+    }
+
+    internal static unsafe void ResetGenerationProperties(CFMediaPlayerPlayListRenderInfoVisualNodePixelGenerator.GenerationProperties* a) {
+        // Generation properties begin with the import properties layout, so the shared part is
+        // reset first and then the fields from 184 to 208.
+        ResetImportProperties((CFMediaPlayerPlayListRenderInfoVisualNodeVideo.ImportProperties*)a);
+        *(int*)((byte*)a + 184) = 0;
+        *(float*)((byte*)a + 188) = 0f;
+        *(float*)((byte*)a + 192) = 0f;
+        *(float*)((byte*)a + 196) = 0f;
+        *(float*)((byte*)a + 200) = 0f;
+        *(float*)((byte*)a + 204) = 0f;
+        *(int*)((byte*)a + 208) = 0;
+    }
+
+    internal static unsafe sbyte* GetStringBufferPointer(ATL.SimpleStringBase* a) {
+        return *(sbyte**)a;
+    }
+
+    internal static unsafe void SetByteCount(ByteCountHolder* a, ulong bc) {
+        *(ulong*)((byte*)a + 8) = bc;
+    }
+
+    internal static unsafe ulong GetByteCount(ByteCountHolder* a) {
+        return *(ulong*)((byte*)a + 8);
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeExchangeOps* AssignSuBase(NativeExchangeOps* a, NativeExchangeOps* b) {
+        return a;
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool LoadStringIfIdentifier(ATL.LoadableString* a, void* pv) {
+        bool d = false;
+        // Values with no bits above the low 16 are treated as a resource identifier, not a string
+        // pointer. The result is true whenever pv is such an identifier, even if no module holds
+        // it, so the caller must not then read pv as text.
+        if (pv != null && ((ulong)pv >> 16) == 0ul) {
+            uint id = (ushort)(ulong)pv;
+            HINSTANCE__* instance = FindResourceInstance(id, 0);
+            if (instance != null) {
+                LoadStringResourceById(a, instance, id);
+            }
+            d = true;
+        }
+        return d;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeCompareOps* AssignSyBase(NativeCompareOps* a, NativeCompareOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeHashOps* AssignTiBase(NativeHashOps* a, NativeHashOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeLessOps* AssignTnBase(NativeLessOps* a, NativeLessOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeSwapOps* AssignTrBase(NativeSwapOps* a, NativeSwapOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeResetOps* AssignTwBase(NativeResetOps* a, NativeResetOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeDestroyOps* AssignUcBase(NativeDestroyOps* a, NativeDestroyOps* b) {
+        return a;
+    }
+
+    internal static unsafe int LoadStringResourceById(ATL.LoadableString* a, uint nID) {
+        HINSTANCE__* instance = FindResourceInstance(nID, 0);
+        if (instance == null) {
+            return 0;
+        }
+        return LoadStringResourceById(a, instance, nID);
+    }
+
+    internal static unsafe sbyte* EnsureStringCapacity(ATL.SimpleStringBase* a, int nMinBufferLength) {
+        // The string pointer addresses the character buffer; the header sits 16 bytes before it.
+        // SetStringDataPointer and GetStringDataBuffer use the same 16-byte offset.
+        ATL.CStringData* data = (ATL.CStringData*)(*(sbyte**)a - 16);
+        // Grows when the block is shared (refcount at +12 above 1, so 1 - refs goes negative) or
+        // too small (capacity at +8 below nMinBufferLength); OR-ing the two differences tests both
+        // signs in one comparison. For refs 1 and capacity 20 with a request of 32, 20 - 32 = -12
+        // makes the OR negative.
+        if ((1 - *(int*)((byte*)data + 12) | *(int*)((byte*)data + 8) - nMinBufferLength) < 0) {
+            GrowStringBuffer(a, nMinBufferLength);
+        }
+        return *(sbyte**)a;
+    }
+
+    internal static unsafe void SetStringDataPointer(ATL.SimpleStringBase* a, ATL.CStringData* pData) {
+        *(sbyte**)a = (sbyte*)((byte*)pData + 16);
+    }
+
+    internal static unsafe ATL.CStringData* GetStringData(ATL.SimpleStringBase* a) {
+        return (ATL.CStringData*)(*(sbyte**)a - 16);
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeRelocateOps* AssignWcBase(NativeRelocateOps* a, NativeRelocateOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeConstructOps* AssignWsBase(NativeConstructOps* a, NativeConstructOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeEqualOps* AssignXeBase(NativeEqualOps* a, NativeEqualOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeOrderOps* AssignXmBase(NativeOrderOps* a, NativeOrderOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeBufferOps* AssignXuBase(NativeBufferOps* a, NativeBufferOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeRangeOps* AssignYcBase(NativeRangeOps* a, NativeRangeOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeSpanOps* AssignYkBase(NativeSpanOps* a, NativeSpanOps* b) {
+        return a;
+    }
+
+    internal static unsafe int GetUtf8ByteCount(char* pszSource) {
+        // Code page 3 is CP_THREAD_ACP. With -1 the count includes the terminator, so 1 is
+        // subtracted. "abc" gives 4 - 1 = 3. A failure returning 0 yields -1.
+        return WideCharToMultiByte(3u, 0u, pszSource, -1, null, 0, null, null) - 1;
+    }
+
+    internal static unsafe void ConvertWideToUtf8(sbyte* pszDest, int nDestLength, char* pszSrc, int nSrcLength) {
+        WideCharToMultiByte(3u, 0u, pszSrc, nSrcLength, pszDest, nDestLength, null, null);
+    }
+
+    internal static unsafe sbyte* PrepareStringBuffer(ATL.SimpleStringBase* a, int nLength) {
+        ATL.CStringData* data = (ATL.CStringData*)(*(sbyte**)a - 16);
+        // Same test as the capacity check above: a shared block or a capacity below nLength forces
+        // GrowStringBuffer, so the returned pointer is always writable and unshared.
+        if ((1 - *(int*)((byte*)data + 12) | *(int*)((byte*)data + 8) - nLength) < 0) {
+            GrowStringBuffer(a, nLength);
+        }
+        return *(sbyte**)a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeIterOps* AssignZuBase(NativeIterOps* a, NativeIterOps* b) {
+        return a;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe NativeAllocOps* AssignAabBase(NativeAllocOps* a, NativeAllocOps* b) {
+        return a;
+    }
+
+    internal static unsafe HINSTANCE__* GetResourceModuleHandle(uint nID) {
+        return FindResourceInstance(nID, 0);
+    }
+
+    /// <summary>
+    /// Never shrinks: nLength is raised to the current length (+4) so existing characters survive
+    /// the reallocation.
+    /// </summary>
+    internal static unsafe void GrowStringBuffer(ATL.SimpleStringBase* a, int nLength) {
+        ATL.CStringData* data = (ATL.CStringData*)(*(sbyte**)a - 16);
+        int dataLength = *(int*)((byte*)data + 4);
+        if (dataLength > nLength) {
+            nLength = dataLength;
+        }
+        // A shared block is forked into a private copy rather than reallocated, so other holders
+        // keep their data unchanged.
+        if (*(int*)((byte*)data + 12) > 1) {
+            ForkStringData(a, nLength);
+        }
+        else {
+            int allocLength = *(int*)((byte*)data + 8);
+            if (allocLength < nLength) {
+                int newLength;
+                // Growth step: buffers over 1024 grow by a fixed 1024, smaller ones double. 600
+                // becomes 1200 and 3000 becomes 4024, and the request wins if it is larger still.
+                if (allocLength > 1024) {
+                    newLength = allocLength + 1024;
+                }
+                else {
+                    newLength = allocLength << 1;
+                }
+                if (newLength < nLength) {
+                    newLength = nLength;
+                }
+                ReallocateStringData(a, newLength);
+            }
+        }
+    }
+
+    internal static unsafe int GetUtf8ByteCountOfLength(char* pszSource, int nLength) {
+        // With an explicit length no terminator is counted, so nothing is subtracted.
+        return WideCharToMultiByte(3u, 0u, pszSource, nLength, null, 0, null, null);
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal static unsafe std.IndexedString* AssignAavBase(std.IndexedString* a, std.IndexedString* b) {
+        *(int*)a = *(int*)b;
+        AppendString((ContainerBase*)((byte*)a + 4), (ContainerBase*)((byte*)b + 4));
+        return a;
+    }
+
+    internal static unsafe void CopyBytesSafely(sbyte* pchDest, uint nDestLen, sbyte* pchSrc, int nChars) {
+        CopyMemorySafe((void*)pchDest, nDestLen, (void*)pchSrc, (uint)nChars);
+    }
+
+    internal static void ThrowOutOfMemory() {
+        ThrowAtlException(-2147024882);
+    }
+
+    internal static unsafe void SetDoubleArgument(GlobalCallerCallType_double_Procedure* a, double val) {
+        *(double*)((byte*)a + 8) = val;
+    }
+
+    internal static unsafe double GetDoubleArgument(GlobalCallerCallType_double_Procedure* a) {
+        return *(double*)((byte*)a + 8);
+    }
+
+    internal static unsafe void SetUInt32Argument(GlobalCallerCallType_uint32_t_Procedure* a, uint val) {
+        *(uint*)((byte*)a + 4) = val;
+    }
+
+    internal static unsafe uint GetUInt32Argument(GlobalCallerCallType_uint32_t_Procedure* a) {
+        return *(uint*)((byte*)a + 4);
+    }
+
+    internal static unsafe void SetPointerArgument(GlobalCallerCallType_voidptr_Procedure* a, void* val) {
+        *(void**)((byte*)a + 4) = val;
+    }
+
+    internal static unsafe void* GetPointerArgument(GlobalCallerCallType_voidptr_Procedure* a) {
+        return *(void**)((byte*)a + 4);
+    }
+
+    internal static unsafe CFMEDIAPLAYERLIB_THREAD_ERROR InitializeLock(CFMEDIAPLAYERLIB_LOCK* @lock) {
+        InitializeCriticalSection((_RTL_CRITICAL_SECTION*)@lock);
+        return CFMEDIAPLAYERLIB_THREAD_ERROR.CFMEDIAPLAYERLIB_THREAD_ERROR_NONE;
+    }
+
+    internal static unsafe CFMEDIAPLAYERLIB_THREAD_ERROR DestroyLock(CFMEDIAPLAYERLIB_LOCK* @lock) {
+        DeleteCriticalSection((_RTL_CRITICAL_SECTION*)@lock);
+        return CFMEDIAPLAYERLIB_THREAD_ERROR.CFMEDIAPLAYERLIB_THREAD_ERROR_NONE;
+    }
+
+    internal static unsafe CFMEDIAPLAYERLIB_THREAD_ERROR AcquireLock(CFMEDIAPLAYERLIB_LOCK* @lock) {
+        EnterCriticalSection((_RTL_CRITICAL_SECTION*)@lock);
+        return CFMEDIAPLAYERLIB_THREAD_ERROR.CFMEDIAPLAYERLIB_THREAD_ERROR_NONE;
+    }
+
+    internal static unsafe CFMEDIAPLAYERLIB_THREAD_ERROR ReleaseLock(CFMEDIAPLAYERLIB_LOCK* @lock) {
+        LeaveCriticalSection((_RTL_CRITICAL_SECTION*)@lock);
+        return CFMEDIAPLAYERLIB_THREAD_ERROR.CFMEDIAPLAYERLIB_THREAD_ERROR_NONE;
+    }
+
+    internal static unsafe void RegisterCleanupOnExitE() {
+        _atexit_m((delegate*<void>)(&CleanupOnExitE));
+    }
+
+    internal static unsafe GlobalCallerCallSpecifier GetCallSpecifier(GlobalCallerCallTypeDelegateBase* a) {
+        return (GlobalCallerCallSpecifier)(*(int*)((byte*)a + 8));
+    }
+
+    internal static unsafe GlobalCallerCallTypeProcedure* CreateProcedureFromDelegate(GlobalCallerCallTypeProcedureDelegate* a) {
+        // The callback object sits 12 bytes into its delegate wrapper. The whole wrapper is copied
+        // into new memory and the inner pointer is returned. On allocation or copy failure the
+        // result is null.
+        GlobalCallerCallTypeProcedureDelegate* memory = (GlobalCallerCallTypeProcedureDelegate*)AllocateMemory(20u);
+        if (memory != null) {
+            GlobalCallerCallTypeProcedureDelegate* copy = CopyProcedureDelegate(memory, (GlobalCallerCallTypeProcedureDelegate*)((byte*)a - 12));
+            if (copy != null) {
+                return (GlobalCallerCallTypeProcedure*)((byte*)copy + 12);
+            }
+        }
+        return null;
+    }
+
+    internal static unsafe GlobalCallerCallType_double_Procedure* CreateDoubleProcedureFromDelegate(GlobalCallerCallType_double_ProcedureDelegate* a) {
+        // The double variant's wrapper puts the inner object 16 bytes in, likely for 8-byte
+        // alignment of the double argument at +8.
+        GlobalCallerCallType_double_ProcedureDelegate* memory = (GlobalCallerCallType_double_ProcedureDelegate*)AllocateMemory(40u);
+        if (memory != null) {
+            GlobalCallerCallType_double_ProcedureDelegate* copy = CopyDoubleProcedureDelegate(memory, (GlobalCallerCallType_double_ProcedureDelegate*)((byte*)a - 16));
+            if (copy != null) {
+                return (GlobalCallerCallType_double_Procedure*)((byte*)copy + 16);
+            }
+        }
+        return null;
+    }
+
+    internal static unsafe GlobalCallerCallType_uint32_t_Procedure* CreateUInt32ProcedureFromDelegate(GlobalCallerCallType_uint32_t_ProcedureDelegate* a) {
+        GlobalCallerCallType_uint32_t_ProcedureDelegate* memory = (GlobalCallerCallType_uint32_t_ProcedureDelegate*)AllocateMemory(24u);
+        if (memory != null) {
+            GlobalCallerCallType_uint32_t_ProcedureDelegate* copy = CopyUInt32ProcedureDelegate(memory, (GlobalCallerCallType_uint32_t_ProcedureDelegate*)((byte*)a - 12));
+            if (copy != null) {
+                return (GlobalCallerCallType_uint32_t_Procedure*)((byte*)copy + 12);
+            }
+        }
+        return null;
+    }
+
+    internal static unsafe GlobalCallerCallType_voidptr_Procedure* CreateVoidPtrProcedureFromDelegate(GlobalCallerCallType_voidptr_ProcedureDelegate* a) {
+        GlobalCallerCallType_voidptr_ProcedureDelegate* memory = (GlobalCallerCallType_voidptr_ProcedureDelegate*)AllocateMemory(24u);
+        if (memory != null) {
+            GlobalCallerCallType_voidptr_ProcedureDelegate* copy = CopyVoidPtrProcedureDelegate(memory, (GlobalCallerCallType_voidptr_ProcedureDelegate*)((byte*)a - 12));
+            if (copy != null) {
+                return (GlobalCallerCallType_voidptr_Procedure*)((byte*)copy + 12);
+            }
+        }
+        return null;
+    }
+
+    internal static unsafe GlobalCallerCallType_ImagePropertiesQuery_Procedure* CreateImagePropertiesQueryProcedure(GlobalCallerCallType_ImagePropertiesQuery_ProcedureDelegate* a) {
+        GlobalCallerCallType_ImagePropertiesQuery_ProcedureDelegate* memory = (GlobalCallerCallType_ImagePropertiesQuery_ProcedureDelegate*)AllocateMemory(76u);
+        // If the copy throws, constructed stays false and the raw memory is freed. On success
+        // ownership passes with the returned pointer. Null memory just yields null.
+        GlobalCallerCallType_ImagePropertiesQuery_ProcedureDelegate* copy = null;
+        bool constructed = false;
+        try {
+            if (memory != null) {
+                copy = CopyImagePropertiesQueryDelegate(memory, (GlobalCallerCallType_ImagePropertiesQuery_ProcedureDelegate*)((byte*)a - 12));
+            }
+            constructed = true;
+        }
+        finally {
+            if (!constructed) {
+                delete((void*)memory);
+            }
+        }
+        return copy != null ? (GlobalCallerCallType_ImagePropertiesQuery_Procedure*)((byte*)copy + 12) : null;
+    }
+
+    internal static unsafe GlobalCallerCallType_ImageLoadPixelData_Procedure* CreateImageLoadPixelDataProcedure(GlobalCallerCallType_ImageLoadPixelData_ProcedureDelegate* a) {
+        GlobalCallerCallType_ImageLoadPixelData_ProcedureDelegate* memory = (GlobalCallerCallType_ImageLoadPixelData_ProcedureDelegate*)AllocateMemory(80u);
+        GlobalCallerCallType_ImageLoadPixelData_ProcedureDelegate* copy = null;
+        bool constructed = false;
+        try {
+            if (memory != null) {
+                copy = CopyImageLoadPixelDataDelegate(memory, (GlobalCallerCallType_ImageLoadPixelData_ProcedureDelegate*)((byte*)a - 12));
+            }
+            constructed = true;
+        }
+        finally {
+            if (!constructed) {
+                delete((void*)memory);
+            }
+        }
+        return copy != null ? (GlobalCallerCallType_ImageLoadPixelData_Procedure*)((byte*)copy + 12) : null;
+    }
+
+    internal static unsafe GlobalCallerCallType_FileNameQuery_Procedure* CreateFileNameQueryProcedure(GlobalCallerCallType_FileNameQuery_ProcedureDelegate* a) {
+        GlobalCallerCallType_FileNameQuery_ProcedureDelegate* memory = (GlobalCallerCallType_FileNameQuery_ProcedureDelegate*)AllocateMemory(56u);
+        GlobalCallerCallType_FileNameQuery_ProcedureDelegate* copy = null;
+        bool constructed = false;
+        try {
+            if (memory != null) {
+                copy = CopyFileNameQueryDelegate(memory, (GlobalCallerCallType_FileNameQuery_ProcedureDelegate*)((byte*)a - 12));
+            }
+            constructed = true;
+        }
+        finally {
+            if (!constructed) {
+                delete((void*)memory);
+            }
+        }
+        return copy != null ? (GlobalCallerCallType_FileNameQuery_Procedure*)((byte*)copy + 12) : null;
+    }
+
+    internal static unsafe GlobalCallerCallType_ExtractAssetEditingPlayListNotification_Procedure* CreateExtractAssetNotificationProcedure(GlobalCallerCallType_ExtractAssetEditingPlayListNotification_ProcedureDelegate* a) {
+        GlobalCallerCallType_ExtractAssetEditingPlayListNotification_ProcedureDelegate* memory = (GlobalCallerCallType_ExtractAssetEditingPlayListNotification_ProcedureDelegate*)AllocateMemory(28u);
+        if (memory != null) {
+            GlobalCallerCallType_ExtractAssetEditingPlayListNotification_ProcedureDelegate* copy = CopyExtractAssetNotificationDelegate(memory, (GlobalCallerCallType_ExtractAssetEditingPlayListNotification_ProcedureDelegate*)((byte*)a - 12));
+            if (copy != null) {
+                return (GlobalCallerCallType_ExtractAssetEditingPlayListNotification_Procedure*)((byte*)copy + 12);
+            }
+        }
+        return null;
+    }
+
+    internal static unsafe GlobalCallerCallType_FontPropertiesQuery_Procedure* CreateFontPropertiesQueryProcedure(GlobalCallerCallType_FontPropertiesQuery_ProcedureDelegate* a) {
+        GlobalCallerCallType_FontPropertiesQuery_ProcedureDelegate* memory = (GlobalCallerCallType_FontPropertiesQuery_ProcedureDelegate*)AllocateMemory(88u);
+        GlobalCallerCallType_FontPropertiesQuery_ProcedureDelegate* copy = null;
+        bool constructed = false;
+        try {
+            if (memory != null) {
+                copy = CopyFontPropertiesQueryDelegate(memory, (GlobalCallerCallType_FontPropertiesQuery_ProcedureDelegate*)((byte*)a - 12));
+            }
+            constructed = true;
+        }
+        finally {
+            if (!constructed) {
+                delete((void*)memory);
+            }
+        }
+        return copy != null ? (GlobalCallerCallType_FontPropertiesQuery_Procedure*)((byte*)copy + 12) : null;
+    }
+
+    internal static unsafe GlobalCallerCallTypeExplicitObjectProcedure* CreateExplicitObjectProcedure(GlobalCallerCallTypeExplicitObjectProcedureDelegate* a) {
+        GlobalCallerCallTypeExplicitObjectProcedureDelegate* memory = (GlobalCallerCallTypeExplicitObjectProcedureDelegate*)AllocateMemory(24u);
+        if (memory != null) {
+            GlobalCallerCallTypeExplicitObjectProcedureDelegate* copy = CopyExplicitObjectDelegate(memory, (GlobalCallerCallTypeExplicitObjectProcedureDelegate*)((byte*)a - 12));
+            if (copy != null) {
+                return (GlobalCallerCallTypeExplicitObjectProcedure*)((byte*)copy + 12);
+            }
+        }
+        return null;
+    }
+
+    internal static unsafe GlobalCallerCallTypeExplicitObject_uint32_tptr_Procedure* CreateExplicitObjectUInt32PtrProcedure(GlobalCallerCallTypeExplicitObject_uint32_tptr_ProcedureDelegate* a) {
+        GlobalCallerCallTypeExplicitObject_uint32_tptr_ProcedureDelegate* memory = (GlobalCallerCallTypeExplicitObject_uint32_tptr_ProcedureDelegate*)AllocateMemory(28u);
+        if (memory != null) {
+            GlobalCallerCallTypeExplicitObject_uint32_tptr_ProcedureDelegate* copy = CopyExplicitObjectUInt32PtrDelegate(memory, (GlobalCallerCallTypeExplicitObject_uint32_tptr_ProcedureDelegate*)((byte*)a - 12));
+            if (copy != null) {
+                return (GlobalCallerCallTypeExplicitObject_uint32_tptr_Procedure*)((byte*)copy + 12);
+            }
+        }
+        return null;
+    }
+
+    internal static unsafe GlobalCallerCallTypeExplicitObject_int32_tptr_Procedure* CreateExplicitObjectInt32PtrProcedure(GlobalCallerCallTypeExplicitObject_int32_tptr_ProcedureDelegate* a) {
+        GlobalCallerCallTypeExplicitObject_int32_tptr_ProcedureDelegate* memory = (GlobalCallerCallTypeExplicitObject_int32_tptr_ProcedureDelegate*)AllocateMemory(28u);
+        if (memory != null) {
+            GlobalCallerCallTypeExplicitObject_int32_tptr_ProcedureDelegate* copy = CopyExplicitObjectInt32PtrDelegate(memory, (GlobalCallerCallTypeExplicitObject_int32_tptr_ProcedureDelegate*)((byte*)a - 12));
+            if (copy != null) {
+                return (GlobalCallerCallTypeExplicitObject_int32_tptr_Procedure*)((byte*)copy + 12);
+            }
+        }
+        return null;
+    }
+
+    internal static unsafe GlobalCallerCallTypeExplicitObject_uint32_t_Procedure* CreateExplicitObjectUInt32Procedure(GlobalCallerCallTypeExplicitObject_uint32_t_ProcedureDelegate* a) {
+        GlobalCallerCallTypeExplicitObject_uint32_t_ProcedureDelegate* memory = (GlobalCallerCallTypeExplicitObject_uint32_t_ProcedureDelegate*)AllocateMemory(28u);
+        if (memory != null) {
+            GlobalCallerCallTypeExplicitObject_uint32_t_ProcedureDelegate* copy = CopyExplicitObjectUInt32Delegate(memory, (GlobalCallerCallTypeExplicitObject_uint32_t_ProcedureDelegate*)((byte*)a - 12));
+            if (copy != null) {
+                return (GlobalCallerCallTypeExplicitObject_uint32_t_Procedure*)((byte*)copy + 12);
+            }
+        }
+        return null;
+    }
+
+    internal static unsafe GlobalCallerCallTypeExplicitObject_EncodeAndWrite_Procedure* CreateEncodeAndWriteProcedure(GlobalCallerCallTypeExplicitObject_EncodeAndWrite_ProcedureDelegate* a) {
+        GlobalCallerCallTypeExplicitObject_EncodeAndWrite_ProcedureDelegate* memory = (GlobalCallerCallTypeExplicitObject_EncodeAndWrite_ProcedureDelegate*)AllocateMemory(96u);
+        if (memory != null) {
+            // This wrapper also uses a 16-byte offset, unlike the 12 used by the other
+            // explicit-object kinds.
+            GlobalCallerCallTypeExplicitObject_EncodeAndWrite_ProcedureDelegate* copy = CopyEncodeAndWriteDelegate(memory, (GlobalCallerCallTypeExplicitObject_EncodeAndWrite_ProcedureDelegate*)((byte*)a - 16));
+            if (copy != null) {
+                return (GlobalCallerCallTypeExplicitObject_EncodeAndWrite_Procedure*)((byte*)copy + 16);
+            }
+        }
+        return null;
+    }
+
+    internal static unsafe void InvokeFileWriterStart(void* targetOfInvocation) {
+        // The pointer is a GCHandle to the managed file-writer stub. It must still be allocated
+        // when native code calls back, or the cast and Target fail.
+        System.IntPtr pointer = new System.IntPtr(targetOfInvocation);
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+        ((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallStart();
+    }
+
+    internal static unsafe void InvokeFileWriterStop(void* targetOfInvocation) {
+        System.IntPtr pointer = new System.IntPtr(targetOfInvocation);
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+        ((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallStop();
+    }
+
+    internal static unsafe void InvokeFileWriterCancel(void* targetOfInvocation) {
+        System.IntPtr pointer = new System.IntPtr(targetOfInvocation);
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+        ((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallCancel();
+    }
+
+    /// <summary>
+    /// The native unsigned error code is passed through as a signed int; values above int.MaxValue
+    /// become negative.
+    /// </summary>
+    internal static unsafe void InvokeFileWriterErrorOut(void* targetOfInvocation, uint arg0) {
+        System.IntPtr pointer = new System.IntPtr(targetOfInvocation);
+        System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+        ((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallErrorOut((int)arg0);
+    }
+}

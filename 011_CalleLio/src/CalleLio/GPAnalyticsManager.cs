@@ -1,0 +1,80 @@
+using System;
+using std;
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+
+namespace CalleLio {
+
+    public class GPAnalyticsManager : IDisposable {
+        public unsafe GPAnalytics* gpAnalytics;
+
+        public unsafe GPAnalyticsManager() {
+            // The native object is allocated first and initialized separately, so a throwing init
+            // must free the raw block here or it would leak.
+            GPAnalytics* local1 = (GPAnalytics*)Module1.@new(4);
+            try {
+                gpAnalytics = (local1 == null)
+                    ? (null)
+                    : Module1.init(local1);
+            } catch {
+                if (local1 != null){
+                    Module1.delete(local1);
+                }
+                throw;
+            }
+
+        }
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+        }
+
+        public void Dispose() {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Returns -1 when no native object exists; otherwise passes through the native result.
+        /// </summary>
+        public unsafe int reportStudioExportCancel() {
+            GPAnalytics* localGpAnalytics = this.gpAnalytics;
+            if (localGpAnalytics == null) {
+                return -1;
+            }
+            return Module1.reportStudioExportCancel(localGpAnalytics);
+        }
+
+        public unsafe int reportStudioExportFinish() {
+            GPAnalytics* localGpAnalytics = this.gpAnalytics;
+            if (localGpAnalytics == null) {
+                return -1;
+            }
+            return Module1.reportStudioExportFinish(localGpAnalytics);
+        }
+
+        private unsafe void marshalString(string s, NativeBuffer* os) {
+            // The text is converted to the ANSI code page, not UTF-8, despite the variable name;
+            // characters outside that page may be lost.
+            sbyte* utf8 = (sbyte*)Marshal.StringToHGlobalAnsi(s).ToPointer();
+            Module1.assign(os, utf8);
+            // Freed right after assign, so assign must copy the bytes rather than keep the
+            // pointer.
+            Marshal.FreeHGlobal(new IntPtr(utf8));
+        }
+
+        private int getServerType(string serverAddr) {      // 3: QA, 2: Staging, 1: Prod
+            int type;
+            // "qa" is tested before "staging", and any address matching neither counts as
+            // production.
+            if (serverAddr.Contains("qa")) {
+                type = 3;
+            } else if (serverAddr.Contains("staging")) {
+                type = 2;
+            } else {
+                type = 1;
+            }
+            return type;
+        }
+    }
+
+}
