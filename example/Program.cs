@@ -6,7 +6,7 @@ namespace Example
     /// <summary>
     /// Does a library's caller's part: one short verb per library job, printing what came back.
     /// </summary>
-    public static class Program
+    public static partial class Program
     {
         public static int Main(string[] args)
         {
@@ -15,18 +15,11 @@ namespace Example
             switch (verb)
             {
                 case "log": return Log(rest);
+                // one line a verb; each verb's method lives in its own file beside this one
                 default:
-                    Console.Error.WriteLine("usage: example log <message>");
+                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log");
                     return 2;
             }
-        }
-
-        private static int Log(string[] args)
-        {
-            var logger = new NorsaTec.Logger();
-            logger.Error(string.Join(" ", args), null);
-            Console.WriteLine(logger.GetLogFileFullName(NorsaTec.LoggerOutputType.TextFile));
-            return 0;
         }
     }
 }
