@@ -39,7 +39,7 @@ namespace GarnoLor
                     device.DeviceId = deviceId;
                     device.DrivePath = driveLetter + @":\";
                     device.DriveLetter = driveLetter;
-                    device.UpdateDevice(versionFilePath);
+                    device.UpdateDevice(driveLetter);
                     break;
 
                 default:

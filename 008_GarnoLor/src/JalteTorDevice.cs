@@ -1606,12 +1606,13 @@ namespace GarnoLor
         }
 
         /// <summary>
-        /// Clears a cancel request so the next copy can run; FireFileCopyFailed also calls it.
+        /// Clears a cancel request so the next copy or delete can run; FireFileCopyFailed also calls it.
         /// </summary>
         public void ResetCancelState()
         {
             State = DeviceState.Disconnected;
             _cancelCopy = 0;
+            _cancelDelete = 0;
         }
 
         public abstract void DeleteAllFiles();
@@ -2547,6 +2548,7 @@ namespace GarnoLor
         public virtual void UpdateFileDestinationLocation(string location)
         {
             _importRootPath = location;
+            FileSystemIo.SetDestinationDirectory(location);
             var updatedFiles = new Dictionary<string, SourceMediaFile>();
             foreach (var file in _importDataInfo.Files)
             {
@@ -2575,12 +2577,12 @@ namespace GarnoLor
 
         /// <summary>
         /// Keeps the planned file name, including any " (n)" suffix from GetUniqueFileName, and
-        /// rebuilds the folder from CameraName and the source's creation time.
+        /// rebuilds the folder from CameraFolderName and the source's creation time.
         /// </summary>
         private string SwapPaths(SourceMediaFile source, string oldDestination)
         {
             var justTheFileName = Path.GetFileName(oldDestination);
-            var newDestinationPathForNormalFile = FileSystemIOUtils.GetDirectoryNameForFileWithCameraNameAndDateTime(justTheFileName, CameraName, source.CreationDateTime);
+            var newDestinationPathForNormalFile = FileSystemIOUtils.GetDirectoryNameForFileWithCameraNameAndDateTime(justTheFileName, CameraFolderName, source.CreationDateTime);
             var newFullTargetPathAndFileName = Path.Combine(newDestinationPathForNormalFile, justTheFileName);
             return newFullTargetPathAndFileName;
         }

@@ -19,6 +19,7 @@ namespace GarnoLor
         public override void ClearCachedData()
         {
             ImportDataInfo.Clear();
+            ImportedFiles.Clear();
         }
 
         public override bool UpdateFirmware(string pathToUpdatePackage)
