@@ -4,7 +4,9 @@ namespace DalroBex
     {
         DeviceEventUnknown = 0,
         DeviceEventConnected,
-        DeviceEventDisconnected
+        DeviceEventDisconnected,
+        DeviceArrival = DeviceEventConnected,
+        DeviceDeparture = DeviceEventDisconnected
     };
     /// <summary>
     /// Describes one device connect or disconnect event.

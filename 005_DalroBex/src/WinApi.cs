@@ -1,17 +1,11 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 
 
 namespace DalroBex
 {
-    public enum DeviceEventType
-    {
-        DeviceArrival,
-        DeviceDeparture,
-        DeviceEventUnknown,
-    }
-
     /// <summary>
     /// Values match the PBT codes carried in wParam of a power broadcast, so HandlePowerEvent maps
     /// numbers directly onto these members.
@@ -26,27 +20,6 @@ namespace DalroBex
       ResumeAutomatic = 18,       // Resume from suspend
     }
 
-    /// <summary>
-    /// Numeric values are fixed because they are the credential type codes passed to the platform
-    /// credential functions.
-    /// </summary>
-    public enum CredentialType : uint
-    {
-        None                    = 0,
-        Generic                 = 1,
-        DomainPassword          = 2,
-        DomainCertificate       = 3,
-        DomainVisiblePassword   = 4,
-    }
-
-    // PersistanceType https://msdn.microsoft.com/en-us/library/windows/desktop/aa374788(v=vs.85).aspx
-    public enum PersistanceType : uint
-    {
-        Session             = 1,
-        LocalComputer       = 2,
-        Enterprise          = 3,
-    }
-
     public enum JalteTorFolder
     {
         APP_DATA,
@@ -57,7 +30,8 @@ namespace DalroBex
         PICTURES,
         TEMP,
         TRANSCODES,
-        VIDEOS
+        VIDEOS,
+        Root
     }
 
     public enum SourceMediaType
@@ -71,7 +45,9 @@ namespace DalroBex
         GPThumb,
         NonGPVideo,
         NonGPImage,
-        Unknown
+        Unknown,
+        PhotoBurst = GPBurst,
+        TimeLapse = GPTimelapse
     }
 
     #region CopyProgress
@@ -81,7 +57,9 @@ namespace DalroBex
     public enum CopyProgressCallbackReason : uint
     {
         CALLBACK_CHUNK_FINISHED = 0x00000000,     // Another part of the file has been copied.
-        CALLBACK_STREAM_SWITCH = 0x00000001       // A new stream has been created and is about to be copied.
+        CALLBACK_STREAM_SWITCH = 0x00000001,      // A new stream has been created and is about to be copied.
+        ChunkFinished = CALLBACK_CHUNK_FINISHED,
+        StreamSwitch = CALLBACK_STREAM_SWITCH
     };
 
     /// <summary>
@@ -94,6 +72,8 @@ namespace DalroBex
         PROGRESS_CANCEL = 1,
         PROGRESS_STOP = 2,
         PROGRESS_QUIET = 3,
+        Continue = PROGRESS_CONTINUE,
+        Cancel = PROGRESS_CANCEL,
     }
 
     /// <summary>
@@ -102,6 +82,7 @@ namespace DalroBex
     [Flags]
     public enum CopyFileFlags : uint
     {
+        None = 0,
         COPY_FILE_FAIL_IF_EXISTS = 0x00000001,
         COPY_FILE_RESTARTABLE = 0x00000002,
         COPY_FILE_OPEN_SOURCE_FOR_WRITE = 0x00000004,
@@ -114,6 +95,127 @@ namespace DalroBex
     // ReSharper disable InconsistentNaming, UnusedField.Compiler, NotAccessedField.Local
     // ReSharper disable FieldCanBeMadeReadOnly.Local, BuiltInTypeReferenceStyle, ConvertPropertyToExpressionBody
     public delegate IntPtr WindowProcedureHandler(IntPtr hwnd, uint uMsg, IntPtr wparam, IntPtr lparam);
+
+    /// <summary>
+    /// The user32 and shell32 calls, structures and message numbers the device listener's message
+    /// window uses.
+    /// </summary>
+    public class WinApi
+    {
+        public static class wmReg
+        {
+            public const uint PowerBroadcast = 0x0218;       // WM_POWERBROADCAST
+            public const uint DeviceChangeMessage = 0x0219;  // WM_DEVICECHANGE
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        public struct MSG
+        {
+            public IntPtr hwnd;
+            public uint message;
+            public IntPtr wParam;
+            public IntPtr lParam;
+            public uint time;
+            public int ptX;
+            public int ptY;
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        public struct WindowClass
+        {
+            public uint style;
+            public WindowProcedureHandler lpfnWndProc;
+            public int cbClsExtra;
+            public int cbWndExtra;
+            public IntPtr hInstance;
+            public IntPtr hIcon;
+            public IntPtr hCursor;
+            public IntPtr hbrBackground;
+            [MarshalAs(UnmanagedType.LPWStr)] public string lpszMenuName;
+            [MarshalAs(UnmanagedType.LPWStr)] public string lpszClassName;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        public struct DEV_BROADCAST_HDR
+        {
+            public int dbch_size;
+            public int dbch_devicetype;
+            public int dbch_reserved;
+        }
+
+        // dbcc_name is a variable-length UTF-16 name; 255 characters of it are read.
+        [StructLayout(LayoutKind.Sequential)]
+        public struct DEV_BROADCAST_DEVICEINTERFACE
+        {
+            public int dbcc_size;
+            public int dbcc_devicetype;
+            public int dbcc_reserved;
+            public Guid dbcc_classguid;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 510)]
+            public byte[] dbcc_name;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        public struct StSHChangeNotifyEntry
+        {
+            public IntPtr pIdl;
+            [MarshalAs(UnmanagedType.Bool)] public bool fRecursive;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        public struct StShNotifyData
+        {
+            public IntPtr dwItem1;
+            public IntPtr dwItem2;
+        }
+
+        public enum SHCNF : uint
+        {
+            SHCNF_TYPE = 0x00FF,
+        }
+
+        [Flags]
+        public enum SHCNE : uint
+        {
+            SHCNE_MEDIAINSERTED = 0x00000020,
+            SHCNE_MEDIAREMOVED = 0x00000040,
+            SHCNE_DRIVEREMOVED = 0x00000080,
+            SHCNE_DRIVEADD = 0x00000100,
+        }
+
+        [DllImport("user32.dll", EntryPoint = "GetMessageW", SetLastError = true)]
+        public static extern IntPtr GetMessage(out MSG lpMsg, IntPtr hWnd, uint wMsgFilterMin, uint wMsgFilterMax);
+
+        [DllImport("user32.dll")]
+        public static extern bool TranslateMessage(ref MSG lpMsg);
+
+        [DllImport("user32.dll", EntryPoint = "DispatchMessageW")]
+        public static extern IntPtr DispatchMessage(ref MSG lpMsg);
+
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern bool DestroyWindow(IntPtr hWnd);
+
+        [DllImport("user32.dll", EntryPoint = "RegisterClassW", CharSet = CharSet.Unicode, SetLastError = true)]
+        public static extern short RegisterClass(ref WindowClass lpWndClass);
+
+        [DllImport("user32.dll", EntryPoint = "CreateWindowExW", CharSet = CharSet.Unicode, SetLastError = true)]
+        public static extern IntPtr CreateWindowEx(int dwExStyle, string lpClassName, string lpWindowName, int dwStyle,
+                                                   int x, int y, int nWidth, int nHeight,
+                                                   IntPtr hWndParent, IntPtr hMenu, IntPtr hInstance, IntPtr lpParam);
+
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern IntPtr RegisterDeviceNotificationW(IntPtr hRecipient, IntPtr notificationFilter, int flags);
+
+        [DllImport("user32.dll")]
+        public static extern IntPtr DefWindowProcW(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("shell32.dll", SetLastError = true)]
+        public static extern uint SHChangeNotifyRegister(IntPtr hWnd, SHCNF fSources, SHCNE fEvents, uint wMsg, int cEntries, ref StSHChangeNotifyEntry pFsne);
+
+        // The path is written into the string's own buffer, which must hold 260 characters.
+        [DllImport("shell32.dll", EntryPoint = "SHGetPathFromIDListW", CharSet = CharSet.Unicode)]
+        public static extern bool SHGetPathFromIDList(IntPtr pidl, string pszPath);
+    }
 
     // ReSharper restore InconsistentNaming, UnusedField.Compiler, NotAccessedField.Local
     // ReSharper restore FieldCanBeMadeReadOnly.Local, BuiltInTypeReferenceStyle
