@@ -1114,11 +1114,11 @@ namespace GarnoLor
         /// </summary>
         public void FireDeleteCanceled(JalteTorDevice device)
         {
-            if (deleteCanceled == null)
+            if (deleteCanceled != null)
             {
-                return;
+                deleteCanceled(device);
             }
-            deleteCanceled(device);
+            FireFileDeleteCanceled(device);
         }
 
         private StringBuilderHandler fileDeleteCanceled;
