@@ -6,6 +6,7 @@
 #include <sys/stat.h>
 #include <time.h>
 #include "devworld.h"
+#include "win32.h"
 
 #define USB_INTERFACE_GUID "{A5DCBF10-6530-11D2-901F-00C04FB951ED}"
 
@@ -120,4 +121,23 @@ int devworld_next_event(long *pos, char *buf, size_t size, int timeout_ms)
         if (timeout_ms >= 0 && waited >= timeout_ms) return 0;
         nanosleep(&step, NULL);
     }
+}
+
+void *devworld_broadcast_interface(const char *name, size_t *size)
+{
+    char path[2300];
+    if (!devworld_interface_path(name, path, sizeof path)) return NULL;
+    WCHAR *w = utf8_to_w16(path);
+    size_t header = 3 * sizeof(DWORD) + 16, namesize = (w16len(w) + 1) * sizeof(WCHAR);
+    /* dbcc_size, dbcc_devicetype (DBT_DEVTYP_DEVICEINTERFACE), dbcc_reserved, dbcc_classguid, dbcc_name */
+    uint8_t *b = calloc(1, header + namesize + 4096);
+    static const uint8_t usb_guid[16] = { 0x10, 0xBF, 0xDC, 0xA5, 0x30, 0x65, 0xD2, 0x11,
+                                          0x90, 0x1F, 0x00, 0xC0, 0x4F, 0xB9, 0x51, 0xED };
+    DWORD head[3] = { (DWORD)(header + namesize), 5, 0 };
+    memcpy(b, head, sizeof head);
+    memcpy(b + 12, usb_guid, 16);
+    memcpy(b + header, w, namesize);
+    free(w);
+    *size = header + namesize;
+    return b;
 }

@@ -17,4 +17,13 @@ long devworld_feed_end(void);
 /* Waits up to timeout_ms (-1: for ever) for the next whole event line after *pos; copies it without its
  * newline into buf, moves *pos past it and returns 1; returns 0 on timeout. */
 int devworld_next_event(long *pos, char *buf, size_t size, int timeout_ms);
+
+/* A DEV_BROADCAST_DEVICEINTERFACE_W for the device (size in *size, the buffer zero-padded well past it;
+ * free it), as Windows passes with DBT_DEVICEARRIVAL / DBT_DEVICEREMOVECOMPLETE; NULL when the device is
+ * unknown (see devworld_interface_path). */
+void *devworld_broadcast_interface(const char *name, size_t *size);
+
+/* RegisterDeviceNotificationW (window.c) keeps the registrations for window and service handles alike:
+ * 1 when recipient holds a live registration that device-interface events (USB) reach. */
+int devnotify_registered(void *recipient);
 #endif
