@@ -260,7 +260,7 @@ namespace LorveVio {
         }
 
         public void CopyAllFilesToDesktopCancel() {
-            this.SetFilesInfoCancel(true);
+            this.SetCopySingleFileCancel(true);
         }
 
         public void CopySingleFileCancel() {
@@ -307,7 +307,7 @@ namespace LorveVio {
             }
         }
 
-        public int GetUniqueFileName(System.IO.FileInfo target, string sName) {
+        public int GetUniqueFileName(System.IO.FileInfo target, ref string sName) {
             object[] h;
             int n;
             // The base name is the part before the first dot, so "a.b.mp4" yields "a" while
@@ -324,6 +324,7 @@ namespace LorveVio {
                 n = n + 1;
             } while (System.IO.File.Exists(t));
 
+            sName = t;
             return 0;
         }
 
