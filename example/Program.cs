@@ -16,9 +16,10 @@ namespace Example
             {
                 case "log": return Log(rest);
                 case "media": return Media(rest);
+                case "vault": return Vault(rest);
                 // one line a verb; each verb's method lives in its own file beside this one
                 default:
-                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media");
+                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault");
                     return 2;
             }
         }
