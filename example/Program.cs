@@ -17,9 +17,11 @@ namespace Example
                 case "log": return Log(rest);
                 case "media": return Media(rest);
                 case "vault": return Vault(rest);
+                case "import": return Import(rest);
+                case "delete": return Delete(rest);
                 // one line a verb; each verb's method lives in its own file beside this one
                 default:
-                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault");
+                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault, import, delete");
                     return 2;
             }
         }
