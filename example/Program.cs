@@ -17,9 +17,10 @@ namespace Example
                 case "log": return Log(rest);
                 case "media": return Media(rest);
                 case "vault": return Vault(rest);
+                case "listen": return Listen(rest);
                 // one line a verb; each verb's method lives in its own file beside this one
                 default:
-                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault");
+                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault, listen");
                     return 2;
             }
         }
