@@ -193,12 +193,13 @@ namespace LorveVio {
                 } while (p.MoveNext());
             }
 
-            // The filtered list is built locally and the result is always 0 once a device is
+            // The filtered names go to the caller's list; the result is always 0 once a device is
             // present.
+            __unnamed001.AddRange(n);
             return 0;
         }
 
-        public int GetNumberOfMediaFiles(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, uint uiNFiles) {
+        public int GetNumberOfMediaFiles(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref uint uiNFiles) {
             string h;
             System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.KeyCollection.Enumerator n = fileInfoDictionary.Keys.GetEnumerator();
             if (n.MoveNext()) {
@@ -209,24 +210,26 @@ namespace LorveVio {
                     if (!h.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
                         continue;
                     }
+                    uiNFiles = uiNFiles + 1;
                 } while (n.MoveNext());
             }
 
             return 0;
         }
 
-        public int GetNumberOfVideos(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, uint uiNFiles) {
+        public int GetNumberOfVideos(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref uint uiNFiles) {
             System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.KeyCollection.Enumerator h = fileInfoDictionary.Keys.GetEnumerator();
             if (h.MoveNext()) {
                 do {
-                    h.Current.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase);
+                    if (h.Current.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase))
+                        uiNFiles = uiNFiles + 1;
                 } while (h.MoveNext());
             }
 
             return 0;
         }
 
-        public int GetNumberOfStillImages(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, uint uiNFiles) {
+        public int GetNumberOfStillImages(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref uint uiNFiles) {
             string h;
             System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.KeyCollection.Enumerator n = fileInfoDictionary.Keys.GetEnumerator();
             if (n.MoveNext()) {
@@ -236,13 +239,14 @@ namespace LorveVio {
                     if (!h.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
                         continue;
                     }
+                    uiNFiles = uiNFiles + 1;
                 } while (n.MoveNext());
             }
 
             return 0;
         }
 
-        public int GetTotalMediaSizeInGigabytes(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, float fSize) {
+        public int GetTotalMediaSizeInGigabytes(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref float fSize) {
             string h;
             System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.ValueCollection.Enumerator n = fileInfoDictionary.Values.GetEnumerator();
             if (n.MoveNext()) {
@@ -253,6 +257,7 @@ namespace LorveVio {
                     if (!h.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
                         continue;
                     }
+                    fSize = fSize + n.Current.SizeBytes / 1073741824f;
                 } while (n.MoveNext());
             }
 

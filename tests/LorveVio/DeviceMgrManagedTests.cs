@@ -135,6 +135,26 @@ namespace Tests.LorveVio
         }
 
         [Fact]
+        public void CountsTheListedMediaByKind()
+        {
+            Media(@"DCIM/100GOPRO/GOPR0001.MP4", 10, DateTime.Now);
+            Media(@"DCIM/100GOPRO/GOPR0002.JPG", 20, DateTime.Now);
+            Media(@"DCIM/100GOPRO/GOPR0002.THM", 30, DateTime.Now);
+            var files = Listed();
+            uint media = 0, videos = 0, stills = 0;
+            float size = 0;
+            var names = new List<string>();
+            _mgr.GetNumberOfMediaFiles(files, ref media);
+            _mgr.GetNumberOfVideos(files, ref videos);
+            _mgr.GetNumberOfStillImages(files, ref stills);
+            _mgr.GetTotalMediaSizeInGigabytes(files, ref size);
+            _mgr.GetObjectNames(files, names);
+            Assert.Equal(new uint[] { 2, 1, 1 }, new[] { media, videos, stills });
+            Assert.Equal(30 / 1073741824f, size);
+            Assert.Equal(new[] { "GOPR0001.MP4", "GOPR0002.JPG" }, names.OrderBy(n => n));
+        }
+
+        [Fact]
         public void CancelingAListingStopsIt()
         {
             for (int i = 0; i < 1500; i++)
