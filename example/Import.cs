@@ -32,12 +32,13 @@ namespace Example
             return result == "done" ? 0 : 1;
         }
 
-        // The card folder stands for the drive root; its MISC/version.txt, when there, names the camera.
+        // Linux has no drive letters: the card folder stands for the drive, and becomes the device's DrivePath in
+        // place of the factory's "<letter>:\". Its MISC/version.txt, when there, names the camera.
         private static JalteTorDevice OpenCard(string folder)
         {
-            string root = Path.GetFullPath(folder).TrimEnd('/') + "/";
-            JalteTorDevice device = DeviceFactory.CreateDevice(DeviceType.MscCamera, "MSC", root, Path.Combine(root, "MISC", "version.txt"));
-            device.DrivePath = root;
+            string card = Path.GetFullPath(folder).TrimEnd('/');
+            JalteTorDevice device = DeviceFactory.CreateDevice(DeviceType.MscCamera, "MSC", card, Path.Combine(card, "MISC", "version.txt"));
+            device.DrivePath = card + "/";
             Console.WriteLine("camera {0} {1} firmware {2}", device.CameraName, device.CameraCode, device.FirmwareVersion);
             return device;
         }
