@@ -14,7 +14,7 @@ namespace Tests.GarnoLor
     {
         static readonly DateTime Shot = new DateTime(2026, 3, 1, 10, 0, 0);
 
-        // Two stills and a video, a burst of 3 and a time lapse of 4 sequence pictures, and a thumbnail.
+        // A still, a video with its thumbnail, a burst of 3 and a time lapse of 4 sequence pictures.
         static void Fill(Card card, int videoSize = 300)
         {
             card.Add("GOPR0001.jpg", 100, Shot);
