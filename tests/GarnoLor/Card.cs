@@ -7,6 +7,15 @@ using Xunit;
 namespace Tests.GarnoLor
 {
     /// <summary>
+    /// The device tests change process-wide state that other parts' tests use too (DEVICE_WORLD, the shared
+    /// destination root of DalroBex's folder helper, log4net's configuration), so they run alone.
+    /// </summary>
+    [CollectionDefinition("GarnoLor devices", DisableParallelization = true)]
+    public class GarnoLorDevices
+    {
+    }
+
+    /// <summary>
     /// A memory card or camera storage as a folder (DESIGN.md, Hosts). The folder is named as a drive root, "e:", so
     /// that the code's "&lt;letter&gt;:\" joins reach it: the drive letter handed to DeviceFactory is its path less the
     /// colon. Beside it, "dest" is a lower-case import destination (the import plan keys are lower-cased).

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.GarnoLor
 {
-    [Collection("log4net")]
+    [Collection("GarnoLor devices")]
     public class DeleteTests
     {
         static readonly DateTime Shot = new DateTime(2026, 3, 1, 10, 0, 0);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.GarnoLor
 {
-    [Collection("log4net")]
+    [Collection("GarnoLor devices")]
     public class IdentityTests
     {
         [Fact]

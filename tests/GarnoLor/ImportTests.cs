@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.GarnoLor
 {
-    [Collection("destination root")]
+    [Collection("GarnoLor devices")]
     public class ImportTests
     {
         static readonly DateTime Shot = new DateTime(2026, 3, 1, 10, 0, 0);

@@ -68,7 +68,7 @@ namespace Tests.GarnoLor
         }
     }
 
-    [Collection("destination root")]
+    [Collection("GarnoLor devices")]
     public class MtpCameraTests
     {
         static readonly DateTime Shot = new DateTime(2026, 3, 1, 10, 0, 0);
