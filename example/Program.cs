@@ -15,9 +15,10 @@ namespace Example
             switch (verb)
             {
                 case "log": return Log(rest);
+                case "preview": return Preview(rest);
                 // one line a verb; each verb's method lives in its own file beside this one
                 default:
-                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log");
+                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, preview");
                     return 2;
             }
         }
