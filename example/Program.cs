@@ -16,9 +16,11 @@ namespace Example
             {
                 case "log": return Log(rest);
                 case "preview": return Preview(rest);
+                case "accessories": return Accessories(rest);
+                case "accessory-update": return AccessoryUpdate(rest);
                 // one line a verb; each verb's method lives in its own file beside this one
                 default:
-                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, preview");
+                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, preview, accessories, accessory-update");
                     return 2;
             }
         }

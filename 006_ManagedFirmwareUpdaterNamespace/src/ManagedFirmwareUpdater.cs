@@ -110,13 +110,11 @@ namespace ManagedFirmwareUpdaterNamespace
             managedbp = null;
             if (bplist != null) {
                 managedbp = new ManagedBacPac();
-                // Reads the native record by fixed byte offsets: name pointer at 0, id at 4,
-                // serial at 8, packed version at 12, remote id at 16, remote flag at 20, and next
-                // at 32. These offsets assume 4-byte pointers, so they match a 32-bit process
-                // only.
-                managedbp.name = new string(*((sbyte**)((byte*)bplist)));
-                managedbp.id = new string(*((sbyte**)((byte*)bplist + 4)));
-                managedbp.serial = new string(*((sbyte**)((byte*)bplist + 8)));
+                // Reads the native record through its fields, so the layout fits the process's
+                // pointer size.
+                managedbp.name = new string(bplist->name);
+                managedbp.id = new string(bplist->id);
+                managedbp.serial = new string(bplist->serial);
                 // Only the first 14 characters are kept, prefixed with "W", so a 20-character raw
                 // serial becomes a 15-character string. Any shorter serial is reported as
                 // "UNAVAILABLE" rather than padded.
@@ -128,13 +126,13 @@ namespace ManagedFirmwareUpdaterNamespace
                 // Firmware version is packed into the low byte: bits 6-7 major, bits 3-5 minor,
                 // bits 0-2 subminor. For example, 0x5A (0b01011010) gives 1.3.2, and the major can
                 // only be 0 to 3.
-                managedbp.version_major = *((int*)((byte*)bplist + 12)) >> 6 & 3;
-                managedbp.version_minor = *((int*)((byte*)bplist + 12)) >> 3 & 7;
-                managedbp.version_subminor = *((int*)((byte*)bplist + 12)) & 7;
-                managedbp.remote_id = new string(*((sbyte**)((byte*)bplist + 16)));
+                managedbp.version_major = bplist->version >> 6 & 3;
+                managedbp.version_minor = bplist->version >> 3 & 7;
+                managedbp.version_subminor = bplist->version & 7;
+                managedbp.remote_id = new string(bplist->remote_id);
                 // Only the exact value 1 counts as connected. When connected, the remote version
                 // is queried live using this module's id.
-                managedbp.remote_connected = *((int*)((byte*)bplist + 20)) == 1;
+                managedbp.remote_connected = bplist->remote_connected == 1;
                 if (managedbp.remote_connected) {
                     // Uses the same bit packing as the module version above.
                     int remoteversion = this.GetRemoteVersion(managedbp);
@@ -148,7 +146,7 @@ namespace ManagedFirmwareUpdaterNamespace
                 }
                 // Recurses once per module in the native list, so the managed chain has the same
                 // order and length. A null native pointer ends both chains.
-                ManagedBacPac nextbp = this.BPListToManaged(*((bp_list_t**)((byte*)bplist + 32)));
+                ManagedBacPac nextbp = this.BPListToManaged(bplist->next);
                 managedbp.next = nextbp;
             }
             local = managedbp;
@@ -176,9 +174,7 @@ namespace ManagedFirmwareUpdaterNamespace
             bp_list_t* cbacpac;
 
             if (this.fwup != null) {
-                // 0x24 (36) bytes covers the 32-byte offset of the next pointer plus that pointer
-                // itself, under the 32-bit layout read above.
-                cbacpac = (bp_list_t*)Marshal.AllocHGlobal(0x24).ToPointer();
+                cbacpac = (bp_list_t*)Marshal.AllocHGlobal(sizeof(bp_list_t)).ToPointer();
                 ManagedBacPacToBacPacList(mbp, cbacpac);
                 byte* firmwareuri;
                 IntPtr ptrFirmwareUri = Marshal.StringToHGlobalAnsi(firmwareURI);
@@ -200,7 +196,7 @@ namespace ManagedFirmwareUpdaterNamespace
             bp_list_t* cbacpac;
 
             if (this.fwup != null) {
-                cbacpac = (bp_list_t*)Marshal.AllocHGlobal(0x24).ToPointer();
+                cbacpac = (bp_list_t*)Marshal.AllocHGlobal(sizeof(bp_list_t)).ToPointer();
                 ManagedBacPacToBacPacList(mbp, cbacpac);
                 byte* firmwareuri, bitmapsuri;
                 IntPtr ptrFirmwareUri = Marshal.StringToHGlobalAnsi(firmwareURI);
@@ -223,7 +219,7 @@ namespace ManagedFirmwareUpdaterNamespace
             bp_list_t* cbacpac;
 
             if (this.fwup != null) {
-                cbacpac = (bp_list_t*)Marshal.AllocHGlobal(0x24).ToPointer();
+                cbacpac = (bp_list_t*)Marshal.AllocHGlobal(sizeof(bp_list_t)).ToPointer();
                 ManagedBacPacToBacPacList(mbp, cbacpac);
                 byte* wifissid, wifipwd;
                 IntPtr ptrWifiSsid = Marshal.StringToHGlobalAnsi(bpssid);
