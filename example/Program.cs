@@ -18,9 +18,10 @@ namespace Example
                 case "preview": return Preview(rest);
                 case "accessories": return Accessories(rest);
                 case "accessory-update": return AccessoryUpdate(rest);
+                case "analytics": return Analytics(rest);
                 // one line a verb; each verb's method lives in its own file beside this one
                 default:
-                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, preview, accessories, accessory-update");
+                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, preview, accessories, accessory-update, analytics");
                     return 2;
             }
         }

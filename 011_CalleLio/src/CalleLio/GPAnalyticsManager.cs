@@ -25,7 +25,11 @@ namespace CalleLio {
 
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+            if (gpAnalytics != null) {
+                Module1.delete(gpAnalytics);
+                gpAnalytics = null;
+            }
         }
 
         public void Dispose() {
