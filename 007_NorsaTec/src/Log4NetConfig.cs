@@ -588,10 +588,10 @@ namespace NorsaTec
                     // Setting this to null drops conversionPattern from the output, because the
                     // serialized layout does not use a pattern.
                     this.conversionPattern = null;
-                    this.decorator = new Decorator("'log4net.Layout.Decorators.StandardTypesDecorator, log4net.Ext.Json'");
+                    this.decorator = new Decorator("log4net.Layout.Decorators.StandardTypesDecorator, log4net.Ext.Json");
                     this.def = string.Empty;
-                    this.remove = new ElementString("'message'");
-                    this.member = new ElementString("'message:messageobject'");
+                    this.remove = new ElementString("message");
+                    this.member = new ElementString("message:messageobject");
                     break;
                 default:
                     break;

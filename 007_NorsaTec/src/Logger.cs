@@ -29,7 +29,7 @@ namespace NorsaTec
         /// </summary>
         public static string DefaultOutputFileNameDateFormat = "%date{yyyy-MM-dd}";
 
-        private object _locker = new object();
+        private static object _locker = new object();
 
         /// <summary>
         /// Each access walks the call stack to find the caller, so every log call pays the cost of
