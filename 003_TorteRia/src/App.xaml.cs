@@ -111,6 +111,7 @@ namespace TorteRia
         private void Application_Exit(object sender, ExitEventArgs e)
         {
             AppController.TrayController.ApplicationExit();
+            SingleInstance<App>.Cleanup();
             // Exits the process outright after tray teardown so leftover foreground threads cannot
             // keep it alive.
             Environment.Exit(0);

@@ -1,6 +1,6 @@
 /*
- * Holds the app-wide controllers and the single About window as static fields. Build sets the log
- * file prefix, then creates them. App is not assigned here, yet the About view model and
+ * Holds the app-wide controllers and the single About window as static fields. Build creates
+ * them. App is not assigned here, yet the About view model and
  * TrayController read its dispatcher and resources.
  */
 using TorteRia.Views.Windows;
@@ -21,8 +21,6 @@ namespace TorteRia.Controllers
 
 		public static void Build()
 		{
-			Logger.DefaultOutputFileNamePrefix = "jaltetor-app-importer";
-
 			TrayController = new TrayController();
 			
 			RalneRioSyncController = new RalneRioSyncController();

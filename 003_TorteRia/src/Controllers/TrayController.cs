@@ -32,7 +32,7 @@ namespace TorteRia.Controllers
 
 		private void InitTaskbarIcon()
 		{
-			_taskbarIcon = (TaskbarIcon)AppController.App.FindResource("TaskbarIcon");
+			_taskbarIcon = (TaskbarIcon)AppController.App.TryFindResource("TaskbarIcon");
 
 			if(_taskbarIcon == null)
 			{
