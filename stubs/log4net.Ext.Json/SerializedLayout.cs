@@ -13,8 +13,8 @@ namespace log4net.Layout
 {
     public class SerializedLayout : LayoutSkeleton
     {
-        /// <summary>The members that &lt;default/&gt; adds, each "name" or "name:source".</summary>
-        public static readonly string[] DefaultMembers = { "date", "level", "logger", "thread", "message", "exception" };
+        /// <summary>The members that &lt;default/&gt; adds, each named after its source.</summary>
+        private static readonly string[] DefaultMembers = { "date", "level", "logger", "thread", "message", "exception" };
 
         private readonly List<string> _members = new List<string>();
         private readonly List<IDecorator> _decorators = new List<IDecorator>();
@@ -25,8 +25,7 @@ namespace log4net.Layout
             IgnoresException = false;
         }
 
-        public override string ContentType { get { return "application/json"; } }
-
+        // log4net's XML configurator calls these for the layout's <decorator>, <default/>, <remove> and <member>.
         public void AddDecorator(IDecorator decorator) { _decorators.Add(decorator); }
 
         public void AddDefault(string ignored) { _members.AddRange(DefaultMembers); }
