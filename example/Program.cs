@@ -15,13 +15,16 @@ namespace Example
             switch (verb)
             {
                 case "log": return Log(rest);
+                case "media": return Media(rest);
+                case "vault": return Vault(rest);
+                case "listen": return Listen(rest);
                 case "preview": return Preview(rest);
                 case "accessories": return Accessories(rest);
                 case "accessory-update": return AccessoryUpdate(rest);
                 case "analytics": return Analytics(rest);
                 // one line a verb; each verb's method lives in its own file beside this one
                 default:
-                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, preview, accessories, accessory-update, analytics");
+                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault, listen, preview, accessories, accessory-update, analytics");
                     return 2;
             }
         }
