@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.DalroBex
 {
-    [Collection("device world")]
+    [Collection("DEVICE_WORLD")]
     public class WmiListenerTests : IDisposable
     {
         const string CameraId = @"USB\VID_2672&PID_0059\C3461324567890";
