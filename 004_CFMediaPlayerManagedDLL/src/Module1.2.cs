@@ -1,4 +1,5 @@
 using System;
+using std;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Runtime.Versioning;

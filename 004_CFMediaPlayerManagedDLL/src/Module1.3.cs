@@ -770,7 +770,7 @@ internal unsafe partial class Module1
 
         sampleTable = (uint)*(int*)((byte*)vmia64 + 124);
         if (sampleTable != 0)
-            result = fqc(sampleTable + 24u, data_format);
+            result = fqc((SampleDescriptionAtom*)(sampleTable + 24u), data_format);
         else
             result = QuickTimeAtom.Error.UnsupportedAtom;
         return result;

@@ -7,6 +7,7 @@ using System.Runtime.Versioning;
 using System.Security;
 using System.Security.Permissions;
 using RalneRioQuickTime64Atom;
+using std;
 
 internal partial class Module1
 {
@@ -515,7 +516,7 @@ internal partial class Module1
 						// must not be read.
 						if (destBegin != 0)
 						{
-							delete(destBegin);
+							delete((void*)destBegin);
 						}
 						uint count = (uint)(*(int*)((IntPtr)_Right + 16) - *(int*)((IntPtr)_Right + 12) >> 4);
 						// The end pointer is only updated if gfq reports that space for count
@@ -585,7 +586,7 @@ internal partial class Module1
 						// Storage is released before ggc reserves room for the full source count.
 						if (destBegin != 0)
 						{
-							delete(destBegin);
+							delete((void*)destBegin);
 						}
 						uint count = (uint)(*(int*)((IntPtr)_Right + 16) - *(int*)((IntPtr)_Right + 12) >> 2);
 						if (Module1.ggc(a, count))
@@ -712,7 +713,7 @@ internal partial class Module1
 					{
 						if (destBegin != 0)
 						{
-							delete(destBegin);
+							delete((void*)destBegin);
 						}
 						uint count = (uint)((*(int*)((IntPtr)_Right + 16) - *(int*)((IntPtr)_Right + 12)) / 12);
 						// The end pointer is set only when ReserveTimeToSampleEntries succeeds.

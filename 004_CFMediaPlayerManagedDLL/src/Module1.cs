@@ -1,3 +1,4 @@
+using std;
 internal partial class Module1 {
     [System.Runtime.CompilerServices.SpecialName]
     internal static unsafe std._Container_base_aux* AssignContainerBase(std._Container_base_aux* a, std._Container_base_aux* b) {
