@@ -14,7 +14,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 internal unsafe partial class Module1
 {
-    private const int KindPlayer = 1, KindImage = 2, KindStoryboard = 3, KindEntryVisual = 4, KindEntryAudible = 5,
+    internal const int KindPlayer = 1, KindImage = 2, KindStoryboard = 3, KindEntryVisual = 4, KindEntryAudible = 5,
         KindTransition = 6, KindStringAttribute = 7, KindStoryboardControl = 8, KindExporter = 9, KindWriter = 10,
         KindWriterStub = 11, KindAudiblizer = 12, KindUserData = 13, KindSerialization = 14, KindClipboard = 15;
 
@@ -49,7 +49,7 @@ internal unsafe partial class Module1
     }
 
     private const int ExporterExportAudioOffset = 1146;
-    private const int EntryVisualSize = 528, StoryboardControlSize = 1860, StoryboardControlStateOffset = 128;
+    private const int StoryboardControlStateOffset = 128;
 
     private static int KindOf(void* o) { return *(int*)o; }
 
@@ -554,4 +554,76 @@ internal unsafe partial class Module1
     internal static GlobalCallerCallTypeExplicitObject_int32_tptr_ProcedureDelegate* CopyExplicitObjectInt32PtrDelegate(GlobalCallerCallTypeExplicitObject_int32_tptr_ProcedureDelegate* d, GlobalCallerCallTypeExplicitObject_int32_tptr_ProcedureDelegate* s) { return CopyWrapper(d, s, 28); }
     internal static GlobalCallerCallTypeExplicitObject_uint32_t_ProcedureDelegate* CopyExplicitObjectUInt32Delegate(GlobalCallerCallTypeExplicitObject_uint32_t_ProcedureDelegate* d, GlobalCallerCallTypeExplicitObject_uint32_t_ProcedureDelegate* s) { return CopyWrapper(d, s, 28); }
     internal static GlobalCallerCallTypeExplicitObject_EncodeAndWrite_ProcedureDelegate* CopyEncodeAndWriteDelegate(GlobalCallerCallTypeExplicitObject_EncodeAndWrite_ProcedureDelegate* d, GlobalCallerCallTypeExplicitObject_EncodeAndWrite_ProcedureDelegate* s) { return CopyWrapper(d, s, 96); }
+}
+
+internal unsafe partial class Module1
+{
+    internal const int EntryVisualBlockSize = 528, EntryAudibleBlockSize = 256, StoryboardControlBlockSize = 1860;
+
+    internal static void* NewObject(int size, int kind) { return Construct<byte>(AllocateMemory((uint)size), size, kind); }
+
+    internal static void* NewEntry(int size, bool visual, uint frames, uint rate, uint scale, uint streams, uint sampleRate, uint duration) {
+        EntryState* e = Construct<EntryState>(AllocateMemory((uint)size), size, visual ? KindEntryVisual : KindEntryAudible);
+        e->Opacity = 1.0; e->ScaleH = 1.0; e->ScaleV = 1.0;
+        e->Frames = frames; e->Rate = rate; e->Scale = scale; e->Streams = streams; e->SampleRate = sampleRate; e->Duration = duration;
+        return e;
+    }
+
+    internal static void* NewTransition(double seconds) {
+        byte* t = (byte*)NewObject(16, KindTransition);
+        *(double*)(t + 8) = seconds;
+        return t;
+    }
+
+    internal static CFMediaPlayerStringAttribute* NewStringAttribute(float pixelHeight) {
+        StringAttributeState* a = (StringAttributeState*)NewObject(sizeof(StringAttributeState), KindStringAttribute);
+        a->Height = pixelHeight; a->Baseline = pixelHeight;
+        return (CFMediaPlayerStringAttribute*)a;
+    }
+
+    // The .NET stub writer keeps the target its relays are invoked on (the managed wrapper's GCHandle) at +8.
+    internal static void SetFileWriterStubTarget(CFMediaPlayerExporterEncoderFileWriterDotNetStub* stub, void* target) { *(void**)((byte*)stub + 8) = target; }
+
+    internal static int RunFileWriterStub(CFMediaPlayerExporterEncoderFileWriter* writer, uint frames, uint width, uint height, uint sampleRate, uint audioFrames, bool cancelAfterFirst) {
+        if (writer == null || KindOf(writer) != KindWriterStub) return -1;
+        void* target = *(void**)((byte*)writer + 8);
+        if (width == 0 || height == 0) {
+            InvokeFileWriterErrorOut(target, (uint)BadArgument);
+            return 0;
+        }
+        int colorSpace = 0, bitDepth = 0, audioBitDepth = 0, audioEndian = 0;
+        uint tracks = 0, channels = 0;
+        bool audio = false;
+        InvokeGetColorSpace(target, &colorSpace);
+        InvokeGetBitDepth(target, &bitDepth);
+        InvokeFileWriterSupportsAudio(target, &audio);
+        if (audio) {
+            InvokeGetAudioBitDepth(target, &audioBitDepth);
+            InvokeGetAudioNumTracks(target, &tracks);
+            InvokeGetAudioNumChannels(target, &channels);
+            InvokeGetAudioEndian(target, &audioEndian);
+        }
+        ulong pixelBytes = (ulong)width * height * 4;
+        long audioBytes = audio ? (long)audioFrames * channels * 4 : 0;
+        byte* pixels = (byte*)AllocateMemory((uint)pixelBytes);
+        byte* samples = audioBytes > 0 ? (byte*)AllocateMemory((uint)audioBytes) : null;
+        for (ulong i = 0; i < pixelBytes; i++) pixels[i] = 0;
+        for (long i = 0; i < audioBytes; i++) samples[i] = 0;
+        InvokeFileWriterStart(target);
+        int written = 0;
+        try {
+            for (uint f = 0; f < frames; f++) {
+                InvokeEncodeAndWrite(target, pixels, width, height, colorSpace, bitDepth, 4, pixelBytes, samples, audio ? audioFrames : 0, channels, sampleRate, audioBitDepth, audioEndian, audioBytes);
+                written++;
+                if (cancelAfterFirst) break;
+            }
+        }
+        finally {
+            delete(pixels);
+            if (samples != null) delete(samples);
+        }
+        if (cancelAfterFirst) InvokeFileWriterCancel(target);
+        else InvokeFileWriterStop(target);
+        return written;
+    }
 }

@@ -206,6 +206,8 @@ namespace CFMediaPlayerManagedDLL
                     if (c == null) Module1.delete((void*)ptr);
                 }
                 this.uo = c;
+                // The native stub calls back through the relays with this handle as their target.
+                if (c != null) Module1.SetFileWriterStubTarget(c, GCHandle.ToIntPtr(this.gcHandle).ToPointer());
                 if (c != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
                 else code = 5;
             }

@@ -1,7 +1,7 @@
 using CFMediaPlayerManagedDLL;
 using Xunit;
 
-namespace Tests.CFMediaPlayer
+namespace Tests.MediaPlayer
 {
     public class NormalizationTests
     {

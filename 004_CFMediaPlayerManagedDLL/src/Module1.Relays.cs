@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+internal unsafe partial class Module1
+{
+    /// <summary>The SupportsAudio half of the file-writer relays: the target is the stub's GCHandle, as for the others.</summary>
+    internal static void InvokeFileWriterSupportsAudio(void* targetOfInvocation, bool* arg0) {
+        var handle = (GCHandle)new System.IntPtr(targetOfInvocation);
+        ((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallSupportsAudio(arg0);
+    }
+}
