@@ -18,9 +18,10 @@ namespace Example
                 case "media": return Media(rest);
                 case "vault": return Vault(rest);
                 case "listen": return Listen(rest);
+                case "player": return Player(rest);
                 // one line a verb; each verb's method lives in its own file beside this one
                 default:
-                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault, listen");
+                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault, listen, player");
                     return 2;
             }
         }
