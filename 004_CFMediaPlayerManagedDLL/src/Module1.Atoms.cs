@@ -15,7 +15,8 @@ internal unsafe partial class Module1
 
     // Copy-assignments; an atom that owns a payload (pointer +24 or +32, length +32 or +40) gets its own copy.
     internal static void fhw(QuickTimeAtomStandardToModificationTime* a, QuickTimeAtomStandardToModificationTime* b) { CopyBlock(a, b, 36); }
-    internal static void fhf(FileBuffer* a, FileBuffer* b) { CopyBlock(a, b, 20); }
+    /// <summary>A file buffer is assigned by moving its generic buffer: the source gives up ownership.</summary>
+    internal static void fhf(FileBuffer* a, FileBuffer* b) { if (a != b) MoveGenericBuffer((GenericBuffer*)a, (GenericBuffer*)b); }
     internal static void fli(TrackReferenceAtom.TrackReferenceTypeAtom* a, TrackReferenceAtom.TrackReferenceTypeAtom* b) { AssignTrackReferenceTypeAtom(a, b); }
     internal static void fyo(TrackAtom* a, TrackAtom* b) { CopyBlock(a, b, 240); }
 
@@ -35,11 +36,13 @@ internal unsafe partial class Module1
 
     internal static void FreeBlock(void* block) { delete(block); }
 
-    /// <summary>A failed buffer operation (error flag at +12 clear after a read) is raised as an exception.</summary>
+    /// <summary>
+    /// The generic buffer's teardown (DisposeFileBuffer calls it): the data block at +0 is freed unless
+    /// ownership was handed on (flag at +12, set by MoveGenericBuffer).
+    /// </summary>
     internal static void GetGenericBufferError(GenericBuffer* buffer) {
-        if (*(int*)((byte*)buffer + 16) != 0) {
-            throw new System.IO.IOException("Sample buffer error " + *(int*)((byte*)buffer + 16));
-        }
+        if (*((byte*)buffer + 12) == 0 && *(int*)buffer != 0) delete((void*)(IntPtr)(*(int*)buffer));
+        *(int*)buffer = 0;
     }
 
     // Constructors in place: a zeroed atom of the block's size with its type code at +16.

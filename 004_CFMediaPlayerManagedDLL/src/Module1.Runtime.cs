@@ -62,10 +62,16 @@ internal unsafe partial class Module1
 
     private static void AssignStringBytes(ContainerBase* s, sbyte* chars, uint length) {
         uint capacity = *(uint*)((byte*)s + 24);
-        if (length > capacity || capacity < 16u && length >= 16u) {
+        if (length < 16u) {
+            // Short strings live inline; a heap buffer held so far is given back.
+            if (capacity >= 16u) delete(*(void**)((byte*)s + 4));
+            *(uint*)((byte*)s + 24) = 15u;
+            Buffer.MemoryCopy(chars, (byte*)s + 4, 16, length);
+        }
+        else if (capacity < length || capacity < 16u) {
             sbyte* grown = (sbyte*)AllocateMemory(length + 1u);
-            Buffer.MemoryCopy(chars, grown, length, length);
-            ReleaseString(s);
+            Buffer.MemoryCopy(chars, grown, length + 1u, length);
+            if (capacity >= 16u) delete(*(void**)((byte*)s + 4));
             *(sbyte**)((byte*)s + 4) = grown;
             *(uint*)((byte*)s + 24) = length;
         }

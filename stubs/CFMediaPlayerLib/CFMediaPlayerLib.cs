@@ -506,17 +506,11 @@ internal unsafe partial class Module1
     internal static CFMediaPlayerError.Type SetOpenGLStoryboardScale(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* fill) { return StoreColor(Colour(c, 6), fill); }
     internal static CFMediaPlayerError.Type GetOpenGLStoryboardScale(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* fill) { return StoreColor(Colour(c, 7), fill); }
 
-    /// <summary>The full visualization: as wide as the video entries, as tall as the rows and separations it stacks (one row for scrolling).</summary>
-    private static CFMediaPlayerError.Type VisualizationSize(void* c, uint* w, uint* h, bool forScroll) {
-        if (w == null || h == null) return BadArgument;
-        uint* g = G(c);
-        *w = g[8] + g[4];
-        *h = g[3] + g[5] + g[6] + (forScroll ? 0u : 2u * g[7]);
-        return Ok;
-    }
+    /// <summary>The full visualization's size follows from the play list shown, and the control is given none.</summary>
+    private static CFMediaPlayerError.Type VisualizationSize(uint* w, uint* h) { return w == null || h == null ? BadArgument : Nothing; }
 
-    internal static CFMediaPlayerError.Type GetOpenGLStoryboardSelection(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* w, uint* h, bool b) { return VisualizationSize(c, w, h, false); }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardSelection(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* w, uint* h, bool b) { return VisualizationSize(c, w, h, true); }
+    internal static CFMediaPlayerError.Type GetOpenGLStoryboardSelection(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* w, uint* h, bool b) { return VisualizationSize(w, h); }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardSelection(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* w, uint* h, bool b) { return VisualizationSize(w, h); }
     internal static CFMediaPlayerError.Type SetOpenGLMonitorState(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, CFMediaPlayerEnums.MonitorState state) { G(c)[9] = (uint)state; return Ok; }
     internal static CFMediaPlayerError.Type SetOpenGLStoryboardOptions(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, bool a, bool b) { G(c)[10]++; return Ok; }
     internal static CFMediaPlayerError.Type SetOpenGLStoryboardFlags(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, bool a, bool b) { G(c)[10]++; G(c)[13]++; return Ok; }
