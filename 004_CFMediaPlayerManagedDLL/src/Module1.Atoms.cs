@@ -65,10 +65,12 @@ internal unsafe partial class Module1
         return QuickTimeAtom.Error.Success;
     }
 
-    // Sample-description getters: the first description of the atom's list (at +32).
+    // Sample-description getters: the first description of the atom's list (a pointer vector, taken to sit
+    // at +32, after the atom header and its version and entry count).
     private static SampleDescriptionCF* FirstDescription(SampleDescriptionAtom* a) {
         std.PointerAllocatorAkl* list = (std.PointerAllocatorAkl*)((byte*)a + 32);
-        return a == null || GetSampleDescriptionCount(list) == 0 ? null : *GetSampleDescriptionAt(list, 0);
+        // The list holds 4-byte pointer slots.
+        return a == null || GetSampleDescriptionCount(list) == 0 ? null : (SampleDescriptionCF*)(IntPtr)(*(int*)GetSampleDescriptionAt(list, 0));
     }
 
     internal static QuickTimeAtom.Error fqc(SampleDescriptionAtom* a, uint* format) {
