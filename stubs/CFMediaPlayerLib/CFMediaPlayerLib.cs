@@ -78,13 +78,6 @@ internal unsafe partial class Module1
         *(int*)o = 0;
     }
 
-    /// <summary>Destroys a native object and gives its memory back.</summary>
-    internal static void ReleaseNativeObject(void* o) {
-        if (o == null) return;
-        DestroyObject(o);
-        delete(o);
-    }
-
     internal static void DestroyPlayer(CFMediaPlayer* p) { DestroyObject(p); }
     internal static void DestroyStringAttribute(CFMediaPlayerStringAttribute* a) { DestroyObject(a); }
     internal static void DestroySerializationObject(CFMediaPlayerSerializationObject* o) { DestroyObject(o); }
