@@ -22,9 +22,10 @@ namespace Example
                 case "accessories": return Accessories(rest);
                 case "accessory-update": return AccessoryUpdate(rest);
                 case "analytics": return Analytics(rest);
+                case "player": return Player(rest);
                 // one line a verb; each verb's method lives in its own file beside this one
                 default:
-                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault, listen, preview, accessories, accessory-update, analytics");
+                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault, listen, preview, accessories, accessory-update, analytics, player");
                     return 2;
             }
         }
