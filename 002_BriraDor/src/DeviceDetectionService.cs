@@ -85,11 +85,10 @@ namespace BriraDor
                 // Sends controls to ServiceControlHandler, which receives the event type and event
                 // data pointer that device notifications need.
                 myCallback = new WinApi.ServiceControlHandlerEx(ServiceControlHandler);
-                WinApi.RegisterServiceCtrlHandlerEx(ServiceName, myCallback, IntPtr.Zero);
+                IntPtr serviceHandle = WinApi.RegisterServiceCtrlHandlerEx(ServiceName, myCallback, IntPtr.Zero);
 
-                // Success is judged from the base class's ServiceHandle; a zero handle is logged
-                // with the last Win32 error and the start goes on.
-                if (this.ServiceHandle == IntPtr.Zero)
+                // A zero status handle is logged with the last Win32 error and the start goes on.
+                if (serviceHandle == IntPtr.Zero)
                 {
                     iLastError = Marshal.GetLastWin32Error();
                     Logger.Log(EventLogEntryType.Error, 11112, $"Could not register service control handler. Win error code 0x{iLastError:X8}");
@@ -114,7 +113,7 @@ namespace BriraDor
                 // messages. The flags argument reuses the value 5, which Win32 reads as
                 // DEVICE_NOTIFY_SERVICE_HANDLE plus DEVICE_NOTIFY_ALL_INTERFACE_CLASSES, so
                 // arrivals of every interface class are delivered.
-                deviceEventHandle = WinApi.RegisterDeviceNotification(this.ServiceHandle,
+                deviceEventHandle = WinApi.RegisterDeviceNotification(serviceHandle,
                     DevBroadcastDeviceInterfacePtr, DBT_DEVTYP_DEVICEINTERFACE);
 
                 if (deviceEventHandle == IntPtr.Zero)
@@ -155,6 +154,7 @@ namespace BriraDor
 
         public DeviceDetectionService()
         {
+            InitializeComponent();
         }
 
         /// <summary>

@@ -25,6 +25,7 @@ namespace BriraDor
             {
                 if (!_eventLogSourceExists)
                 {
+                    _eventLogSourceExists = true;
                     try
                     {
                         if (EventLog.SourceExists(_SOURCE_NAME))
@@ -45,8 +46,6 @@ namespace BriraDor
                     {
                         Logger.Log(100, e);
                     }
-
-                    _eventLogSourceExists = true;
                 }
 
                 return new EventLog { Source = _SOURCE_NAME };
@@ -71,8 +70,6 @@ namespace BriraDor
         {
             string msg = AggregateExceptionMessages(ex);
             AppEventLog.WriteEntry(msg, EventLogEntryType.Error, eventId);
-
-            EventLog.WriteEntry(_SOURCE_NAME, msg, EventLogEntryType.Error, eventId);
         }
 
         /// <summary>
