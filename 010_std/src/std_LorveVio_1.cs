@@ -193,12 +193,13 @@ namespace LorveVio {
                 } while (p.MoveNext());
             }
 
-            // The filtered list is built locally and the result is always 0 once a device is
+            // The filtered names go to the caller's list; the result is always 0 once a device is
             // present.
+            __unnamed001.AddRange(n);
             return 0;
         }
 
-        public int GetNumberOfMediaFiles(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, uint uiNFiles) {
+        public int GetNumberOfMediaFiles(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref uint uiNFiles) {
             string h;
             System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.KeyCollection.Enumerator n = fileInfoDictionary.Keys.GetEnumerator();
             if (n.MoveNext()) {
@@ -209,24 +210,26 @@ namespace LorveVio {
                     if (!h.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
                         continue;
                     }
+                    uiNFiles = uiNFiles + 1;
                 } while (n.MoveNext());
             }
 
             return 0;
         }
 
-        public int GetNumberOfVideos(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, uint uiNFiles) {
+        public int GetNumberOfVideos(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref uint uiNFiles) {
             System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.KeyCollection.Enumerator h = fileInfoDictionary.Keys.GetEnumerator();
             if (h.MoveNext()) {
                 do {
-                    h.Current.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase);
+                    if (h.Current.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase))
+                        uiNFiles = uiNFiles + 1;
                 } while (h.MoveNext());
             }
 
             return 0;
         }
 
-        public int GetNumberOfStillImages(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, uint uiNFiles) {
+        public int GetNumberOfStillImages(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref uint uiNFiles) {
             string h;
             System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.KeyCollection.Enumerator n = fileInfoDictionary.Keys.GetEnumerator();
             if (n.MoveNext()) {
@@ -236,13 +239,14 @@ namespace LorveVio {
                     if (!h.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
                         continue;
                     }
+                    uiNFiles = uiNFiles + 1;
                 } while (n.MoveNext());
             }
 
             return 0;
         }
 
-        public int GetTotalMediaSizeInGigabytes(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, float fSize) {
+        public int GetTotalMediaSizeInGigabytes(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref float fSize) {
             string h;
             System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.ValueCollection.Enumerator n = fileInfoDictionary.Values.GetEnumerator();
             if (n.MoveNext()) {
@@ -253,6 +257,7 @@ namespace LorveVio {
                     if (!h.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
                         continue;
                     }
+                    fSize = fSize + n.Current.SizeBytes / 1073741824f;
                 } while (n.MoveNext());
             }
 
@@ -260,7 +265,7 @@ namespace LorveVio {
         }
 
         public void CopyAllFilesToDesktopCancel() {
-            this.SetFilesInfoCancel(true);
+            this.SetCopySingleFileCancel(true);
         }
 
         public void CopySingleFileCancel() {
@@ -307,7 +312,7 @@ namespace LorveVio {
             }
         }
 
-        public int GetUniqueFileName(System.IO.FileInfo target, string sName) {
+        public int GetUniqueFileName(System.IO.FileInfo target, ref string sName) {
             object[] h;
             int n;
             // The base name is the part before the first dot, so "a.b.mp4" yields "a" while
@@ -324,6 +329,7 @@ namespace LorveVio {
                 n = n + 1;
             } while (System.IO.File.Exists(t));
 
+            sName = t;
             return 0;
         }
 
