@@ -10,7 +10,7 @@ using System.Text;
 
 namespace System.Security.Principal
 {
-    public class WindowsIdentity
+    internal class WindowsIdentity
     {
         const int TokenUser = 1;
         readonly IntPtr token;
@@ -85,7 +85,7 @@ namespace System.Security.Principal
         static extern bool OpenProcessToken(IntPtr ProcessHandle, uint DesiredAccess, out IntPtr TokenHandle);
     }
 
-    public class WindowsImpersonationContext : IDisposable
+    internal class WindowsImpersonationContext : IDisposable
     {
         public void Undo()
         {
