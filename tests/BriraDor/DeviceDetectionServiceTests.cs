@@ -94,7 +94,7 @@ namespace Tests.BriraDor
         public void CameraArrivalStartsTheProgramFromTheInstallFolderInTheUsersSession()
         {
             Start();
-            Device(name, "JalteTor Inc.", "HERO11 Black");
+            Device(name, "JalteTor Inc.", "HERO Camera");
             Plug(name);
 
             string marker = Path.Combine(app, "started");
@@ -107,28 +107,28 @@ namespace Tests.BriraDor
         public void NothingStartsWhenTheSettingsTurnAutoLaunchOff()
         {
             Settings("{\"AutoLaunchGDA\":false}");
-            NothingStarts("HERO11 Black", e => e.Message == "Parsing settings file.");
+            NothingStarts("HERO Camera", e => e.Message == "Parsing settings file.");
         }
 
         [Fact]
         public void NothingStartsWhenAutoLaunchIsNoBoolean()
         {
             Settings("{\"AutoLaunchGDA\":\"yes\"}");
-            NothingStarts("HERO11 Black", e => e.InstanceId == 11339 && e.EntryType == EventLogEntryType.Error);
+            NothingStarts("HERO Camera", e => e.InstanceId == 11339 && e.EntryType == EventLogEntryType.Error);
         }
 
         [Fact]
         public void NothingStartsWithoutASettingsFileAndTheErrorIsLoggedOnce()
         {
             File.Delete(Path.Combine(appData, "JalteTor", "goproapp.json"));
-            var entries = NothingStarts("HERO11 Black", e => e.InstanceId == 11337);
+            var entries = NothingStarts("HERO Camera", e => e.InstanceId == 11337);
             Assert.Single(entries, e => e.InstanceId == 11337);
         }
 
         [Fact]
         public void NothingStartsForADeviceOfAnotherMaker()
         {
-            NothingStarts("HERO11 Black", e => e.Message.Contains("is not a JalteTor device"), "Another Maker");
+            NothingStarts("HERO Camera", e => e.Message.Contains("is not a JalteTor device"), "Another Maker");
         }
 
         [Fact]
@@ -141,14 +141,14 @@ namespace Tests.BriraDor
         public void NothingStartsWithoutTheInstallFolder()
         {
             RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).DeleteSubKeyTree(@"Software\JalteTor\InstallSpots", false);
-            NothingStarts("HERO11 Black", e => e.Message == "Application folder not found!");
+            NothingStarts("HERO Camera", e => e.Message == "Application folder not found!");
         }
 
         [Fact]
         public void NothingStartsWhileTheProgramRuns()
         {
             Run("JalteTor");
-            NothingStarts("HERO11 Black", e => e.Message == "Parsing settings file.");
+            NothingStarts("HERO Camera", e => e.Message == "Parsing settings file.");
             Assert.DoesNotContain(Entries().Skip(seen), e => e.Message.StartsWith("Launching GDA"));
         }
 
@@ -157,7 +157,7 @@ namespace Tests.BriraDor
         {
             Run("goproapp");
             Start();
-            Device(name, "JalteTor Inc.", "HERO11 Black");
+            Device(name, "JalteTor Inc.", "HERO Camera");
             Plug(name);
             WaitFor(entries => entries.Count(e => e.InstanceId == 11034) == 2);
             Assert.DoesNotContain(Entries().Skip(seen), e => e.InstanceId == 11035);
@@ -169,7 +169,7 @@ namespace Tests.BriraDor
             Start();
             Handler()(1, 0, IntPtr.Zero, IntPtr.Zero);
             started = false;
-            Device(name, "JalteTor Inc.", "HERO11 Black");
+            Device(name, "JalteTor Inc.", "HERO Camera");
             Plug(name);
             Thread.Sleep(1000);
 
@@ -211,10 +211,10 @@ namespace Tests.BriraDor
 
         void Device(string device, string manufacturer, string caption)
         {
-            string id = @"USB\VID_2672&PID_0059\C344132546" + name;
+            string id = @"USB\VID_1234&PID_5678\C00000" + device;
             File.WriteAllText(Path.Combine(World, "devices", device + ".device"),
                 $"PNPDeviceID={id}\nDeviceID={id}\nCaption={caption}\nManufacturer={manufacturer}\nName={caption}\n" +
-                "HardwareID=USB\\VID_2672&PID_0059&REV_0100\nHardwareID=USB\\VID_2672&PID_0059\n");
+                "HardwareID=USB\\VID_1234&PID_5678&REV_0100\nHardwareID=USB\\VID_1234&PID_5678\n");
         }
 
         /// <summary>
