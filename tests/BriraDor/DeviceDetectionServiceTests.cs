@@ -16,10 +16,19 @@ using Xunit;
 namespace Tests.BriraDor
 {
     /// <summary>
+    /// The tests set the device world, the machine registry's install folder and the user's data folder,
+    /// which other collections use too: they run alone.
+    /// </summary>
+    [CollectionDefinition("BriraDor service", DisableParallelization = true)]
+    public class BriraDorServiceCollection
+    {
+    }
+
+    /// <summary>
     /// The service as mono-service drives it: OnStart, then the controls that its handler gets from the
     /// Windows stand-in, fed by a device world. The event log, registry and user's settings are in temp folders.
     /// </summary>
-    [Collection("device world")]
+    [Collection("BriraDor service")]
     public class DeviceDetectionServiceTests : IDisposable
     {
         const string LogName = "JalteTorDesktopApp";
