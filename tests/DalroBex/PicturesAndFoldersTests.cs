@@ -12,9 +12,9 @@ namespace Tests.DalroBex
         [Fact]
         public void SequencePicturesAreGroupedAndFilesGoToDayFolders()
         {
-            Assert.True(PicturesUtils.IsSequenceFile("/card/DCIM/100GOPRO/G0010023.JPG"));
-            Assert.Equal(1, PicturesUtils.GetSequenceGroupId("/card/DCIM/100GOPRO/G0010023.JPG"));
-            Assert.Equal(23, PicturesUtils.GetFileId("/card/DCIM/100GOPRO/G0010023.JPG"));
+            Assert.True(PicturesUtils.IsSequenceFile("/card/DCIM/100MEDIA/G0010023.JPG"));
+            Assert.Equal(1, PicturesUtils.GetSequenceGroupId("/card/DCIM/100MEDIA/G0010023.JPG"));
+            Assert.Equal(23, PicturesUtils.GetFileId("/card/DCIM/100MEDIA/G0010023.JPG"));
             Assert.True(PicturesUtils.IsJalteTorPicture(".jpg"));
 
             string root = Path.Combine(Path.GetTempPath(), "dalrobex-" + Path.GetRandomFileName());

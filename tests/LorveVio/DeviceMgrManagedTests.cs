@@ -91,8 +91,8 @@ namespace Tests.LorveVio
         [Fact]
         public void ReportsTheStorageFacts()
         {
-            Media(@"DCIM/100GOPRO/GOPR0001.JPG", 10, DateTime.Now);
-            Media(@"DCIM/100GOPRO/GOPR0002.MP4", 10, DateTime.Now);
+            Media(@"DCIM/100MEDIA/GOPR0001.JPG", 10, DateTime.Now);
+            Media(@"DCIM/100MEDIA/GOPR0002.MP4", 10, DateTime.Now);
             bool card = false;
             uint objects = 0;
             long free = 0, capacity = 0;
@@ -126,10 +126,10 @@ namespace Tests.LorveVio
         {
             var t = new DateTime(2026, 3, 4, 5, 6, 7);
             Media(@"DCIM/101GOPRO/GOPR0003.JPG", 30, t.AddDays(1));
-            Media(@"DCIM/100GOPRO/GOPR0001.MP4", 10, t);
+            Media(@"DCIM/100MEDIA/GOPR0001.MP4", 10, t);
             var files = Listed();
             Assert.Equal(new[] { "GOPR0001.MP4", "GOPR0003.JPG" }, files.OrderBy(f => f.Value.Index).Select(f => f.Key));
-            Assert.Equal(Path.Combine("DCIM", "100GOPRO", "GOPR0001.MP4"), files["GOPR0001.MP4"].SourceName);
+            Assert.Equal(Path.Combine("DCIM", "100MEDIA", "GOPR0001.MP4"), files["GOPR0001.MP4"].SourceName);
             Assert.Equal(30u, files["GOPR0003.JPG"].SizeBytes);
             Assert.Equal(t.AddDays(1), files["GOPR0003.JPG"].CreationTime);
         }
@@ -137,9 +137,9 @@ namespace Tests.LorveVio
         [Fact]
         public void CountsTheListedMediaByKind()
         {
-            Media(@"DCIM/100GOPRO/GOPR0001.MP4", 10, DateTime.Now);
-            Media(@"DCIM/100GOPRO/GOPR0002.JPG", 20, DateTime.Now);
-            Media(@"DCIM/100GOPRO/GOPR0002.THM", 30, DateTime.Now);
+            Media(@"DCIM/100MEDIA/GOPR0001.MP4", 10, DateTime.Now);
+            Media(@"DCIM/100MEDIA/GOPR0002.JPG", 20, DateTime.Now);
+            Media(@"DCIM/100MEDIA/GOPR0002.THM", 30, DateTime.Now);
             var files = Listed();
             uint media = 0, videos = 0, stills = 0;
             float size = 0;
@@ -171,8 +171,8 @@ namespace Tests.LorveVio
         [Fact]
         public void CopiesAllFilesWithProgressIntoFreeNames()
         {
-            byte[] a = Media(@"DCIM/100GOPRO/GOPR0001.MP4", 100000, DateTime.Now);
-            byte[] b = Media(@"DCIM/100GOPRO/GOPR0002.JPG", 5000, DateTime.Now);
+            byte[] a = Media(@"DCIM/100MEDIA/GOPR0001.MP4", 100000, DateTime.Now);
+            byte[] b = Media(@"DCIM/100MEDIA/GOPR0002.JPG", 5000, DateTime.Now);
             var files = Listed();
             string dest = Path.Combine(_world, "desk");
             files["GOPR0001.MP4"].DestinationName = Path.Combine(dest, "GOPR0001.MP4");
@@ -194,7 +194,7 @@ namespace Tests.LorveVio
         [Fact]
         public void CopiesOneFileWithByteProgressAndCancelsACopy()
         {
-            byte[] a = Media(@"DCIM/100GOPRO/GOPR0001.MP4", 100000, DateTime.Now);
+            byte[] a = Media(@"DCIM/100MEDIA/GOPR0001.MP4", 100000, DateTime.Now);
             var files = Listed();
             string target = Path.Combine(_world, "desk", "one.mp4");
             var bytes = new List<ulong>();
@@ -217,7 +217,7 @@ namespace Tests.LorveVio
         [Fact]
         public void ACameraThatGoesAwayMidCopyStopsResponding()
         {
-            Media(@"DCIM/100GOPRO/GOPR0001.MP4", 100000, DateTime.Now);
+            Media(@"DCIM/100MEDIA/GOPR0001.MP4", 100000, DateTime.Now);
             var files = Listed();
             files["GOPR0001.MP4"].DestinationName = Path.Combine(_world, "desk", "GOPR0001.MP4");
             int result = _mgr.CopyAllFilesToDesktop(new List<string>(), (p, i, n) => Directory.Delete(_storage, true), files);
@@ -228,7 +228,7 @@ namespace Tests.LorveVio
         public void DeletesFilesWithProgressAndCancels()
         {
             for (int i = 1; i <= 4; i++)
-                Media(@"DCIM/100GOPRO/GOPR000" + i + ".JPG", 10, DateTime.Now);
+                Media(@"DCIM/100MEDIA/GOPR000" + i + ".JPG", 10, DateTime.Now);
             var files = Listed();
             var progress = new List<string>();
 
@@ -237,7 +237,7 @@ namespace Tests.LorveVio
             Assert.Equal(0, _mgr.DeleteAllFiles((p, i, n) => { progress.Add(p + "/" + i + "/" + n); if (i == 2) _mgr.DeleteAllFilesCancel(); }, files));
 
             Assert.Equal(new[] { "100/1/1", "33/1/3", "66/2/3" }, progress);
-            Assert.Equal(new[] { "GOPR0003.JPG" }, Directory.GetFiles(Path.Combine(_storage, "DCIM", "100GOPRO")).Select(Path.GetFileName));
+            Assert.Equal(new[] { "GOPR0003.JPG" }, Directory.GetFiles(Path.Combine(_storage, "DCIM", "100MEDIA")).Select(Path.GetFileName));
             Assert.Equal(0, _mgr.DeleteAllFiles(null, new Dictionary<string, DeviceMgrFileInfo> { { "GOPR0003.JPG", files["GOPR0003.JPG"] } }));
             Assert.Equal((int)E_MtpErrorCodes.MTP_OBJECT_NOT_FOUND, _mgr.DeleteSingleFile("GOPR0003.JPG", null, files));
         }
