@@ -20,9 +20,14 @@ namespace Example
                 case "listen": return Listen(rest);
                 case "import": return Import(rest);
                 case "delete": return Delete(rest);
+                case "preview": return Preview(rest);
+                case "accessories": return Accessories(rest);
+                case "accessory-update": return AccessoryUpdate(rest);
+                case "analytics": return Analytics(rest);
+                case "player": return Player(rest);
                 // one line a verb; each verb's method lives in its own file beside this one
                 default:
-                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault, listen, import, delete");
+                    Console.Error.WriteLine("usage: example <verb> [arguments]; verbs: log, media, vault, listen, import, delete, preview, accessories, accessory-update, analytics, player");
                     return 2;
             }
         }

@@ -9,7 +9,7 @@ namespace Tests.DalroBex
         [Fact]
         public void CameraFilesAreClassifiedByExtensionAndNamePrefix()
         {
-            Assert.Equal(SourceMediaType.GPVideoSource, SourceMediaHelper.GetCameraMediaType("/card/DCIM/100GOPRO/GOPR0042.mp4"));
+            Assert.Equal(SourceMediaType.GPVideoSource, SourceMediaHelper.GetCameraMediaType("/card/DCIM/100MEDIA/GOPR0042.mp4"));
             Assert.Equal(SourceMediaType.GPVideoLowRes, SourceMediaHelper.GetCameraMediaType("GP010042.LRV"));
             Assert.Equal(SourceMediaType.GPThumb, SourceMediaHelper.GetCameraMediaType("GOPR0042.THM"));
             Assert.Equal(SourceMediaType.GPImageSequence, SourceMediaHelper.GetCameraMediaType("g0010023.jpg"));

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.GarnoLor
 {
-    [Collection("GarnoLor devices")]
+    [Collection("log4net")]
     public class IdentityTests
     {
         [Fact]

@@ -68,7 +68,7 @@ namespace Tests.GarnoLor
         }
     }
 
-    [Collection("GarnoLor devices")]
+    [Collection("DEVICE_WORLD")]
     public class MtpCameraTests
     {
         static readonly DateTime Shot = new DateTime(2026, 3, 1, 10, 0, 0);
