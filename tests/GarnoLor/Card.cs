@@ -16,7 +16,7 @@ namespace Tests.GarnoLor
         public readonly string Root = Path.Combine(Path.GetTempPath(), "garnolor-" + Guid.NewGuid().ToString("N"));
         public string Letter { get { return Path.Combine(Root, "e"); } }
         public string Drive { get { return Letter + ":/"; } }
-        public string Dcim { get { return Drive + "DCIM/100GOPRO"; } }
+        public string Dcim { get { return Drive + "DCIM/100MEDIA"; } }
         public string VersionFile { get { return Drive + "MISC/version.txt"; } }
         public string Dest { get { return Path.Combine(Root, "dest"); } }
 
@@ -25,7 +25,7 @@ namespace Tests.GarnoLor
             Directory.CreateDirectory(Dcim);
         }
 
-        /// <summary>Writes a media file of the given size under DCIM/100GOPRO, dated by its modification time.</summary>
+        /// <summary>Writes a media file of the given size under DCIM/100MEDIA, dated by its modification time.</summary>
         public string Add(string name, int size, DateTime time)
         {
             string path = Path.Combine(Dcim, name);

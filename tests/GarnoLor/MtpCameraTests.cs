@@ -23,7 +23,7 @@ namespace Tests.GarnoLor
 
         public MtpWorld()
         {
-            Directory.CreateDirectory(Path.Combine(Storage, "DCIM", "100GOPRO"));
+            Directory.CreateDirectory(Path.Combine(Storage, "DCIM", "100MEDIA"));
             Directory.CreateDirectory(Path.GetDirectoryName(Record));
             File.WriteAllLines(Record, new[]
             {
@@ -34,7 +34,7 @@ namespace Tests.GarnoLor
 
         public string Add(string name, int size, DateTime time)
         {
-            string path = Path.Combine(Storage, "DCIM", "100GOPRO", name);
+            string path = Path.Combine(Storage, "DCIM", "100MEDIA", name);
             var bytes = new byte[size];
             new Random(size).NextBytes(bytes);
             File.WriteAllBytes(path, bytes);

@@ -125,7 +125,7 @@ namespace Tests.LorveVio
         public void ListsTheMediaFilesByNameWithSizeAndTime()
         {
             var t = new DateTime(2026, 3, 4, 5, 6, 7);
-            Media(@"DCIM/101GOPRO/GOPR0003.JPG", 30, t.AddDays(1));
+            Media(@"DCIM/101MEDIA/GOPR0003.JPG", 30, t.AddDays(1));
             Media(@"DCIM/100MEDIA/GOPR0001.MP4", 10, t);
             var files = Listed();
             Assert.Equal(new[] { "GOPR0001.MP4", "GOPR0003.JPG" }, files.OrderBy(f => f.Value.Index).Select(f => f.Key));
