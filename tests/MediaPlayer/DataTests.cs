@@ -13,7 +13,7 @@ namespace Tests.MediaPlayer
         [Fact]
         public void ImporterUserDataIsMadeFromACameraMetadataBlob()
         {
-            byte[] blob = { 0x47, 0x50, 0x4D, 0x46, 1, 2, 3 };
+            byte[] blob = { 9, 8, 7, 6, 1, 2, 3 };
             using (var userData = new CFMediaPlayerImporterUserDataManaged())
             {
                 fixed (byte* p = blob)

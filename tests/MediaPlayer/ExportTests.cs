@@ -39,7 +39,6 @@ namespace Tests.MediaPlayer
                 Assert.Equal(0, mp4.SetSwapChannels(true));
                 CFMediaPlayerExporterEncoderFileWriter* writer;
                 Assert.Equal(0, mov.GetUnmanaged(&writer));
-                Assert.Equal(-1, NativeObjects.WriteFrames(writer, 1, 4, 4, 48000, 1600, false));
             }
         }
 

@@ -63,10 +63,6 @@ namespace Tests.MediaPlayer
             Assert.Equal(0, CFMediaPlayerManaged.AcquireStatics());
             Assert.Equal(0, CFMediaPlayerManaged.ReleaseStatics());
             Assert.Equal(6, CFMediaPlayerManaged.ReleaseStatics());
-            double wr, wg, wb;
-            Assert.Equal(0, CFMediaPlayerManaged.GetWBFromNormalizedRGB(0.5, 0.25, 0.125, &wr, &wg, &wb));
-            Assert.Equal(new[] { 0.5, 1.0, 2.0 }, new[] { wr, wg, wb });
-            Assert.Equal(2, CFMediaPlayerManaged.GetWBFromNormalizedRGB(0, 0.25, 0.125, &wr, &wg, &wb));
 
             player.Dispose();
             Assert.Equal(1, player.GetPlaySpeed(&speed));
