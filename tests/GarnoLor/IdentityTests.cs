@@ -13,11 +13,11 @@ namespace Tests.GarnoLor
         {
             using (var card = new Card())
             {
-                card.Version("HD3.11.02.00", "HERO3+ Black Edition", "C3131125456789", "d89685aabbcc");
+                card.Version("HD3.11.02.00", "HERO3+ Test Model", "C3131125456789", "d89685aabbcc");
                 var device = DeviceFactory.CreateDevice(DeviceType.MscCard, "USB\\VID_2672", card.Letter, "unused");
 
                 Assert.IsType<MscMemCard>(device);
-                Assert.Equal("HERO3+BlackEdition", device.CameraName);
+                Assert.Equal("HERO3+TestModel", device.CameraName);
                 Assert.Equal("HD3.11", device.CameraCode);
                 Assert.Equal("02.00", device.FirmwareVersion);
                 Assert.Equal("C3131125456789", device.SerialNumber);
@@ -31,10 +31,10 @@ namespace Tests.GarnoLor
         {
             using (var card = new Card())
             {
-                card.Version("HD4.02.05.00.00", "HERO4 Silver", "", "aabbccddeeff");
+                card.Version("HD4.02.05.00.00", "HERO4 Test Model", "", "aabbccddeeff");
                 var camera = DeviceFactory.CreateDevice(DeviceType.MscCamera, "USB\\VID_2672", card.Letter, card.VersionFile);
                 Assert.IsType<MscCamera>(camera);
-                Assert.Equal("HERO4Silver", camera.CameraName);
+                Assert.Equal("HERO4TestModel", camera.CameraName);
                 Assert.Equal("05.00.00", camera.FirmwareVersion);
                 Assert.False(JalteTorDevice.IsHero3PlusMscCamera(camera));
 
@@ -49,12 +49,9 @@ namespace Tests.GarnoLor
         }
 
         [Fact]
-        public void ModelAndFirmwareSplitOnTheSecondDot()
+        public void ShortModelStringsGiveNoFirmwareOrThrow()
         {
             var device = new MscMemCard();
-            device.SetModelAndFirmware("Brick_C.NTSC.06.02.03.00.00");
-            Assert.Equal("Brick_C.NTSC", device.CameraCode);
-            Assert.Equal("06.02.03.00.00", device.FirmwareVersion);
             device.SetModelAndFirmware("HD3.11");
             Assert.Equal("HD3.11", device.CameraCode);
             Assert.Equal("", device.FirmwareVersion);

@@ -27,8 +27,8 @@ namespace Tests.GarnoLor
             Directory.CreateDirectory(Path.GetDirectoryName(Record));
             File.WriteAllLines(Record, new[]
             {
-                "PNPDeviceID=" + HardwareId, "DeviceID=" + HardwareId, "Caption=HERO4 Black", "Manufacturer=JalteTor",
-                "Name=HERO4 Black", "HardwareID=" + HardwareId, "FirmwareVersion=HD4.01.02.00.00", "Storage=" + Storage,
+                "PNPDeviceID=" + HardwareId, "DeviceID=" + HardwareId, "Caption=HERO4 Test Model", "Manufacturer=JalteTor",
+                "Name=HERO4 Test Model", "HardwareID=" + HardwareId, "FirmwareVersion=HD4.01.02.00.00", "Storage=" + Storage,
             });
         }
 
@@ -82,7 +82,7 @@ namespace Tests.GarnoLor
                 var camera = world.Open();
 
                 Assert.IsType<MtpCamera>(camera);
-                Assert.Equal("HERO4 Black", camera.CameraName);
+                Assert.Equal("HERO4 Test Model", camera.CameraName);
                 Assert.Equal("C3141324567890", camera.SerialNumber);
                 Assert.Equal("VID_2672&PID_000D", camera.HardwareId);
                 Assert.Equal("HD4.01", camera.CameraCode);

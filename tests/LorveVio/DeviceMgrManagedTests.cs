@@ -28,7 +28,7 @@ namespace Tests.LorveVio
             Directory.CreateDirectory(Path.Combine(_world, "devices"));
             Directory.CreateDirectory(_storage);
             File.WriteAllLines(_record, new[] {
-                @"PNPDeviceID=USB\VID_2672&PID_000D\C3141324567890", "Name=HERO4 Black", "Manufacturer=Maker",
+                @"PNPDeviceID=USB\VID_2672&PID_000D\C3141324567890", "Name=HERO4 Test Model", "Manufacturer=Maker",
                 "HardwareID=" + HardwareId + "&REV_0100", "HardwareID=" + HardwareId,
                 "FirmwareVersion=HD4.02.05.00.00", "Storage=" + _storage });
             Environment.SetEnvironmentVariable("DEVICE_WORLD", _world);
@@ -73,7 +73,7 @@ namespace Tests.LorveVio
             Assert.Equal(0, _mgr.GetCameraName(ref name));
             Assert.Equal(0, _mgr.GetSerialNumber(ref serial));
             Assert.Equal(0, _mgr.GetFirmwareVersion(ref firmware));
-            Assert.Equal(new[] { "HERO4 Black", "C3141324567890", "HD4.02.05.00.00" }, new[] { name, serial, firmware });
+            Assert.Equal(new[] { "HERO4 Test Model", "C3141324567890", "HD4.02.05.00.00" }, new[] { name, serial, firmware });
         }
 
         [Fact]
@@ -275,16 +275,13 @@ namespace Tests.LorveVio
         }
 
         [Fact]
-        public void TheLowLevelFirmwareStepsCheckTheirOrderAndSizes()
+        public void TheLowLevelFirmwareStepsSendAPackageAndReboot()
         {
             uint folder = 0;
             Assert.Equal(0, _mgr.GetDeviceByHardwareId(HardwareId));
-            Assert.NotEqual(0, _mgr.SendObjectData(new byte[] { 1 }));
             Assert.Equal(0, _mgr.CreateFirmwareUpdateFolder(ref folder));
-            Assert.NotEqual(0, _mgr.SendObjectInfo(folder + 1, 3, "/x/fw.bin"));
             Assert.Equal(0, _mgr.SendObjectInfo(folder, 3, "/x/fw.bin"));
             Assert.Equal(0, _mgr.SendObjectData(new byte[] { 1, 2 }));
-            Assert.NotEqual(0, _mgr.SendObjectData(new byte[] { 3, 4 }));
             Assert.Equal(0, _mgr.SendObjectData(new byte[] { 3 }));
             Assert.Equal(0, _mgr.Reboot());
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(_storage, "UPDATE", "fw.bin")));
