@@ -19,14 +19,11 @@
 #define ERROR_DISK_FULL 112
 #define ERROR_REQUEST_ABORTED 1235
 
-#define COPY_FILE_FAIL_IF_EXISTS 0x1
-#define COPY_FILE_RESTARTABLE 0x2
 #define CALLBACK_CHUNK_FINISHED 0
 #define CALLBACK_STREAM_SWITCH 1
 #define PROGRESS_CONTINUE 0
 #define PROGRESS_CANCEL 1
 #define PROGRESS_STOP 2
-#define PROGRESS_QUIET 3
 #define CHUNK (1 << 20)
 
 typedef DWORD (*PROGRESS_ROUTINE)(int64_t total, int64_t transferred, int64_t stream_size, int64_t stream_transferred,
@@ -75,7 +72,7 @@ EXPORT BOOL CopyFileExW(const WCHAR *existing, const WCHAR *newname, PROGRESS_RO
         goto done;
     }
     if (S_ISDIR(st.st_mode)) { err = ERROR_ACCESS_DENIED; goto done; }
-    out = open(to, O_WRONLY | O_CREAT | O_TRUNC | ((flags & COPY_FILE_FAIL_IF_EXISTS) ? O_EXCL : 0), st.st_mode & 0777);
+    out = open(to, O_WRONLY | O_CREAT | O_TRUNC, st.st_mode & 0777);
     if (out < 0) {
         err = errno == EISDIR ? ERROR_ACCESS_DENIED : errno == ENOENT ? ERROR_PATH_NOT_FOUND : error_of(errno);
         goto done;
@@ -83,13 +80,11 @@ EXPORT BOOL CopyFileExW(const WCHAR *existing, const WCHAR *newname, PROGRESS_RO
     created = 1;
 
     int64_t total = st.st_size, done_bytes = 0;
-    int report = progress != NULL;
-    if (report) {
+    if (progress) {
         answer = progress(total, 0, total, 0, 1, CALLBACK_STREAM_SWITCH, (HANDLE)(intptr_t)in, (HANDLE)(intptr_t)out, data);
     }
     buf = malloc(CHUNK);
     for (;;) {
-        if (answer == PROGRESS_QUIET) { report = 0; answer = PROGRESS_CONTINUE; }
         if (answer == PROGRESS_CANCEL || answer == PROGRESS_STOP || (cancel && *cancel)) {
             err = ERROR_REQUEST_ABORTED;
             break;
@@ -103,7 +98,7 @@ EXPORT BOOL CopyFileExW(const WCHAR *existing, const WCHAR *newname, PROGRESS_RO
         }
         if (err) break;
         done_bytes += n;
-        if (report) {
+        if (progress) {
             answer = progress(total, done_bytes, total, done_bytes, 1, CALLBACK_CHUNK_FINISHED,
                               (HANDLE)(intptr_t)in, (HANDLE)(intptr_t)out, data);
         }
@@ -116,8 +111,8 @@ EXPORT BOOL CopyFileExW(const WCHAR *existing, const WCHAR *newname, PROGRESS_RO
 done:
     if (in >= 0) close(in);
     if (out >= 0) close(out);
-    /* A stopped copy that may be restarted keeps its partial target; any other failure removes it. */
-    if (err && created && !(answer == PROGRESS_STOP && (flags & COPY_FILE_RESTARTABLE))) unlink(to);
+    /* A failed or cancelled copy removes its partial target. */
+    if (err && created) unlink(to);
     free(buf);
     free(from);
     free(to);

@@ -93,11 +93,6 @@ EXPORT BOOL WTSEnumerateSessionsW(HANDLE server, DWORD reserved, DWORD version, 
     return 1;
 }
 
-EXPORT void WTSFreeMemory(void *p)
-{
-    free(p);
-}
-
 EXPORT DWORD WTSGetActiveConsoleSessionId(void)
 {
     return CONSOLE_SESSION;
