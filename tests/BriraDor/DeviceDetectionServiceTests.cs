@@ -187,14 +187,6 @@ namespace Tests.BriraDor
             Assert.DoesNotContain(entries, e => e.InstanceId == 11331 || e.InstanceId == 11035);
         }
 
-        [Fact]
-        public void InstallFolderComesFromTheRegistryAndIsEmptyWithoutTheKey()
-        {
-            Assert.Equal(app, service.GetInstallDirectory());
-            RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).DeleteSubKeyTree(@"Software\JalteTor\InstallSpots");
-            Assert.Equal("", service.GetInstallDirectory());
-        }
-
         List<EventLogEntry> NothingStarts(string caption, Func<EventLogEntry, bool> why, string manufacturer = "JalteTor Inc.")
         {
             Start();

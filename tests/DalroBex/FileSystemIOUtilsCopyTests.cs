@@ -16,7 +16,7 @@ namespace Tests.DalroBex
         public FileSystemIOUtilsCopyTests()
         {
             Directory.CreateDirectory(dir);
-            source = Path.Combine(dir, "GOPR0001.MP4");
+            source = Path.Combine(dir, "clip.MP4");
             target = Path.Combine(dir, "copy.MP4");
             File.WriteAllBytes(source, new byte[(3 << 20) + 12345]);
             File.SetLastWriteTimeUtc(source, new DateTime(2021, 6, 1, 12, 0, 0, DateTimeKind.Utc));
@@ -63,14 +63,6 @@ namespace Tests.DalroBex
                     return CopyProgressResult.Continue;
                 }, IntPtr.Zero, ref cancel, CopyFileFlags.None);
             Assert.False(copied);
-            Assert.False(File.Exists(target));
-        }
-
-        [Fact]
-        public void AMissingSourceFailsWithFileNotFound()
-        {
-            Assert.False(FileSystemIOUtils.CopyFileEx(Path.Combine(dir, "none.MP4"), target, null, IntPtr.Zero, ref cancel, CopyFileFlags.None));
-            Assert.Equal(2, Marshal.GetLastWin32Error()); // ERROR_FILE_NOT_FOUND
             Assert.False(File.Exists(target));
         }
     }

@@ -12,7 +12,7 @@ namespace Tests.DalroBex
     [Collection("DEVICE_WORLD")]
     public class WmiListenerTests : IDisposable
     {
-        const string CameraId = @"USB\VID_2672&PID_0059\C3461324567890";
+        const string CameraId = @"USB\VID_1234&PID_5678\C3461324567890";
         readonly string world = Path.Combine(Path.GetTempPath(), "world-" + Path.GetRandomFileName());
         readonly WmiListener listener = new WmiListener();
         readonly BlockingCollection<StDeviceEventDescriptor> devices = new BlockingCollection<StDeviceEventDescriptor>();
@@ -23,8 +23,8 @@ namespace Tests.DalroBex
         {
             Directory.CreateDirectory(Path.Combine(world, "devices"));
             Environment.SetEnvironmentVariable("DEVICE_WORLD", world);
-            Device("cam", CameraId, "HERO9 Black", "JalteTor Inc.");
-            Device("mouse", @"USB\VID_046D&PID_C077\5&2A1B3C4D&0&2", "USB Input Device", "Logitech");
+            Device("cam", CameraId, "HERO Camera", "JalteTor Inc.");
+            Device("mouse", @"USB\VID_ABCD&PID_0001\5&2A1B3C4D&0&2", "USB Input Device", "Another Maker");
             listener.DeviceEvent = devices.Add;
             listener.PowerManagementEvent += power.Add;
         }
@@ -73,9 +73,9 @@ namespace Tests.DalroBex
             StDeviceEventDescriptor arrived = NextDevice();
             Assert.Equal(DeviceEventType.DeviceArrival, arrived.EventType);
             Assert.Equal("JalteTor Inc.", arrived.Manufacturer);
-            Assert.Equal("HERO9 Black", arrived.Caption);
+            Assert.Equal("HERO Camera", arrived.Caption);
             Assert.Equal(CameraId, arrived.DeviceId);
-            Assert.Equal(@"USB\VID_2672&PID_0059", arrived.HardwareId);
+            Assert.Equal(@"USB\VID_1234&PID_5678", arrived.HardwareId);
 
             File.Delete(Path.Combine(world, "devices", "cam.device"));
             Event("departure cam");
@@ -121,11 +121,11 @@ namespace Tests.DalroBex
         public void OnlyAJalteTorCameraAnswersWithItsDeviceId()
         {
             string deviceId = null;
-            Assert.True(WmiListener.GetUsbDeviceId(@"\\?\usb#vid_2672&pid_0059#c3461324567890#{a5dcbf10-6530-11d2-901f-00c04fb951ed}", ref deviceId));
+            Assert.True(WmiListener.GetUsbDeviceId(@"\\?\usb#vid_1234&pid_5678#c3461324567890#{a5dcbf10-6530-11d2-901f-00c04fb951ed}", ref deviceId));
             Assert.Equal(CameraId, deviceId);
 
             deviceId = null;
-            Assert.False(WmiListener.GetUsbDeviceId(@"\\?\USB#VID_046D&PID_C077#5&2A1B3C4D&0&2#{A5DCBF10-6530-11D2-901F-00C04FB951ED}", ref deviceId));
+            Assert.False(WmiListener.GetUsbDeviceId(@"\\?\USB#VID_ABCD&PID_0001#5&2A1B3C4D&0&2#{A5DCBF10-6530-11D2-901F-00C04FB951ED}", ref deviceId));
             Assert.Null(deviceId);
         }
     }
