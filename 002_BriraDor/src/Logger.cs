@@ -15,7 +15,7 @@ namespace BriraDor
         const string _LOG_NAME = "JalteTorDesktopApp";
 
         /// <summary>
-        /// Set to true after the first setup attempt even when that attempt failed, so the source
+        /// Set to true as the first setup attempt starts, even when that attempt fails, so the source
         /// check runs once per process.
         /// </summary>
         static private bool _eventLogSourceExists = false;
