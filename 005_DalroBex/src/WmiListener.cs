@@ -281,7 +281,7 @@ namespace DalroBex
 
                // The name is decoded from the raw buffer as UTF-16 and may carry trailing NULs,
                // which the following steps strip.
-               string l_DeviceId = Encoding.Unicode.GetString(l_Device.dbcc_name, 0, l_Device.dbcc_size);
+               string l_DeviceId = Encoding.Unicode.GetString(l_Device.dbcc_name);
 
                // Trim all the NULLs from the returned Byte Array
                Int32 l_Index = l_DeviceId.IndexOf('\0');
@@ -350,7 +350,7 @@ namespace DalroBex
             string l_Path = new string('\0', 260);
             string l_Path2 = new string('\0', 260);
             WinApi.SHGetPathFromIDList(l_ShellNotify.dwItem1, l_Path);
-            WinApi.SHGetPathFromIDList(l_ShellNotify.dwItem1, l_Path2);
+            WinApi.SHGetPathFromIDList(l_ShellNotify.dwItem2, l_Path2);
 
             // trim the trailing NULs
             l_Path = l_Path.TrimEnd(new[] { '\0' });
