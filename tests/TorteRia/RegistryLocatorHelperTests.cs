@@ -1,10 +1,28 @@
 using System;
+using System.IO;
 using Microsoft.Win32;
 using TorteRia.Helpers;
 using Xunit;
 
 namespace Tests.TorteRia
 {
+    /// <summary>
+    /// Mono keeps the machine registry under MONO_REGISTRY_PATH (else /etc/mono/registry), fixed at the
+    /// process's first registry use: a temp folder, set before this collection's tests touch the registry.
+    /// </summary>
+    [CollectionDefinition("registry")]
+    public class RegistryCollection : ICollectionFixture<RegistryCollection.TempMachineRegistry>
+    {
+        public class TempMachineRegistry
+        {
+            public TempMachineRegistry()
+            {
+                if (Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH") == null)
+                    Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "registry-" + Guid.NewGuid().ToString("N")));
+            }
+        }
+    }
+
     [Collection("registry")]
     public class RegistryLocatorHelperTests
     {
