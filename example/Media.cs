@@ -8,8 +8,9 @@ namespace Example
     {
         private static int Media(string[] args)
         {
-            foreach (string file in args)
+            foreach (string arg in args)
             {
+                string file = Path.GetFullPath(arg); // the chapter names are built with a backslash, which Mono maps only in a path with a slash
                 SourceMediaType type = SourceMediaHelper.GetCameraMediaType(file);
                 Console.WriteLine("{0}: {1} ({2})", file, type, SourceMediaHelper.GetUTI(file));
                 if (type == SourceMediaType.GPVideoSource)
