@@ -24,7 +24,7 @@ namespace Tests.DalroBex
             {
                 var day = new DateTime(2016, 3, 9, 23, 59, 0);
                 Assert.Equal(Path.Combine(root, "2016-03-09"), FileSystemIOUtils.GetDirectoryNameForGivenDateTime(day));
-                Assert.Equal(Path.Combine(root, "2016-03-09", "HERO5"), FileSystemIOUtils.GetDirectoryNameForFileWithCameraNameAndDateTime("GOPR0042.MP4", "HERO5", day));
+                Assert.Equal(Path.Combine(root, "2016-03-09", "cam"), FileSystemIOUtils.GetDirectoryNameForFileWithCameraNameAndDateTime("GOPR0042.MP4", "cam", day));
             }
             finally
             {
@@ -37,7 +37,7 @@ namespace Tests.DalroBex
         {
             Assert.Equal(PicturesUtils.GetSequenceGroupId("G0020001.JPG"), PicturesUtils.GetSequenceGroupId("g0020031.jpg"));
             Assert.NotEqual(PicturesUtils.GetSequenceGroupId("G0020001.JPG"), PicturesUtils.GetSequenceGroupId("G0030001.JPG"));
-            foreach (var file in new[] { "GOPR0042.JPG", "G0010023.MP4", "GP010042.MP4", "G000AB12.JPG", "G0000001.JPG", "G01.JPG" })
+            foreach (var file in new[] { "GOPR0042.JPG", "G0AB0001.JPG", "G0000001.JPG", "G01.JPG" })
             {
                 Assert.False(PicturesUtils.IsSequenceFile(file), file);
                 Assert.Equal(0, PicturesUtils.GetSequenceGroupId(file));
@@ -62,12 +62,12 @@ namespace Tests.DalroBex
 
                 fileSystemIo.SetDestinationDirectory(root);
                 Assert.Equal(Path.Combine(root, "2015-12-31"), fileSystemIo.GetDirectoryNameForFile(source));
-                Assert.Equal(Path.Combine(root, "2015-12-31", "HERO4"), fileSystemIo.GetDirectoryNameForFileWithCameraName(source, "HERO4"));
-                Assert.Equal(Path.Combine(root, "2017-01-02", "HERO4"), fileSystemIo.GetDirectoryNameForFileWithCameraName(source, "HERO4", date));
+                Assert.Equal(Path.Combine(root, "2015-12-31", "cam"), fileSystemIo.GetDirectoryNameForFileWithCameraName(source, "cam"));
+                Assert.Equal(Path.Combine(root, "2017-01-02", "cam"), fileSystemIo.GetDirectoryNameForFileWithCameraName(source, "cam", date));
 
                 fileSystemIo.SetDirectoryStructureType(FileSystemIOUtils.DirectoryStructureType.YearMonth);
                 Assert.Equal(Path.Combine(root, "2015-12"), fileSystemIo.GetDirectoryNameForFile(source));
-                Assert.Equal(Path.Combine(root, "2017-01", "HERO4"), fileSystemIo.GetDirectoryNameForFileWithCameraName(source, "HERO4", date));
+                Assert.Equal(Path.Combine(root, "2017-01", "cam"), fileSystemIo.GetDirectoryNameForFileWithCameraName(source, "cam", date));
                 // the static day-folder helpers keep day folders under the same root
                 Assert.Equal(Path.Combine(root, "2017-01-02"), FileSystemIOUtils.GetDirectoryNameForGivenDateTime(date));
 

@@ -15,9 +15,9 @@ namespace Tests.ManagedFirmwareUpdater
         {
             Directory.CreateDirectory(Path.Combine(world, "accessories"));
             Environment.SetEnvironmentVariable("DEVICE_WORLD", world);
-            Accessory("a-lcd", "Name=LCD Touch BacPac", "Id=BP-LCD-01", "Serial=C3141324567890123", "Version=1.3.2",
+            Accessory("a-lcd", "Name=LCD Module", "Id=BP-LCD-01", "Serial=C3141324567890123", "Version=1.3.2",
                 "RemoteId=RC-77", "RemoteConnected=1", "RemoteVersion=2.1.5");
-            Accessory("b-battery", "Name=Battery BacPac", "Id=BP-BAT-02", "Serial=SHORT", "Version=0.2.7");
+            Accessory("b-battery", "Name=Battery Module", "Id=BP-BAT-02", "Serial=SHORT", "Version=0.2.7");
         }
 
         public void Dispose()
@@ -46,7 +46,7 @@ namespace Tests.ManagedFirmwareUpdater
             using (var updater = new ManagedFirmwareUpdaterNamespace.ManagedFirmwareUpdater())
             {
                 ManagedBacPac lcd = updater.GetBacPacs();
-                Assert.Equal(("LCD Touch BacPac", "BP-LCD-01", "WC3141324567890"), (lcd.name, lcd.id, lcd.serial));
+                Assert.Equal(("LCD Module", "BP-LCD-01", "WC3141324567890"), (lcd.name, lcd.id, lcd.serial));
                 Assert.Equal((1, 3, 2), (lcd.version_major, lcd.version_minor, lcd.version_subminor));
                 Assert.True(lcd.remote_connected);
                 Assert.Equal("RC-77", lcd.remote_id);
