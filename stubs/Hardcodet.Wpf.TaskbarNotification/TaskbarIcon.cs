@@ -28,13 +28,6 @@ namespace Hardcodet.Wpf.TaskbarNotification
         /// </summary>
         public double ScalingFactor { get; set; } = 1.0;
 
-        /// <summary>The text shown when the mouse rests on the icon (at most 63 characters).</summary>
-        public string ToolTipText
-        {
-            get { return _notifyIcon.Text; }
-            set { _notifyIcon.Text = value; }
-        }
-
         /// <summary>The popup that holds the context menu; null until the menu first opened.</summary>
         public Popup TrayPopupResolved
         {
