@@ -231,10 +231,6 @@ namespace DalroBex
                 DelegatePowerEvent oDelegatePowerEvent = new DelegatePowerEvent(HandlePowerEvent);
                 IAsyncResult r = oDelegatePowerEvent.BeginInvoke(wParam, null, "");
                 oDelegatePowerEvent.EndInvoke(r);
-
-                // HandlePowerEvent runs a second time here, so each power broadcast can notify
-                // subscribers twice.
-                HandlePowerEvent(wParam);
             }
 
             // A null lParam carries no broadcast header, so device change messages without one are

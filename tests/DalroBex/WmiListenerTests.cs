@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Threading;
 using DalroBex;
@@ -85,7 +84,7 @@ namespace Tests.DalroBex
         }
 
         [Fact]
-        public void SuspendResumeAndPowerStatusChangesAreReportedAndOtherPowerEventsAreNot()
+        public void SuspendResumeAndPowerStatusChangesAreReportedOnceEachAndOtherPowerEventsAreNot()
         {
             Listen();
             foreach (int code in new[] { 4, 11, 18, 7, 10 })
@@ -94,7 +93,7 @@ namespace Tests.DalroBex
             NextDevice();
             Assert.Equal(new[] { PowerManagementEventType.SuspendEntering, PowerManagementEventType.ResumeAutomatic,
                                  PowerManagementEventType.SuspendExiting, PowerManagementEventType.PowerStatusChange },
-                         power.Distinct().ToArray());
+                         power.ToArray());
         }
 
         [Fact]
