@@ -35,13 +35,25 @@ static struct service {
 } *services;
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
+/* The handler runs on a thread of its own that ends with the call: a thread that has called into a
+ * managed handler belongs to the runtime until it ends, and the runtime waits for it at exit. */
+struct call { HANDLER_FUNCTION_EX handler; DWORD code, type; void *data, *context; DWORD result; };
+
+static void *call_handler(void *arg)
+{
+    struct call *c = arg;
+    c->result = c->handler(c->code, c->type, c->data, c->context);
+    return NULL;
+}
+
 static DWORD control(struct service *s, DWORD code, DWORD type, void *data)
 {
     pthread_mutex_lock(&lock);
-    HANDLER_FUNCTION_EX handler = s->ended ? NULL : s->handler;
-    void *context = s->context;
+    struct call c = { s->ended ? NULL : s->handler, code, type, data, s->context, 0 };
     pthread_mutex_unlock(&lock);
-    return handler ? handler(code, type, data, context) : 0;
+    pthread_t t;
+    if (c.handler && !pthread_create(&t, NULL, call_handler, &c)) pthread_join(t, NULL);
+    return c.result;
 }
 
 static void *listen_feed(void *arg)
