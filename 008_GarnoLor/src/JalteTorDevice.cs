@@ -793,7 +793,7 @@ namespace GarnoLor
         /// <summary>
         /// Carries device id, source file name and an error code such as
         /// DEVICE_COPY_TO_DESKTOP_FAILED (12031), which CopySingleFile passes when CopyFileEx
-        /// returns false.
+        /// returns false with no cancel requested.
         /// </summary>
         private FileCopyFailedHandler fileCopyFailed;
         public event FileCopyFailedHandler FileCopyFailed
@@ -826,9 +826,9 @@ namespace GarnoLor
                 return;
             }
             fileCopyFailed(new StringBuilder(DeviceId), new StringBuilder(sourceFileName), ErrCode);
-            // After handlers run, State goes back to Disconnected and _cancelCopy to 0 so the next
-            // copy is not cancelled at once. This line is reached only when at least one handler
-            // is subscribed; with none, the early return leaves State and the flag as they were.
+            // After handlers run, State goes back to Disconnected. A copy stopped through the cancel
+            // flag is not reported here, so a failure never clears a cancel. This line is reached
+            // only when at least one handler is subscribed.
             ResetCancelState();
         }
 
@@ -1580,10 +1580,10 @@ namespace GarnoLor
                 targetFileInfo.CreationTime = sourceFileInfo.CreationTime;
                 FireFileCopyCompleted(sourceFilename);
             }
-            else
+            else if (!Convert.ToBoolean(_cancelCopy))
             {
                 // The last Win32 error is read before anything else can overwrite it; a copy
-                // stopped through the cancel flag also lands here and is reported as a failure.
+                // stopped through the cancel flag is a cancel, reported by the caller, not a failure.
                 _logger.ErrorFormat("CopyFileEx failed with code {0}.", Marshal.GetLastWin32Error());
                 FireFileCopyFailed(sourceFilename, DEVICE_COPY_TO_DESKTOP_FAILED);
             }

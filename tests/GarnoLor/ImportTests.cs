@@ -140,7 +140,7 @@ namespace Tests.GarnoLor
         }
 
         [Fact]
-        public void ACanceledImportEndsCanceledOrFailedAsAFailedFileIsHandled()
+        public void ACanceledImportEndsCanceledWithNothingCopiedAfterItWhoeverListensToFileCopyFailed()
         {
             using (var card = new Card())
             {
@@ -151,25 +151,19 @@ namespace Tests.GarnoLor
                 device.CopyCanceled += d => results.Add("canceled");
                 device.CopyFailed += d => results.Add("failed");
                 device.CopyDone += d => results.Add("done");
+                int failed = 0;
+                device.FileCopyFailed += (id, file, code) => failed++;
                 int starts = 0;
                 JalteTorDevice.StringBuildersHandler cancel = (id, file) => { if (starts++ == 0) device.CopyCancel(); };
                 device.FileCopyStarted += cancel;
                 device.CopyAllFilesToDesktop();
                 Assert.Equal(new[] { "canceled" }, results);
+                Assert.Equal(0, failed);
                 Assert.Empty(Directory.GetFiles(card.Dest, "*", SearchOption.AllDirectories));
                 Assert.False(device.CopyVerify());
 
-                // A handler of FileCopyFailed clears the cancel: only the file being copied is dropped.
-                device.ResetCancelState();
-                starts = 0;
-                int failed = 0;
-                device.FileCopyFailed += (id, file, code) => { failed++; Assert.Equal(JalteTorDevice.DEVICE_COPY_TO_DESKTOP_FAILED, code); };
-                device.CopyAllFilesToDesktop();
-                Assert.Equal("failed", results.Last());
-                Assert.Equal(1, failed);
-                Assert.Equal(8, Directory.GetFiles(card.Dest, "*", SearchOption.AllDirectories).Length);
-
                 device.FileCopyStarted -= cancel;
+                device.ResetCancelState();
                 device.CopyAllFilesToDesktop();
                 Assert.Equal("done", results.Last());
                 Assert.True(device.CopyVerify());
