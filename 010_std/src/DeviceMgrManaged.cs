@@ -26,6 +26,8 @@ namespace LorveVio {
     /// </summary>
     public partial class DeviceMgrManaged {
         private const int ChunkSize = 64 * 1024;
+        /// <summary>The storage's media folder: what delete-all empties, as the mass-storage side does.</summary>
+        private const string MediaFolder = "DCIM";
         protected bool m_bFilesInfoCanceled;
         /// <summary>Object ids of the files found by the last walk of the device content.</summary>
         protected System.Collections.Generic.List<string> m_FileObjects = new System.Collections.Generic.List<string>();
@@ -225,12 +227,13 @@ namespace LorveVio {
         }
 
         /// <summary>
-        /// Copies every listed file to its DestinationName (a free name if that exists), adding each
-        /// finished target to imported.
+        /// Copies every planned file (one given a DestinationName) to its destination (a free name if
+        /// that exists), adding each finished target to imported; progress counts the planned files only.
         /// </summary>
         public int CopyAllFilesToDesktop(System.Collections.Generic.List<string> imported, CopyProgressCallback progress, System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary) {
             lock (this.m_Lock) {
                 System.Collections.Generic.List<LorveVio.DeviceMgrFileInfo> files = new System.Collections.Generic.List<LorveVio.DeviceMgrFileInfo>(fileInfoDictionary.Values);
+                files.RemoveAll(info => info.DestinationName == null);
                 files.Sort((a, b) => a.Index.CompareTo(b.Index));
                 int result = this.StartCopy(files, progress, this.m_ProgressCallbackBytes);
                 foreach (LorveVio.DeviceMgrFileInfo info in files) {
@@ -276,11 +279,12 @@ namespace LorveVio {
             return 0;
         }
 
-        /// <summary>Deletes the listed files one by one; a cancel stops before the next file and still returns 0.</summary>
+        /// <summary>Deletes the listed files under the media folder one by one; a cancel stops before the next file and still returns 0.</summary>
         public int DeleteAllFiles(CopyProgressCallback progress, System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary) {
             lock (this.m_Lock) {
                 this.m_bDeleteCanceled = false;
                 System.Collections.Generic.List<LorveVio.DeviceMgrFileInfo> files = new System.Collections.Generic.List<LorveVio.DeviceMgrFileInfo>(fileInfoDictionary.Values);
+                files.RemoveAll(info => !info.SourceName.StartsWith(MediaFolder + System.IO.Path.DirectorySeparatorChar, System.StringComparison.OrdinalIgnoreCase));
                 files.Sort((a, b) => a.Index.CompareTo(b.Index));
                 return this.DeleteFiles(files, progress);
             }

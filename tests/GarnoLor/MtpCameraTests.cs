@@ -101,6 +101,10 @@ namespace Tests.GarnoLor
             {
                 string still = world.Add("gopr0001.jpg", 100, Shot);
                 string clip = world.Add("gopr0002.mp4", 200000, Shot);
+                string[] sidecars = { world.Add("gopr0002.thm", 10, Shot), world.Add("gopr0002.lrv", 20, Shot) };
+                string version = Path.Combine(world.Storage, "MISC", "version.txt");
+                Directory.CreateDirectory(Path.GetDirectoryName(version));
+                File.WriteAllText(version, "{}");
                 var camera = world.Open();
                 camera.CameraFolderName = "hero";
                 camera.UpdateFileDestinationLocation(world.Dest);
@@ -109,13 +113,15 @@ namespace Tests.GarnoLor
                 Assert.Equal(new[] { Path.Combine(day, "gopr0001.jpg"), Path.Combine(day, "gopr0002.mp4") }, camera.ImportDataInfo.Files.Keys.OrderBy(k => k));
 
                 var copied = new List<int>();
+                var totals = new HashSet<int>();
                 var results = new List<string>();
-                camera.ImportFileCopyProgressAllFiles += (percent, current, total) => copied.Add(percent);
+                camera.ImportFileCopyProgressAllFiles += (percent, current, total) => { copied.Add(percent); totals.Add(total); };
                 camera.CopyDone += d => results.Add("copied");
                 camera.CopyFailed += d => results.Add("copy failed");
                 camera.CopyAllFilesToDesktop();
                 Assert.Equal(new[] { "copied" }, results);
                 Assert.Equal(100, copied.Last());
+                Assert.Equal(new[] { 2 }, totals);
                 Assert.Equal(File.ReadAllBytes(clip), File.ReadAllBytes(Path.Combine(day, "gopr0002.mp4")));
                 Assert.Equal(2, camera.GetImportedFiles().Count);
 
@@ -124,8 +130,9 @@ namespace Tests.GarnoLor
                 camera.DeleteDone += d => results.Add("deleted");
                 camera.DeleteAllFiles();
                 Assert.Equal("deleted", results.Last());
-                Assert.Equal(new[] { 1, 2 }, deleted);
-                Assert.False(File.Exists(still) || File.Exists(clip));
+                Assert.Equal(new[] { 1, 2, 3, 4 }, deleted);
+                Assert.False(File.Exists(still) || File.Exists(clip) || sidecars.Any(File.Exists));
+                Assert.True(File.Exists(version));
 
                 Assert.Equal(Path.Combine(world.Dest, "2026-03", "hero"), camera.GetDestinationPath("gopr0002.mp4"));
             }
