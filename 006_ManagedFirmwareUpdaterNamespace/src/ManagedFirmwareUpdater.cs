@@ -163,6 +163,7 @@ namespace ManagedFirmwareUpdaterNamespace
                 IntPtr ptrId = Marshal.StringToHGlobalAnsi(mbp.id);
                 sbyte* id = (sbyte*)ptrId.ToPointer();
                 local = FirmwareUpdater.GetBacPacRemoteVersion(this.fwup, id);
+                Marshal.FreeHGlobal(ptrId);
             } else {
                 local = 0;
             }
@@ -182,6 +183,7 @@ namespace ManagedFirmwareUpdaterNamespace
                 // True means the call was made while a native updater existed. It does not report
                 // whether the update itself succeeded.
                 FirmwareUpdater.UpdateFirmware(this.fwup, cbacpac, firmwareuri);
+                Marshal.FreeHGlobal(ptrFirmwareUri);
                 if (cbacpac != null) {
                     Marshal.FreeHGlobal((IntPtr)cbacpac);
                 }
@@ -205,6 +207,8 @@ namespace ManagedFirmwareUpdaterNamespace
                 bitmapsuri = (byte*)ptrBitmapsUri.ToPointer();
                 // Firmware and images are sent together to the remote attached to this module.
                 FirmwareUpdater.UploadImages(this.fwup, cbacpac, (sbyte*)firmwareuri, (sbyte*)bitmapsuri);
+                Marshal.FreeHGlobal(ptrFirmwareUri);
+                Marshal.FreeHGlobal(ptrBitmapsUri);
                 if (cbacpac != null) {
                     Marshal.FreeHGlobal((IntPtr)cbacpac);
                 }
@@ -229,6 +233,8 @@ namespace ManagedFirmwareUpdaterNamespace
                 // The wireless mode is passed through unchecked, so its meaning belongs to the
                 // native side.
                 FirmwareUpdater.BacPacSetup(this.fwup, cbacpac, (sbyte*)wifissid, (sbyte*)wifipwd, wirelessMode);
+                Marshal.FreeHGlobal(ptrWifiSsid);
+                Marshal.FreeHGlobal(ptrWifiPwd);
                 if (cbacpac != null) {
                     Marshal.FreeHGlobal((IntPtr)cbacpac);
                 }
