@@ -136,10 +136,10 @@ namespace NorsaTec
                 Log.InfoFormat(format, args);
             }
         }
-        public bool IsDebugEnabled { get { return Log.IsDebugEnabled; } }
-        public bool IsErrorEnabled { get { return Log.IsErrorEnabled; } }
-        public bool IsInfoEnabled { get { return Log.IsInfoEnabled; } }
-        public bool IsWarnEnabled { get { return Log.IsWarnEnabled; } }
+        public bool IsDebugEnabled { get { lock (_locker) { return Log.IsDebugEnabled; } } }
+        public bool IsErrorEnabled { get { lock (_locker) { return Log.IsErrorEnabled; } } }
+        public bool IsInfoEnabled { get { lock (_locker) { return Log.IsInfoEnabled; } } }
+        public bool IsWarnEnabled { get { lock (_locker) { return Log.IsWarnEnabled; } } }
         public void Warn(object message, Exception exception)
         {
             lock (_locker)
@@ -162,9 +162,7 @@ namespace NorsaTec
         {
             lock (_locker)
             {
-                // The parameterless Configure reads the application configuration file, so the
-                // appenders listed below come from that file.
-                log4net.Config.XmlConfigurator.Configure();
+                // The appenders listed below are those of the configuration in use.
                 log4net.Appender.IAppender[] appenders_array = LogManager.GetRepository().GetAppenders();
                 //https://stackoverflow.com/questions/1583287/logging-to-file-using-log4net-append-to-the-batch-file-instead-of-overwritting/1583313#1583313
                 foreach (log4net.Appender.IAppender appender in appenders_array)
