@@ -133,7 +133,7 @@ namespace NorsaTec
 
         /// <summary>
         /// Any exception, such as a missing directory or a denied path, is printed to the console
-        /// and swallowed, so the caller cannot tell whether the file was written.
+        /// and thrown on to the caller.
         /// </summary>
         public void ConfigFileCreate(string fullFileName)
         {
@@ -152,6 +152,7 @@ namespace NorsaTec
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                throw;
             }
         }
 
@@ -165,8 +166,9 @@ namespace NorsaTec
             var Xml_Serializer = new XmlSerializer(typeof(Log4NetConfig));
             var Reader = new FileStream(fullFileName, FileMode.Open, FileAccess.Read);
             // With DTDs prohibited, any DTD in the file raises an XmlException. With no resolver,
-            // no external resource is fetched while parsing.
-            var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
+            // no external resource is fetched while parsing. CloseInput closes the file with the
+            // reader, also when Deserialize throws.
+            var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null, CloseInput = true };
             Log4NetConfig log4NetConfig;
             using (var xmlReader = XmlReader.Create(Reader, readerSettings))
             {
@@ -177,7 +179,7 @@ namespace NorsaTec
         }
 
         /// <summary>
-        /// FileMode.Create truncates an existing file. Exceptions are printed and swallowed, as in
+        /// FileMode.Create truncates an existing file. Exceptions are printed and thrown on, as in
         /// ConfigFileCreate.
         /// </summary>
         public void ConfigFileCreateJson(string fullFileName)
@@ -196,6 +198,7 @@ namespace NorsaTec
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                throw;
             }
         }
 
