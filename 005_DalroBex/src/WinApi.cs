@@ -106,6 +106,8 @@ namespace DalroBex
         {
             public const uint PowerBroadcast = 0x0218;       // WM_POWERBROADCAST
             public const uint DeviceChangeMessage = 0x0219;  // WM_DEVICECHANGE
+            public const uint Destroy = 0x0002;              // WM_DESTROY
+            public const uint Close = 0x0010;                // WM_CLOSE
         }
 
         [StructLayout(LayoutKind.Sequential)]
@@ -195,6 +197,12 @@ namespace DalroBex
         [DllImport("user32.dll", SetLastError = true)]
         public static extern bool DestroyWindow(IntPtr hWnd);
 
+        [DllImport("user32.dll", EntryPoint = "PostMessageW", SetLastError = true)]
+        public static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll")]
+        public static extern void PostQuitMessage(int nExitCode);
+
         [DllImport("user32.dll", EntryPoint = "RegisterClassW", CharSet = CharSet.Unicode, SetLastError = true)]
         public static extern short RegisterClass(ref WindowClass lpWndClass);
 
@@ -206,11 +214,17 @@ namespace DalroBex
         [DllImport("user32.dll", SetLastError = true)]
         public static extern IntPtr RegisterDeviceNotificationW(IntPtr hRecipient, IntPtr notificationFilter, int flags);
 
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern bool UnregisterDeviceNotification(IntPtr handle);
+
         [DllImport("user32.dll")]
         public static extern IntPtr DefWindowProcW(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
 
         [DllImport("shell32.dll", SetLastError = true)]
         public static extern uint SHChangeNotifyRegister(IntPtr hWnd, SHCNF fSources, SHCNE fEvents, uint wMsg, int cEntries, ref StSHChangeNotifyEntry pFsne);
+
+        [DllImport("shell32.dll")]
+        public static extern bool SHChangeNotifyDeregister(uint ulID);
 
         // The path is written into the string's own buffer, which must hold 260 characters.
         [DllImport("shell32.dll", EntryPoint = "SHGetPathFromIDListW", CharSet = CharSet.Unicode)]

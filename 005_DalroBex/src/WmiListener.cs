@@ -116,6 +116,7 @@ namespace DalroBex
         internal string WindowId { get; private set; }
         internal IntPtr MessageWindowHandle { get; private set; }
         internal uint ShellNofityId { get; private set; }
+        internal IntPtr DeviceNotifyHandle { get; private set; }
         public WmiListener() { }
 
         public void Listen()
@@ -124,18 +125,21 @@ namespace DalroBex
 
             WinApi.MSG l_Msg;
             // GetMessage returns zero on WM_QUIT, so this loop blocks the calling thread until the
-            // window is destroyed; Listen must run on a thread dedicated to this message window.
+            // window is destroyed (its WM_DESTROY posts the quit); Listen must run on a thread
+            // dedicated to this message window.
             while (WinApi.GetMessage(out l_Msg, IntPtr.Zero, 0, 0) != IntPtr.Zero)
             {
                 WinApi.TranslateMessage(ref l_Msg);
                 WinApi.DispatchMessage(ref l_Msg);
             }
+            this.WinMessageHandler = null;
         }
 
+        // Only the window's own thread can destroy it, so the close is posted to the listening
+        // thread, where the default procedure destroys the window.
         public void StopListening()
         {
-            WinApi.DestroyWindow(this.MessageWindowHandle);
-            this.WinMessageHandler = null;
+            WinApi.PostMessage(this.MessageWindowHandle, WinApi.wmReg.Close, IntPtr.Zero, IntPtr.Zero);
         }
 
         private void CreateMessageWindow()
@@ -197,7 +201,8 @@ namespace DalroBex
 
             // Flags of zero mean notifications arrive as window messages to the message window,
             // filtered to the single interface class GUID set above.
-            WinApi.RegisterDeviceNotificationW(this.MessageWindowHandle, l_Filter, 0);
+            this.DeviceNotifyHandle = WinApi.RegisterDeviceNotificationW(this.MessageWindowHandle, l_Filter, 0);
+            Marshal.FreeHGlobal(l_Filter);
 
             // 2. Setup notifications for specific media types: attached/removed
             WinApi.StSHChangeNotifyEntry l_ChangeNotifyEntry = new WinApi.StSHChangeNotifyEntry();
@@ -224,6 +229,14 @@ namespace DalroBex
 
         private IntPtr OnWindowMessageReceived(IntPtr hwnd, uint messageId, IntPtr wParam, IntPtr lParam)
         {
+            // The window is going: its notifications end with it, and the quit ends Listen's loop.
+            if (WinApi.wmReg.Destroy == messageId)
+            {
+                WinApi.UnregisterDeviceNotification(this.DeviceNotifyHandle);
+                WinApi.SHChangeNotifyDeregister(this.ShellNofityId);
+                WinApi.PostQuitMessage(0);
+            }
+
             if (WinApi.wmReg.PowerBroadcast == messageId)
             {
                 // BeginInvoke followed at once by EndInvoke runs the handler on a pool thread but

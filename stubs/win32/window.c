@@ -4,8 +4,10 @@
  * RegisterDeviceNotificationW as WM_DEVICECHANGE with a DEV_BROADCAST_DEVICEINTERFACE_W, "power" reaches
  * every window as WM_POWERBROADCAST, both sent (GetMessageW calls the window procedure itself), and
  * "drive" is posted as the message given to SHChangeNotifyRegister with SHCNE_DRIVEADD and an item list
- * that SHGetPathFromIDListW turns into the folder's path. DestroyWindow ends the loop: GetMessageW
- * answers 0 once the calling thread has no window left. */
+ * that SHGetPathFromIDListW turns into the folder's path. PostMessageW queues a message for the window's
+ * own thread, and only that thread may destroy the window (DestroyWindow sends it WM_DESTROY first;
+ * DefWindowProcW destroys it on WM_CLOSE). GetMessageW answers 0 only for the WM_QUIT that
+ * PostQuitMessage posts to its thread. */
 #include <pthread.h>
 #include <stdlib.h>
 #include <string.h>
@@ -14,11 +16,15 @@
 #include "devworld.h"
 #include "win32.h"
 
+#define ERROR_ACCESS_DENIED 5
 #define ERROR_INVALID_WINDOW_HANDLE 1400
 #define ERROR_CANNOT_FIND_WND_CLASS 1407
 #define ERROR_CLASS_ALREADY_EXISTS 1410
 #define ERROR_INVALID_DATA 13
 #define ERROR_INVALID_PARAMETER 87
+#define WM_DESTROY 0x0002
+#define WM_CLOSE 0x0010
+#define WM_QUIT 0x0012
 #define WM_POWERBROADCAST 0x0218
 #define WM_DEVICECHANGE 0x0219
 #define DBT_DEVICEARRIVAL 0x8000
@@ -55,7 +61,7 @@ static struct window {
     long pos;
     int destroyed;
     UINT shell_msg;
-    DWORD shell_events;
+    DWORD shell_events, shell_id;
     struct window *next;
 } *windows;
 /* Device notification registrations, for windows and service handles alike. */
@@ -113,12 +119,17 @@ EXPORT HWND CreateWindowExW(DWORD ex_style, const WCHAR *class_name, const WCHAR
     return (HWND)w;
 }
 
-/* Another thread may destroy the window: its loop sees it at its next wait. */
+/* As on Windows, another thread than the window's own is refused. */
 EXPORT BOOL DestroyWindow(HWND h)
 {
     pthread_mutex_lock(&lock);
     struct window *w = find_window(h);
-    int ok = w && !w->destroyed;
+    int ok = w && !w->destroyed, mine = ok && pthread_equal(w->owner, pthread_self());
+    pthread_mutex_unlock(&lock);
+    if (!mine) { set_last_error(ok ? ERROR_ACCESS_DENIED : ERROR_INVALID_WINDOW_HANDLE); return 0; }
+    w->proc(h, WM_DESTROY, 0, 0);
+    pthread_mutex_lock(&lock);
+    ok = !w->destroyed;
     if (ok) {
         w->destroyed = 1;
         for (struct devnotify **n = &notifies; *n; ) {
@@ -180,10 +191,20 @@ EXPORT DWORD SHChangeNotifyRegister(HWND h, int sources, DWORD events, UINT msg,
     if (w && !w->destroyed) {
         w->shell_msg = msg;
         w->shell_events = events;
-        id = ++ids;
+        id = w->shell_id = ++ids;
     }
     pthread_mutex_unlock(&lock);
     return id;
+}
+
+EXPORT BOOL SHChangeNotifyDeregister(DWORD id)
+{
+    struct window *w;
+    pthread_mutex_lock(&lock);
+    for (w = windows; w && (!id || w->shell_id != id); w = w->next) ;
+    if (w) w->shell_msg = w->shell_events = w->shell_id = 0;
+    pthread_mutex_unlock(&lock);
+    return w != NULL;
 }
 
 /* An item list here: one item holding the folder's path (cb, then UTF-16 text), then the empty item. */
@@ -217,6 +238,7 @@ EXPORT intptr_t TranslateMessage(const MSG *msg)
 
 EXPORT LRESULT DefWindowProcW(HWND h, UINT msg, WPARAM wp, LPARAM lp)
 {
+    if (msg == WM_CLOSE) { DestroyWindow(h); return 0; }
     return msg == WM_DEVICECHANGE || msg == WM_POWERBROADCAST;
 }
 
@@ -237,6 +259,33 @@ static DWORD tick(void)
     struct timespec t;
     clock_gettime(CLOCK_MONOTONIC, &t);
     return (DWORD)(t.tv_sec * 1000 + t.tv_nsec / 1000000);
+}
+
+/* Posted messages in order, each for the thread that owns its window; a thread's posted quit. */
+static struct posted { MSG msg; pthread_t owner; struct posted *next; } *posted;
+static __thread int quit_posted, quit_code;
+
+EXPORT BOOL PostMessageW(HWND h, UINT message, WPARAM wp, LPARAM lp)
+{
+    struct posted *p = calloc(1, sizeof *p), **end;
+    pthread_mutex_lock(&lock);
+    struct window *w = find_window(h);
+    int ok = w && !w->destroyed;
+    if (ok) {
+        p->msg = (MSG){ h, message, wp, lp, tick(), 0, 0 };
+        p->owner = w->owner;
+        for (end = &posted; *end; end = &(*end)->next) ;
+        *end = p;
+    }
+    pthread_mutex_unlock(&lock);
+    if (!ok) { free(p); set_last_error(ERROR_INVALID_WINDOW_HANDLE); }
+    return ok;
+}
+
+EXPORT void PostQuitMessage(int code)
+{
+    quit_posted = 1;
+    quit_code = code;
 }
 
 /* Turns one event line for window w into a sent message (handled here) or a posted one (1, in *msg). */
@@ -271,20 +320,26 @@ EXPORT intptr_t GetMessageW(MSG *msg, HWND filter, UINT min, UINT max)
     if (posted_items) { free(posted_items[0]); free(posted_items); posted_items = NULL; }
     pthread_t self = pthread_self();
     for (;;) {
-        int live = 0;
+        struct posted **at, *p;
         pthread_mutex_lock(&lock);
+        for (at = &posted; *at && !pthread_equal((*at)->owner, self); at = &(*at)->next) ;
+        if ((p = *at)) *at = p->next;
         struct window *first = windows;
         pthread_mutex_unlock(&lock);
+        if (p) { *msg = p->msg; free(p); return 1; }
+        if (quit_posted) {
+            quit_posted = 0;
+            *msg = (MSG){ NULL, WM_QUIT, quit_code, 0, tick(), 0, 0 };
+            return 0;
+        }
         for (struct window *w = first; w; w = w->next) {
             char line[4096];
             pthread_mutex_lock(&lock);
             int mine = pthread_equal(w->owner, self) && !w->destroyed;
             pthread_mutex_unlock(&lock);
             if (!mine) continue;
-            live = 1;
             if (devworld_next_event(&w->pos, line, sizeof line, 0) && deliver(w, line, msg)) return 1;
         }
-        if (!live) return 0;
         struct timespec step = { 0, 20 * 1000000L };
         nanosleep(&step, NULL);
     }
