@@ -398,6 +398,7 @@ namespace DalroBex
             // multiple times.  We only want to receive the very first matching device
             if (l_Devices.Count < 1)
             {
+                l_Devices.Dispose();
                 return false;
             }
 
@@ -563,15 +564,18 @@ namespace DalroBex
                     string l_Manufacturer = (string)l_Device.GetPropertyValue("Manufacturer");
                     if (l_Manufacturer == null || !l_Manufacturer.Contains("JalteTor"))
                     {
+                        l_Devices.Dispose();
                         return false;
                     }
 
                     var l_Caption = (string)l_Device.GetPropertyValue("Caption");
                     if (l_Caption == null || !l_Caption.Contains("HERO"))
                     {
+                        l_Devices.Dispose();
                         return false;
                     }
                     deviceId = (string)l_Device.GetPropertyValue("DeviceID");
+                    l_Devices.Dispose();
                     return true;    // Matched
                 }
             }
