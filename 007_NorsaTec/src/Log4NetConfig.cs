@@ -157,7 +157,7 @@ namespace NorsaTec
         }
 
         /// <summary>
-        /// Unlike ConfigFileCreate, this lets exceptions reach the caller: a missing file, a locked
+        /// Like ConfigFileCreate, this lets exceptions reach the caller: a missing file, a locked
         /// file or malformed XML all throw.
         /// </summary>
         public static Log4NetConfig ConfigFileRead(string fullFileName)

@@ -162,7 +162,12 @@ namespace NorsaTec
         {
             lock (_locker)
             {
-                // The appenders listed below are those of the configuration in use.
+                // The parameterless Configure reads the application configuration file; it runs only
+                // when nothing is configured yet, so the appenders listed below are those in use.
+                if (!LogManager.GetRepository().Configured)
+                {
+                    log4net.Config.XmlConfigurator.Configure();
+                }
                 log4net.Appender.IAppender[] appenders_array = LogManager.GetRepository().GetAppenders();
                 //https://stackoverflow.com/questions/1583287/logging-to-file-using-log4net-append-to-the-batch-file-instead-of-overwritting/1583313#1583313
                 foreach (log4net.Appender.IAppender appender in appenders_array)
