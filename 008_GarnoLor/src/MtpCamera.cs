@@ -77,6 +77,7 @@ namespace GarnoLor
 
             _firmwareUpdaterThread = new BackgroundWorker();
             _firmwareUpdaterThread.DoWork += this.firmwareUpdaterThread_DoWork;
+            _firmwareUpdaterThread.RunWorkerCompleted += this.firmwareUpdaterThread_RunWorkerCompleted;
             _firmwareUpdaterThread.RunWorkerAsync();
             return true;
         }
@@ -325,10 +326,11 @@ namespace GarnoLor
             try
             {
                 int result = _devManager.DeleteAllFiles(_deleteProgressCallback, this.MtpFilesInfo);
-                if (result != 0)
+                // A canceled delete can also return an error; it is reported as canceled.
+                if (result != 0 && State != DeviceState.DeletingCanceled)
                 {
-                    // Throwing here leads to the catch block, which logs the error, and then
-                    // FireDeleteDone is still raised.
+                    // Throwing here leads to the catch block, which logs the error and reports it
+                    // as a failed delete (no one file is known), and then FireDeleteDone is raised.
                     throw new Exception("Failed to delete Mtp Camera files");
                 }
                 if (State == DeviceState.DeletingCanceled)
@@ -340,6 +342,7 @@ namespace GarnoLor
             catch (Exception e)
             {
                 _logger.Error(e.Message, e);
+                FireFileDeleteFailed(string.Empty);
 
             }
             FireDeleteDone(this);
@@ -349,8 +352,8 @@ namespace GarnoLor
         {
             try
             {
-                // A failed or canceled file does not stop the loop; the remaining files are still
-                // deleted.
+                // A failed file does not stop the loop; a cancel does, once the file in hand is
+                // deleted, so the remaining files stay.
                 foreach (string file in files)
                 {
                     int result = _devManager.DeleteSingleFile(file, _deleteProgressCallback, this.MtpFilesInfo);
@@ -361,6 +364,7 @@ namespace GarnoLor
                     else if (State == DeviceState.DeletingCanceled)
                     {
                         FireDeleteCanceled(this);
+                        break;
                     }
                     else
                     {
@@ -444,6 +448,7 @@ namespace GarnoLor
 
         public override bool SynchronizeCameraClock()
         {
+            int result;
             try
             {
                 string name = "";
@@ -455,11 +460,11 @@ namespace GarnoLor
                 // custom command.
                 if (name.Contains("HERO4"))
                 {
-                    _devManager.SetCameraDateAndTimeWithStandardCommand(DateTime.Now);
+                    result = _devManager.SetCameraDateAndTimeWithStandardCommand(DateTime.Now);
                 }
                 else
                 {
-                    _devManager.SetCameraDateAndTimeWithCustomCommand(DateTime.Now);
+                    result = _devManager.SetCameraDateAndTimeWithCustomCommand(DateTime.Now);
                 }
 
             }
@@ -469,8 +474,8 @@ namespace GarnoLor
                 return false;
             }
 
-            // Returns false even when setting the clock succeeds.
-            return false;
+            // True only when the camera took the time.
+            return result == 0;
         }
 
         private void firmwareUpdaterThread_DoWork(object sender, DoWorkEventArgs e)
@@ -499,6 +504,19 @@ namespace GarnoLor
             
             if (result != 0)
             {
+                FireFirmwareUpdateFailed();
+            }
+        }
+
+        /// <summary>
+        /// An exception thrown by the update ends the worker here: it is logged and reported as a
+        /// failed update.
+        /// </summary>
+        private void firmwareUpdaterThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                _logger.Error(e.Error.Message, e.Error);
                 FireFirmwareUpdateFailed();
             }
         }

@@ -175,6 +175,36 @@ namespace Tests.GarnoLor
         }
 
         [Fact]
+        public void DeletingChosenFilesStopsAtACancelAndAFailedDeleteAllIsReported()
+        {
+            using (var world = new MtpWorld())
+            {
+                string[] files = { world.Add("gopr0001.jpg", 100, Shot), world.Add("gopr0002.jpg", 100, Shot), world.Add("gopr0003.jpg", 100, Shot) };
+                var camera = world.Open();
+                camera.UpdateFileDestinationLocation(world.Dest);
+                Card.Index(camera);
+                var results = new List<string>();
+                camera.DeleteCanceled += d => results.Add("canceled");
+                camera.DeleteDone += d => results.Add("done");
+                camera.FileDeleteFailed += (id, file) => results.Add("failed");
+                JalteTorDevice.ProgressMessageAllFilesHandler cancel = (percent, current, total) => camera.DeleteCancel();
+                camera.DeleteProgressAllFiles += cancel;
+                camera.DeleteFiles(new List<string> { "gopr0001.jpg", "gopr0002.jpg", "gopr0003.jpg" });
+                Assert.Equal(new[] { "canceled", "done" }, results);
+                Assert.Equal(new[] { false, true, true }, files.Select(File.Exists));
+
+                camera.DeleteProgressAllFiles -= cancel;
+                camera.ResetCancelState();
+                camera.ClearCachedData();
+                Card.Index(camera);
+                results.Clear();
+                File.Delete(files[1]);
+                camera.DeleteAllFiles();
+                Assert.Equal(new[] { "failed", "done" }, results);
+            }
+        }
+
+        [Fact]
         public void FirmwareIsSentWithProgressAndACancelDropsIt()
         {
             using (var world = new MtpWorld())
@@ -200,6 +230,9 @@ namespace Tests.GarnoLor
                 Assert.False(File.Exists(Path.Combine(world.Storage, "UPDATE", "UPDATE.bin")));
                 Assert.Equal("1", world.State("Reboots"));
                 Assert.False(failed.IsSet);
+
+                Assert.True(camera.UpdateFirmware(""));
+                Assert.True(failed.Wait(10000));
             }
         }
 
@@ -227,7 +260,7 @@ namespace Tests.GarnoLor
                 Assert.Equal(0u, size);
 
                 DateTime before = DateTime.Now.AddSeconds(-1);
-                camera.SynchronizeCameraClock();
+                Assert.True(camera.SynchronizeCameraClock());
                 DateTime clock = DateTime.ParseExact(world.State("Clock"), "yyyyMMdd'T'HHmmss", null);
                 Assert.InRange(clock, before, DateTime.Now);
             }
