@@ -1461,8 +1461,8 @@ namespace GarnoLor
         /// </summary>
         public void CalculateImportDataInfo(ImportDataInfo importDataInfo)
         {
-            // The task is neither awaited nor returned, so this method returns before any file is
-            // indexed and callers learn of completion only through FileIndexingComplete.
+            // The task is waited for, so this method returns once indexing has ended and
+            // SearchAllFiles reports the outcome after FileIndexingComplete.
             Task.Run(
                 () =>
                 {
@@ -1507,18 +1507,18 @@ namespace GarnoLor
                     }
                     catch (Exception e)
                     {
-                        // Failures are written to the console, not rethrown or logged, so callers
-                        // see only the completion event and whatever totals were added before the
-                        // failure.
+                        // Failures are written to the console and rethrown, so SearchAllFiles
+                        // reports them as interrupted; the totals keep what was added before.
                         Console.WriteLine("Failed in CalculateImportDataInfo:");
                         Console.WriteLine(e);
+                        throw;
                     }
                     finally
                     {
                         FireFileIndexingComplete(this);
                     }
                 }
-            );
+            ).Wait();
         }
 
         public abstract int ClearAnalytics();
@@ -1839,10 +1839,9 @@ namespace GarnoLor
         public abstract int GetAnalytics(ref byte[] data);
 
         /// <summary>
-        /// Starts indexing into _importDataInfo and then raises SearchCanceled or SearchDone
-        /// according to State when CalculateImportDataInfo returns. Only an exception thrown while
-        /// starting the task leads to SearchInterrupted, since failures inside the task are caught
-        /// there.
+        /// Indexes into _importDataInfo and then raises SearchCanceled or SearchDone according to
+        /// State when CalculateImportDataInfo returns. An exception thrown while indexing leads to
+        /// SearchInterrupted.
         /// </summary>
         public void SearchAllFiles()
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Threading;
 using DalroBex;
 using GarnoLor;
 using Xunit;
@@ -100,6 +101,31 @@ namespace Tests.GarnoLor
         }
 
         [Fact]
+        public void ASearchEndsWhenItsIndexingHasEndedAndOneThatFailsIsInterrupted()
+        {
+            using (var card = new Card())
+            {
+                Fill(card);
+                var device = Open(card);
+                var results = new List<string>();
+                device.SearchDone += d => results.Add("done " + d.ImportDataInfo.Files.Count);
+                device.SearchInterrupted += d => results.Add("interrupted");
+                device.FileIndexingProgress += (id, path, name, date, uti, size) => Thread.Sleep(20);
+                device.SearchAllFiles();
+                Assert.Equal(new[] { "done 9" }, results);
+
+                // A second folder with a still of the same name and day: both plan the same target.
+                string again = Path.Combine(card.Drive, "DCIM", "101MEDIA", "GOPR0001.jpg");
+                Directory.CreateDirectory(Path.GetDirectoryName(again));
+                File.WriteAllBytes(again, new byte[10]);
+                File.SetLastWriteTime(again, Shot);
+                device.ClearCachedData();
+                device.SearchAllFiles();
+                Assert.Equal(new[] { "done 9", "interrupted" }, results);
+            }
+        }
+
+        [Fact]
         public void ImportCopiesEveryPlannedFileWithProgressAndSkipsThemOnReimport()
         {
             using (var card = new Card())
@@ -173,18 +199,21 @@ namespace Tests.GarnoLor
         }
 
         [Fact]
-        public void AMemoryCardWithoutItsDcimFolderIsInterrupted()
+        public void AMemoryCardOrCameraWithoutItsDcimFolderIsInterrupted()
         {
-            using (var card = new Card())
+            foreach (var type in new[] { DeviceType.MscCard, DeviceType.MscCamera })
             {
-                Fill(card);
-                var device = Open(card, DeviceType.MscCard);
-                Card.Index(device);
-                Directory.Delete(Path.Combine(card.Drive, "DCIM"), true);
-                string result = null;
-                device.CopyInterrupted += d => result = "interrupted";
-                device.CopyAllFilesToDesktop();
-                Assert.Equal("interrupted", result);
+                using (var card = new Card())
+                {
+                    Fill(card);
+                    var device = Open(card, type);
+                    Card.Index(device);
+                    Directory.Delete(Path.Combine(card.Drive, "DCIM"), true);
+                    string result = null;
+                    device.CopyInterrupted += d => result = "interrupted";
+                    device.CopyAllFilesToDesktop();
+                    Assert.Equal("interrupted", result);
+                }
             }
         }
 
