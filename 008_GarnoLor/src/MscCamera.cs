@@ -80,13 +80,14 @@ namespace GarnoLor
             catch (FileNotFoundException e)
             {
                 _logger.Error("Error copying file", e);
-                // Only a missing file fires the interrupted event; any other exception is logged
-                // and fires no copy event at all.
+                // A missing file fires the interrupted event, and so does any other exception
+                // below, after it is logged.
                 FireCopyInterrupted(this);
             }
             catch (Exception e)
             {
                 _logger.Error("General error copying file", e);
+                FireCopyInterrupted(this);
             }
         }
 
@@ -107,10 +108,11 @@ namespace GarnoLor
             catch (Exception e)
             {
                 _logger.ErrorFormat("DeleteAllFiles Error: {0}", e.Message);
+                FireFileDeleteFailed(_mediaFilePath);
             }
 
-            // Reached after an exception too, so a delete that threw still reports done; only a
-            // cancelled delete returns early.
+            // Reached after an exception too, so a delete that threw reports the media folder as
+            // failed and then done; only a cancelled delete returns early.
             FireDeleteDone(this);
         }
 

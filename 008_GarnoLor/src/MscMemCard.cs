@@ -93,8 +93,8 @@ namespace GarnoLor
            
         }
         /// <summary>
-        /// FireDeleteDone is raised on success and also after a logged exception; only a cancel
-        /// skips it.
+        /// FireDeleteDone is raised on success and also after a logged exception, which first
+        /// reports the media folder as failed; only a cancel skips it.
         /// </summary>
         public override void DeleteAllFiles()
         {
@@ -112,6 +112,7 @@ namespace GarnoLor
             catch (Exception e)
             {
                 _logger.Error(e.Message, e);
+                FireFileDeleteFailed(_mediaFilePath);
 
             }
             FireDeleteDone(this);

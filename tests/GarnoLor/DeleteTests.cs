@@ -70,6 +70,23 @@ namespace Tests.GarnoLor
         }
 
         [Fact]
+        public void ADeleteWhoseMediaFolderCannotBeReadReportsTheFailure()
+        {
+            using (var card = new Card())
+            {
+                card.Add("GOPR0001.jpg", 10, Shot);
+                var device = DeviceFactory.CreateDevice(DeviceType.MscCamera, "id", card.Letter, card.VersionFile);
+                Card.Index(device);
+                Directory.Delete(Path.Combine(card.Drive, "DCIM"), true);
+                var results = new List<string>();
+                device.FileDeleteFailed += (id, file) => results.Add("failed");
+                device.DeleteDone += d => results.Add("done");
+                device.DeleteAllFiles();
+                Assert.Equal(new[] { "failed", "done" }, results);
+            }
+        }
+
+        [Fact]
         public void StorageFactsComeFromTheCardFolder()
         {
             using (var card = new Card())
