@@ -2090,7 +2090,8 @@ namespace GarnoLor
             {
                 return false;
             }
-            var firmwareVersion = Convert.ToDouble(device.FirmwareVersion);
+            // Only major.minor is compared, so "02.00.00" reads as 2.0.
+            var firmwareVersion = Convert.ToDouble(string.Join(".", device.FirmwareVersion.Split('.').Take(2)), System.Globalization.CultureInfo.InvariantCulture);
             if (firmwareVersion > 2d)
             {
                 return false;

@@ -23,6 +23,10 @@ namespace Tests.GarnoLor
                 Assert.Equal("C3131125456789", device.SerialNumber);
                 Assert.Equal("USB\\VID_2672d89685aabbcc", device.DeviceId);
                 Assert.True(JalteTorDevice.IsHero3PlusMscCamera(device));
+                device.SetModelAndFirmware("HD3.11.02.00.00");
+                Assert.True(JalteTorDevice.IsHero3PlusMscCamera(device));
+                device.SetModelAndFirmware("HD3.11.03.01.00");
+                Assert.False(JalteTorDevice.IsHero3PlusMscCamera(device));
             }
         }
 
