@@ -2207,8 +2207,8 @@ namespace GarnoLor
             {
                 DeleteSingleFile(fi);
                 // Percent is computed before incrementing: with currentFile starting at 0 and 20
-                // planned files the reports run 0, 5, 10 and so on.
-                var percentDone = (int)(currentFile / Convert.ToDouble(totalFiles) * 100);
+                // planned files the reports run 0, 5, 10 and so on; with none planned, 0.
+                var percentDone = totalFiles == 0 ? 0 : (int)(currentFile / Convert.ToDouble(totalFiles) * 100);
                 FireDeleteProgressAllFiles(percentDone, currentFile, totalFiles);
                 currentFile++;
             }
