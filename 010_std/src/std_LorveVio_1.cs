@@ -85,10 +85,12 @@ namespace msclr.interop {
 
         private unsafe void Release() {
             Module1.fvr(this._ptr);
+            this._ptr = null;
         }
 
         private unsafe void ReleaseUnmanaged() {
             Module1.fvr(this._ptr);
+            this._ptr = null;
         }
 
         public void Dispose() {
@@ -110,10 +112,10 @@ namespace msclr.interop {
         }
 
         private void FreeBuffer() {
-            // A zero handle is skipped so disposing twice after no allocation is harmless; a
-            // nonzero handle is not cleared after freeing.
+            // A zero handle is skipped and a freed one is cleared, so disposing twice is harmless.
             if (this._ip != System.IntPtr.Zero)
                 System.Runtime.InteropServices.Marshal.FreeHGlobal(this._ip);
+            this._ip = System.IntPtr.Zero;
         }
 
         public unsafe MarshaledString(char** _to_object, string _from_object) {
