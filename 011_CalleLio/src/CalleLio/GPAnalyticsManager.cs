@@ -37,6 +37,11 @@ namespace CalleLio {
             GC.SuppressFinalize(this);
         }
 
+        // A manager collected without Dispose deletes its native object here.
+        ~GPAnalyticsManager() {
+            Dispose(false);
+        }
+
         /// <summary>
         /// Returns -1 when no native object exists; otherwise passes through the native result.
         /// </summary>
