@@ -1181,6 +1181,7 @@ namespace GarnoLor
         /// <summary>
         /// Raised from the catch in DeleteSingleFile with the path of the file whose base-name
         /// group failed to delete; siblings deleted before the failure are already gone by then.
+        /// A delete-all that fails raises it with the media folder (an MTP camera's with no name).
         /// </summary>
         public void FireFileDeleteFailed(string sourceFileName)
         {
