@@ -114,8 +114,7 @@ namespace ManagedPreviewPlayer
             {
                 return false;
             }
-            preview_player.PPStepFrame(pp, frames);
-            return false;
+            return preview_player.PPStepFrame(pp, frames) == 0;
         }
         unsafe public bool SetWindow(void* wnd)
         {

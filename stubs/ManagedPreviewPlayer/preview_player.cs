@@ -93,13 +93,14 @@ public static unsafe class preview_player
         return 0;
     }
 
-    public static void PPStepFrame(PreviewPlayer* pp, uint frames)
+    public static int PPStepFrame(PreviewPlayer* pp, uint frames)
     {
         if (pp->file == IntPtr.Zero)
-            return;
+            return -1;
         // Stepping pauses playback and moves on by whole frames, stopping at the end of the clip.
         pp->playing = 0;
         pp->position = Math.Min(pp->duration, pp->position + frames * pp->frameDuration);
+        return 0;
     }
 
     public static int PPResize(PreviewPlayer* pp, int width, int height)

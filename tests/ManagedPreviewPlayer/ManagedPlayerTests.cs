@@ -103,7 +103,7 @@ namespace Tests.ManagedPreviewPlayer
             Assert.True(native == null);
 
             Assert.True(player.LoadFile(Mp4()));
-            player.StepFrame(3);
+            Assert.True(player.StepFrame(3));
             Assert.True(player.Resize(640, 360));
             player.OnSize();
             player.FlipVideo(true);
