@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
 using CFMediaPlayerLib;
 using CFMediaPlayerManagedDLL;
 using Xunit;
@@ -46,12 +49,14 @@ namespace Tests.MediaPlayer
         {
             public readonly List<string> Calls = new List<string>();
             public bool Audio = true;
+            public Exception Failure;
             public int Start() { Calls.Add("start"); return 0; }
             public int Stop() { Calls.Add("stop"); return 0; }
             public int Cancel() { Calls.Add("cancel"); return 0; }
             public int ErrorOut(int explicitError) { Calls.Add("error " + explicitError); return 0; }
             public int EncodeAndWrite(void* pixelBuffer, uint width, uint height, int cSpcEnum, int bdEnum, uint numAC, ulong pixelBufferSize, void* audioBuffer, uint numFrames, uint numChannels, uint sampleRate, int audioBdEnum, int audioEndianEnum, long audioBufferSize)
             {
+                if (Failure != null) throw Failure;
                 Calls.Add($"frame {width}x{height} cs{cSpcEnum} bd{bdEnum} {pixelBufferSize} audio {numFrames}x{numChannels}@{sampleRate} bd{audioBdEnum} e{audioEndianEnum} {audioBufferSize}");
                 return 0;
             }
@@ -92,6 +97,29 @@ namespace Tests.MediaPlayer
                 encoder.Calls.Clear();
                 Assert.Equal(0, NativeObjects.WriteFrames(writer, 1, 0, 2, 48000, 1600, false));
                 Assert.Equal(new[] { "error 2" }, encoder.Calls);
+            }
+        }
+
+        [Fact]
+        public void AnEncoderThatFailsLeavesTheWriterFreeForTheNextExport()
+        {
+            var encoder = new Encoder { Failure = new IOException("disk full") };
+            using (var stub = new CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged())
+            {
+                CFMediaPlayerExporterEncoderFileWriter* writer;
+                Assert.Equal(0, stub.InitManaged());
+                stub.SetStubObject(encoder);
+                Assert.Equal(0, stub.GetUnmanaged(&writer));
+                IntPtr w = (IntPtr)writer;
+                Assert.Throws<IOException>(() => NativeObjects.WriteFrames((CFMediaPlayerExporterEncoderFileWriter*)w, 2, 4, 2, 48000, 1600, false));
+
+                // The next export runs on another thread, as the exporter's do.
+                encoder.Failure = null;
+                encoder.Calls.Clear();
+                var next = Task.Run(() => NativeObjects.WriteFrames((CFMediaPlayerExporterEncoderFileWriter*)w, 1, 4, 2, 48000, 1600, false));
+                Assert.True(next.Wait(5000));
+                Assert.Equal(1, next.Result);
+                Assert.Equal(new[] { "start", "frame 4x2 cs3 bd10 32 audio 1600x2@48000 bd24 e1 12800", "stop" }, encoder.Calls);
             }
         }
     }

@@ -227,16 +227,18 @@ namespace CFMediaPlayerManagedDLL
                 // Does not check stubObjectLock for null; when its allocation failed in the
                 // constructor, this enters a null critical section.
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     if (so != null) so.Start();
-                    // Leave is reached only if the callback returns normally; an exception from
-                    // Start skips it and the lock stays held.
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    // The lock is left however the callback ends, so an exception from Start does not
+                    // keep the other threads' calls waiting.
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
@@ -248,14 +250,16 @@ namespace CFMediaPlayerManagedDLL
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     if (so != null) so.Stop();
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
@@ -267,14 +271,16 @@ namespace CFMediaPlayerManagedDLL
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     if (so != null) so.Cancel();
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
@@ -286,14 +292,16 @@ namespace CFMediaPlayerManagedDLL
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     if (so != null) so.ErrorOut(arg0);
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
@@ -312,14 +320,16 @@ namespace CFMediaPlayerManagedDLL
                 // EnterCriticalSection, but it is still released with LeaveCriticalSection on the
                 // same critical section.
                 Module1.AcquireLock(this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     if (so != null) so.EncodeAndWrite(arg0, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9, arg10, arg11, arg12, arg13);
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
@@ -335,14 +345,16 @@ namespace CFMediaPlayerManagedDLL
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     if (so != null) so.GetColorSpace(arg0);
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
@@ -354,14 +366,16 @@ namespace CFMediaPlayerManagedDLL
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     if (so != null) so.GetBitDepth(arg0);
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
@@ -373,14 +387,16 @@ namespace CFMediaPlayerManagedDLL
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     if (so != null) so.GetAudioBitDepth(arg0);
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
@@ -392,14 +408,16 @@ namespace CFMediaPlayerManagedDLL
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     if (so != null) so.GetAudioNumTracks(arg0);
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
@@ -411,14 +429,16 @@ namespace CFMediaPlayerManagedDLL
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     if (so != null) so.GetAudioNumChannels(arg0);
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
@@ -430,14 +450,16 @@ namespace CFMediaPlayerManagedDLL
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     if (so != null) so.GetAudioEndian(arg0);
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
@@ -453,16 +475,18 @@ namespace CFMediaPlayerManagedDLL
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                try
                 {
                     var so = this.stubObject;
                     // When no stubObject is set, *arg0 is left unchanged yet NoError is still
                     // returned, so callers should preset the value.
                     if (so != null) *arg0 = so.SupportsAudio();
-                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
-                    {
-                        code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                    }
                 }
+                finally
+                {
+                    Module1.LeaveCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
+                }
+                code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
             }
             return code;
         }
