@@ -929,9 +929,9 @@ namespace BriraDor
         /// <summary>
         /// Splits the text with string operations instead of a JSON parser: tabs, line breaks,
         /// braces and quotes are deleted, pairs are split on commas and each pair on colons. For
-        /// {"AutoLaunchGDA":true,"x":1} this gives AutoLaunchGDA→true and x→1. Spaces are kept, so
-        /// a key written after ", " starts with a space. A value holding a colon splits into extra
-        /// pieces, and an unmatched last piece is dropped.
+        /// {"AutoLaunchGDA":true,"x":1} this gives AutoLaunchGDA→true and x→1. Keys are trimmed, so
+        /// indented JSON or a key written after ", " gives the same keys. A value holding a colon
+        /// splits into extra pieces, and an unmatched last piece is dropped.
         /// </summary>
         private Dictionary<string, string> ParseSettingsFile(string settingsJson)
         {
@@ -954,7 +954,7 @@ namespace BriraDor
                     {
                         if (isKey)
                         {
-                            key = item;
+                            key = item.Trim();
                             isKey = false;
                         }
                         else

@@ -99,9 +99,12 @@ namespace Tests.BriraDor
             Assert.DoesNotContain(entries, e => e.EntryType == EventLogEntryType.Error && e.InstanceId != 100);
         }
 
-        [Fact]
-        public void CameraArrivalStartsTheProgramFromTheInstallFolderInTheUsersSession()
+        [Theory]
+        [InlineData("{\"AutoLaunchGDA\":true,\"Language\":\"en\"}")]
+        [InlineData("{\r\n  \"Language\": \"en\",\r\n  \"AutoLaunchGDA\": true\r\n}")]
+        public void CameraArrivalStartsTheProgramFromTheInstallFolderInTheUsersSession(string settings)
         {
+            Settings(settings);
             Start();
             Device(name, "JalteTor Inc.", "HERO Camera");
             Plug(name);
