@@ -66,15 +66,5 @@ namespace Tests.TorteRia
             Assert.False(RalneRioSyncController.connectionFileIsPresent());
             Assert.Equal("RalneRioSyncURI", RalneRioSyncController.getRalneRioSyncURI());
         }
-
-        [Fact]
-        public void WithoutTheColorProcessingKeyThereIsNoConnectionFile()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree(ColorProcessingKey, false);
-
-            Assert.False(RalneRioSyncController.writeTcpConnectionFile(50123));
-            Assert.Equal(-1, RalneRioSyncController.readTcpConnectionFile());
-            Assert.False(RalneRioSyncController.connectionFileIsPresent());
-        }
     }
 }

@@ -224,8 +224,8 @@ namespace TorteRia.Controllers
 			{
 				RegistryKey userCinforMRoot = Registry.CurrentUser;
 				userCinforMRoot = userCinforMRoot.OpenSubKey(RALNERIO_COLORPROCESSING_SUBKEY);
-				string wcfp = (string)userCinforMRoot.GetValue(OVERRIDE_PATH_VALUE, DEFAULT_OVERRIDE_PATH);
-				userCinforMRoot.Close();
+				string wcfp = userCinforMRoot == null ? DEFAULT_OVERRIDE_PATH : (string)userCinforMRoot.GetValue(OVERRIDE_PATH_VALUE, DEFAULT_OVERRIDE_PATH);
+				userCinforMRoot?.Close();
 				// Appending with a leading backslash means an OverridePath ending in a backslash
 				// yields a doubled separator.
 				wcfp += SYNC_PATH;
