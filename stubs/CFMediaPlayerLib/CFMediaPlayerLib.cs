@@ -466,7 +466,7 @@ internal unsafe partial class Module1
     }
 
     internal static CFMediaPlayerError.Type SetWriterResolution(CFMediaPlayerExporterEncoderFileWriter* w, CFMediaPlayerEnums.Resolution resolution) { ((WriterState*)w)->Resolution = (int)resolution; return Ok; }
-    internal static CFMediaPlayerError.Type SetWriterEnabled(CFMediaPlayerExporterEncoderFileWriter* w, bool swapChannels) { ((WriterState*)w)->SwapChannels = swapChannels ? 1 : 0; return Ok; }
+    internal static CFMediaPlayerError.Type SetWriterSwapChannels(CFMediaPlayerExporterEncoderFileWriter* w, bool swapChannels) { ((WriterState*)w)->SwapChannels = swapChannels ? 1 : 0; return Ok; }
 
     internal static CFMediaPlayerExporterEncoderFileWriterDotNetStub* CreateFileWriterStub(CFMediaPlayerExporterEncoderFileWriterDotNetStub* block) {
         return (CFMediaPlayerExporterEncoderFileWriterDotNetStub*)Construct<byte>(block, 408, KindWriterStub);

@@ -529,9 +529,9 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                // The swap flag is passed to SetWriterEnabled and its native result is returned as
-                // the error code.
-                code = (int)Module1.SetWriterEnabled((CFMediaPlayerExporterEncoderFileWriter*)u, b);
+                // The swap flag is passed to SetWriterSwapChannels and its native result is
+                // returned as the error code.
+                code = (int)Module1.SetWriterSwapChannels((CFMediaPlayerExporterEncoderFileWriter*)u, b);
             }
             return code;
         }

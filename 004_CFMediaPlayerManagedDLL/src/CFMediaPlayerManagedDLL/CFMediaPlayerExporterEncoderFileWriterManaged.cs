@@ -149,7 +149,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.SetWriterEnabled((CFMediaPlayerExporterEncoderFileWriter*)u, b);
+                code = (int)Module1.SetWriterSwapChannels((CFMediaPlayerExporterEncoderFileWriter*)u, b);
             }
             return code;
         }
