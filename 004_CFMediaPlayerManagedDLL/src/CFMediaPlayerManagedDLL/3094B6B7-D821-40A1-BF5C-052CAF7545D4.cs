@@ -29,7 +29,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{
@@ -79,7 +79,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{
@@ -130,7 +130,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{
@@ -175,7 +175,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{
@@ -220,7 +220,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{

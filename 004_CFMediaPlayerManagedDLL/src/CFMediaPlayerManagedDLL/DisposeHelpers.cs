@@ -113,62 +113,62 @@ namespace CFMediaPlayerManagedDLL
     }
     public unsafe partial class CFMediaPlayerPlayListEntryAudibleAudioManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeEntry); nativeEntry = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeEntry); nativeEntry = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeEntry); nativeEntry = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListEntryAudibleSilenceManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeEntry); nativeEntry = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeEntry); nativeEntry = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeEntry); nativeEntry = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListEntryVisualSolidColorManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListEntryVisualTitleManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListEntryVisualVideoManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualFixedLengthManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualVariableLengthManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualSolidColorManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualTitleManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualTitleOnStoryboardTrackManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualVideoManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardTransitionVisualManaged
     {
-        private void createManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void deleteManagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
         private void deleteUnmanagedSubWrappers() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerImporterUserDataManaged

@@ -32,7 +32,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{
@@ -94,7 +94,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{
@@ -145,7 +145,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{
@@ -195,7 +195,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{
@@ -241,7 +241,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{
@@ -288,7 +288,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{
@@ -335,7 +335,7 @@ namespace CFMediaPlayerManagedDLL
 			{
 				try
 				{
-					createManagedSubWrappers();
+					deleteManagedSubWrappers();
 				}
 				finally
 				{
