@@ -83,7 +83,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>operator=: this string becomes a copy of the other.</summary>
-    internal static void AppendString(ContainerBase* self, ContainerBase* other) {
+    internal static void AssignString(ContainerBase* self, ContainerBase* other) {
         if (self == other) return;
         uint length = *(uint*)((byte*)other + 20);
         sbyte* copy = stackalloc sbyte[(int)length + 1];

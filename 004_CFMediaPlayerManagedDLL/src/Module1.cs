@@ -475,7 +475,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.SpecialName]
     internal static unsafe std.IndexedString* AssignAavBase(std.IndexedString* a, std.IndexedString* b) {
         *(int*)a = *(int*)b;
-        AppendString((ContainerBase*)((byte*)a + 4), (ContainerBase*)((byte*)b + 4));
+        AssignString((ContainerBase*)((byte*)a + 4), (ContainerBase*)((byte*)b + 4));
         return a;
     }
 

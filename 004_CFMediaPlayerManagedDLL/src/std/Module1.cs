@@ -966,7 +966,7 @@ namespace std
   public struct ContainerBase
   {
     [SpecialName]
-    public static unsafe void CopyFrom(ContainerBase* self, ContainerBase* other) { Module1.AppendString(self, other); }
+    public static unsafe void CopyFrom(ContainerBase* self, ContainerBase* other) { Module1.AssignString(self, other); }
     [SpecialName]
     public static unsafe void Release(ContainerBase* self) { Module1.ReleaseString(self); }
   }
