@@ -274,6 +274,10 @@ namespace CFMediaPlayerManagedDLL
             // release step from running again.
             GC.SuppressFinalize(this);
         }
+        ~CFMediaPlayerStringAttributeManaged ()
+        {
+            Dispose(false);
+        }
     }
 
     //  wrapper around CFMediaPlayerPlayListEntryVisual.  
