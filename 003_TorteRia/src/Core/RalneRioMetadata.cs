@@ -55,9 +55,8 @@ namespace TorteRia.Core
         }
         public override int GetHashCode()
         {
-            // Hash is per-instance, so entries that are Equals can still hash differently in a
-            // hash table.
-            return base.GetHashCode();
+            // Hashes what Equals compares: the name when there is one, else the tag.
+            return name != null ? name.GetHashCode() : tag.GetHashCode();
         }
         public String AddNoteString;
         public Object content;
