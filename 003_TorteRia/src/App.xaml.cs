@@ -91,14 +91,13 @@ namespace TorteRia
             _logger.ErrorFormat("UnhandledException:\n{0}", ProcessError(exception));
         }
         /// <summary>
-        /// Produces one "ExceptionN = message" entry per level, outermost first; the first entry is
-        /// appended without a line break.
+        /// Produces one "ExceptionN = message" line per level, outermost first.
         /// </summary>
         private string ProcessError(Exception exception)
         {
             StringBuilder sb = new StringBuilder();
             int cnt = 0;
-            sb.Append(string.Format("Exception{0} = {1}", cnt, exception.Message));
+            sb.AppendLine(string.Format("Exception{0} = {1}", cnt, exception.Message));
             while (exception.InnerException != null)
             {
                 exception = exception.InnerException;
