@@ -38,7 +38,8 @@ namespace TorteRia
 
                     AppController.App = this;
                     AppController.App.InitializeComponent();
-                    // Run blocks until the application exits, so Cleanup only runs after shutdown.
+                    // Run blocks until the application exits; a normal exit cleans up and ends the
+                    // process in Application_Exit, so this Cleanup runs only if Run returns.
                     AppController.App.Run();
 
                     SingleInstance<App>.Cleanup();
