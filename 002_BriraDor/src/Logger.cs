@@ -63,13 +63,15 @@ namespace BriraDor
 
         static public void Log(EventLogEntryType logType, int eventId, string message)
         {
-            AppEventLog.WriteEntry(message, logType, eventId);
+            using (var eventLog = AppEventLog)
+                eventLog.WriteEntry(message, logType, eventId);
         }
 
         static public void Log(int eventId, Exception ex)
         {
             string msg = AggregateExceptionMessages(ex);
-            AppEventLog.WriteEntry(msg, EventLogEntryType.Error, eventId);
+            using (var eventLog = AppEventLog)
+                eventLog.WriteEntry(msg, EventLogEntryType.Error, eventId);
         }
 
         /// <summary>
