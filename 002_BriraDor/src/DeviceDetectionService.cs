@@ -170,8 +170,8 @@ namespace BriraDor
 
         /// <summary>
         /// Every control reaches this method, and it always reports NO_ERROR, because exceptions
-        /// from any step, a failed launch included, are swallowed. The checks run in a fixed order
-        /// so that stop and shutdown are handled before any other early return.
+        /// from any step, a failed launch included, are logged and not passed on. The checks run
+        /// in a fixed order so that stop and shutdown are handled before any other early return.
         /// </summary>
         private int ServiceControlHandler(int iControl, int iEventType, IntPtr EventData,
             IntPtr Context)
@@ -339,8 +339,9 @@ namespace BriraDor
                     Logger.Log(EventLogEntryType.Information, 11035, $"Device broadcast header is not for a device interface (5). Received {dev_broadcast_hdr.dbch_devicetype}.");
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Logger.Log(11036, e);
             }
 
             return WinApi.NO_ERROR;
