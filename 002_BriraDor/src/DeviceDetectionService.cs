@@ -359,8 +359,8 @@ namespace BriraDor
         /// </summary>
         public string GetInstallDirectory()
         {
-            var reg1 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
-            var key = reg1.OpenSubKey(_INSTALL_SPOTS_SUB_KEY_PATH);
+            using var reg1 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+            using var key = reg1.OpenSubKey(_INSTALL_SPOTS_SUB_KEY_PATH);
 
             if (key == null)
             {
