@@ -115,6 +115,7 @@ namespace BriraDor
                 // arrivals of every interface class are delivered.
                 deviceEventHandle = WinApi.RegisterDeviceNotification(serviceHandle,
                     DevBroadcastDeviceInterfacePtr, DBT_DEVTYP_DEVICEINTERFACE);
+                Marshal.FreeHGlobal(DevBroadcastDeviceInterfacePtr);
 
                 if (deviceEventHandle == IntPtr.Zero)
                 {
