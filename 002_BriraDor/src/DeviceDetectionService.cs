@@ -733,8 +733,9 @@ namespace BriraDor
                 }
 
                 // With visible false this gives 0x400 | 0x8 | 0x08000000 = 0x08000408; visible
-                // true replaces the last flag with CREATE_NEW_CONSOLE, 0x10.
-                uint dwCreationFlags = CREATE_UNICODE_ENVIRONMENT | DETACHED_PROCESS | (uint)(visible ? CREATE_NEW_CONSOLE : CREATE_NO_WINDOW);
+                // true gives 0x400 | CREATE_NEW_CONSOLE, 0x10, without DETACHED_PROCESS, which
+                // process creation refuses together with a new console.
+                uint dwCreationFlags = CREATE_UNICODE_ENVIRONMENT | (uint)(visible ? CREATE_NEW_CONSOLE : DETACHED_PROCESS | CREATE_NO_WINDOW);
                 startInfo.wShowWindow = (short)(visible ? WinApi.SW.SW_SHOW : WinApi.SW.SW_HIDE);
                 // Targets the interactive desktop of the user's window station; with a null value
                 // the new process would inherit the calling service's desktop.
