@@ -683,6 +683,7 @@ namespace BriraDor
                         activeSessionId = si.SessionID;
                     }
                 }
+                WinApi.WTSFreeMemory(pSessionInfo);
             }
 
             // If enumerating did not work, fall back to the old method
@@ -834,6 +835,7 @@ namespace BriraDor
                             activeSessionId = si.SessionID;
                         }
                     }
+                    WinApi.WTSFreeMemory(pSessionInfo);
                 }
             }
             catch (Exception e)

@@ -74,7 +74,7 @@ EXPORT BOOL CloseHandle(HANDLE p)
 
 typedef struct { DWORD SessionId; WCHAR *pWinStationName; int State; } WTS_SESSION_INFOW;
 
-/* Allocated in one block, as WTSFreeMemory would free it. */
+/* Allocated in one block, which WTSFreeMemory frees. */
 EXPORT BOOL WTSEnumerateSessionsW(HANDLE server, DWORD reserved, DWORD version, WTS_SESSION_INFOW **info, DWORD *count)
 {
     static const char *names[] = { "Services", "Console" };
@@ -91,6 +91,11 @@ EXPORT BOOL WTSEnumerateSessionsW(HANDLE server, DWORD reserved, DWORD version, 
     *info = s;
     *count = 2;
     return 1;
+}
+
+EXPORT void WTSFreeMemory(void *p)
+{
+    free(p);
 }
 
 EXPORT DWORD WTSGetActiveConsoleSessionId(void)
