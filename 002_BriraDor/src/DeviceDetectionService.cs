@@ -858,12 +858,13 @@ namespace BriraDor
                 {
                     // Return a better access token to impersonate user with
                     bool success = WinApi.DuplicateTokenEx(hUserToken, 0, IntPtr.Zero, (int)WinApi.SECURITY_IMPERSONATION_LEVEL.SecurityImpersonation, (int)WinApi.TOKEN_TYPE.TokenPrimary, ref hImpersonationToken);
-                    // A failed duplication is only logged. The zero token then makes the
-                    // WindowsIdentity constructor throw, the outer catch logs it, and the result
-                    // stays empty.
+                    // A failed duplication is logged and the user token closed. The zero token then
+                    // makes the WindowsIdentity constructor throw, the outer catch logs it, and the
+                    // result stays empty.
                     if (!success)
                     {
                         Logger.Log(EventLogEntryType.Error, 11338, $"Could not duplicate token for session id 0x{activeSessionId:X8}");
+                        WinApi.CloseHandle(hUserToken);
                     }
                     
                     var newId = new WindowsIdentity(hImpersonationToken);
@@ -891,6 +892,7 @@ namespace BriraDor
                             WinApi.CloseHandle(hUserToken);
                         }
                     }
+                    WinApi.CloseHandle(hImpersonationToken);
                 }
                 else
                 {
