@@ -115,6 +115,7 @@ namespace BriraDor
                 // arrivals of every interface class are delivered.
                 deviceEventHandle = WinApi.RegisterDeviceNotification(serviceHandle,
                     DevBroadcastDeviceInterfacePtr, DBT_DEVTYP_DEVICEINTERFACE);
+                Marshal.FreeHGlobal(DevBroadcastDeviceInterfacePtr);
 
                 if (deviceEventHandle == IntPtr.Zero)
                 {
@@ -170,8 +171,8 @@ namespace BriraDor
 
         /// <summary>
         /// Every control reaches this method, and it always reports NO_ERROR, because exceptions
-        /// from any step, a failed launch included, are swallowed. The checks run in a fixed order
-        /// so that stop and shutdown are handled before any other early return.
+        /// from any step, a failed launch included, are logged and not passed on. The checks run
+        /// in a fixed order so that stop and shutdown are handled before any other early return.
         /// </summary>
         private int ServiceControlHandler(int iControl, int iEventType, IntPtr EventData,
             IntPtr Context)
@@ -339,8 +340,9 @@ namespace BriraDor
                     Logger.Log(EventLogEntryType.Information, 11035, $"Device broadcast header is not for a device interface (5). Received {dev_broadcast_hdr.dbch_devicetype}.");
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Logger.Log(11036, e);
             }
 
             return WinApi.NO_ERROR;
@@ -358,8 +360,8 @@ namespace BriraDor
         /// </summary>
         public string GetInstallDirectory()
         {
-            var reg1 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
-            var key = reg1.OpenSubKey(_INSTALL_SPOTS_SUB_KEY_PATH);
+            using var reg1 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+            using var key = reg1.OpenSubKey(_INSTALL_SPOTS_SUB_KEY_PATH);
 
             if (key == null)
             {
@@ -681,6 +683,7 @@ namespace BriraDor
                         activeSessionId = si.SessionID;
                     }
                 }
+                WinApi.WTSFreeMemory(pSessionInfo);
             }
 
             // If enumerating did not work, fall back to the old method
@@ -731,8 +734,9 @@ namespace BriraDor
                 }
 
                 // With visible false this gives 0x400 | 0x8 | 0x08000000 = 0x08000408; visible
-                // true replaces the last flag with CREATE_NEW_CONSOLE, 0x10.
-                uint dwCreationFlags = CREATE_UNICODE_ENVIRONMENT | DETACHED_PROCESS | (uint)(visible ? CREATE_NEW_CONSOLE : CREATE_NO_WINDOW);
+                // true gives 0x400 | CREATE_NEW_CONSOLE, 0x10, without DETACHED_PROCESS, which
+                // process creation refuses together with a new console.
+                uint dwCreationFlags = CREATE_UNICODE_ENVIRONMENT | (uint)(visible ? CREATE_NEW_CONSOLE : DETACHED_PROCESS | CREATE_NO_WINDOW);
                 startInfo.wShowWindow = (short)(visible ? WinApi.SW.SW_SHOW : WinApi.SW.SW_HIDE);
                 // Targets the interactive desktop of the user's window station; with a null value
                 // the new process would inherit the calling service's desktop.
@@ -831,6 +835,7 @@ namespace BriraDor
                             activeSessionId = si.SessionID;
                         }
                     }
+                    WinApi.WTSFreeMemory(pSessionInfo);
                 }
             }
             catch (Exception e)
@@ -853,12 +858,13 @@ namespace BriraDor
                 {
                     // Return a better access token to impersonate user with
                     bool success = WinApi.DuplicateTokenEx(hUserToken, 0, IntPtr.Zero, (int)WinApi.SECURITY_IMPERSONATION_LEVEL.SecurityImpersonation, (int)WinApi.TOKEN_TYPE.TokenPrimary, ref hImpersonationToken);
-                    // A failed duplication is only logged. The zero token then makes the
-                    // WindowsIdentity constructor throw, the outer catch logs it, and the result
-                    // stays empty.
+                    // A failed duplication is logged and the user token closed. The zero token then
+                    // makes the WindowsIdentity constructor throw, the outer catch logs it, and the
+                    // result stays empty.
                     if (!success)
                     {
                         Logger.Log(EventLogEntryType.Error, 11338, $"Could not duplicate token for session id 0x{activeSessionId:X8}");
+                        WinApi.CloseHandle(hUserToken);
                     }
                     
                     var newId = new WindowsIdentity(hImpersonationToken);
@@ -886,6 +892,7 @@ namespace BriraDor
                             WinApi.CloseHandle(hUserToken);
                         }
                     }
+                    WinApi.CloseHandle(hImpersonationToken);
                 }
                 else
                 {
@@ -929,9 +936,9 @@ namespace BriraDor
         /// <summary>
         /// Splits the text with string operations instead of a JSON parser: tabs, line breaks,
         /// braces and quotes are deleted, pairs are split on commas and each pair on colons. For
-        /// {"AutoLaunchGDA":true,"x":1} this gives AutoLaunchGDA→true and x→1. Spaces are kept, so
-        /// a key written after ", " starts with a space. A value holding a colon splits into extra
-        /// pieces, and an unmatched last piece is dropped.
+        /// {"AutoLaunchGDA":true,"x":1} this gives AutoLaunchGDA→true and x→1. Keys are trimmed, so
+        /// indented JSON or a key written after ", " gives the same keys. A value holding a colon
+        /// splits into extra pieces, and an unmatched last piece is dropped.
         /// </summary>
         private Dictionary<string, string> ParseSettingsFile(string settingsJson)
         {
@@ -954,7 +961,7 @@ namespace BriraDor
                     {
                         if (isKey)
                         {
-                            key = item;
+                            key = item.Trim();
                             isKey = false;
                         }
                         else
