@@ -1,4 +1,4 @@
-// Stand-in for the maker's native media-player library (CFMediaPlayerLibCS), compiled into part 004's
+// Stand-in for the maker's native media-player library (CFMediaPlayerLibCS), compiled into CFMediaPlayerManagedDLL's
 // assembly. A plain stand-in: it decodes, renders and encodes nothing. Each native object lives in
 // unmanaged memory (the block a wrapper allocates, or one allocated here for the objects the library
 // hands out), setters store, getters return what was stored or what follows from it, create and

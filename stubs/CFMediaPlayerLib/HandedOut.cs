@@ -1,6 +1,6 @@
 // Stand-in for the maker's native media-player library (CFMediaPlayerLibCS): the objects the library
 // hands out to callers, which the wrappers only adopt (InitManaged(T**)), and the library's export
-// loop driving a file writer. Compiled into part 004's assembly with CFMediaPlayerLib.cs.
+// loop driving a file writer. Compiled into CFMediaPlayerManagedDLL's assembly with CFMediaPlayerLib.cs.
 namespace CFMediaPlayerLib
 {
     public static unsafe class NativeObjects
