@@ -168,9 +168,8 @@ namespace NorsaTec
                 {
                     log4net.Config.XmlConfigurator.Configure();
                 }
-                log4net.Appender.IAppender[] appenders_array = LogManager.GetRepository().GetAppenders();
                 //https://stackoverflow.com/questions/1583287/logging-to-file-using-log4net-append-to-the-batch-file-instead-of-overwritting/1583313#1583313
-                foreach (log4net.Appender.IAppender appender in appenders_array)
+                foreach (log4net.Appender.IAppender appender in LogManager.GetRepository().GetAppenders())
                 {
                     if (appender is log4net.Appender.RollingFileAppender rollingFileAppender)
                     {
@@ -298,14 +297,13 @@ namespace NorsaTec
             // frames GetCallerType, GetLogger, get_Log, Info, then App.Run give App. If no other
             // type is on the stack, the index runs past the array and throws.
             Type thisType = this.GetType();
-            StackTrace T = new StackTrace();
-            StackFrame[] SF = T.GetFrames();
+            StackFrame[] frames = new StackTrace().GetFrames();
             int i = 0;
             Type type;
             do
             {
                 i++;
-                type = SF[i].GetMethod().DeclaringType;
+                type = frames[i].GetMethod().DeclaringType;
             } while (type == thisType);
             return type;
         }
@@ -331,9 +329,9 @@ namespace NorsaTec
                 var log4NetConfig = new Log4NetConfig();
                 log4NetConfig.AddConfigSections();
                 //https://blog.elmah.io/how-to-diagnose-log4net-problems/
-                /// log4net caches, by default, the file stream connected to your log-file
-                /// which can cause your file to get locked and inaccessible by other processes.
-                /// WARNING that his lock has a seriosu penalty on the performance of logging, but can be useful for debugging
+                // log4net caches, by default, the file stream connected to your log-file
+                // which can cause your file to get locked and inaccessible by other processes.
+                // WARNING that this lock has a serious penalty on the performance of logging, but can be useful for debugging
                 log4NetConfig.AddOutputType(LoggerOutputType.TextFile);
                 // This must follow AddOutputType because it edits appender 0, which that call
                 // creates.
@@ -355,16 +353,16 @@ namespace NorsaTec
         /// <param name="log4netConfig">configuration file</param>
         private void LoggerConfigure(Log4NetConfig log4netConfig)
         {
-           lock (_locker)
+            lock (_locker)
             {
                 // XmlConfigurator takes a stream, so the object is serialized to XML in memory and
                 // fed back to log4net.
                 MemoryStream stream = new MemoryStream();
 
-                var Xml_Serializer = new XmlSerializer(typeof(Log4NetConfig));
+                var xmlSerializer = new XmlSerializer(typeof(Log4NetConfig));
                 XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
                 ns.Add(string.Empty, string.Empty);
-                Xml_Serializer.Serialize(stream, log4netConfig, ns);
+                xmlSerializer.Serialize(stream, log4netConfig, ns);
                 _log4NetConfig = log4netConfig;
 
                 // The stream must be rewound, or the configurator reads from its end and finds
@@ -380,7 +378,7 @@ namespace NorsaTec
                 // unconfigured.
                 logRepository.Configured = true;
             }
-         }
+        }
     }
 
 }
