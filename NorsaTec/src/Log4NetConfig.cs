@@ -121,7 +121,7 @@ namespace NorsaTec
         /// opens and closes the file around each write.
         /// </summary>
         public static string AppenderDebugLockingModel = "log4net.Appender.FileAppender+MinimalLock";
-        public static string AppenderRollingFileAppnderJsonName = "RollingFileAppenderJson";
+        public static string AppenderRollingFileAppenderJsonName = "RollingFileAppenderJson";
 
 
         /// <summary>
@@ -140,14 +140,14 @@ namespace NorsaTec
             try
             {
                 //https://stackoverflow.com/questions/3048445/easy-way-to-serialize-c-sharp-object-to-xml
-                var Xml_Serializer = new XmlSerializer(typeof(Log4NetConfig));
-                var Writer = new StreamWriter(fullFileName);
+                var xmlSerializer = new XmlSerializer(typeof(Log4NetConfig));
+                var writer = new StreamWriter(fullFileName);
                 XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
                 // An empty prefix mapped to an empty namespace stops the xmlns:xsi and xmlns:xsd
                 // attributes from being written on the root element.
                 ns.Add(string.Empty, string.Empty);
-                Xml_Serializer.Serialize(Writer, this, ns);
-                Writer.Close();
+                xmlSerializer.Serialize(writer, this, ns);
+                writer.Close();
             }
             catch (Exception e)
             {
@@ -163,18 +163,18 @@ namespace NorsaTec
         public static Log4NetConfig ConfigFileRead(string fullFileName)
         {
             //https://stackoverflow.com/questions/3048445/easy-way-to-serialize-c-sharp-object-to-xml
-            var Xml_Serializer = new XmlSerializer(typeof(Log4NetConfig));
-            var Reader = new FileStream(fullFileName, FileMode.Open, FileAccess.Read);
+            var xmlSerializer = new XmlSerializer(typeof(Log4NetConfig));
+            var stream = new FileStream(fullFileName, FileMode.Open, FileAccess.Read);
             // With DTDs prohibited, any DTD in the file raises an XmlException. With no resolver,
             // no external resource is fetched while parsing. CloseInput closes the file with the
             // reader, also when Deserialize throws.
             var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null, CloseInput = true };
             Log4NetConfig log4NetConfig;
-            using (var xmlReader = XmlReader.Create(Reader, readerSettings))
+            using (var xmlReader = XmlReader.Create(stream, readerSettings))
             {
-                log4NetConfig = (Log4NetConfig)Xml_Serializer.Deserialize(xmlReader);
+                log4NetConfig = (Log4NetConfig)xmlSerializer.Deserialize(xmlReader);
             }
-            Reader.Close();
+            stream.Close();
             return log4NetConfig;
         }
 
@@ -191,8 +191,7 @@ namespace NorsaTec
                 {
                     // Json.NET ignores the Xml attributes, so the JSON uses the C# member names.
                     // Only ConfigFileReadJson reads this format back, not log4net.
-                    var serializedConfiguration = JsonConvert.SerializeObject(this);
-                    tw.Write(serializedConfiguration);
+                    tw.Write(JsonConvert.SerializeObject(this));
                 }
             }
             catch (Exception e)
@@ -208,8 +207,7 @@ namespace NorsaTec
         /// </summary>
         public static Log4NetConfig ConfigFileReadJson(string fullFileName)
         {
-            Log4NetConfig log4NetConfig = JsonConvert.DeserializeObject<Log4NetConfig>(File.ReadAllText(fullFileName));
-            return log4NetConfig;
+            return JsonConvert.DeserializeObject<Log4NetConfig>(File.ReadAllText(fullFileName));
         }
 
         /// <summary>
@@ -429,7 +427,7 @@ namespace NorsaTec
 
         /// <summary>
         /// These names must match the strings in AppenderRef and
-        /// AppenderRollingFileAppnderJsonName.
+        /// AppenderRollingFileAppenderJsonName.
         /// </summary>
         public Appender(LoggerOutputType log4NetAppenderType)
         {
@@ -493,9 +491,9 @@ namespace NorsaTec
 
         public ElementBool() { }
 
-        public ElementBool(bool b)
+        public ElementBool(bool value)
         {
-            this.value = b;
+            this.value = value;
         }
     }
 
@@ -507,9 +505,9 @@ namespace NorsaTec
 
         public ElementInt() { }
 
-        public ElementInt(int i)
+        public ElementInt(int value)
         {
-            this.value = i;
+            this.value = value;
         }
     }
 
@@ -523,9 +521,9 @@ namespace NorsaTec
 
         public ElementString() { }
 
-        public ElementString(string s)
+        public ElementString(string value)
         {
-            this.value = s;
+            this.value = value;
         }
     }
 
@@ -537,9 +535,9 @@ namespace NorsaTec
 
         public LockingModel() { }
 
-        public LockingModel(string t)
+        public LockingModel(string type)
         {
-            type = t;
+            this.type = type;
         }
     }
 
@@ -612,9 +610,9 @@ namespace NorsaTec
         {
         }
 
-        public Decorator(string t)
+        public Decorator(string type)
         {
-            type = t;
+            this.type = type;
         }
     }
 
