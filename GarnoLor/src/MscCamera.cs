@@ -95,9 +95,8 @@ namespace GarnoLor
         {
             try
             {
-                var recursive = 1;
-                // A value of 1 asks for a recursive delete of the media folder.
-                DirectoryDelete(_mediaFilePath, recursive);
+                // The files are numbered from 1 in the delete progress.
+                DirectoryDelete(_mediaFilePath, 1);
 
                 if (State == DeviceState.DeletingCanceled)
                 {

@@ -100,8 +100,7 @@ namespace GarnoLor
         {
             try
             {
-                int count = 1;
-                DirectoryDelete(this._mediaFilePath, count);
+                DirectoryDelete(this._mediaFilePath, 1);
                 if (State == DeviceState.DeletingCanceled)
                 {
                     FireDeleteCanceled(this);
