@@ -198,18 +198,18 @@ namespace GarnoLor
 
             // Handlers are added on each call, so repeated updates make progress events fire more
             // than once.
-            ImportProgressFileCopyProgress += MscCamera_ImportProgressFileCopyProgress;
-            ImportProgressFileCopyCompleted += MscCamera_ImportProgressFileCopyCompleted;
+            ImportProgressFileCopyProgress += MscMemCard_ImportProgressFileCopyProgress;
+            ImportProgressFileCopyCompleted += MscMemCard_ImportProgressFileCopyCompleted;
         }
 
-        private void MscCamera_ImportProgressFileCopyProgress(string fileName)
+        private void MscMemCard_ImportProgressFileCopyProgress(string fileName)
         {
             // Count + 1 gives the 1-based number of the file in progress, because the file is only
             // added to ImportedFiles on completion.
             FireImportFileCopyProgressAllFiles(this.CalculateImportProgress(), ImportedFiles.Count + 1, ImportDataInfo.FilesTotal);
         }
 
-        private void MscCamera_ImportProgressFileCopyCompleted(string fileName)
+        private void MscMemCard_ImportProgressFileCopyCompleted(string fileName)
         {
             // Progress is reported before the file is added, so the index matches the one sent
             // while that file was copying.
