@@ -680,8 +680,8 @@ namespace GarnoLor
             }
         }
 
-        private StringBuilderHandler fileCopyInterruped;
-        public event StringBuilderHandler FileCopyInterruped
+        private StringBuilderHandler fileCopyInterrupted;
+        public event StringBuilderHandler FileCopyInterrupted
         {
             add // Add a new handler
             {
@@ -689,9 +689,9 @@ namespace GarnoLor
                 StringBuilderHandler originalDeviceHandler;
                 do
                 {
-                    originalDeviceHandler = fileCopyInterruped;
+                    originalDeviceHandler = fileCopyInterrupted;
                     temporaryDeviceHandler = (StringBuilderHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyInterruped, temporaryDeviceHandler, originalDeviceHandler));
+                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyInterrupted, temporaryDeviceHandler, originalDeviceHandler));
             }
             remove
             {
@@ -699,9 +699,9 @@ namespace GarnoLor
                 StringBuilderHandler originalDeviceHandler;
                 do
                 {
-                    originalDeviceHandler = fileCopyInterruped;
+                    originalDeviceHandler = fileCopyInterrupted;
                     temporaryDeviceHandler = (StringBuilderHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyInterruped, temporaryDeviceHandler, originalDeviceHandler));
+                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyInterrupted, temporaryDeviceHandler, originalDeviceHandler));
             }
         }
 
@@ -716,11 +716,11 @@ namespace GarnoLor
                 copyInterrupted(device);
             }
 
-            if (fileCopyInterruped == null)
+            if (fileCopyInterrupted == null)
             {
                 return;
             }
-            fileCopyInterruped(new StringBuilder(device.DeviceId));
+            fileCopyInterrupted(new StringBuilder(device.DeviceId));
         }
 
         private DeviceHandler copyCanceled;
@@ -1994,7 +1994,7 @@ namespace GarnoLor
             var fileCopyCompleteHandler = (StringBuildersHandler)Marshal.GetDelegateForFunctionPointer(copyCompleteCallback, typeof(StringBuildersHandler));
             FileCopyCompleted += fileCopyCompleteHandler;
             var fileCopyInterruptedHandler = (StringBuilderHandler)Marshal.GetDelegateForFunctionPointer(copyInterruptedCallback, typeof(StringBuilderHandler));
-            FileCopyInterruped += fileCopyInterruptedHandler;
+            FileCopyInterrupted += fileCopyInterruptedHandler;
             var fileCopyCanceledHandler = (StringBuilderHandler)Marshal.GetDelegateForFunctionPointer(copyCanceledCallback, typeof(StringBuilderHandler));
             FileCopyCanceled += fileCopyCanceledHandler;
             var fileCopyFailedHandler = (FileCopyFailedHandler)Marshal.GetDelegateForFunctionPointer(copyFailedCallback, typeof(FileCopyFailedHandler));
