@@ -18,7 +18,6 @@ using System.Text;
 using System.Threading.Tasks;
 using NorsaTec;
 using DalroBex;
-using FileInfo = System.IO.FileInfo;
 
 namespace GarnoLor
 {
@@ -1415,7 +1414,7 @@ namespace GarnoLor
         DeviceType _deviceType;
         public DeviceType DeviceType { get { return _deviceType; } set { _deviceType = value; } }
 
-        #region
+        #region Progress Forwarders
         /// <summary>
         /// Each forwarder passes its arguments unchanged to the matching Fire method.
         /// </summary>
@@ -1450,7 +1449,7 @@ namespace GarnoLor
         }
         #endregion
 
-        #region IFileCopyDelete Members
+        #region File Copy and Delete
 
         public abstract void ClearCachedData();
 
@@ -1626,8 +1625,7 @@ namespace GarnoLor
         {
             foreach (var file in files)
             {
-                var fi = new FileInfo(file);
-                DeleteSingleFile(fi);
+                DeleteSingleFile(new FileInfo(file));
             }
 
             FireDeleteDone(this);
@@ -2349,15 +2347,13 @@ namespace GarnoLor
                     var groupDestinationPath = Path.Combine(FileSystemIOUtils.GetDirectoryNameForGivenDateTime(group.Files[0].CreationDateTime), CameraFolderName);
                     if (IsPhotoBurst(group))
                     {
-                        var tempTargetDirectory = GetUniqueDirectoryNameForSequence(groupDestinationPath, "Burst Sequence", ref nextAvailBurstDir, group.Files[0].Name);
-                        group.TargetDirectory = tempTargetDirectory;
+                        group.TargetDirectory = GetUniqueDirectoryNameForSequence(groupDestinationPath, "Burst Sequence", ref nextAvailBurstDir, group.Files[0].Name);
                         group.Type = SourceMediaType.PhotoBurst;
                         ImportDataFinalizeBurstAndTimeLapseFilesTargetFileNames(group);
                     }
                     else
                     {
-                        var tempTargetDirectory = GetUniqueDirectoryNameForSequence(groupDestinationPath, "Time Lapse", ref nextAvailTimeLapseDir, group.Files[0].Name);
-                        group.TargetDirectory = tempTargetDirectory;
+                        group.TargetDirectory = GetUniqueDirectoryNameForSequence(groupDestinationPath, "Time Lapse", ref nextAvailTimeLapseDir, group.Files[0].Name);
                         group.Type = SourceMediaType.TimeLapse;
                         ImportDataFinalizeBurstAndTimeLapseFilesTargetFileNames(group);
                     }
@@ -2419,20 +2415,20 @@ namespace GarnoLor
         }
 
         // This method sets up name of folder for the burst or time lapse group   .
-        private string GetUniqueDirectoryNameForSequence(string groupDestinationPath, string groupFolderName, ref int nextAvailBurstDir, string firstFileInGroupSourceName)
+        private string GetUniqueDirectoryNameForSequence(string groupDestinationPath, string groupFolderName, ref int nextAvailableNumber, string firstFileInGroupSourceName)
         {
             // Tries "<name> 1", "<name> 2" and so on under groupDestinationPath until
             // IsUniqueDirectory accepts one. The counter is incremented after every attempt,
             // including the accepted one, so the caller's next group starts one past it: accepting
             // "Burst Sequence 1" leaves the counter at 2.
-            var tempTargetDirectory = string.Empty;
+            var candidateDirectory = string.Empty;
 
             do
             {
-                tempTargetDirectory = Path.Combine(groupDestinationPath, string.Format("{0} {1}", groupFolderName, nextAvailBurstDir));
-                nextAvailBurstDir++;
-            } while (!IsUniqueDirectory(tempTargetDirectory, firstFileInGroupSourceName));
-            return tempTargetDirectory;
+                candidateDirectory = Path.Combine(groupDestinationPath, string.Format("{0} {1}", groupFolderName, nextAvailableNumber));
+                nextAvailableNumber++;
+            } while (!IsUniqueDirectory(candidateDirectory, firstFileInGroupSourceName));
+            return candidateDirectory;
         }
 
         // This method makes the filename unique 
@@ -2458,14 +2454,14 @@ namespace GarnoLor
         /// first file with matching size and creation time, so a group imported before reuses its
         /// folder. An existing folder without that file, or with a differing copy, is rejected.
         /// </summary>
-        private bool IsUniqueDirectory(string tempTargetDirectory, string sourceNameOfFirstFileInGroup)
+        private bool IsUniqueDirectory(string candidateDirectory, string sourceNameOfFirstFileInGroup)
         {
-            if (!Directory.Exists(tempTargetDirectory))
+            if (!Directory.Exists(candidateDirectory))
             {
                 return true;
             }
             var fileName = Path.GetFileName(sourceNameOfFirstFileInGroup);
-            var potentialTargetFile = new FileInfo(Path.Combine(tempTargetDirectory, fileName));
+            var potentialTargetFile = new FileInfo(Path.Combine(candidateDirectory, fileName));
             if (!potentialTargetFile.Exists)
             {
                 return false;
@@ -2560,15 +2556,15 @@ namespace GarnoLor
                 updatedFiles.Add(newTargetFullFileName, file.Value);
                 // IndexOf compares exact strings, so a list entry is updated only when it equals
                 // the old key.
-                var aIndex = _importDataInfo.FilesTotalPictures.IndexOf(oldTargetFullFileName);
-                if (aIndex >= 0)
+                var pictureIndex = _importDataInfo.FilesTotalPictures.IndexOf(oldTargetFullFileName);
+                if (pictureIndex >= 0)
                 {
-                    _importDataInfo.FilesTotalPictures[aIndex] = newTargetFullFileName;
+                    _importDataInfo.FilesTotalPictures[pictureIndex] = newTargetFullFileName;
                 }
-                var bIndex = _importDataInfo.FilesTotalVideos.IndexOf(oldTargetFullFileName);
-                if (bIndex >= 0)
+                var videoIndex = _importDataInfo.FilesTotalVideos.IndexOf(oldTargetFullFileName);
+                if (videoIndex >= 0)
                 {
-                   _importDataInfo.FilesTotalVideos[bIndex]= newTargetFullFileName;
+                   _importDataInfo.FilesTotalVideos[videoIndex]= newTargetFullFileName;
                 }
 
                 DestinationPathUpdate(oldTargetFullFileName, newTargetFullFileName, file.Value.Name);
