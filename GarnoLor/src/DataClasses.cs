@@ -38,7 +38,7 @@ namespace GarnoLor
         /// The MinValue defaults stand apart from any real size or id, so a field that was never
         /// set can be recognised.
         /// </summary>
-        long sizeBytes = long.MinValue;
+        long _sizeBytes = long.MinValue;
         string _targetDirectory = string.Empty;
         SourceMediaType _type = SourceMediaType.Unknown;
 
@@ -53,7 +53,7 @@ namespace GarnoLor
         /// </summary>
         public int GroupId { get { return Group != null ? Group.Id : _groupId;  } set { _groupId = value; } }
         public int FileId { get { return _fileId; } set { _fileId = value; } }
-        public long SizeBytes { get { return sizeBytes; } set { sizeBytes = value; } }
+        public long SizeBytes { get { return _sizeBytes; } set { _sizeBytes = value; } }
         /// <summary>
         /// TargetDirectory and Type read through to the Group the same way, so every file in a
         /// group shares one folder and one media type.

@@ -45,10 +45,10 @@ namespace GarnoLor
 
             // Only .mp4 and .jpg files are listed, videos first, then images, each searched
             // through all subfolders.
-            string[] videoFiles = Directory.GetFiles(_mediaFilePath, "*" + ".mp4", SearchOption.AllDirectories);
+            string[] videoFiles = Directory.GetFiles(_mediaFilePath, "*.mp4", SearchOption.AllDirectories);
             allFiles.AddRange(videoFiles);
 
-            string[] imageFiles = Directory.GetFiles(_mediaFilePath, "*" + ".jpg", SearchOption.AllDirectories);
+            string[] imageFiles = Directory.GetFiles(_mediaFilePath, "*.jpg", SearchOption.AllDirectories);
             allFiles.AddRange(imageFiles);
 
             return allFiles;
@@ -147,10 +147,7 @@ namespace GarnoLor
             }
             // Counts every file under the path, not only the .mp4 and .jpg files that GetFileNames
             // returns, so the two totals can differ.
-            int fileCount = Directory.EnumerateFiles(_mediaFilePath, "*", SearchOption.AllDirectories).Count();
-            UInt32 totalObjects = (UInt32)fileCount;
-
-            return totalObjects;
+            return (UInt32)Directory.EnumerateFiles(_mediaFilePath, "*", SearchOption.AllDirectories).Count();
         }
 
         /// <summary>

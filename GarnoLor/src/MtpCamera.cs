@@ -222,9 +222,7 @@ namespace GarnoLor
 
         public override List<string> GetFileNames()
         {
-            List<string> allFiles = new List<string>(this.MtpFilesInfo.Keys);
-
-            return allFiles;
+            return new List<string>(this.MtpFilesInfo.Keys);
         }
 
         public override List<string> GetImportedFiles()
