@@ -208,7 +208,7 @@ namespace GarnoLor
                         int result = _devManager.GetFilesInfo(_mtpFilesInfo);
                         // On failure the flag is still set, so a possibly empty dictionary is
                         // cached and the device is not asked again until cleared.
-                        if (result != 0)
+                        if (result != DEVICE_OK)
                         {
                             FireDeviceWithNoMemoryCardConnected(this);
                             _logger.ErrorFormat("Device with no memory card connected - Error Code {0}", (E_MtpErrorCodes)result);
@@ -270,7 +270,7 @@ namespace GarnoLor
             }
             else
             {
-                if (res != 0)
+                if (res != DEVICE_OK)
                 {
                     FireFileCopyFailed(sourceFilename, res);
                     _logger.ErrorFormat("Error: {0}", res.ToString());
@@ -300,7 +300,7 @@ namespace GarnoLor
             }
             else
             {
-                if (result != 0)
+                if (result != DEVICE_OK)
                 {
                     FireCopyFailed(this);
                     _logger.ErrorFormat("Error: {0}", result.ToString());
@@ -325,7 +325,7 @@ namespace GarnoLor
             {
                 int result = _devManager.DeleteAllFiles(_deleteProgressCallback, this.MtpFilesInfo);
                 // A canceled delete can also return an error; it is reported as canceled.
-                if (result != 0 && State != DeviceState.DeletingCanceled)
+                if (result != DEVICE_OK && State != DeviceState.DeletingCanceled)
                 {
                     // Throwing here leads to the catch block, which logs the error and reports it
                     // as a failed delete (no one file is known), and then FireDeleteDone is raised.
@@ -355,7 +355,7 @@ namespace GarnoLor
                 foreach (string file in files)
                 {
                     int result = _devManager.DeleteSingleFile(file, _deleteProgressCallback, this.MtpFilesInfo);
-                    if (result != 0)
+                    if (result != DEVICE_OK)
                     {
                         FireFileDeleteFailed(file);
                     }
@@ -409,19 +409,19 @@ namespace GarnoLor
             try
             {
                 int res = _devManager.GetDeviceByHardwareId(id);
-                if(res != 0)
+                if(res != DEVICE_OK)
                 {
                     throw new Exception("Failed to get device info");
                 }
 
                 string friendlyName = "";
-                if (_devManager.GetCameraName(ref friendlyName) == 0)
+                if (_devManager.GetCameraName(ref friendlyName) == DEVICE_OK)
                 {
                     CameraName = friendlyName;
                 }
 
                 string serialNumber = "";
-                if (_devManager.GetSerialNumber(ref serialNumber) == 0)
+                if (_devManager.GetSerialNumber(ref serialNumber) == DEVICE_OK)
                 {
                     SerialNumber = serialNumber;
                 }
@@ -432,7 +432,7 @@ namespace GarnoLor
                 HardwareId = id.Split(new char[] { '\\' })[1];
                 
                 string firmwareId = "";
-                if( _devManager.GetFirmwareVersion(ref firmwareId) == 0)
+                if( _devManager.GetFirmwareVersion(ref firmwareId) == DEVICE_OK)
                 {
                     SetModelAndFirmware(firmwareId);
                 }                  
@@ -450,7 +450,7 @@ namespace GarnoLor
             try
             {
                 string name = "";
-                if (_devManager.GetCameraName(ref name) != 0)
+                if (_devManager.GetCameraName(ref name) != DEVICE_OK)
                 {
                     return false;
                 }
@@ -473,7 +473,7 @@ namespace GarnoLor
             }
 
             // True only when the camera took the time.
-            return result == 0;
+            return result == DEVICE_OK;
         }
 
         private void firmwareUpdaterThread_DoWork(object sender, DoWorkEventArgs e)
@@ -500,7 +500,7 @@ namespace GarnoLor
                 result = _devManager.UpdateFirmware(_pathToUpdatePackage, _firmwareUpdateProgressCallback, _firmwareUpdateCancelledCallback);
             }
             
-            if (result != 0)
+            if (result != DEVICE_OK)
             {
                 FireFirmwareUpdateFailed();
             }
