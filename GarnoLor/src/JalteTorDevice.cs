@@ -2148,13 +2148,13 @@ namespace GarnoLor
         {
             DeleteDirectoryFiles(sourceDirName, ref currentFile);
            var targetDirInfo = new DirectoryInfo(sourceDirName);
-            foreach (var di in targetDirInfo.GetDirectories())
+            foreach (var subdirectory in targetDirInfo.GetDirectories())
             {
                 if (Convert.ToBoolean(_cancelDelete))
                 {
                     break;
                 }
-                DeleteDirectoryFiles((sourceDirName + di.Name), ref currentFile);  // Purge each subdirectory individually
+                DeleteDirectoryFiles((sourceDirName + subdirectory.Name), ref currentFile);  // Purge each subdirectory individually
                 if (Convert.ToBoolean(_cancelDelete))
                 {
                     break;
@@ -2162,7 +2162,7 @@ namespace GarnoLor
                 // The recursive delete removes whatever DeleteDirectoryFiles left, so unsupported
                 // files and nested folders inside a subdirectory go too, while unsupported files
                 // at the top level remain.
-                di.Delete(true);
+                subdirectory.Delete(true);
             }
         }
 
@@ -2202,9 +2202,9 @@ namespace GarnoLor
             // The total comes from the indexed file count, while every file in this folder is
             // visited and counted, including unsupported ones.
             var totalFiles = (int)GetFileCount();
-            foreach (var fi in dir.GetFiles())
+            foreach (var file in dir.GetFiles())
             {
-                DeleteSingleFile(fi);
+                DeleteSingleFile(file);
                 // Percent is computed before incrementing: with currentFile starting at 0 and 20
                 // planned files the reports run 0, 5, 10 and so on; with none planned, 0.
                 var percentDone = totalFiles == 0 ? 0 : (int)(currentFile / Convert.ToDouble(totalFiles) * 100);
