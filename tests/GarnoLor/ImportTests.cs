@@ -264,10 +264,10 @@ namespace Tests.GarnoLor
                     new JalteTorDevice.StringBuildersHandler((id, file) => got.Add("delete failed")),
                     new JalteTorDevice.StringBuildersHandler((id, file) => got.Add("deleted " + Path.GetFileName(file.ToString()))),
                 };
-                var p = handlers.Select(Marshal.GetFunctionPointerForDelegate).ToArray();
-                device.RegisterIndexFilesNativeCallbacks(p[0], p[1]);
-                device.RegisterCopyFilesNativeCallbacks(p[2], p[3], p[4], p[5], p[6], p[7]);
-                device.RegisterDeleteFilesNativeCallbacks(p[8], p[9], p[10], p[11], p[12], p[13]);
+                var pointers = handlers.Select(Marshal.GetFunctionPointerForDelegate).ToArray();
+                device.RegisterIndexFilesNativeCallbacks(pointers[0], pointers[1]);
+                device.RegisterCopyFilesNativeCallbacks(pointers[2], pointers[3], pointers[4], pointers[5], pointers[6], pointers[7]);
+                device.RegisterDeleteFilesNativeCallbacks(pointers[8], pointers[9], pointers[10], pointers[11], pointers[12], pointers[13]);
 
                 Card.Index(device);
                 device.CopyAllFilesToDesktop();
