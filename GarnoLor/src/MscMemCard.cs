@@ -45,10 +45,10 @@ namespace GarnoLor
 
             // Only .mp4 and .jpg files are listed, videos first, then images, each searched
             // through all subfolders.
-            string[] videoFiles = Directory.GetFiles(_mediaFilePath, "*" + ".mp4", SearchOption.AllDirectories);
+            string[] videoFiles = Directory.GetFiles(_mediaFilePath, "*.mp4", SearchOption.AllDirectories);
             allFiles.AddRange(videoFiles);
 
-            string[] imageFiles = Directory.GetFiles(_mediaFilePath, "*" + ".jpg", SearchOption.AllDirectories);
+            string[] imageFiles = Directory.GetFiles(_mediaFilePath, "*.jpg", SearchOption.AllDirectories);
             allFiles.AddRange(imageFiles);
 
             return allFiles;
@@ -100,8 +100,7 @@ namespace GarnoLor
         {
             try
             {
-                int count = 1;
-                DirectoryDelete(this._mediaFilePath, count);
+                DirectoryDelete(this._mediaFilePath, 1);
                 if (State == DeviceState.DeletingCanceled)
                 {
                     FireDeleteCanceled(this);
@@ -148,10 +147,7 @@ namespace GarnoLor
             }
             // Counts every file under the path, not only the .mp4 and .jpg files that GetFileNames
             // returns, so the two totals can differ.
-            int fileCount = Directory.EnumerateFiles(_mediaFilePath, "*", SearchOption.AllDirectories).Count();
-            UInt32 totalObjects = (UInt32)fileCount;
-
-            return totalObjects;
+            return (UInt32)Directory.EnumerateFiles(_mediaFilePath, "*", SearchOption.AllDirectories).Count();
         }
 
         /// <summary>
@@ -199,18 +195,18 @@ namespace GarnoLor
 
             // Handlers are added on each call, so repeated updates make progress events fire more
             // than once.
-            ImportProgressFileCopyProgress += MscCamera_ImportProgressFileCopyProgress;
-            ImportProgressFileCopyCompleted += MscCamera_ImportProgressFileCopyCompleted;
+            ImportProgressFileCopyProgress += MscMemCard_ImportProgressFileCopyProgress;
+            ImportProgressFileCopyCompleted += MscMemCard_ImportProgressFileCopyCompleted;
         }
 
-        private void MscCamera_ImportProgressFileCopyProgress(string fileName)
+        private void MscMemCard_ImportProgressFileCopyProgress(string fileName)
         {
             // Count + 1 gives the 1-based number of the file in progress, because the file is only
             // added to ImportedFiles on completion.
             FireImportFileCopyProgressAllFiles(this.CalculateImportProgress(), ImportedFiles.Count + 1, ImportDataInfo.FilesTotal);
         }
 
-        private void MscCamera_ImportProgressFileCopyCompleted(string fileName)
+        private void MscMemCard_ImportProgressFileCopyCompleted(string fileName)
         {
             // Progress is reported before the file is added, so the index matches the one sent
             // while that file was copying.
