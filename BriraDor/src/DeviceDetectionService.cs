@@ -77,10 +77,10 @@ namespace BriraDor
 
             try
             {
-                Logger.Log(EventLogEntryType.Information, 11001, "Device detection service started.");
+                Logger.Log(EventLogEntryType.Information, LogCodes.STARTUP, "Device detection service started.");
 
                 base.OnStart(args);
-                Logger.Log(EventLogEntryType.Information, 11011, "Registering service control handler.");
+                Logger.Log(EventLogEntryType.Information, LogCodes.REGISTERING_CONTROL_HANDLER, "Registering service control handler.");
 
                 // Sends controls to ServiceControlHandler, which receives the event type and event
                 // data pointer that device notifications need.
@@ -91,11 +91,11 @@ namespace BriraDor
                 if (serviceHandle == IntPtr.Zero)
                 {
                     iLastError = Marshal.GetLastWin32Error();
-                    Logger.Log(EventLogEntryType.Error, 11112, $"Could not register service control handler. Win error code 0x{iLastError:X8}");
+                    Logger.Log(EventLogEntryType.Error, LogCodes.REGISTER_SERVICE_CONTROL_FAILED, $"Could not register service control handler. Win error code 0x{iLastError:X8}");
                     startWithErrors = true;
                 }
 
-                Logger.Log(EventLogEntryType.Information, 11031, "Registering for device notifications.");
+                Logger.Log(EventLogEntryType.Information, LogCodes.REGISTERING_DEVICE_NOTIFICATION, "Registering for device notifications.");
                 // The filter sets only the structure size and the device-interface type; all other
                 // members keep their default values.
                 WinApi.DEV_BROADCAST_DEVICEINTERFACE DevBroadcastDeviceInterface = new WinApi.DEV_BROADCAST_DEVICEINTERFACE();
@@ -120,17 +120,17 @@ namespace BriraDor
                 if (deviceEventHandle == IntPtr.Zero)
                 {
                     iLastError = Marshal.GetLastWin32Error();
-                    Logger.Log(EventLogEntryType.Error, 11113, $"Could not register for device notifications. Win error code 0x{iLastError:X8}");
+                    Logger.Log(EventLogEntryType.Error, LogCodes.REGISTER_DEVICE_NOTIFY_FAILED, $"Could not register for device notifications. Win error code 0x{iLastError:X8}");
                     startWithErrors = true;
                 }
 
-                Logger.Log(EventLogEntryType.Information, 11013, $"Service started {(startWithErrors ? "with errors" : "successfully")}");
+                Logger.Log(EventLogEntryType.Information, LogCodes.STARTUP_DONE, $"Service started {(startWithErrors ? "with errors" : "successfully")}");
             }
             catch (Exception e)
             {
                 // Any exception ends OnStart after it is logged, and the service keeps running
                 // without whichever registrations were not reached.
-                Logger.Log(11111, e);
+                Logger.Log(LogCodes.STARTUP_FAILURE, e);
             }
         }
 
@@ -164,7 +164,7 @@ namespace BriraDor
         /// </summary>
         public void Stop()
         {
-            Logger.Log(EventLogEntryType.Information, 11002, "Device detection service shutting down.");
+            Logger.Log(EventLogEntryType.Information, LogCodes.SHUTDOWN, "Device detection service shutting down.");
         }
 
         private uint ShellNofityId { get; set; }
@@ -193,11 +193,11 @@ namespace BriraDor
                     // Stop and shutdown unregister the device notification first and then stop
                     // through the base class; this branch runs even when the desktop application
                     // is already running.
-                    Logger.Log(EventLogEntryType.Information, 11032, "Stop or Shutdown signalled - unregistering from device notifications.");
+                    Logger.Log(EventLogEntryType.Information, LogCodes.UNREGISTERING_DEVICE_NOTIFICATION, "Stop or Shutdown signalled - unregistering from device notifications.");
                     if (WinApi.UnregisterDeviceNotification(deviceEventHandle) == 0)
                     {
                         iLastError = Marshal.GetLastWin32Error();
-                        Logger.Log(EventLogEntryType.Error, 11331, $"Could not unregister from device notifications. Win error code 0x{iLastError:X8}.");
+                        Logger.Log(EventLogEntryType.Error, LogCodes.UNREGISTER_DEVICE_NOTIFY_FAILED, $"Could not unregister from device notifications. Win error code 0x{iLastError:X8}.");
                     }
 
                     base.Stop();
@@ -209,7 +209,7 @@ namespace BriraDor
                 Process[] processes = Process.GetProcessesByName("goproapp");
                 if (processes.Length > 0)
                 {
-                    Logger.Log(EventLogEntryType.Information, 11034, "JalteTorApp is already running. Nothing to do.");
+                    Logger.Log(EventLogEntryType.Information, LogCodes.GDA_ALREADY_RUNNING, "JalteTorApp is already running. Nothing to do.");
                     return WinApi.NO_ERROR;
                 }
 
@@ -217,13 +217,13 @@ namespace BriraDor
                 // other controls stop here.
                 if (SERVICE_CONTROL_DEVICEEVENT != iControl)
                 {
-                    Logger.Log(EventLogEntryType.Information, 11033, $"Received control signal 0x{iControl:X8} is not SERVICE_CONTROL_DEVICEEVENT (0x{SERVICE_CONTROL_DEVICEEVENT:X8}). Nothing to do.");
+                    Logger.Log(EventLogEntryType.Information, LogCodes.CONTROL_SIGNAL_RECEIVED, $"Received control signal 0x{iControl:X8} is not SERVICE_CONTROL_DEVICEEVENT (0x{SERVICE_CONTROL_DEVICEEVENT:X8}). Nothing to do.");
                     return WinApi.NO_ERROR;
                 }
 
                 if (DBT_DEVICEARRIVAL != iEventType)
                 {
-                    Logger.Log(EventLogEntryType.Information, 11033, $"Received event signal 0x{iEventType:X4} is not DBT_DEVICEARRIVAL (0x{DBT_DEVICEARRIVAL:X4}). Nothing to do.");
+                    Logger.Log(EventLogEntryType.Information, LogCodes.CONTROL_SIGNAL_RECEIVED, $"Received event signal 0x{iEventType:X4} is not DBT_DEVICEARRIVAL (0x{DBT_DEVICEARRIVAL:X4}). Nothing to do.");
                     return WinApi.NO_ERROR;
                 }
 
@@ -233,7 +233,7 @@ namespace BriraDor
 
                 if (DBT_DEVTYP_DEVICEINTERFACE == dev_broadcast_hdr.dbch_devicetype)
                 {
-                    Logger.Log(EventLogEntryType.Information, 11035, "Device broadcast header is for Device Interface - Processing.");
+                    Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_BROADCAST_HEADER_INFO, "Device broadcast header is for Device Interface - Processing.");
 
                     WinApi.DEV_BROADCAST_DEVICEINTERFACE deviceInterface =
                       (WinApi.DEV_BROADCAST_DEVICEINTERFACE)Marshal.PtrToStructure(EventData, typeof(WinApi.DEV_BROADCAST_DEVICEINTERFACE));
@@ -250,7 +250,7 @@ namespace BriraDor
                     devicePnpId = devicePnpId.Trim();
                     devicePnpId = devicePnpId.ToUpper();
 
-                    Logger.Log(EventLogEntryType.Information, 11036, $"Processing PnP device with id {devicePnpId}.");
+                    Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Processing PnP device with id {devicePnpId}.");
 
                     // A path such as \\?\USB#VID_1234&PID_5678#ABC#{guid} splits on # into four
                     // parts, and the first three identify the PnP device; fewer than three parts
@@ -258,7 +258,7 @@ namespace BriraDor
                     string[] deviceIdParts = devicePnpId.Split('#');
                     if (deviceIdParts.Length < 3)
                     {
-                        Logger.Log(EventLogEntryType.Warning, 11036, $"PnP device id {devicePnpId} contain 3 or more parts (separated by #). Exiting.");
+                        Logger.Log(EventLogEntryType.Warning, LogCodes.DEVICE_DATA_PROCESSING, $"PnP device id {devicePnpId} contain 3 or more parts (separated by #). Exiting.");
                         return WinApi.NO_ERROR;
                     }
 
@@ -295,7 +295,7 @@ namespace BriraDor
                     bool ShouldLaunchGDA = (DeviceType.MtpCamera == currentDeviceEventDescriptor.DeviceType);
                     if (!ShouldLaunchGDA)
                     {
-                        Logger.Log(EventLogEntryType.Information, 11036, "Device is PTP - checking drives.");
+                        Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "Device is PTP - checking drives.");
                         // The scan checks every removable drive, not only the one that arrived, so
                         // any such drive with MISC\version.txt at its root sets the launch flag.
                         DriveInfo[] allDrives = DriveInfo.GetDrives();
@@ -307,7 +307,7 @@ namespace BriraDor
                     }
                     else
                     {
-                        Logger.Log(EventLogEntryType.Information, 11036, "Device is an MTP camera - Launch GDA is set.");
+                        Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "Device is an MTP camera - Launch GDA is set.");
                     }
 
                     if (ShouldLaunchGDA)
@@ -322,7 +322,7 @@ namespace BriraDor
                     // above.
                     if (ShouldLaunchGDA && !IsJalteTorRunning())
                     {
-                        Logger.Log(EventLogEntryType.Information, 11036, "Launching GDA.");
+                        Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "Launching GDA.");
                         // An empty install folder from the registry means nothing is started.
                         string programPath = GetInstallDirectory();
 
@@ -337,12 +337,12 @@ namespace BriraDor
                 }
                 else
                 {
-                    Logger.Log(EventLogEntryType.Information, 11035, $"Device broadcast header is not for a device interface (5). Received {dev_broadcast_hdr.dbch_devicetype}.");
+                    Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_BROADCAST_HEADER_INFO, $"Device broadcast header is not for a device interface (5). Received {dev_broadcast_hdr.dbch_devicetype}.");
                 }
             }
             catch (Exception e)
             {
-                Logger.Log(11036, e);
+                Logger.Log(LogCodes.DEVICE_DATA_PROCESSING, e);
             }
 
             return WinApi.NO_ERROR;
@@ -365,12 +365,12 @@ namespace BriraDor
 
             if (key == null)
             {
-                Logger.Log(EventLogEntryType.Warning, 11036, $"Application folder not found!");
+                Logger.Log(EventLogEntryType.Warning, LogCodes.DEVICE_DATA_PROCESSING, $"Application folder not found!");
                 return string.Empty;
             }
 
             var appFolder = key.GetValue(_JALTETOR_DESKTOP_APP_KEY).ToString();
-            Logger.Log(EventLogEntryType.Information, 11036, $"Application folder {appFolder} found.");
+            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Application folder {appFolder} found.");
             return appFolder;
         }
 
@@ -381,7 +381,7 @@ namespace BriraDor
         /// </summary>
         private void QueryWmiDatabase(string sWmiQuery, ref DeviceEventDescriptor l_DeviceEventDescriptor)
         {
-            Logger.Log(EventLogEntryType.Information, 11036, $"Performing WMI query {sWmiQuery}.");
+            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Performing WMI query {sWmiQuery}.");
 
             ManagementObjectCollection WmiPropCol = null;
             using (ManagementObjectSearcher WmiSearcher = new ManagementObjectSearcher(sWmiQuery))
@@ -393,7 +393,7 @@ namespace BriraDor
             // ends here.
             if (WmiPropCol.Count < 1)
             {
-                Logger.Log(EventLogEntryType.Information, 11036, "No entries found.");
+                Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "No entries found.");
                 return;
             }
 
@@ -404,30 +404,30 @@ namespace BriraDor
             WmiPropCol.CopyTo(mgmt_AllObjects, 0);
             WmiPropCol.Dispose();
             PropertyDataCollection mgmtProperties = mgmt_AllObjects[0].Properties;
-            Logger.Log(EventLogEntryType.Information, 11036, $"Found {iCount} entries. Processing only entry 0.");
+            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Found {iCount} entries. Processing only entry 0.");
 
             if (null == mgmtProperties["Manufacturer"] || mgmtProperties["Manufacturer"].Value == null)
             {
-                Logger.Log(EventLogEntryType.Warning, 14330, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nManufacturer not specified in entry. Exiting.");
+                Logger.Log(EventLogEntryType.Warning, LogCodes.WMI_MANUFACTURER_NOT_SPECIFIED, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nManufacturer not specified in entry. Exiting.");
                 return;
             }
             string Manufacturer = mgmtProperties["Manufacturer"].Value.ToString().Trim();
             if (!Manufacturer.Contains("JalteTor"))
             {
-                Logger.Log(EventLogEntryType.Information, 11036, $"Device with Manufacturer {Manufacturer} is not a JalteTor device. Exiting.");
+                Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Device with Manufacturer {Manufacturer} is not a JalteTor device. Exiting.");
                 return;
             }
 
             if (null == mgmtProperties["Caption"] || mgmtProperties["Caption"].Value == null)
             {
-                Logger.Log(EventLogEntryType.Warning, 14331, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nCaption not specified in entry. Exiting.");
+                Logger.Log(EventLogEntryType.Warning, LogCodes.WMI_CAPTION_NOT_SPECIFIED, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nCaption not specified in entry. Exiting.");
                 return;
             }
             string DevCaption = mgmtProperties["Caption"].Value.ToString();
 
             if (null == mgmtProperties["DeviceID"] || mgmtProperties["DeviceID"].Value == null)
             {
-                Logger.Log(EventLogEntryType.Warning, 14332, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nDeviceID not specified in entry. Exiting.");
+                Logger.Log(EventLogEntryType.Warning, LogCodes.WMI_DEVICEID_NOT_SPECIFIED, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nDeviceID not specified in entry. Exiting.");
                 return;
             }
             string DevDeviceID = mgmtProperties["DeviceID"].Value.ToString();
@@ -494,7 +494,7 @@ namespace BriraDor
             }
             catch (Exception ex)
             {
-                Logger.Log(11336, ex);
+                Logger.Log(LogCodes.DEVICE_TYPE_DETECTION_ERROR, ex);
                 return DeviceType.Unknown;
             }
 
@@ -521,7 +521,7 @@ namespace BriraDor
             }
             catch (Exception ex)
             {
-                Logger.Log(11335, ex);
+                Logger.Log(LogCodes.NO_MEMORY_CARD_DETECTION_ERROR, ex);
             }
 
             return false;
@@ -551,7 +551,7 @@ namespace BriraDor
             }
             catch (Exception e)
             {
-                Logger.Log(11334, e);
+                Logger.Log(LogCodes.MSC_CAMERA_DETECTION_ERROR, e);
             }
 
             return false;
@@ -582,7 +582,7 @@ namespace BriraDor
             }
             catch (Exception e)
             {
-                Logger.Log(11333, e);
+                Logger.Log(LogCodes.MSC_CARD_DETECTION_ERROR, e);
             }
 
             return false;
@@ -595,7 +595,7 @@ namespace BriraDor
         /// </summary>
         private bool VersionFileExists(string caption)
         {
-            Logger.Log(EventLogEntryType.Information, 11036, "Searching to version.txt on PTP device.");
+            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "Searching to version.txt on PTP device.");
             try
             {
                 var fileName = $"{caption}MISC\\version.txt";
@@ -605,7 +605,7 @@ namespace BriraDor
             }
             catch (Exception e)
             {
-                Logger.Log(11332, e);
+                Logger.Log(LogCodes.FIND_VERSION_FILE_ERROR, e);
             }
 
             return false;
@@ -725,7 +725,7 @@ namespace BriraDor
             // cb must hold the structure size before CreateProcessAsUser reads STARTUPINFO.
             startInfo.cb = Marshal.SizeOf(typeof(WinApi.STARTUPINFO));
 
-            Logger.Log(EventLogEntryType.Information, 11037, $"Launching GDA at {appPath}.");
+            Logger.Log(EventLogEntryType.Information, LogCodes.GDA_LAUNCH, $"Launching GDA at {appPath}.");
             try
             {
                 if (!GetSessionUserToken(ref hUserToken))
@@ -770,7 +770,7 @@ namespace BriraDor
             }
             finally
             {
-                Logger.Log(EventLogEntryType.Information, 11037, "Clearning up post-launch.");
+                Logger.Log(EventLogEntryType.Information, LogCodes.GDA_LAUNCH, "Clearning up post-launch.");
                 WinApi.CloseHandle(hUserToken);
                 if (pEnv != IntPtr.Zero)
                 {
@@ -788,7 +788,7 @@ namespace BriraDor
         /// </summary>
         private bool GetAutoLaunchValueFromSettingsFile()
         {
-            Logger.Log(EventLogEntryType.Information, 11036, "Checking auto-launch setting.");
+            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "Checking auto-launch setting.");
 
             var bAutoLaunchGDA = false;
 
@@ -816,7 +816,7 @@ namespace BriraDor
             var pSessionInfo = IntPtr.Zero;
             var sessionCount = 0;
 
-            Logger.Log(EventLogEntryType.Information, 11036, "Getting users active session id.");
+            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "Getting users active session id.");
             try
             {
                 // Get a handle to the user access token for the current active session.
@@ -840,17 +840,17 @@ namespace BriraDor
             }
             catch (Exception e)
             {
-                Logger.Log(11338, e);
+                Logger.Log(LogCodes.USER_IMPERSONATION_FAILED, e);
             }
 
             // If enumerating did not work, fall back to the old method
             if (activeSessionId == INVALID_SESSION_ID)
             {
-                Logger.Log(EventLogEntryType.Warning, 11036, "Unable to retrieve user active session id. Using old method.");
+                Logger.Log(EventLogEntryType.Warning, LogCodes.DEVICE_DATA_PROCESSING, "Unable to retrieve user active session id. Using old method.");
                 activeSessionId = WinApi.WTSGetActiveConsoleSessionId();
             }
 
-            Logger.Log(EventLogEntryType.Information, 11036, $"Active user session 1 found is 0x{activeSessionId:X8}. Retrieving user token.");
+            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Active user session 1 found is 0x{activeSessionId:X8}. Retrieving user token.");
 
             try
             { 
@@ -863,7 +863,7 @@ namespace BriraDor
                     // result stays empty.
                     if (!success)
                     {
-                        Logger.Log(EventLogEntryType.Error, 11338, $"Could not duplicate token for session id 0x{activeSessionId:X8}");
+                        Logger.Log(EventLogEntryType.Error, LogCodes.USER_IMPERSONATION_FAILED, $"Could not duplicate token for session id 0x{activeSessionId:X8}");
                         WinApi.CloseHandle(hUserToken);
                     }
                     
@@ -879,14 +879,14 @@ namespace BriraDor
 
                             if (current != null && current.User != null)
                             {
-                                Logger.Log(EventLogEntryType.Information, 11036, $"After Impersonation succeeded:\nUser Name: {current.Name}\nSID: {current.User.Value}");
+                                Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"After Impersonation succeeded:\nUser Name: {current.Name}\nSID: {current.User.Value}");
                                 // The folder is resolved while the thread impersonates the session
                                 // user, and the fixed subfolder and file name are appended to it.
                                 appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\JalteTor\\goproapp.json";
                             }
                             else
                             {
-                                Logger.Log(EventLogEntryType.Error, 11338, "Could not get identity or identity user.");
+                                Logger.Log(EventLogEntryType.Error, LogCodes.USER_IMPERSONATION_FAILED, "Could not get identity or identity user.");
                             }
 
                             WinApi.CloseHandle(hUserToken);
@@ -896,12 +896,12 @@ namespace BriraDor
                 }
                 else
                 {
-                    Logger.Log(EventLogEntryType.Warning, 11338, $"Failed to query user token for session id 0x{activeSessionId:X8}.");
+                    Logger.Log(EventLogEntryType.Warning, LogCodes.USER_IMPERSONATION_FAILED, $"Failed to query user token for session id 0x{activeSessionId:X8}.");
                 }
             }
             catch (Exception e)
             {
-                Logger.Log(11338, e);
+                Logger.Log(LogCodes.USER_IMPERSONATION_FAILED, e);
             }
 
             return appDataFolder;
@@ -923,11 +923,11 @@ namespace BriraDor
             }
             catch (FileNotFoundException fne)
             {
-                Logger.Log(11337, fne);
+                Logger.Log(LogCodes.SETTINGS_FILE_ERROR, fne);
             }
             catch (Exception e)
             {
-                Logger.Log(11337, e);
+                Logger.Log(LogCodes.SETTINGS_FILE_ERROR, e);
             }
 
             return settingsJson;
@@ -942,7 +942,7 @@ namespace BriraDor
         /// </summary>
         private Dictionary<string, string> ParseSettingsFile(string settingsJson)
         {
-            Logger.Log(EventLogEntryType.Information, 11036, "Parsing settings file.");
+            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "Parsing settings file.");
 
             settingsJson = Regex.Replace(settingsJson, @"\t|\n|\r|{|}", "");
             settingsJson = Regex.Replace(settingsJson, "\"", "");
@@ -978,7 +978,7 @@ namespace BriraDor
             }
             catch (Exception e)
             {
-                Logger.Log(11339, e);
+                Logger.Log(LogCodes.JSON_PROCESSING_ERROR, e);
             }
 
             return keyvalues;
@@ -1000,7 +1000,7 @@ namespace BriraDor
                 }
                 catch (FormatException fe)
                 {
-                    Logger.Log(11339, fe);
+                    Logger.Log(LogCodes.JSON_PROCESSING_ERROR, fe);
                     bValue = false;
                 }
             }
