@@ -8,10 +8,10 @@ namespace BriraDor
         public DeviceType DeviceType;
         public string DeviceId;
 
-        public Device(DeviceEventDescriptor ded)
+        public Device(DeviceEventDescriptor descriptor)
         {
-            this.DeviceType = ded.DeviceType;
-            DeviceId = ded.DeviceId;
+            this.DeviceType = descriptor.DeviceType;
+            DeviceId = descriptor.DeviceId;
         }
     }
 }

@@ -18,20 +18,20 @@ namespace BriraDor
         /// Set to true as the first setup attempt starts, even when that attempt fails, so the source
         /// check runs once per process.
         /// </summary>
-        static private bool _eventLogSourceExists = false;
+        static private bool _eventLogSourceChecked = false;
         static private EventLog AppEventLog
         {
             get
             {
-                if (!_eventLogSourceExists)
+                if (!_eventLogSourceChecked)
                 {
-                    _eventLogSourceExists = true;
+                    _eventLogSourceChecked = true;
                     try
                     {
                         if (EventLog.SourceExists(_SOURCE_NAME))
                         {
-                            var el = new EventLog { Source = _SOURCE_NAME };
-                            if (el.Log != _LOG_NAME)
+                            var source = new EventLog { Source = _SOURCE_NAME };
+                            if (source.Log != _LOG_NAME)
                             {
                                 EventLog.DeleteEventSource(_SOURCE_NAME);
                                 CreateAndConfigureLog();
@@ -80,15 +80,15 @@ namespace BriraDor
         /// </summary>
         static private string AggregateExceptionMessages(Exception ex)
         {
-            string sMessage = ex.Message;
+            string message = ex.Message;
             if (null != ex.InnerException)
             {
-                sMessage += Environment.NewLine;
-                sMessage += Environment.NewLine;
-                sMessage += AggregateExceptionMessages(ex.InnerException);
+                message += Environment.NewLine;
+                message += Environment.NewLine;
+                message += AggregateExceptionMessages(ex.InnerException);
             }
 
-            return sMessage;
+            return message;
         }
     }
 }

@@ -18,4 +18,4 @@ namespace BriraDor
             ServiceBase.Run(ServicesToRun);
         }
     }
-    }
+}

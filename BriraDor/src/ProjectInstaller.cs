@@ -16,8 +16,8 @@ namespace BriraDor
     public class ProjectInstaller : Installer
     {
         private System.ComponentModel.IContainer components;
-        private ServiceProcessInstaller serviceProcessInstaller1;
-        private ServiceInstaller serviceInstaller1;
+        private ServiceProcessInstaller serviceProcessInstaller;
+        private ServiceInstaller serviceInstaller;
 
         public ProjectInstaller()
         {
@@ -35,24 +35,24 @@ namespace BriraDor
 
         private void InitializeComponent()
         {
-            this.serviceProcessInstaller1 = new System.ServiceProcess.ServiceProcessInstaller();
-            this.serviceInstaller1 = new System.ServiceProcess.ServiceInstaller();
+            this.serviceProcessInstaller = new System.ServiceProcess.ServiceProcessInstaller();
+            this.serviceInstaller = new System.ServiceProcess.ServiceInstaller();
 
             // The service runs under the LocalSystem account
 
-            this.serviceProcessInstaller1.Account = ServiceAccount.LocalSystem;
-            this.serviceProcessInstaller1.Password = null;
-            this.serviceProcessInstaller1.Username = null;
+            this.serviceProcessInstaller.Account = ServiceAccount.LocalSystem;
+            this.serviceProcessInstaller.Password = null;
+            this.serviceProcessInstaller.Username = null;
 
             // .StartType = ServiceStartMode.Automatic; automaticly starts the service when the system boots
             // .ServiceName = This has to be the same name as the windows service
 
-            this.serviceInstaller1.ServiceName = "BriraDorService";
-            this.serviceInstaller1.StartType = ServiceStartMode.Automatic;
+            this.serviceInstaller.ServiceName = "BriraDorService";
+            this.serviceInstaller.StartType = ServiceStartMode.Automatic;
 
             // Add both serviceProcessInstaller and serviceInstaller to the Installers Collection.
 
-            Installers.AddRange(new Installer[] { this.serviceProcessInstaller1, this.serviceInstaller1 });
+            Installers.AddRange(new Installer[] { this.serviceProcessInstaller, this.serviceInstaller });
         }
     }
 }
