@@ -64,7 +64,7 @@ namespace BriraDor
         /// delegate referenced only by a local could be garbage-collected while the service still
         /// receives controls.
         /// </summary>
-        WinApi.ServiceControlHandlerEx myCallback;
+        WinApi.ServiceControlHandlerEx controlHandlerCallback;
 
         /// <summary>
         /// Failures here are logged, not thrown, so the service reports started even when
@@ -84,8 +84,8 @@ namespace BriraDor
 
                 // Sends controls to ServiceControlHandler, which receives the event type and event
                 // data pointer that device notifications need.
-                myCallback = new WinApi.ServiceControlHandlerEx(ServiceControlHandler);
-                IntPtr serviceHandle = WinApi.RegisterServiceCtrlHandlerEx(ServiceName, myCallback, IntPtr.Zero);
+                controlHandlerCallback = new WinApi.ServiceControlHandlerEx(ServiceControlHandler);
+                IntPtr serviceHandle = WinApi.RegisterServiceCtrlHandlerEx(ServiceName, controlHandlerCallback, IntPtr.Zero);
 
                 // A zero status handle is logged with the last Win32 error and the start goes on.
                 if (serviceHandle == IntPtr.Zero)
@@ -98,24 +98,23 @@ namespace BriraDor
                 Logger.Log(EventLogEntryType.Information, LogCodes.REGISTERING_DEVICE_NOTIFICATION, "Registering for device notifications.");
                 // The filter sets only the structure size and the device-interface type; all other
                 // members keep their default values.
-                WinApi.DEV_BROADCAST_DEVICEINTERFACE DevBroadcastDeviceInterface = new WinApi.DEV_BROADCAST_DEVICEINTERFACE();
-                int devBroadcastDevInterfaceSize = Marshal.SizeOf(DevBroadcastDeviceInterface);
-                DevBroadcastDeviceInterface.dbcc_size = devBroadcastDevInterfaceSize;
-                DevBroadcastDeviceInterface.dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE;
+                WinApi.DEV_BROADCAST_DEVICEINTERFACE filter = new WinApi.DEV_BROADCAST_DEVICEINTERFACE();
+                int filterSize = Marshal.SizeOf(filter);
+                filter.dbcc_size = filterSize;
+                filter.dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE;
                 
-                IntPtr DevBroadcastDeviceInterfacePtr = new IntPtr();
                 // The filter is copied into unmanaged memory because RegisterDeviceNotification
                 // takes a raw pointer.
-                DevBroadcastDeviceInterfacePtr = Marshal.AllocHGlobal(devBroadcastDevInterfaceSize);
-                Marshal.StructureToPtr(DevBroadcastDeviceInterface, DevBroadcastDeviceInterfacePtr, true);
+                IntPtr filterPtr = Marshal.AllocHGlobal(filterSize);
+                Marshal.StructureToPtr(filter, filterPtr, true);
                 // Notifications go to the service handle, so they arrive as
                 // SERVICE_CONTROL_DEVICEEVENT controls on ServiceControlHandler, not as window
                 // messages. The flags argument reuses the value 5, which Win32 reads as
                 // DEVICE_NOTIFY_SERVICE_HANDLE plus DEVICE_NOTIFY_ALL_INTERFACE_CLASSES, so
                 // arrivals of every interface class are delivered.
                 deviceEventHandle = WinApi.RegisterDeviceNotification(serviceHandle,
-                    DevBroadcastDeviceInterfacePtr, DBT_DEVTYP_DEVICEINTERFACE);
-                Marshal.FreeHGlobal(DevBroadcastDeviceInterfacePtr);
+                    filterPtr, DBT_DEVTYP_DEVICEINTERFACE);
+                Marshal.FreeHGlobal(filterPtr);
 
                 if (deviceEventHandle == IntPtr.Zero)
                 {
@@ -167,15 +166,15 @@ namespace BriraDor
             Logger.Log(EventLogEntryType.Information, LogCodes.SHUTDOWN, "Device detection service shutting down.");
         }
 
-        private uint ShellNofityId { get; set; }
+        private uint ShellNotifyId { get; set; }
 
         /// <summary>
         /// Every control reaches this method, and it always reports NO_ERROR, because exceptions
         /// from any step, a failed launch included, are logged and not passed on. The checks run
         /// in a fixed order so that stop and shutdown are handled before any other early return.
         /// </summary>
-        private int ServiceControlHandler(int iControl, int iEventType, IntPtr EventData,
-            IntPtr Context)
+        private int ServiceControlHandler(int control, int eventType, IntPtr eventData,
+            IntPtr context)
         {
             const int SERVICE_CONTROL_STOP = 0x00000001;
             const int SERVICE_CONTROL_SHUTDOWN = 0x00000005;
@@ -186,8 +185,8 @@ namespace BriraDor
                 int iLastError;
 
                 if (
-                    SERVICE_CONTROL_STOP == iControl ||
-                    SERVICE_CONTROL_SHUTDOWN == iControl
+                    SERVICE_CONTROL_STOP == control ||
+                    SERVICE_CONTROL_SHUTDOWN == control
                    )
                 {
                     // Stop and shutdown unregister the device notification first and then stop
@@ -206,46 +205,45 @@ namespace BriraDor
 
                 // A running process with the name checked here ends handling for every control
                 // other than stop and shutdown, before the control and event types are looked at.
-                Process[] processes = Process.GetProcessesByName("goproapp");
-                if (processes.Length > 0)
+                if (Process.GetProcessesByName("goproapp").Length > 0)
                 {
                     Logger.Log(EventLogEntryType.Information, LogCodes.GDA_ALREADY_RUNNING, "JalteTorApp is already running. Nothing to do.");
                     return WinApi.NO_ERROR;
                 }
 
-                // Only device-event controls carry a DEV_BROADCAST structure in EventData, so all
+                // Only device-event controls carry a DEV_BROADCAST structure in eventData, so all
                 // other controls stop here.
-                if (SERVICE_CONTROL_DEVICEEVENT != iControl)
+                if (SERVICE_CONTROL_DEVICEEVENT != control)
                 {
-                    Logger.Log(EventLogEntryType.Information, LogCodes.CONTROL_SIGNAL_RECEIVED, $"Received control signal 0x{iControl:X8} is not SERVICE_CONTROL_DEVICEEVENT (0x{SERVICE_CONTROL_DEVICEEVENT:X8}). Nothing to do.");
+                    Logger.Log(EventLogEntryType.Information, LogCodes.CONTROL_SIGNAL_RECEIVED, $"Received control signal 0x{control:X8} is not SERVICE_CONTROL_DEVICEEVENT (0x{SERVICE_CONTROL_DEVICEEVENT:X8}). Nothing to do.");
                     return WinApi.NO_ERROR;
                 }
 
-                if (DBT_DEVICEARRIVAL != iEventType)
+                if (DBT_DEVICEARRIVAL != eventType)
                 {
-                    Logger.Log(EventLogEntryType.Information, LogCodes.CONTROL_SIGNAL_RECEIVED, $"Received event signal 0x{iEventType:X4} is not DBT_DEVICEARRIVAL (0x{DBT_DEVICEARRIVAL:X4}). Nothing to do.");
+                    Logger.Log(EventLogEntryType.Information, LogCodes.CONTROL_SIGNAL_RECEIVED, $"Received event signal 0x{eventType:X4} is not DBT_DEVICEARRIVAL (0x{DBT_DEVICEARRIVAL:X4}). Nothing to do.");
                     return WinApi.NO_ERROR;
                 }
 
                 // Only the common header is read at first, because the full interface layout is
                 // valid only after dbch_devicetype confirms it.
-                WinApi.DEV_BROADCAST_HDR dev_broadcast_hdr = (WinApi.DEV_BROADCAST_HDR)Marshal.PtrToStructure(EventData, typeof(WinApi.DEV_BROADCAST_HDR));
+                WinApi.DEV_BROADCAST_HDR broadcastHeader = (WinApi.DEV_BROADCAST_HDR)Marshal.PtrToStructure(eventData, typeof(WinApi.DEV_BROADCAST_HDR));
 
-                if (DBT_DEVTYP_DEVICEINTERFACE == dev_broadcast_hdr.dbch_devicetype)
+                if (DBT_DEVTYP_DEVICEINTERFACE == broadcastHeader.dbch_devicetype)
                 {
                     Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_BROADCAST_HEADER_INFO, "Device broadcast header is for Device Interface - Processing.");
 
                     WinApi.DEV_BROADCAST_DEVICEINTERFACE deviceInterface =
-                      (WinApi.DEV_BROADCAST_DEVICEINTERFACE)Marshal.PtrToStructure(EventData, typeof(WinApi.DEV_BROADCAST_DEVICEINTERFACE));
+                      (WinApi.DEV_BROADCAST_DEVICEINTERFACE)Marshal.PtrToStructure(eventData, typeof(WinApi.DEV_BROADCAST_DEVICEINTERFACE));
 
                     // dbcc_name is decoded as UTF-16 and cut at the first NUL, but only when that
                     // NUL is at index 2 or later. The result is trimmed and upper-cased so that
                     // the USB search and the WMI match both see the same form.
                     string devicePnpId = Encoding.Unicode.GetString(deviceInterface.dbcc_name);
-                    int null_pos = devicePnpId.IndexOf('\0');
-                    if (null_pos > 1)
+                    int nulIndex = devicePnpId.IndexOf('\0');
+                    if (nulIndex > 1)
                     {
-                        devicePnpId = devicePnpId.Remove(null_pos);
+                        devicePnpId = devicePnpId.Remove(nulIndex);
                     }
                     devicePnpId = devicePnpId.Trim();
                     devicePnpId = devicePnpId.ToUpper();
@@ -266,10 +264,10 @@ namespace BriraDor
                     // Tracing that path: IndexOf("USB") finds 4 in \\?\USB, so the part becomes
                     // USB, and the search id becomes USB\\VID_1234&PID_5678\\ABC, which WQL reads
                     // as USB\VID_1234&PID_5678\ABC. Paths without USB skip the WMI query.
-                    int DevTypeIndex = deviceIdParts[0].IndexOf("USB");
-                    if (DevTypeIndex >= 0)
+                    int usbIndex = deviceIdParts[0].IndexOf("USB");
+                    if (usbIndex >= 0)
                     {
-                        deviceIdParts[0] = deviceIdParts[0].Substring(DevTypeIndex);
+                        deviceIdParts[0] = deviceIdParts[0].Substring(usbIndex);
                         deviceIsUsb = true;
                     }
 
@@ -279,30 +277,29 @@ namespace BriraDor
                     // Clear makes every field start as Unknown or empty. The descriptor is a
                     // struct, so QueryWmiDatabase must receive it by ref for its changes to reach
                     // this method.
-                    DeviceEventDescriptor currentDeviceEventDescriptor = new DeviceEventDescriptor();
-                    currentDeviceEventDescriptor.Clear();
-                    currentDeviceEventDescriptor.EventType = DeviceEventType.DeviceArrival;
+                    DeviceEventDescriptor descriptor = new DeviceEventDescriptor();
+                    descriptor.Clear();
+                    descriptor.EventType = DeviceEventType.DeviceArrival;
 
                     if (deviceIsUsb)
                     {
-                        string sWmiQuery = string.Format(WmiDeviceQuery, deviceIdSearch);
-                        QueryWmiDatabase(sWmiQuery, ref currentDeviceEventDescriptor);
+                        string wmiQuery = string.Format(WmiDeviceQuery, deviceIdSearch);
+                        QueryWmiDatabase(wmiQuery, ref descriptor);
                     }
 
                     // Only an MtpCamera result launches straight away; every other result,
                     // including MscCamera, MscCard and a skipped or empty WMI query, falls back to
                     // the drive scan.
-                    bool ShouldLaunchGDA = (DeviceType.MtpCamera == currentDeviceEventDescriptor.DeviceType);
-                    if (!ShouldLaunchGDA)
+                    bool shouldLaunch = (DeviceType.MtpCamera == descriptor.DeviceType);
+                    if (!shouldLaunch)
                     {
                         Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "Device is PTP - checking drives.");
                         // The scan checks every removable drive, not only the one that arrived, so
                         // any such drive with MISC\version.txt at its root sets the launch flag.
-                        DriveInfo[] allDrives = DriveInfo.GetDrives();
-                        foreach (var drive in allDrives)
+                        foreach (var drive in DriveInfo.GetDrives())
                         {
                             if (drive.DriveType == DriveType.Removable && VersionFileExists(drive.Name))
-                                ShouldLaunchGDA = true;
+                                shouldLaunch = true;
                         }
                     }
                     else
@@ -310,34 +307,34 @@ namespace BriraDor
                         Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "Device is an MTP camera - Launch GDA is set.");
                     }
 
-                    if (ShouldLaunchGDA)
+                    if (shouldLaunch)
                     {
                         // A positive detection can still be overridden by the user's settings; a
                         // missing, unreadable or unparsable settings file gives false and blocks
                         // the launch.
-                        ShouldLaunchGDA = GetAutoLaunchValueFromSettingsFile();
+                        shouldLaunch = GetAutoLaunchValueFromSettingsFile();
                     }
 
                     // This second running check uses a different process name from the early check
                     // above.
-                    if (ShouldLaunchGDA && !IsJalteTorRunning())
+                    if (shouldLaunch && !IsJalteTorRunning())
                     {
                         Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "Launching GDA.");
                         // An empty install folder from the registry means nothing is started.
-                        string programPath = GetInstallDirectory();
+                        string installFolder = GetInstallDirectory();
 
-                        if (!string.IsNullOrWhiteSpace(programPath))
+                        if (!string.IsNullOrWhiteSpace(installFolder))
                         {
                             // Passes no command line, the install folder as working directory, and
                             // visible false, which selects CREATE_NO_WINDOW and SW_HIDE in
                             // StartProcessAsCurrentUser.
-                            StartProcessAsCurrentUser(Path.Combine(programPath, "JalteTor.exe"), null, programPath, false);
+                            StartProcessAsCurrentUser(Path.Combine(installFolder, "JalteTor.exe"), null, installFolder, false);
                         }
                     }
                 }
                 else
                 {
-                    Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_BROADCAST_HEADER_INFO, $"Device broadcast header is not for a device interface (5). Received {dev_broadcast_hdr.dbch_devicetype}.");
+                    Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_BROADCAST_HEADER_INFO, $"Device broadcast header is not for a device interface (5). Received {broadcastHeader.dbch_devicetype}.");
                 }
             }
             catch (Exception e)
@@ -360,8 +357,8 @@ namespace BriraDor
         /// </summary>
         public string GetInstallDirectory()
         {
-            using var reg1 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
-            using var key = reg1.OpenSubKey(_INSTALL_SPOTS_SUB_KEY_PATH);
+            using var baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+            using var key = baseKey.OpenSubKey(_INSTALL_SPOTS_SUB_KEY_PATH);
 
             if (key == null)
             {
@@ -379,72 +376,72 @@ namespace BriraDor
         /// expected text and also has a Caption and a DeviceID. Every early return keeps the Clear
         /// values, so the caller sees DeviceType Unknown.
         /// </summary>
-        private void QueryWmiDatabase(string sWmiQuery, ref DeviceEventDescriptor l_DeviceEventDescriptor)
+        private void QueryWmiDatabase(string wmiQuery, ref DeviceEventDescriptor descriptor)
         {
-            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Performing WMI query {sWmiQuery}.");
+            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Performing WMI query {wmiQuery}.");
 
-            ManagementObjectCollection WmiPropCol = null;
-            using (ManagementObjectSearcher WmiSearcher = new ManagementObjectSearcher(sWmiQuery))
+            ManagementObjectCollection results = null;
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiQuery))
             {
-                WmiPropCol = WmiSearcher.Get();
+                results = searcher.Get();
             }
 
             // Reading Count runs the query, so a device that is gone or an id that matches nothing
             // ends here.
-            if (WmiPropCol.Count < 1)
+            if (results.Count < 1)
             {
                 Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "No entries found.");
                 return;
             }
 
-            int iCount = WmiPropCol.Count;
+            int count = results.Count;
             // The results are copied into an array so the collection can be disposed before the
             // properties are read; only element 0 is used even when several entries match.
-            ManagementObject[] mgmt_AllObjects = new ManagementObject[WmiPropCol.Count];
-            WmiPropCol.CopyTo(mgmt_AllObjects, 0);
-            WmiPropCol.Dispose();
-            PropertyDataCollection mgmtProperties = mgmt_AllObjects[0].Properties;
-            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Found {iCount} entries. Processing only entry 0.");
+            ManagementObject[] entries = new ManagementObject[results.Count];
+            results.CopyTo(entries, 0);
+            results.Dispose();
+            PropertyDataCollection properties = entries[0].Properties;
+            Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Found {count} entries. Processing only entry 0.");
 
-            if (null == mgmtProperties["Manufacturer"] || mgmtProperties["Manufacturer"].Value == null)
+            if (null == properties["Manufacturer"] || properties["Manufacturer"].Value == null)
             {
-                Logger.Log(EventLogEntryType.Warning, LogCodes.WMI_MANUFACTURER_NOT_SPECIFIED, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nManufacturer not specified in entry. Exiting.");
+                Logger.Log(EventLogEntryType.Warning, LogCodes.WMI_MANUFACTURER_NOT_SPECIFIED, $"WMI Query {wmiQuery}.\nFound {count} entries, only processing entry 0.\nManufacturer not specified in entry. Exiting.");
                 return;
             }
-            string Manufacturer = mgmtProperties["Manufacturer"].Value.ToString().Trim();
-            if (!Manufacturer.Contains("JalteTor"))
+            string manufacturer = properties["Manufacturer"].Value.ToString().Trim();
+            if (!manufacturer.Contains("JalteTor"))
             {
-                Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Device with Manufacturer {Manufacturer} is not a JalteTor device. Exiting.");
+                Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"Device with Manufacturer {manufacturer} is not a JalteTor device. Exiting.");
                 return;
             }
 
-            if (null == mgmtProperties["Caption"] || mgmtProperties["Caption"].Value == null)
+            if (null == properties["Caption"] || properties["Caption"].Value == null)
             {
-                Logger.Log(EventLogEntryType.Warning, LogCodes.WMI_CAPTION_NOT_SPECIFIED, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nCaption not specified in entry. Exiting.");
+                Logger.Log(EventLogEntryType.Warning, LogCodes.WMI_CAPTION_NOT_SPECIFIED, $"WMI Query {wmiQuery}.\nFound {count} entries, only processing entry 0.\nCaption not specified in entry. Exiting.");
                 return;
             }
-            string DevCaption = mgmtProperties["Caption"].Value.ToString();
+            string caption = properties["Caption"].Value.ToString();
 
-            if (null == mgmtProperties["DeviceID"] || mgmtProperties["DeviceID"].Value == null)
+            if (null == properties["DeviceID"] || properties["DeviceID"].Value == null)
             {
-                Logger.Log(EventLogEntryType.Warning, LogCodes.WMI_DEVICEID_NOT_SPECIFIED, $"WMI Query {sWmiQuery}.\nFound {iCount} entries, only processing entry 0.\nDeviceID not specified in entry. Exiting.");
+                Logger.Log(EventLogEntryType.Warning, LogCodes.WMI_DEVICEID_NOT_SPECIFIED, $"WMI Query {wmiQuery}.\nFound {count} entries, only processing entry 0.\nDeviceID not specified in entry. Exiting.");
                 return;
             }
-            string DevDeviceID = mgmtProperties["DeviceID"].Value.ToString();
+            string deviceId = properties["DeviceID"].Value.ToString();
 
-            l_DeviceEventDescriptor.Manufacturer = Manufacturer;
-            l_DeviceEventDescriptor.Caption = DevCaption;
-            l_DeviceEventDescriptor.DeviceId = DevDeviceID;
+            descriptor.Manufacturer = manufacturer;
+            descriptor.Caption = caption;
+            descriptor.DeviceId = deviceId;
 
             // The WMI Caption is passed on as a drive path: the helpers append MISC to it or
             // compare it with a drive root such as E:\.
-            l_DeviceEventDescriptor.DeviceType = GetDeviceType(l_DeviceEventDescriptor.EventType, DevDeviceID, Manufacturer, DevCaption);
+            descriptor.DeviceType = GetDeviceType(descriptor.EventType, deviceId, manufacturer, caption);
 
             // HardwareID holds an array; only its second entry is kept, and only when there are at
             // least two.
-            string[] HwIds = (string[])mgmtProperties["HardwareID"].Value;
-            if (null != HwIds && 1 < HwIds.Length)
-                l_DeviceEventDescriptor.HardwareId = HwIds[1];
+            string[] hardwareIds = (string[])properties["HardwareID"].Value;
+            if (null != hardwareIds && 1 < hardwareIds.Length)
+                descriptor.HardwareId = hardwareIds[1];
         }
 
         /// <summary>
@@ -511,8 +508,7 @@ namespace BriraDor
             {
                 if (DeviceEventType.DeviceArrival == eventType)
                 {
-                    var allDrives = DriveInfo.GetDrives();
-                    foreach (var drive in allDrives)
+                    foreach (var drive in DriveInfo.GetDrives())
                     {
                         if (drive.RootDirectory.ToString() == caption && !drive.IsReady)
                             return true;
@@ -641,13 +637,13 @@ namespace BriraDor
         private bool IsHeroOrHero2(string deviceId, string drivePath)
         {
             // MISC folder exists in Hero 1/Hero 2
-            string MiscPath = string.Format("{0}MISC", drivePath);
-            if (false == Directory.Exists(MiscPath))
+            string miscPath = string.Format("{0}MISC", drivePath);
+            if (!Directory.Exists(miscPath))
                 return false;
 
             // version file does not exists in Hero 1/Hero 2
-            string VersionFilePath = string.Format("{0}MISC\\version.txt", drivePath);
-            if (true == File.Exists(VersionFilePath))
+            string versionFilePath = string.Format("{0}MISC\\version.txt", drivePath);
+            if (File.Exists(versionFilePath))
                 return false;
 
             return true;
@@ -675,12 +671,12 @@ namespace BriraDor
                 // When several sessions are active, the last one enumerated wins.
                 for (var i = 0; i < sessionCount; i++)
                 {
-                    var si = (WinApi.WTS_SESSION_INFO)Marshal.PtrToStructure((IntPtr)current, typeof(WinApi.WTS_SESSION_INFO));
+                    var sessionInfo = (WinApi.WTS_SESSION_INFO)Marshal.PtrToStructure((IntPtr)current, typeof(WinApi.WTS_SESSION_INFO));
                     current += arrayElementSize;
 
-                    if (si.State == WinApi.WTS_CONNECTSTATE_CLASS.WTSActive)
+                    if (sessionInfo.State == WinApi.WTS_CONNECTSTATE_CLASS.WTSActive)
                     {
-                        activeSessionId = si.SessionID;
+                        activeSessionId = sessionInfo.SessionID;
                     }
                 }
                 WinApi.WTSFreeMemory(pSessionInfo);
@@ -720,7 +716,6 @@ namespace BriraDor
             var startInfo = new WinApi.STARTUPINFO();
             var procInfo = new WinApi.PROCESS_INFORMATION();
             var pEnv = IntPtr.Zero;
-            int iResultOfCreateProcessAsUser;
 
             // cb must hold the structure size before CreateProcessAsUser reads STARTUPINFO.
             startInfo.cb = Marshal.SizeOf(typeof(WinApi.STARTUPINFO));
@@ -730,7 +725,7 @@ namespace BriraDor
             {
                 if (!GetSessionUserToken(ref hUserToken))
                 {
-                    throw new Exception("StartProcessAsCurrentUser: GetSessionUserToken failed. Win error code " + Marshal.GetLastWin32Error()); ;
+                    throw new Exception("StartProcessAsCurrentUser: GetSessionUserToken failed. Win error code " + Marshal.GetLastWin32Error());
                 }
 
                 // With visible false this gives 0x400 | 0x8 | 0x08000000 = 0x08000408; visible
@@ -765,8 +760,6 @@ namespace BriraDor
                 {
                     throw new Exception("StartProcessAsCurrentUser: CreateProcessAsUser failed. Win error code " + Marshal.GetLastWin32Error());
                 }
-
-                iResultOfCreateProcessAsUser = Marshal.GetLastWin32Error();
             }
             finally
             {
@@ -790,16 +783,16 @@ namespace BriraDor
         {
             Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, "Checking auto-launch setting.");
 
-            var bAutoLaunchGDA = false;
+            var autoLaunch = false;
 
             var settingsJson = ReadSettingsFile();
             if (settingsJson != string.Empty)
             {
                 var keyValues = ParseSettingsFile(settingsJson);
-                bAutoLaunchGDA = GetBoolValue(keyValues, "AutoLaunchGDA");
+                autoLaunch = GetBoolValue(keyValues, "AutoLaunchGDA");
             }
 
-            return bAutoLaunchGDA;
+            return autoLaunch;
         }
 
         /// <summary>
@@ -807,10 +800,10 @@ namespace BriraDor
         /// token, duplicated token or identity can be obtained. It repeats the session search from
         /// GetSessionUserToken and then impersonates that user while reading LocalApplicationData.
         /// </summary>
-        private string GetAppDataFolder()
+        private string GetSettingsFilePath()
         {
             IntPtr hImpersonationToken = IntPtr.Zero;            
-            string appDataFolder = string.Empty;
+            string settingsFilePath = string.Empty;
             var hUserToken = IntPtr.Zero;
             var activeSessionId = INVALID_SESSION_ID;
             var pSessionInfo = IntPtr.Zero;
@@ -827,12 +820,12 @@ namespace BriraDor
 
                     for (var i = 0; i < sessionCount; i++)
                     {
-                        var si = (WinApi.WTS_SESSION_INFO)Marshal.PtrToStructure((IntPtr)current, typeof(WinApi.WTS_SESSION_INFO));
+                        var sessionInfo = (WinApi.WTS_SESSION_INFO)Marshal.PtrToStructure((IntPtr)current, typeof(WinApi.WTS_SESSION_INFO));
                         current += arrayElementSize;
 
-                        if (si.State == WinApi.WTS_CONNECTSTATE_CLASS.WTSActive)
+                        if (sessionInfo.State == WinApi.WTS_CONNECTSTATE_CLASS.WTSActive)
                         {
-                            activeSessionId = si.SessionID;
+                            activeSessionId = sessionInfo.SessionID;
                         }
                     }
                     WinApi.WTSFreeMemory(pSessionInfo);
@@ -867,22 +860,22 @@ namespace BriraDor
                         WinApi.CloseHandle(hUserToken);
                     }
                     
-                    var newId = new WindowsIdentity(hImpersonationToken);
+                    var identity = new WindowsIdentity(hImpersonationToken);
                     // Disposing the context undoes the impersonation, so the thread returns to the
                     // service account when the block ends.
-                    using (WindowsImpersonationContext impersonatedUser = newId.Impersonate())
+                    using (WindowsImpersonationContext impersonatedUser = identity.Impersonate())
                     {
                         if (impersonatedUser != null)
                         {
                             // Check the identity.
-                            var current = WindowsIdentity.GetCurrent(TokenAccessLevels.MaximumAllowed);
+                            var currentIdentity = WindowsIdentity.GetCurrent(TokenAccessLevels.MaximumAllowed);
 
-                            if (current != null && current.User != null)
+                            if (currentIdentity != null && currentIdentity.User != null)
                             {
-                                Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"After Impersonation succeeded:\nUser Name: {current.Name}\nSID: {current.User.Value}");
+                                Logger.Log(EventLogEntryType.Information, LogCodes.DEVICE_DATA_PROCESSING, $"After Impersonation succeeded:\nUser Name: {currentIdentity.Name}\nSID: {currentIdentity.User.Value}");
                                 // The folder is resolved while the thread impersonates the session
                                 // user, and the fixed subfolder and file name are appended to it.
-                                appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\JalteTor\\goproapp.json";
+                                settingsFilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\JalteTor\\goproapp.json";
                             }
                             else
                             {
@@ -904,16 +897,16 @@ namespace BriraDor
                 Logger.Log(LogCodes.USER_IMPERSONATION_FAILED, e);
             }
 
-            return appDataFolder;
+            return settingsFilePath;
         }
 
         /// <summary>
-        /// Any read failure, including an empty path from GetAppDataFolder, is logged and gives an
+        /// Any read failure, including an empty path from GetSettingsFilePath, is logged and gives an
         /// empty string, which the caller treats as no settings.
         /// </summary>
         private string ReadSettingsFile()
         {
-            var settingsFile = GetAppDataFolder();
+            var settingsFile = GetSettingsFilePath();
 
             var settingsJson = string.Empty;
 
@@ -947,7 +940,7 @@ namespace BriraDor
             settingsJson = Regex.Replace(settingsJson, @"\t|\n|\r|{|}", "");
             settingsJson = Regex.Replace(settingsJson, "\"", "");
 
-            var keyvalues = new Dictionary<string, string>();
+            var keyValues = new Dictionary<string, string>();
             try
             {
                 var jsonPairs = settingsJson.Split(',');
@@ -971,7 +964,7 @@ namespace BriraDor
 
                             // A repeated key makes Add throw; the catch logs it and returns the
                             // pairs added so far.
-                            keyvalues.Add(key, value);
+                            keyValues.Add(key, value);
                         }
                     }
                 }
@@ -981,7 +974,7 @@ namespace BriraDor
                 Logger.Log(LogCodes.JSON_PROCESSING_ERROR, e);
             }
 
-            return keyvalues;
+            return keyValues;
         }
         /// <summary>
         /// Convert.ToBoolean accepts true or false in any case with surrounding whitespace, so "
@@ -993,10 +986,9 @@ namespace BriraDor
 
             if (keyValues.ContainsKey(key))
             {
-                var value = keyValues[key];
                 try
                 {
-                    bValue = Convert.ToBoolean(value);
+                    bValue = Convert.ToBoolean(keyValues[key]);
                 }
                 catch (FormatException fe)
                 {

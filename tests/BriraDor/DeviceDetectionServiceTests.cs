@@ -210,7 +210,7 @@ namespace Tests.BriraDor
 
         WinApi.ServiceControlHandlerEx Handler()
         {
-            return (WinApi.ServiceControlHandlerEx)typeof(DeviceDetectionService).GetField("myCallback", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
+            return (WinApi.ServiceControlHandlerEx)typeof(DeviceDetectionService).GetField("controlHandlerCallback", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
         }
 
         void Device(string device, string manufacturer, string caption)
