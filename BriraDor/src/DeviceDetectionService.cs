@@ -109,11 +109,9 @@ namespace BriraDor
                 Marshal.StructureToPtr(filter, filterPtr, true);
                 // Notifications go to the service handle, so they arrive as
                 // SERVICE_CONTROL_DEVICEEVENT controls on ServiceControlHandler, not as window
-                // messages. The flags argument reuses the value 5, which Win32 reads as
-                // DEVICE_NOTIFY_SERVICE_HANDLE plus DEVICE_NOTIFY_ALL_INTERFACE_CLASSES, so
-                // arrivals of every interface class are delivered.
+                // messages, and arrivals of every interface class are delivered.
                 deviceEventHandle = WinApi.RegisterDeviceNotification(serviceHandle,
-                    filterPtr, DBT_DEVTYP_DEVICEINTERFACE);
+                    filterPtr, WinApi.DEVICE_NOTIFY_SERVICE_HANDLE | WinApi.DEVICE_NOTIFY_ALL_INTERFACE_CLASSES);
                 Marshal.FreeHGlobal(filterPtr);
 
                 if (deviceEventHandle == IntPtr.Zero)
@@ -139,8 +137,7 @@ namespace BriraDor
         /// </summary>
         private string WmiDeviceQuery = "SELECT Caption, DeviceID, HardwareID, Manufacturer, Name From Win32_PnPEntity WHERE PNPDeviceID='{0}'";
         /// <summary>
-        /// Used both as the device-type code in broadcast headers and as the registration flags in
-        /// OnStart.
+        /// The device-type code of the registration filter and of the broadcast headers handled.
         /// </summary>
         private int DBT_DEVTYP_DEVICEINTERFACE = 5;
         private uint WM_DEVICECHANGE = 0x0219;

@@ -20,6 +20,13 @@ namespace BriraDor
         [DllImport("advapi32.dll", EntryPoint = "RegisterServiceCtrlHandlerExW", CharSet = CharSet.Unicode, SetLastError = true)]
         public static extern IntPtr RegisterServiceCtrlHandlerEx(string lpServiceName, ServiceControlHandlerEx lpHandlerProc, IntPtr lpContext);
 
+        /// <summary>
+        /// RegisterDeviceNotification flags: the recipient is a service status handle, and the
+        /// filter's class GUID is ignored so that every device interface class is notified.
+        /// </summary>
+        public const int DEVICE_NOTIFY_SERVICE_HANDLE = 0x00000001;
+        public const int DEVICE_NOTIFY_ALL_INTERFACE_CLASSES = 0x00000004;
+
         [DllImport("user32.dll", EntryPoint = "RegisterDeviceNotificationW", CharSet = CharSet.Unicode, SetLastError = true)]
         public static extern IntPtr RegisterDeviceNotification(IntPtr hRecipient, IntPtr NotificationFilter, int Flags);
 
