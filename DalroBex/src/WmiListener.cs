@@ -1,12 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
-using System.Windows;
-using System.Windows.Controls;
-using System.Collections.Generic;
-using System.Threading;
 using System.Management;
-using System.Runtime.CompilerServices;
 
 namespace DalroBex
 {
@@ -35,87 +30,33 @@ namespace DalroBex
         }
 
         public delegate void EventHandler();
-        private EventHandler l;
-        public event EventHandler DeviceWithNoMemoryCardConnected
-        {
-            add
-            {
-                EventHandler handler = this.l;
-                EventHandler handler2;
-                do
-                {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(handler2, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref this.l, handler3, handler2);
-                }
-                while (handler != handler2);
-            }
-            remove
-            {
-                EventHandler handler = this.l;
-                EventHandler handler2;
-                do
-                {
-                    handler2 = handler;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(handler2, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref this.l, handler3, handler2);
-                }
-                while (handler != handler2);
-            }
-        }
+        public event EventHandler DeviceWithNoMemoryCardConnected;
 
         public void FireDeviceWithNoMemoryCardConnected()
         {
-            if (null == this.l)
+            if (null == this.DeviceWithNoMemoryCardConnected)
             {
                 return;
             }
 
-            this.l();
+            this.DeviceWithNoMemoryCardConnected();
         }
 
         public delegate void PowerManagementEventHandler(PowerManagementEventType powerManagementEventType);
-        private PowerManagementEventHandler n;
-        public event PowerManagementEventHandler PowerManagementEvent
-        {
-            add
-            {
-                PowerManagementEventHandler handler = this.n;
-                PowerManagementEventHandler handler2;
-                do
-                {
-                    handler2 = handler;
-                    PowerManagementEventHandler handler3 = (PowerManagementEventHandler)Delegate.Combine(handler2, value);
-                    handler = Interlocked.CompareExchange<PowerManagementEventHandler>(ref this.n, handler3, handler2);
-                }
-                while (handler != handler2);
-            }
-            remove
-            {
-                PowerManagementEventHandler handler = this.n;
-                PowerManagementEventHandler handler2;
-                do
-                {
-                    handler2 = handler;
-                    PowerManagementEventHandler handler3 = (PowerManagementEventHandler)Delegate.Remove(handler2, value);
-                    handler = Interlocked.CompareExchange<PowerManagementEventHandler>(ref this.n, handler3, handler2);
-                }
-                while (handler != handler2);
-            }
-        }
+        public event PowerManagementEventHandler PowerManagementEvent;
 
         public void FirePowerManagementEvent(PowerManagementEventType powerManagementEventType)
         {
-            if (null == this.n)
+            if (null == this.PowerManagementEvent)
             {
                 return;
             }
-            this.n(powerManagementEventType);
+            this.PowerManagementEvent(powerManagementEventType);
         }
 
         internal string WindowId { get; private set; }
         internal IntPtr MessageWindowHandle { get; private set; }
-        internal uint ShellNofityId { get; private set; }
+        internal uint ShellNotifyId { get; private set; }
         internal IntPtr DeviceNotifyHandle { get; private set; }
         public WmiListener() { }
 
@@ -208,7 +149,7 @@ namespace DalroBex
             WinApi.StSHChangeNotifyEntry l_ChangeNotifyEntry = new WinApi.StSHChangeNotifyEntry();
 
             // register for shell notifications
-            this.ShellNofityId = WinApi.SHChangeNotifyRegister(
+            this.ShellNotifyId = WinApi.SHChangeNotifyRegister(
                                      this.MessageWindowHandle,
                                      WinApi.SHCNF.SHCNF_TYPE,
                                      WinApi.SHCNE.SHCNE_DRIVEADD
@@ -219,7 +160,7 @@ namespace DalroBex
                                      1,
                                      ref l_ChangeNotifyEntry);
 
-            if (this.ShellNofityId == 0)
+            if (this.ShellNotifyId == 0)
             {
                 throw new Exception("Failed to register for device notifications");
             }
@@ -233,7 +174,7 @@ namespace DalroBex
             if (WinApi.wmReg.Destroy == messageId)
             {
                 WinApi.UnregisterDeviceNotification(this.DeviceNotifyHandle);
-                WinApi.SHChangeNotifyDeregister(this.ShellNofityId);
+                WinApi.SHChangeNotifyDeregister(this.ShellNotifyId);
                 WinApi.PostQuitMessage(0);
             }
 
@@ -505,7 +446,6 @@ namespace DalroBex
             }
 
             this.FirePowerManagementEvent(powerEventType.Value);
-            String.Format("System Power Event Occurred: {0}", powerEventType.Value);
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace Tests.DalroBex
         {
             thread = new Thread(listener.Listen) { IsBackground = true };
             thread.Start();
-            PropertyInfo registered = typeof(WmiListener).GetProperty("ShellNofityId", BindingFlags.Instance | BindingFlags.NonPublic);
+            PropertyInfo registered = typeof(WmiListener).GetProperty("ShellNotifyId", BindingFlags.Instance | BindingFlags.NonPublic);
             for (int i = 0; i < 500 && (uint)registered.GetValue(listener) == 0; i++)
                 Thread.Sleep(10);
         }
