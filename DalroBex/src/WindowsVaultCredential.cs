@@ -37,7 +37,7 @@ namespace DalroBex
     {
         Generic = 1,
         DomainPassword = 2,
-        DomianCertificate = 3,
+        DomainCertificate = 3,
         DomainVisiblePassword = 4,
         GenericCredentials = 5,
         MaximumEx = 1005,
@@ -145,7 +145,7 @@ namespace DalroBex
 
             List<WindowsVaultCredential> list = new List<WindowsVaultCredential>();
             // Iterate through results, loading as we go
-            for (int n = 0; n < (long)count; n++)
+            for (int n = 0; n < count; n++)
             {
                 // pCredentials is an array of count pointers to native credential structs. One
                 // CredFree releases the whole block, so every entry must be copied out first.
@@ -204,7 +204,7 @@ namespace DalroBex
             uint count;
             IntPtr pCredentials = IntPtr.Zero;
 
-            bool ret = CredEnumerateW(filter, 0, out count, out pCredentials);
+            CredEnumerateW(filter, 0, out count, out pCredentials);
             return (count != 0);
         }
 
