@@ -34,19 +34,13 @@ namespace DalroBex
             // Reads the four characters just before the last dot, so "GP021234.mp4" gives 1234. A
             // non-numeric run gives -1. With no dot, or fewer than four characters before it,
             // Substring throws.
-            int index = 0;
-            int loc = filename.LastIndexOf(".");
-            string strInd = filename.Substring(loc - 4, 4);
-      
-            Int32 ind;
-            Boolean success = Int32.TryParse(strInd, out ind);
-            if (success == false)
+            int dotIndex = filename.LastIndexOf(".");
+            string indexText = filename.Substring(dotIndex - 4, 4);
+
+            Int32 index;
+            if (!Int32.TryParse(indexText, out index))
             {
-                index = -1;
-            }
-            else
-            {
-                index = ind;
+                return -1;
             }
             return index;
         }
@@ -736,11 +730,11 @@ namespace DalroBex
         public static double GetScreenWorkingAreaWidth(Window mainWindow)
         {
             var screen = System.Windows.Forms.Screen.FromHandle(new System.Windows.Interop.WindowInteropHelper(mainWindow).Handle);
-            System.Drawing.Rectangle dd = screen.Bounds;
+            System.Drawing.Rectangle bounds = screen.Bounds;
             // A screen whose left edge is at 0 uses the WPF work area. Any other screen divides
             // device pixels by the main window's DPI scale. For example, 2560 px at a factor of
             // 1.25 gives 2048. This needs Application.Current.MainWindow to already be shown.
-            if (dd.Left == 0)
+            if (bounds.Left == 0)
             {
                 return SystemParameters.WorkArea.Width;
             }
@@ -749,14 +743,14 @@ namespace DalroBex
                 var matrix = PresentationSource.FromVisual(Application.Current.MainWindow).CompositionTarget.TransformToDevice;
                 var dpiWidthFactor = matrix.M11;
 
-                return ((double)screen.WorkingArea.Width / dpiWidthFactor);
+                return (screen.WorkingArea.Width / dpiWidthFactor);
             }
         }
         public static double GetScreenWorkingAreaHeight(Window mainWindow)
         {
             var screen = System.Windows.Forms.Screen.FromHandle(new System.Windows.Interop.WindowInteropHelper(mainWindow).Handle);
-            System.Drawing.Rectangle dd = screen.Bounds;
-            if (dd.Left == 0)
+            System.Drawing.Rectangle bounds = screen.Bounds;
+            if (bounds.Left == 0)
             {
                 return SystemParameters.WorkArea.Height;
             }
@@ -765,7 +759,7 @@ namespace DalroBex
                 var matrix = PresentationSource.FromVisual(Application.Current.MainWindow).CompositionTarget.TransformToDevice;
                 var dpiHeightFactor = matrix.M22;
 
-                return ((double)screen.WorkingArea.Height / dpiHeightFactor);
+                return (screen.WorkingArea.Height / dpiHeightFactor);
             }
         }
 
