@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Windows;
 
 namespace DalroBex
 {
@@ -83,11 +82,11 @@ namespace DalroBex
                     // chapter 01. For example, GOPR1234.MP4 looks for GP011234.MP4 beside it. A
                     // name shorter than four characters throws here.
                     string baseName = fileName.Substring(4);
-                    string chapterFileName1 = "GP01" + baseName;
+                    string firstChapterFileName = "GP01" + baseName;
                     // Replace swaps every occurrence of the name in the full path, so a folder
                     // with the same text is rewritten too.
-                    string chapteredName1 = filePath.Replace(fileName, chapterFileName1);
-                    if (File.Exists(chapteredName1))
+                    string firstChapterPath = filePath.Replace(fileName, firstChapterFileName);
+                    if (File.Exists(firstChapterPath))
                     {
                         return true;
                     }
