@@ -12,22 +12,21 @@ namespace TemplateInstaller
 
         public static bool InstallTemplate(string templatePath)
         {
-            bool success = true;
             try
             {
                 using (ZipFile zip = ZipFile.Read(templatePath))
                 {
                     // Entries are collected first and removed afterwards, because removing them
                     // while enumerating Entries would change the collection during the loop.
-                    List<ZipEntry> MacEntries = new List<ZipEntry>();
+                    List<ZipEntry> macEntries = new List<ZipEntry>();
                     foreach (var entry in zip.Entries)
                     {
                         if (entry.FileName.Contains("__MACOSX/"))
                         {
-                            MacEntries.Add(entry);
+                            macEntries.Add(entry);
                         }
                     }
-                    foreach (var entry in MacEntries)
+                    foreach (var entry in macEntries)
                     {
                         zip.RemoveEntry(entry);
                     }
@@ -41,20 +40,20 @@ namespace TemplateInstaller
                         }
                     }
                     // Existing files with the same names are replaced without asking.
-                    zip.ExtractAll(TemplateInstallerClass.InstallDirectory, ExtractExistingFileAction.OverwriteSilently);
-                    if (Directory.Exists(Path.Combine(TemplateInstallerClass.InstallDirectory, "__MACOSX")))
+                    zip.ExtractAll(InstallDirectory, ExtractExistingFileAction.OverwriteSilently);
+                    if (Directory.Exists(Path.Combine(InstallDirectory, "__MACOSX")))
                     {
-                        Directory.Delete(Path.Combine(TemplateInstallerClass.InstallDirectory, "__MACOSX"), true);
+                        Directory.Delete(Path.Combine(InstallDirectory, "__MACOSX"), true);
                     }
                 }
+                return true;
             }
             catch (Exception)
             {
                 // Any failure while reading or extracting, such as a corrupt zip or a locked file,
                 // is reported as false rather than thrown.
-                success = false;
+                return false;
             }
-            return success;
         }
 
         public static bool DeleteTemplate(string templatePath)
@@ -66,7 +65,7 @@ namespace TemplateInstaller
         {
             // A trailing separator is forced so that a sibling folder whose name merely starts
             // with "Templates" does not pass the prefix test.
-            string baseDir = Path.GetFullPath(TemplateInstallerClass.InstallDirectory).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string baseDir = Path.GetFullPath(InstallDirectory).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
             // GetFullPath resolves ".." segments, so "../x" becomes a path outside the base and
             // fails; a rooted entry name replaces the base in Combine and fails too.
             string target = Path.GetFullPath(Path.Combine(baseDir, entryName));

@@ -3,7 +3,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Diagnostics;
-using Ionic.Zip;
 
 namespace TemplateInstaller
 {
@@ -47,29 +46,25 @@ namespace TemplateInstaller
                     {
                         continue;
                     }
-                    else
+
+                    // All other arguments are Template Paths
+                    string templatePath = args[i];
+                    // The extension check is case-sensitive, so ".GPTZ" files and missing
+                    // files are skipped without any message, even when not silent.
+                    if (templatePath.EndsWith(".gptz") && File.Exists(templatePath))
                     {
-                        // All other arguments are Template Paths
-                        string templatePath = args[i];
-                        // The extension check is case-sensitive, so ".GPTZ" files and missing
-                        // files are skipped without any message, even when not silent.
-                        if (templatePath.EndsWith(".gptz") && File.Exists(templatePath))
+                        if (TemplateInstallerClass.InstallTemplate(templatePath))
                         {
-                            if (TemplateInstallerClass.InstallTemplate(templatePath) == true)
+                            if (!silentInstall)
                             {
-                                if (silentInstall == false)
-                                {
-                                    System.Windows.MessageBox.Show("The '" + Path.GetFileNameWithoutExtension(templatePath) + "' JalteTor Studio Edit Template was successfully installed.", "JalteTor Studio Edit Template Installed", MessageBoxButton.OK);
-                                }
-                                continue;
+                                System.Windows.MessageBox.Show("The '" + Path.GetFileNameWithoutExtension(templatePath) + "' JalteTor Studio Edit Template was successfully installed.", "JalteTor Studio Edit Template Installed", MessageBoxButton.OK);
                             }
-                            else
+                        }
+                        else
+                        {
+                            if (!silentInstall)
                             {
-                                if (silentInstall == false)
-                                {
-                                    System.Windows.MessageBox.Show("The '" + Path.GetFileNameWithoutExtension(templatePath) + "' JalteTor Studio Edit Template did not install successfully.\nPlease try again.", "JalteTor Studio Edit Template Install Failed", MessageBoxButton.OK);
-                                }
-                                continue;
+                                System.Windows.MessageBox.Show("The '" + Path.GetFileNameWithoutExtension(templatePath) + "' JalteTor Studio Edit Template did not install successfully.\nPlease try again.", "JalteTor Studio Edit Template Install Failed", MessageBoxButton.OK);
                             }
                         }
                     }
@@ -102,15 +97,18 @@ namespace TemplateInstaller
                     // stops the rest, so a single combined message is shown.
                     foreach (string templatePath in openImportDialog.FileNames)
                     {
-                        successfulInstall = TemplateInstallerClass.InstallTemplate(templatePath) ? successfulInstall : false;
+                        if (!TemplateInstallerClass.InstallTemplate(templatePath))
+                        {
+                            successfulInstall = false;
+                        }
                     }
                     if (successfulInstall)
                     {
-                        System.Windows.MessageBox.Show("Templates were installed successfully.", "Templates Installed", MessageBoxButton.OK); 
+                        System.Windows.MessageBox.Show("Templates were installed successfully.", "Templates Installed", MessageBoxButton.OK);
                     }
                     else
                     {
-                        System.Windows.MessageBox.Show("Some templates were not successfully installed.", "Template Install Failed", MessageBoxButton.OK); 
+                        System.Windows.MessageBox.Show("Some templates were not successfully installed.", "Template Install Failed", MessageBoxButton.OK);
                     }
                 }
             }
