@@ -38,13 +38,13 @@ namespace TorteRia.Controllers
 		/// One handler per sender key; a second registration under the same key is refused and
 		/// returns false, leaving the first in place.
 		/// </summary>
-		public bool setActiveMetadataUpdater(string sendingObjectKey, UpdateActiveMetadataHandler uam)
+		public bool setActiveMetadataUpdater(string sendingObjectKey, UpdateActiveMetadataHandler handler)
 		{
 			if (activeMetadataUpdatersHashtable.ContainsKey(sendingObjectKey))
 				return false;
 			else
 			{
-				activeMetadataUpdatersHashtable.Add(sendingObjectKey, uam);
+				activeMetadataUpdatersHashtable.Add(sendingObjectKey, handler);
 				return true;
 			}
 		}
@@ -59,26 +59,26 @@ namespace TorteRia.Controllers
 		/// Relays a change to every registered handler except the sender's own, so a tool is not
 		/// echoed its own update; null handlers are skipped.
 		/// </summary>
-		public void activeMetadataUpdated(String sendingObjectKey, ArrayList a)
+		public void activeMetadataUpdated(String sendingObjectKey, ArrayList activeMetadata)
 		{
 			if (activeMetadataUpdatersHashtable == null) return;
 			// A handler that registers or clears during this loop changes the table
 			// mid-enumeration, and Hashtable then throws.
-			foreach (DictionaryEntry uamEntry in activeMetadataUpdatersHashtable)
+			foreach (DictionaryEntry handlerEntry in activeMetadataUpdatersHashtable)
 			{
-				if ((String)uamEntry.Key == sendingObjectKey) continue;
-				if (((UpdateActiveMetadataHandler)uamEntry.Value) != null)
-					((UpdateActiveMetadataHandler)uamEntry.Value)(a);
+				if ((String)handlerEntry.Key == sendingObjectKey) continue;
+				if (handlerEntry.Value != null)
+					((UpdateActiveMetadataHandler)handlerEntry.Value)(activeMetadata);
 			}
 		}
 
-		public bool setThreeDDisplayTypeUpdater(string sendingObjectKey, Update3DDisplayTypeHandler utddt)
+		public bool setThreeDDisplayTypeUpdater(string sendingObjectKey, Update3DDisplayTypeHandler handler)
 		{
 			if (threeDDisplayTypeUpdatersHashtable.ContainsKey(sendingObjectKey))
 				return false;
 			else
 			{
-				threeDDisplayTypeUpdatersHashtable.Add(sendingObjectKey, utddt);
+				threeDDisplayTypeUpdatersHashtable.Add(sendingObjectKey, handler);
 				return true;
 			}
 		}
@@ -96,21 +96,21 @@ namespace TorteRia.Controllers
 		public void threeDDisplayTypeUpdated(String sendingObjectKey, int newSelection)
 		{
 			if (threeDDisplayTypeUpdatersHashtable == null) return;
-			foreach (DictionaryEntry uddtEntry in threeDDisplayTypeUpdatersHashtable)
+			foreach (DictionaryEntry handlerEntry in threeDDisplayTypeUpdatersHashtable)
 			{
-				if ((String)uddtEntry.Key == sendingObjectKey) continue;
-				if (((Update3DDisplayTypeHandler)uddtEntry.Value) != null)
-					((Update3DDisplayTypeHandler)uddtEntry.Value)(newSelection);
+				if ((String)handlerEntry.Key == sendingObjectKey) continue;
+				if (handlerEntry.Value != null)
+					((Update3DDisplayTypeHandler)handlerEntry.Value)(newSelection);
 			}
 		}
 
-		public bool setDemosaicTypeUpdater(string sendingObjectKey, UpdateDemosaicTypeHandler utddt)
+		public bool setDemosaicTypeUpdater(string sendingObjectKey, UpdateDemosaicTypeHandler handler)
 		{
 			if (demosaicTypeUpdatersHashtable.ContainsKey(sendingObjectKey))
 				return false;
 			else
 			{
-				demosaicTypeUpdatersHashtable.Add(sendingObjectKey, utddt);
+				demosaicTypeUpdatersHashtable.Add(sendingObjectKey, handler);
 				return true;
 			}
 		}
@@ -128,11 +128,11 @@ namespace TorteRia.Controllers
 		public void demosaicTypeUpdated(String sendingObjectKey, int newSelection)
 		{
 			if (demosaicTypeUpdatersHashtable == null) return;
-			foreach (DictionaryEntry uddtEntry in demosaicTypeUpdatersHashtable)
+			foreach (DictionaryEntry handlerEntry in demosaicTypeUpdatersHashtable)
 			{
-				if ((String)uddtEntry.Key == sendingObjectKey) continue;
-				if (((UpdateDemosaicTypeHandler)uddtEntry.Value) != null)
-					((UpdateDemosaicTypeHandler)uddtEntry.Value)(newSelection);
+				if ((String)handlerEntry.Key == sendingObjectKey) continue;
+				if (handlerEntry.Value != null)
+					((UpdateDemosaicTypeHandler)handlerEntry.Value)(newSelection);
 			}
 		}
 
@@ -142,15 +142,15 @@ namespace TorteRia.Controllers
 		/// </summary>
 		public static bool writeTcpConnectionFile(int portID)
 		{
-			string CFProcessURI = getRalneRioSyncPath(true);
-			if (CFProcessURI == null) return false;
+			string connectionFilePath = getRalneRioSyncPath(true);
+			if (connectionFilePath == null) return false;
 			FileStream fileStream = null;
 			BinaryWriter binaryWriter = null;
 			try
 			{
 				// OpenOrCreate does not truncate, but the file only ever holds one Int32, so an
 				// overwrite replaces it whole.
-				fileStream = new FileStream(CFProcessURI, FileMode.OpenOrCreate, FileAccess.Write);
+				fileStream = new FileStream(connectionFilePath, FileMode.OpenOrCreate, FileAccess.Write);
 				binaryWriter = new BinaryWriter(fileStream);
 				binaryWriter.Write(portID);
 			}
@@ -169,15 +169,15 @@ namespace TorteRia.Controllers
 		/// </summary>
 		public static int readTcpConnectionFile()
 		{
-			string CFProcessURI = getRalneRioSyncPath(false);
-			if (CFProcessURI == null) return -1;
-			if (!File.Exists(CFProcessURI))	return -1;
+			string connectionFilePath = getRalneRioSyncPath(false);
+			if (connectionFilePath == null) return -1;
+			if (!File.Exists(connectionFilePath))	return -1;
 			int portID = -1;
 			FileStream fileStream = null;
 			BinaryReader binaryReader = null;
 			try
 			{
-				fileStream = new FileStream(CFProcessURI, FileMode.Open,FileAccess.Read);
+				fileStream = new FileStream(connectionFilePath, FileMode.Open,FileAccess.Read);
 				binaryReader = new BinaryReader(fileStream);
 				portID = binaryReader.ReadInt32();
 			}
@@ -193,13 +193,13 @@ namespace TorteRia.Controllers
 		//delete the file
 		public static void deleteConnectionFile()
 		{
-			string CFProcessURI = getRalneRioSyncPath(false);
-			if (CFProcessURI == null) return;
-			if (!File.Exists(CFProcessURI))
+			string connectionFilePath = getRalneRioSyncPath(false);
+			if (connectionFilePath == null) return;
+			if (!File.Exists(connectionFilePath))
 				return;
 			try
 			{
-				File.Delete(CFProcessURI);
+				File.Delete(connectionFilePath);
 			}
 			catch { }
 		}
@@ -212,9 +212,9 @@ namespace TorteRia.Controllers
 
 		public static bool connectionFileIsPresent()
 		{
-			string CFProcessURI = getRalneRioSyncPath(false);
-			if (CFProcessURI == null) return false;
-			return File.Exists(CFProcessURI);
+			string connectionFilePath = getRalneRioSyncPath(false);
+			if (connectionFilePath == null) return false;
+			return File.Exists(connectionFilePath);
 		}
 
 		//a function that we use for both reading and writing the connection file
@@ -222,21 +222,20 @@ namespace TorteRia.Controllers
 		{
 			try
 			{
-				RegistryKey userCinforMRoot = Registry.CurrentUser;
-				userCinforMRoot = userCinforMRoot.OpenSubKey(RALNERIO_COLORPROCESSING_SUBKEY);
-				string wcfp = userCinforMRoot == null ? DEFAULT_OVERRIDE_PATH : (string)userCinforMRoot.GetValue(OVERRIDE_PATH_VALUE, DEFAULT_OVERRIDE_PATH);
-				userCinforMRoot?.Close();
+				RegistryKey colorProcessingKey = Registry.CurrentUser.OpenSubKey(RALNERIO_COLORPROCESSING_SUBKEY);
+				string syncPath = colorProcessingKey == null ? DEFAULT_OVERRIDE_PATH : (string)colorProcessingKey.GetValue(OVERRIDE_PATH_VALUE, DEFAULT_OVERRIDE_PATH);
+				colorProcessingKey?.Close();
 				// Appending with a leading backslash means an OverridePath ending in a backslash
 				// yields a doubled separator.
-				wcfp += SYNC_PATH;
-				if (!Directory.Exists(wcfp))
+				syncPath += SYNC_PATH;
+				if (!Directory.Exists(syncPath))
 				{
 					if (createDirectoryIfNecessary)
-						Directory.CreateDirectory(wcfp);
+						Directory.CreateDirectory(syncPath);
 					else return null;
 				}
-				wcfp += SYNC_FILE;
-				return wcfp;
+				syncPath += SYNC_FILE;
+				return syncPath;
 			}
 			catch
 			{
