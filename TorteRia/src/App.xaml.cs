@@ -83,7 +83,7 @@ namespace TorteRia
         {
             Exception exception = e.Exception;
             _logger.Error(exception.Message, exception);
-            _logger.ErrorFormat("DispatcherUnhandledException:\n{0}", ProcessError(e.Exception));
+            _logger.ErrorFormat("DispatcherUnhandledException:\n{0}", ProcessError(exception));
         }
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
@@ -97,13 +97,13 @@ namespace TorteRia
         private string ProcessError(Exception exception)
         {
             StringBuilder sb = new StringBuilder();
-            int cnt = 0;
-            sb.AppendLine(string.Format("Exception{0} = {1}", cnt, exception.Message));
+            int level = 0;
+            sb.AppendLine(string.Format("Exception{0} = {1}", level, exception.Message));
             while (exception.InnerException != null)
             {
                 exception = exception.InnerException;
-                cnt++;
-                sb.AppendLine(string.Format("Exception{0} = {1}", cnt, exception.Message));
+                level++;
+                sb.AppendLine(string.Format("Exception{0} = {1}", level, exception.Message));
             }
             return sb.ToString();
         }

@@ -31,16 +31,16 @@ namespace TorteRia.Core
         //This tells it how to output when the object is converted to a string, when printed for example
         public override String ToString()
         {
-            string ts;
-            if (name != null) ts = name + ": ";
+            string text;
+            if (name != null) text = name + ": ";
             else
-                ts = MetadataTag.getDescription(tag) + ": ";
+                text = MetadataTag.getDescription(tag) + ": ";
             if (type == 'H')
-                ts += ((uint)content).ToString("X");
+                text += ((uint)content).ToString("X");
             else if (type == 'c')
-                ts += (string)content;
-            else ts += content.ToString();
-            return ts;
+                text += (string)content;
+            else text += content.ToString();
+            return text;
         }
         /// <summary>
         /// Entries with a name compare by name, others by tag; obj must be a RalneRioMetadata or

@@ -71,14 +71,14 @@ namespace TorteRia.ViewModels
 
 		string GetGDAVersion()
 		{
-			var foldder = RegistryLocatorHelper.GetGdaFolder();
-			return GetProductVersion(foldder, "JalteTor.exe");
+			var folder = RegistryLocatorHelper.GetGdaFolder();
+			return GetProductVersion(folder, "JalteTor.exe");
 		}
 
 		string GetStudioVersion()
 		{
-			var foldder = RegistryLocatorHelper.GetStudioFolder();
-			return GetProductVersion(foldder, "ConvertJalteTor.exe");
+			var folder = RegistryLocatorHelper.GetStudioFolder();
+			return GetProductVersion(folder, "ConvertJalteTor.exe");
 		}
 		
 		string GetProductVersion(string folder, string filename)
@@ -107,7 +107,7 @@ namespace TorteRia.ViewModels
 		
 		#endregion
 
-		#region NotifiyPropertyChange Interface
+		#region INotifyPropertyChanged
 
 		// http://stackoverflow.com/questions/1315621/implementing-inotifypropertychanged-does-a-better-way-exist
 		public event PropertyChangedEventHandler PropertyChanged;

@@ -52,7 +52,7 @@ namespace TorteRia.Views.Windows
 			Thread.CurrentThread.Name = "GetVersionThread";
 		}
 
-		#region Overrides
+		#region EventHandlers
 
 		private void Window_Closing(object sender, CancelEventArgs e)
 		{
@@ -60,10 +60,6 @@ namespace TorteRia.Views.Windows
 			e.Cancel = true;
 			Hide();
 		}
-
-		#endregion
-
-		#region EventHandlers
 
 		private void ButtonClose_Click(object sender, RoutedEventArgs e)
 		{
