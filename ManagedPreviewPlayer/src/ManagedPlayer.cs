@@ -29,9 +29,8 @@ namespace ManagedPreviewPlayer
             if(pp != null)
             {
                 // Close everything first, then delete the object.
-                PreviewPlayer* obj = pp;
-                preview_player.PPCloseAll(obj);
-                preview_player.PreviewPlayer_Delete(obj);
+                preview_player.PPCloseAll(pp);
+                preview_player.PreviewPlayer_Delete(pp);
             }
             // Clearing the pointer makes a second Dispose, or a later finalizer run, do nothing.
             pp = null;
@@ -58,7 +57,7 @@ namespace ManagedPreviewPlayer
             pp = preview_player.PreviewPlayer_New();
         }
 
-        unsafe public bool LoadFile(string theString)
+        unsafe public bool LoadFile(string fileName)
         {
             // A missing player is reported as false rather than thrown.
             if (pp == null)
@@ -66,9 +65,9 @@ namespace ManagedPreviewPlayer
                 return false;
             }
             // The ANSI copy lives only for the call; it is freed right after the load returns.
-            IntPtr str = Marshal.StringToHGlobalAnsi(theString);
-            int result = preview_player.PPLoadFile(pp, (sbyte*)str.ToPointer());
-            Marshal.FreeHGlobal(str);
+            IntPtr ansiFileName = Marshal.StringToHGlobalAnsi(fileName);
+            int result = preview_player.PPLoadFile(pp, (sbyte*)ansiFileName.ToPointer());
+            Marshal.FreeHGlobal(ansiFileName);
             return result == 0;
         }
         unsafe public bool CloseFile()
@@ -97,7 +96,7 @@ namespace ManagedPreviewPlayer
             }
             // Milliseconds are scaled by 10,000 into the native units, so 1 ms becomes 10,000 and
             // 250 ms becomes 2,500,000.
-            return preview_player.PPSetPosition(pp, pos * 10000L) == 0;
+            return preview_player.PPSetPosition(pp, pos * TimeSpan.TicksPerMillisecond) == 0;
         }
         unsafe public bool SetPositionInSec(long pos)
         {
@@ -106,7 +105,7 @@ namespace ManagedPreviewPlayer
                 return false;
             }
             // Seconds are scaled by 10,000,000 into the same units, so 2 s becomes 20,000,000.
-            return preview_player.PPSetPosition(pp, pos * 10000000L) == 0;
+            return preview_player.PPSetPosition(pp, pos * TimeSpan.TicksPerSecond) == 0;
         }
         unsafe public bool StepFrame(uint frames)
         {
@@ -227,9 +226,8 @@ namespace ManagedPreviewPlayer
         {
             if (pp != null)
             {
-                PreviewPlayer* obj = pp;
-                preview_player.PPCloseAll(obj);
-                preview_player.PreviewPlayer_Delete(obj);
+                preview_player.PPCloseAll(pp);
+                preview_player.PreviewPlayer_Delete(pp);
             }
             pp = null;
         }
