@@ -1,5 +1,4 @@
 using System;
-using Microsoft.VisualC;
 using System.Runtime.InteropServices;
 
 public delegate void ProcedureDelegate();
@@ -91,23 +90,18 @@ namespace ManagedFirmwareUpdaterNamespace
         /// </summary>
         public ManagedBacPac GetBacPacs()
         {
-            ManagedBacPac local;
-
             if (this.fwup != null) {
                 FirmwareUpdater.ScanBacPacs(this.fwup);
-                local = this.BPListToManaged(FirmwareUpdater.GetBPList(this.fwup));
+                return this.BPListToManaged(FirmwareUpdater.GetBPList(this.fwup));
             } else {
-                local = null;
+                return null;
             }
-            return local;
         }
 
         public ManagedBacPac BPListToManaged(bp_list_t* bplist)
         {
-            ManagedBacPac local;
-            ManagedBacPac managedbp;
+            ManagedBacPac managedbp = null;
 
-            managedbp = null;
             if (bplist != null) {
                 managedbp = new ManagedBacPac();
                 // Reads the native record through its fields, so the layout fits the process's
@@ -146,43 +140,34 @@ namespace ManagedFirmwareUpdaterNamespace
                 }
                 // Recurses once per module in the native list, so the managed chain has the same
                 // order and length. A null native pointer ends both chains.
-                ManagedBacPac nextbp = this.BPListToManaged(bplist->next);
-                managedbp.next = nextbp;
+                managedbp.next = this.BPListToManaged(bplist->next);
             }
-            local = managedbp;
-            return local;
+            return managedbp;
         }
 
         public int GetRemoteVersion(ManagedBacPac mbp)
         {
-            int local;
-            
             if (this.fwup != null) {
                 // The id is passed as an ANSI copy in unmanaged memory. The lookup is keyed by id,
                 // so the native side sees only this string and not the whole record.
                 IntPtr ptrId = Marshal.StringToHGlobalAnsi(mbp.id);
-                sbyte* id = (sbyte*)ptrId.ToPointer();
-                local = FirmwareUpdater.GetBacPacRemoteVersion(this.fwup, id);
+                int version = FirmwareUpdater.GetBacPacRemoteVersion(this.fwup, (sbyte*)ptrId.ToPointer());
                 Marshal.FreeHGlobal(ptrId);
+                return version;
             } else {
-                local = 0;
+                return 0;
             }
-            return local;
         }
 
         public bool UpdateFirmware(ManagedBacPac mbp, string firmwareURI)
         {
-            bp_list_t* cbacpac;
-
             if (this.fwup != null) {
-                cbacpac = (bp_list_t*)Marshal.AllocHGlobal(sizeof(bp_list_t)).ToPointer();
+                bp_list_t* cbacpac = (bp_list_t*)Marshal.AllocHGlobal(sizeof(bp_list_t)).ToPointer();
                 ManagedBacPacToBacPacList(mbp, cbacpac);
-                byte* firmwareuri;
                 IntPtr ptrFirmwareUri = Marshal.StringToHGlobalAnsi(firmwareURI);
-                firmwareuri = (byte*)ptrFirmwareUri.ToPointer();
                 // True means the call was made while a native updater existed. It does not report
                 // whether the update itself succeeded.
-                FirmwareUpdater.UpdateFirmware(this.fwup, cbacpac, firmwareuri);
+                FirmwareUpdater.UpdateFirmware(this.fwup, cbacpac, (byte*)ptrFirmwareUri.ToPointer());
                 Marshal.FreeHGlobal(ptrFirmwareUri);
                 if (cbacpac != null) {
                     Marshal.FreeHGlobal((IntPtr)cbacpac);
@@ -195,18 +180,13 @@ namespace ManagedFirmwareUpdaterNamespace
 
         public bool UpdateRemote(ManagedBacPac mbp, string firmwareURI, string bitmapsURI)
         {
-            bp_list_t* cbacpac;
-
             if (this.fwup != null) {
-                cbacpac = (bp_list_t*)Marshal.AllocHGlobal(sizeof(bp_list_t)).ToPointer();
+                bp_list_t* cbacpac = (bp_list_t*)Marshal.AllocHGlobal(sizeof(bp_list_t)).ToPointer();
                 ManagedBacPacToBacPacList(mbp, cbacpac);
-                byte* firmwareuri, bitmapsuri;
                 IntPtr ptrFirmwareUri = Marshal.StringToHGlobalAnsi(firmwareURI);
-                firmwareuri = (byte*)ptrFirmwareUri.ToPointer();
                 IntPtr ptrBitmapsUri = Marshal.StringToHGlobalAnsi(bitmapsURI);
-                bitmapsuri = (byte*)ptrBitmapsUri.ToPointer();
                 // Firmware and images are sent together to the remote attached to this module.
-                FirmwareUpdater.UploadImages(this.fwup, cbacpac, (sbyte*)firmwareuri, (sbyte*)bitmapsuri);
+                FirmwareUpdater.UploadImages(this.fwup, cbacpac, (sbyte*)ptrFirmwareUri.ToPointer(), (sbyte*)ptrBitmapsUri.ToPointer());
                 Marshal.FreeHGlobal(ptrFirmwareUri);
                 Marshal.FreeHGlobal(ptrBitmapsUri);
                 if (cbacpac != null) {
@@ -218,21 +198,16 @@ namespace ManagedFirmwareUpdaterNamespace
             }
         }
 
-        public bool BacPacSetup(ManagedBacPac mbp, string bpssid, string bppwd, int wirelessMode)
+        public bool BacPacSetup(ManagedBacPac mbp, string ssid, string password, int wirelessMode)
         {
-            bp_list_t* cbacpac;
-
             if (this.fwup != null) {
-                cbacpac = (bp_list_t*)Marshal.AllocHGlobal(sizeof(bp_list_t)).ToPointer();
+                bp_list_t* cbacpac = (bp_list_t*)Marshal.AllocHGlobal(sizeof(bp_list_t)).ToPointer();
                 ManagedBacPacToBacPacList(mbp, cbacpac);
-                byte* wifissid, wifipwd;
-                IntPtr ptrWifiSsid = Marshal.StringToHGlobalAnsi(bpssid);
-                wifissid = (byte*)ptrWifiSsid.ToPointer();
-                IntPtr ptrWifiPwd = Marshal.StringToHGlobalAnsi(bppwd);
-                wifipwd = (byte*)ptrWifiPwd.ToPointer();
+                IntPtr ptrWifiSsid = Marshal.StringToHGlobalAnsi(ssid);
+                IntPtr ptrWifiPwd = Marshal.StringToHGlobalAnsi(password);
                 // The wireless mode is passed through unchecked, so its meaning belongs to the
                 // native side.
-                FirmwareUpdater.BacPacSetup(this.fwup, cbacpac, (sbyte*)wifissid, (sbyte*)wifipwd, wirelessMode);
+                FirmwareUpdater.BacPacSetup(this.fwup, cbacpac, (sbyte*)ptrWifiSsid.ToPointer(), (sbyte*)ptrWifiPwd.ToPointer(), wirelessMode);
                 Marshal.FreeHGlobal(ptrWifiSsid);
                 Marshal.FreeHGlobal(ptrWifiPwd);
                 if (cbacpac != null) {
@@ -244,7 +219,7 @@ namespace ManagedFirmwareUpdaterNamespace
             }
         }
 
-        public bool NetworkSetup(ManagedBacPac mbp, string bpssid, string bppwd, int encryptionMode)
+        public bool NetworkSetup(ManagedBacPac mbp, string ssid, string password, int encryptionMode)
         {
             return true;
         }
