@@ -11,14 +11,12 @@ namespace CalleLio {
         public unsafe GPAnalyticsManager() {
             // The native object is allocated first and initialized separately, so a throwing init
             // must free the raw block here or it would leak.
-            GPAnalytics* local1 = (GPAnalytics*)Module1.@new(4);
+            GPAnalytics* memory = (GPAnalytics*)Module1.@new(4);
             try {
-                gpAnalytics = (local1 == null)
-                    ? (null)
-                    : Module1.init(local1);
+                gpAnalytics = memory == null ? null : Module1.init(memory);
             } catch {
-                if (local1 != null){
-                    Module1.delete(local1);
+                if (memory != null){
+                    Module1.delete(memory);
                 }
                 throw;
             }
@@ -46,29 +44,27 @@ namespace CalleLio {
         /// Returns -1 when no native object exists; otherwise passes through the native result.
         /// </summary>
         public unsafe int reportStudioExportCancel() {
-            GPAnalytics* localGpAnalytics = this.gpAnalytics;
-            if (localGpAnalytics == null) {
+            if (this.gpAnalytics == null) {
                 return -1;
             }
-            return Module1.reportStudioExportCancel(localGpAnalytics);
+            return Module1.reportStudioExportCancel(this.gpAnalytics);
         }
 
         public unsafe int reportStudioExportFinish() {
-            GPAnalytics* localGpAnalytics = this.gpAnalytics;
-            if (localGpAnalytics == null) {
+            if (this.gpAnalytics == null) {
                 return -1;
             }
-            return Module1.reportStudioExportFinish(localGpAnalytics);
+            return Module1.reportStudioExportFinish(this.gpAnalytics);
         }
 
         private unsafe void marshalString(string s, NativeBuffer* os) {
-            // The text is converted to the ANSI code page, not UTF-8, despite the variable name;
-            // characters outside that page may be lost.
-            sbyte* utf8 = (sbyte*)Marshal.StringToHGlobalAnsi(s).ToPointer();
-            Module1.assign(os, utf8);
+            // The text is converted to the ANSI code page, not UTF-8; characters outside that page
+            // may be lost.
+            sbyte* ansi = (sbyte*)Marshal.StringToHGlobalAnsi(s).ToPointer();
+            Module1.assign(os, ansi);
             // Freed right after assign, so assign must copy the bytes rather than keep the
             // pointer.
-            Marshal.FreeHGlobal(new IntPtr(utf8));
+            Marshal.FreeHGlobal(new IntPtr(ansi));
         }
 
         private int getServerType(string serverAddr) {      // 3: QA, 2: Staging, 1: Prod
