@@ -32,93 +32,71 @@ namespace LorveVio {
             this.m_FirmwareUpdateCanceledCallback();
         }
 
-        public unsafe int GetObjectNames(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, System.Collections.Generic.List<string> __unnamed001) {
-            string h;
-            System.Collections.Generic.List<string> n = new System.Collections.Generic.List<string>();
+        public unsafe int GetObjectNames(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, System.Collections.Generic.List<string> objectNames) {
+            System.Collections.Generic.List<string> mediaNames = new System.Collections.Generic.List<string>();
             // With no open device the method returns the code 12005 before touching the
             // dictionary.
             if (this.m_pDevice == null) {
-                return 12005;
+                return (int)E_MtpErrorCodes.MTP_NO_DEVICE_OPENED;
             }
 
-            System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.KeyCollection.Enumerator p = fileInfoDictionary.Keys.GetEnumerator();
-            if (p.MoveNext()) {
-                do {
-                    h = p.Current;
-                    // Only keys ending in .mp4, .jpg or .jpeg pass, compared without regard to
-                    // case, so "CLIP.MP4" counts and "CLIP.MOV" does not.
-                    if (h.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase) || h.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) || h.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
-                        n.Add(h);
-                    }
-                } while (p.MoveNext());
+            foreach (string name in fileInfoDictionary.Keys) {
+                // Only keys ending in .mp4, .jpg or .jpeg pass, compared without regard to
+                // case, so "CLIP.MP4" counts and "CLIP.MOV" does not.
+                if (name.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase) || name.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) || name.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
+                    mediaNames.Add(name);
+                }
             }
 
             // The filtered names go to the caller's list; the result is always 0 once a device is
             // present.
-            __unnamed001.AddRange(n);
+            objectNames.AddRange(mediaNames);
             return 0;
         }
 
         public int GetNumberOfMediaFiles(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref uint uiNFiles) {
-            string h;
-            System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.KeyCollection.Enumerator n = fileInfoDictionary.Keys.GetEnumerator();
-            if (n.MoveNext()) {
-                do {
-                    h = n.Current;
-                    // Keys are file names checked by extension ignoring case; the loop reaches the
-                    // end for an empty dictionary without entering.
-                    if (!h.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
-                        continue;
-                    }
-                    uiNFiles = uiNFiles + 1;
-                } while (n.MoveNext());
+            foreach (string name in fileInfoDictionary.Keys) {
+                // Keys are file names checked by extension ignoring case; the loop reaches the
+                // end for an empty dictionary without entering.
+                if (!name.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase) && !name.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !name.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
+                    continue;
+                }
+                uiNFiles = uiNFiles + 1;
             }
 
             return 0;
         }
 
         public int GetNumberOfVideos(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref uint uiNFiles) {
-            System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.KeyCollection.Enumerator h = fileInfoDictionary.Keys.GetEnumerator();
-            if (h.MoveNext()) {
-                do {
-                    if (h.Current.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase))
-                        uiNFiles = uiNFiles + 1;
-                } while (h.MoveNext());
+            foreach (string name in fileInfoDictionary.Keys) {
+                if (name.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase))
+                    uiNFiles = uiNFiles + 1;
             }
 
             return 0;
         }
 
         public int GetNumberOfStillImages(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref uint uiNFiles) {
-            string h;
-            System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.KeyCollection.Enumerator n = fileInfoDictionary.Keys.GetEnumerator();
-            if (n.MoveNext()) {
-                do {
-                    h = n.Current;
-                    // Still images are recognised by the .jpg and .jpeg extensions only.
-                    if (!h.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
-                        continue;
-                    }
-                    uiNFiles = uiNFiles + 1;
-                } while (n.MoveNext());
+            foreach (string name in fileInfoDictionary.Keys) {
+                // Still images are recognised by the .jpg and .jpeg extensions only.
+                if (!name.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !name.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
+                    continue;
+                }
+                uiNFiles = uiNFiles + 1;
             }
 
             return 0;
         }
 
         public int GetTotalMediaSizeInGigabytes(System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo> fileInfoDictionary, ref float fSize) {
-            string h;
-            System.Collections.Generic.Dictionary<string, LorveVio.DeviceMgrFileInfo>.ValueCollection.Enumerator n = fileInfoDictionary.Values.GetEnumerator();
-            if (n.MoveNext()) {
-                do {
-                    h = n.Current.SourceName;
-                    // Here the extension test runs on each value's SourceName rather than on the
-                    // dictionary key.
-                    if (!h.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !h.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
-                        continue;
-                    }
-                    fSize = fSize + n.Current.SizeBytes / 1073741824f;
-                } while (n.MoveNext());
+            foreach (LorveVio.DeviceMgrFileInfo info in fileInfoDictionary.Values) {
+                string sourceName = info.SourceName;
+                // Here the extension test runs on each value's SourceName rather than on the
+                // dictionary key.
+                if (!sourceName.EndsWith(".mp4", System.StringComparison.OrdinalIgnoreCase) && !sourceName.EndsWith(".jpg", System.StringComparison.OrdinalIgnoreCase) && !sourceName.EndsWith(".jpeg", System.StringComparison.OrdinalIgnoreCase)) {
+                    continue;
+                }
+                fSize = fSize + info.SizeBytes / 1073741824f;
             }
 
             return 0;
@@ -132,84 +110,80 @@ namespace LorveVio {
             this.SetCopySingleFileCancel(true);
         }
 
-        public void GetBytesTransferredImport(int A_0) {
-            ProgressCallbackBytes h;
-            CopyProgressCallback n;
+        public void GetBytesTransferredImport(int bytes) {
+            ProgressCallbackBytes bytesProgress;
+            CopyProgressCallback copyProgress;
             // The running total only grows across calls, so callers must reset
             // m_llTotalBytesTransferred and set m_llTotalBytesToTransfer before a transfer starts;
-            // A_0 is cast to ulong, so a negative count wraps to a huge value.
-            ulong p = this.m_llTotalBytesTransferred + (ulong)A_0;
-            this.m_llTotalBytesTransferred = p;
+            // bytes is cast to ulong, so a negative count wraps to a huge value.
+            ulong transferred = this.m_llTotalBytesTransferred + (ulong)bytes;
+            this.m_llTotalBytesTransferred = transferred;
             // The delegate is copied to a local before the null check so a concurrent unsubscribe
             // between the check and the call cannot cause a null invocation.
-            n = this.m_CopyProgressCallback;
-            if (n != null) {
+            copyProgress = this.m_CopyProgressCallback;
+            if (copyProgress != null) {
                 // Percent is computed in double: with 50 of 200 bytes done this passes 25. If
                 // m_llTotalBytesToTransfer is zero the division yields infinity or NaN, and the
                 // int cast of that is undefined in value.
-                n((int)(p * 100d / this.m_llTotalBytesToTransfer), this.m_iCurrentFileNum, this.m_iTotalFilesToTransfer);
+                copyProgress((int)(transferred * 100d / this.m_llTotalBytesToTransfer), this.m_iCurrentFileNum, this.m_iTotalFilesToTransfer);
             }
 
             // The bytes callback receives the raw running total and the planned total, so it stays
             // meaningful even when the percent value cannot be formed.
-            h = this.m_ProgressCallbackBytes;
-            if (h != null) {
-                h(this.m_currentFileName, this.m_llTotalBytesTransferred, this.m_llTotalBytesToTransfer);
+            bytesProgress = this.m_ProgressCallbackBytes;
+            if (bytesProgress != null) {
+                bytesProgress(this.m_currentFileName, this.m_llTotalBytesTransferred, this.m_llTotalBytesToTransfer);
             }
         }
 
-        public void GetBytesTransferredFirmwareUpdate(int A_0) {
-            ProgressCallback h;
+        public void GetBytesTransferredFirmwareUpdate(int bytes) {
+            ProgressCallback progress;
             // Shares m_llTotalBytesTransferred with the copy progress path, so an import and a
             // firmware update must not run at the same time or both totals mix.
-            ulong n = this.m_llTotalBytesTransferred + (ulong)A_0;
-            this.m_llTotalBytesTransferred = n;
-            h = this.m_FirmwareUpdateProgressCallback;
-            if (h != null) {
+            ulong transferred = this.m_llTotalBytesTransferred + (ulong)bytes;
+            this.m_llTotalBytesTransferred = transferred;
+            progress = this.m_FirmwareUpdateProgressCallback;
+            if (progress != null) {
                 // Same percent formula as the copy path: 3 MB of 12 MB reports 25, and a zero
                 // planned total gives a non-finite double before the int cast.
-                h((int)(n * 100d / this.m_llTotalBytesToTransfer));
+                progress((int)(transferred * 100d / this.m_llTotalBytesToTransfer));
             }
         }
 
         public int GetUniqueFileName(System.IO.FileInfo target, ref string sName) {
-            object[] h;
-            int n;
             // The base name is the part before the first dot, so "a.b.mp4" yields "a" while
             // Extension still gives ".mp4".
-            char[] p = new char[1]{'.'};
-            string s = target.Name.Split(p)[0];
-            n = 1;
-            string t;
+            string baseName = target.Name.Split('.')[0];
+            int number = 1;
+            string candidate;
             // Numbering starts at 1 and rises until no file exists, e.g. "clip (1).mp4", then
             // "clip (2).mp4"; the check and any later create are not atomic.
             do {
-                h = new object[4]{target.DirectoryName, s, n, target.Extension};
-                t = System.String.Format("{0}\\{1} ({2}){3}", h);
-                n = n + 1;
-            } while (System.IO.File.Exists(t));
+                candidate = System.String.Format("{0}\\{1} ({2}){3}", target.DirectoryName, baseName, number, target.Extension);
+                number = number + 1;
+            } while (System.IO.File.Exists(candidate));
 
-            sName = t;
+            sName = candidate;
             return 0;
         }
 
         public unsafe void SetCopySingleFileCancel([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool bCancel) {
-            CDevice* h;
+            CDevice* device;
             // The monitor object is created fresh on every call, so no other thread can ever hold
             // it and the lock gives no exclusion between callers.
-            object n = new object();
-            System.Threading.Monitor.Enter(n);
+            object cancelLock = new object();
+            System.Threading.Monitor.Enter(cancelLock);
             try {
                 this.m_bCopyCanceled = bCancel;
             } finally {
-                System.Threading.Monitor.Exit(n);
+                System.Threading.Monitor.Exit(cancelLock);
             }
 
             // The managed flag is set first and the native device is told only when one is open;
             // with no device the flag alone records the request.
-            h = this.m_pDevice;
-            if (h != null) {
-                Module1.eom(h, bCancel);
+            device = this.m_pDevice;
+            if (device != null) {
+                Module1.SetCopyCancel(device, bCancel);
             }
         }
 
@@ -241,9 +215,9 @@ namespace LorveVio {
         /// Native teardown happens only on explicit disposal; there is no finalizer path for the
         /// native pointers.
         /// </summary>
-        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0) {
-            if (A_0)
-                this.gka();
+        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
+            if (disposing)
+                this.ReleaseNative();
         }
 
         public void Dispose() {

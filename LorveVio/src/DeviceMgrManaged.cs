@@ -38,7 +38,7 @@ namespace LorveVio {
             this.m_pDeviceMgr = CDeviceManager.Create();
         }
 
-        protected unsafe void gka() {
+        protected unsafe void ReleaseNative() {
             this.CloseDevice();
             if (this.m_pDeviceMgr != null) {
                 CDeviceManager.Release(this.m_pDeviceMgr);

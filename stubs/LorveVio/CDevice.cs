@@ -302,7 +302,7 @@ public unsafe struct CDevice {
 
 internal static unsafe partial class Module1 {
     /// <summary>CDevice's copy-cancel setter.</summary>
-    internal static void eom(CDevice* A_0, bool A_1) {
-        CDevice.SetCopyCancel(A_0, A_1);
+    internal static void SetCopyCancel(CDevice* device, bool cancel) {
+        CDevice.SetCopyCancel(device, cancel);
     }
 }

@@ -5,21 +5,21 @@ namespace CrtImplementationDetails {
 
         [System.Security.SecuritySafeCritical]
         internal void AddHandler(System.EventHandler handler) {
-            bool h = default(bool);
+            bool lockTaken = default(bool);
             // Constrained regions make the lock release in finally run even under thread aborts or
             // low memory.
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             try {
                 System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
-                // The ref overload sets h only once the lock is taken, so finally exits only a
+                // The ref overload sets lockTaken only once the lock is taken, so finally exits only a
                 // lock actually held.
-                System.Threading.Monitor.Enter(CrtImplementationDetails.ModuleUninitializer.@lock, ref h);
+                System.Threading.Monitor.Enter(CrtImplementationDetails.ModuleUninitializer.@lock, ref lockTaken);
                 // Preparing the delegate now compiles it ahead of time, so running it during
                 // unload does not need the JIT.
                 System.Runtime.CompilerServices.RuntimeHelpers.PrepareDelegate(handler);
                 this.Push(handler);
             } finally {
-                if (h)
+                if (lockTaken)
                     System.Threading.Monitor.Exit(CrtImplementationDetails.ModuleUninitializer.@lock);
             }
         }
@@ -34,36 +34,36 @@ namespace CrtImplementationDetails {
 
         [System.Security.SecuritySafeCritical]
         private ModuleUninitializer() {
-            System.EventHandler h = new System.EventHandler(this.SingletonDomainUnload);
+            System.EventHandler unload = new System.EventHandler(this.SingletonDomainUnload);
             // Hooking both DomainUnload and ProcessExit runs cleanup whether the domain unloads or
             // the process ends.
-            System.AppDomain.CurrentDomain.DomainUnload += h;
-            System.AppDomain.CurrentDomain.ProcessExit += h;
+            System.AppDomain.CurrentDomain.DomainUnload += unload;
+            System.AppDomain.CurrentDomain.ProcessExit += unload;
         }
 
         [System.Runtime.ConstrainedExecution.PrePrepareMethod, System.Security.SecurityCritical]
         private void SingletonDomainUnload(object source, System.EventArgs arguments) {
-            System.Collections.IEnumerator h;
-            System.IDisposable n;
-            bool p = default(bool);
+            System.Collections.IEnumerator handlers;
+            System.IDisposable disposable;
+            bool lockTaken = default(bool);
             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
             try {
                 System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
-                System.Threading.Monitor.Enter(CrtImplementationDetails.ModuleUninitializer.@lock, ref p);
-                h = this.GetEnumerator();
+                System.Threading.Monitor.Enter(CrtImplementationDetails.ModuleUninitializer.@lock, ref lockTaken);
+                handlers = this.GetEnumerator();
                 try {
                     // Each entry is cast to EventHandler, so only handlers added through
                     // AddHandler may be on the stack.
-                    while (h.MoveNext())
-                        ((System.EventHandler)h.Current)(source, arguments);
+                    while (handlers.MoveNext())
+                        ((System.EventHandler)handlers.Current)(source, arguments);
                 } finally {
                     // The enumerator is disposed if it supports it, even when a handler throws.
-                    n = h as System.IDisposable;
-                    if (n != null)
-                        n.Dispose();
+                    disposable = handlers as System.IDisposable;
+                    if (disposable != null)
+                        disposable.Dispose();
                 }
             } finally {
-                if (p)
+                if (lockTaken)
                     System.Threading.Monitor.Exit(CrtImplementationDetails.ModuleUninitializer.@lock);
             }
         }

@@ -8,15 +8,15 @@ namespace std {
         private long _opaque;
 
         [System.Runtime.CompilerServices.SpecialName]
-        public static unsafe void Initialize(OpaqueBlob32* A_0) {
-            Module1.dpt(A_0, true, 0ul);
+        public static unsafe void Release(OpaqueBlob32* str) {
+            Module1.Tidy(str, true, 0ul);
         }
     }
 
     [System.Runtime.CompilerServices.NativeCppClass]
     internal struct OpaqueCopyHandle {
         [System.Runtime.CompilerServices.SpecialName]
-        public unsafe static void CopyFrom(OpaqueCopyHandle* A_0, OpaqueCopyHandle* A_1) {
+        public unsafe static void CopyFrom(OpaqueCopyHandle* target, OpaqueCopyHandle* source) {
         }
     }
 }

@@ -16,22 +16,18 @@ namespace msclr.interop {
         /// Only an explicit Dispose releases the listed objects; the finalizer path does nothing
         /// because managed references may already be gone.
         /// </summary>
-        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0) {
-            if (A_0)
+        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
+            if (disposing)
                 this.ReleaseAll();
         }
 
         private void ReleaseAll() {
-            System.IDisposable h;
-            System.Collections.Generic.LinkedList<object>.Enumerator n = this._clean_up_list.GetEnumerator();
-            if (n.MoveNext()) {
-                do {
-                    // Entries that are not IDisposable are skipped rather than failing the whole
-                    // release.
-                    h = n.Current as System.IDisposable;
-                    if (h != null)
-                        h.Dispose();
-                } while (n.MoveNext());
+            foreach (object entry in this._clean_up_list) {
+                // Entries that are not IDisposable are skipped rather than failing the whole
+                // release.
+                System.IDisposable disposable = entry as System.IDisposable;
+                if (disposable != null)
+                    disposable.Dispose();
             }
         }
 
@@ -50,10 +46,10 @@ namespace msclr.interop {
         private unsafe sbyte* _ptr;
 
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected virtual unsafe void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0) {
+        protected virtual unsafe void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
             // Both the explicit and finalizer paths free the native pointer, so the buffer is
             // released even if Dispose is never called.
-            if (A_0)
+            if (disposing)
                 this.Release();
             else {
                 this.ReleaseUnmanaged();
@@ -61,12 +57,12 @@ namespace msclr.interop {
         }
 
         private unsafe void Release() {
-            Module1.fvr(this._ptr);
+            Module1.DeleteArray(this._ptr);
             this._ptr = null;
         }
 
         private unsafe void ReleaseUnmanaged() {
-            Module1.fvr(this._ptr);
+            Module1.DeleteArray(this._ptr);
             this._ptr = null;
         }
 
@@ -80,8 +76,8 @@ namespace msclr.interop {
         private nint _ip;
 
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0) {
-            if (A_0)
+        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
+            if (disposing)
                 this.FreeBuffer();
             else {
                 this.FreeBuffer();
@@ -98,8 +94,7 @@ namespace msclr.interop {
         public unsafe MarshaledString(char** _to_object, string _from_object) {
             // The string is copied to unmanaged UTF-16 memory owned by this object; the caller's
             // pointer stays valid only until Dispose.
-            nint h = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(_from_object);
-            this._ip = h;
+            this._ip = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(_from_object);
             *_to_object = (char*)this._ip;
         }
 
