@@ -15,12 +15,12 @@ namespace std
     internal struct NativeBuffer
     {
         /// <summary>
-        /// Copies t into s through the native assign.
+        /// Copies source into target through the native assign.
         /// </summary>
         [SpecialName]
-        public unsafe static void CopyFrom(NativeBuffer* s, NativeBuffer* t)
+        public unsafe static void CopyFrom(NativeBuffer* target, NativeBuffer* source)
         {
-            Module1.assign(s, t);
+            Module1.assign(target, source);
         }
 
         [SpecialName]
