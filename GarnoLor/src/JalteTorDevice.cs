@@ -102,157 +102,55 @@ namespace GarnoLor
         /// and is null when nobody is subscribed; every Fire method checks for null before
         /// invoking.
         /// </summary>
-        private DeviceHandler searchCanceled;
-        public event DeviceHandler SearchCanceled
-        {
-            // Subscribe without a lock: read the current list, build a new combined delegate
-            // (delegates are immutable, so Combine returns a new instance), and publish it with
-            // CompareExchange only if the field still holds the list that was read. If another
-            // thread changed the field in between, CompareExchange returns that newer value, the
-            // comparison fails and the loop retries with it, so no concurrent subscription is
-            // lost.
-            add // Add a new handler
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = searchCanceled;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref searchCanceled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            // Unsubscribe uses the same retry loop. Delegate.Remove returns null once the last
-            // handler is gone, which is what the Fire methods test for, and removing a handler
-            // that is not in the list leaves the list unchanged. Every other event in this class
-            // repeats this add and remove pattern on its own field.
-            remove
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = searchCanceled;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref searchCanceled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event DeviceHandler SearchCanceled;
         /// <summary>
         /// Raised by SearchAllFiles when State is SearchingCanceled right after
         /// CalculateImportDataInfo returns.
         /// </summary>
         public void FireSearchCanceled(JalteTorDevice device)
         {
-            if (searchCanceled == null)
+            if (SearchCanceled == null)
             {
                 return;
             }
             // Call the event handler method
-            searchCanceled(device);
+            SearchCanceled(device);
         }
 
-        private DeviceHandler searchDone;
-        public event DeviceHandler SearchDone
-        {
-            add // Add a new handler
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = searchDone;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref searchDone, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = searchDone;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref searchDone, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event DeviceHandler SearchDone;
         /// <summary>
         /// Raised by SearchAllFiles when State is anything other than SearchingCanceled right after
         /// CalculateImportDataInfo returns.
         /// </summary>
         public void FireSearchDone(JalteTorDevice device)
         {
-            if (searchDone == null)
+            if (SearchDone == null)
             {
                 return;
             }
             // Call the event handler method
-            searchDone(device);
+            SearchDone(device);
         }
 
-        private DeviceHandler searchInterrupted;
-        public event DeviceHandler SearchInterrupted
-        {
-            add // Add a new handler
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = searchInterrupted;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref searchInterrupted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = searchInterrupted;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref searchInterrupted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event DeviceHandler SearchInterrupted;
         /// <summary>
         /// Raised by SearchAllFiles when CalculateImportDataInfo throws; the exception message is
         /// logged after the event fires, so handlers run before the log entry is written.
         /// </summary>
         public void FireSearchInterrupted(JalteTorDevice device)
         {
-            if (searchInterrupted == null)
+            if (SearchInterrupted == null)
             {
                 return;
             }
-            searchInterrupted(device);
+            SearchInterrupted(device);
         }
 
         /// <summary>
         /// Receives one call per indexed file, from ImportDataCalculateTotals, after the file's
         /// size has been read and it has been added to the import totals.
         /// </summary>
-        private DeviceFileToNativeHandler fileIndexingProgress;
-        public event DeviceFileToNativeHandler FileIndexingProgress
-        {
-            add // Add a new handler
-            {
-                DeviceFileToNativeHandler temporaryDeviceHandler;
-                DeviceFileToNativeHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileIndexingProgress;
-                    temporaryDeviceHandler = (DeviceFileToNativeHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileIndexingProgress, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                DeviceFileToNativeHandler temporaryDeviceHandler;
-                DeviceFileToNativeHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileIndexingProgress;
-                    temporaryDeviceHandler = (DeviceFileToNativeHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileIndexingProgress, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event DeviceFileToNativeHandler FileIndexingProgress;
         /// <summary>
         /// Converts a SourceMediaFile into the six plain values of DeviceFileToNativeHandler so a
         /// native handler needs no managed types. Nothing is formatted when there are no
@@ -260,7 +158,7 @@ namespace GarnoLor
         /// </summary>
         public void FireFileIndexingProgress(JalteTorDevice device, SourceMediaFile sourceMediaFile)
         {
-            if (fileIndexingProgress == null)
+            if (FileIndexingProgress == null)
             {
                 return;
             }
@@ -272,37 +170,14 @@ namespace GarnoLor
             // The second argument is the full source path kept in Name and the third strips it to
             // the bare file name; the device id comes from the device argument rather than from
             // this instance.
-            fileIndexingProgress(new StringBuilder(device.DeviceId), new StringBuilder(sourceMediaFile.Name), new StringBuilder(Path.GetFileName(sourceMediaFile.Name)), new StringBuilder(fileCreationDate), new StringBuilder(sourceMediaFile.UTI), sourceMediaFile.SizeBytes);
+            FileIndexingProgress(new StringBuilder(device.DeviceId), new StringBuilder(sourceMediaFile.Name), new StringBuilder(Path.GetFileName(sourceMediaFile.Name)), new StringBuilder(fileCreationDate), new StringBuilder(sourceMediaFile.UTI), sourceMediaFile.SizeBytes);
         }
 
         /// <summary>
         /// Raised once per indexing run with only the device id, from the finally block of
         /// CalculateImportDataInfo.
         /// </summary>
-        private StringBuilderHandler fileIndexingComplete;
-        public event StringBuilderHandler FileIndexingComplete
-        {
-            add // Add a new handler
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileIndexingComplete;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileIndexingComplete, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileIndexingComplete;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileIndexingComplete, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringBuilderHandler FileIndexingComplete;
         /// <summary>
         /// Because the call sits in a finally block, this fires after a normal finish, after a
         /// cancellation return and after an exception alike, so handlers cannot tell from it
@@ -310,73 +185,27 @@ namespace GarnoLor
         /// </summary>
         public void FireFileIndexingComplete(JalteTorDevice device)
         {
-            if (fileIndexingComplete == null)
+            if (FileIndexingComplete == null)
             {
                 return;
             }
-            fileIndexingComplete(new StringBuilder(device.DeviceId));
+            FileIndexingComplete(new StringBuilder(device.DeviceId));
         }
 
         #endregion
 
         #region File Copy Events
         /// <summary>
-        /// Managed counterpart of fileCopyStarted carrying only the source file name;
+        /// Managed counterpart of FileCopyStarted carrying only the source file name;
         /// FireCopyStarted raises both.
         /// </summary>
-        private StringHandler importProgressFileCopyStarted;
-        public event StringHandler ImportProgressFileCopyStarted
-        {
-            add // Add a new handler
-            {
-                StringHandler temporaryDeviceHandler;
-                StringHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = importProgressFileCopyStarted;
-                    temporaryDeviceHandler = (StringHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref importProgressFileCopyStarted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringHandler temporaryDeviceHandler;
-                StringHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = importProgressFileCopyStarted;
-                    temporaryDeviceHandler = (StringHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref importProgressFileCopyStarted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringHandler ImportProgressFileCopyStarted;
 
         /// <summary>
         /// Copy start notice for StringBuilder handlers, carrying the device id and the source file
         /// name.
         /// </summary>
-        private StringBuildersHandler fileCopyStarted;
-        public event StringBuildersHandler FileCopyStarted
-        {
-            add // Add a new handler
-            {
-                StringBuildersHandler temporaryDeviceHandler;
-                StringBuildersHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyStarted;
-                    temporaryDeviceHandler = (StringBuildersHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyStarted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringBuildersHandler temporaryDeviceHandler;
-                StringBuildersHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyStarted;
-                    temporaryDeviceHandler = (StringBuildersHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyStarted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringBuildersHandler FileCopyStarted;
         /// <summary>
         /// Called from CopyProgressCallback on each StreamSwitch, with the source path
         /// CopySingleFile stored in SourceFileName. The managed handlers run first; the
@@ -384,90 +213,44 @@ namespace GarnoLor
         /// </summary>
         public void FireCopyStarted(string fileName)
         {
-            if (importProgressFileCopyStarted != null)
+            if (ImportProgressFileCopyStarted != null)
             {
-                importProgressFileCopyStarted(fileName);
+                ImportProgressFileCopyStarted(fileName);
             }
 
-            if (fileCopyStarted == null)
+            if (FileCopyStarted == null)
             {
                 return;
             }
-            fileCopyStarted(new StringBuilder(DeviceId), new StringBuilder(fileName));
+            FileCopyStarted(new StringBuilder(DeviceId), new StringBuilder(fileName));
         }
 
         /// <summary>
         /// Per-file progress as percent and file index; DirectoryCopyWithProgress raises it once
         /// with 0 percent for file 1 before copying starts.
         /// </summary>
-        private ProgressMessageCurrentFileHandler importFileCopyProgressCurrentFile;
-        public event ProgressMessageCurrentFileHandler ImportFileCopyProgressCurrentFile
-        {
-            add // Add a new handler
-            {
-                ProgressMessageCurrentFileHandler temporaryDeviceHandler;
-                ProgressMessageCurrentFileHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = importFileCopyProgressCurrentFile;
-                    temporaryDeviceHandler = (ProgressMessageCurrentFileHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref importFileCopyProgressCurrentFile, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                ProgressMessageCurrentFileHandler temporaryDeviceHandler;
-                ProgressMessageCurrentFileHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = importFileCopyProgressCurrentFile;
-                    temporaryDeviceHandler = (ProgressMessageCurrentFileHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref importFileCopyProgressCurrentFile, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event ProgressMessageCurrentFileHandler ImportFileCopyProgressCurrentFile;
         public void FireImportFileCopyProgressCurrentFile(int percentDone, int currentFile)
         {
-            if (importFileCopyProgressCurrentFile == null)
+            if (ImportFileCopyProgressCurrentFile == null)
             {
                 return;
             }
-            importFileCopyProgressCurrentFile(percentDone, currentFile);
+            ImportFileCopyProgressCurrentFile(percentDone, currentFile);
         }
 
         /// <summary>
         /// Overall progress in percent with current and total file counts; in this class only
         /// Device_ImportProgressUpdate raises it, so its caller decides when and with what numbers.
         /// </summary>
-        private ProgressMessageAllFilesHandler importFileCopyProgressAllFiles;
-        public event ProgressMessageAllFilesHandler ImportFileCopyProgressAllFiles
-        {
-            add // Add a new handler
-            {
-                ProgressMessageAllFilesHandler temporaryDeviceHandler;
-                ProgressMessageAllFilesHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = importFileCopyProgressAllFiles;
-                    temporaryDeviceHandler = (ProgressMessageAllFilesHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref importFileCopyProgressAllFiles, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                ProgressMessageAllFilesHandler temporaryDeviceHandler;
-                ProgressMessageAllFilesHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = importFileCopyProgressAllFiles;
-                    temporaryDeviceHandler = (ProgressMessageAllFilesHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref importFileCopyProgressAllFiles, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event ProgressMessageAllFilesHandler ImportFileCopyProgressAllFiles;
         public void FireImportFileCopyProgressAllFiles(int percentDone, int currentFile, int totalFiles)
         {
-            if (importFileCopyProgressAllFiles == null)
+            if (ImportFileCopyProgressAllFiles == null)
             {
                 return;
             }
-            importFileCopyProgressAllFiles(percentDone, currentFile, totalFiles);
+            ImportFileCopyProgressAllFiles(percentDone, currentFile, totalFiles);
         }
 
         /// <summary>
@@ -475,133 +258,41 @@ namespace GarnoLor
         /// FireFileCopyProgress overload, which does not reach these handlers; only the
         /// one-argument overload below does.
         /// </summary>
-        private StringHandler importProgressFileCopyProgress;
-        public event StringHandler ImportProgressFileCopyProgress
-        {
-            add // Add a new handler
-            {
-                StringHandler temporaryDeviceHandler;
-                StringHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = importProgressFileCopyProgress;
-                    temporaryDeviceHandler = (StringHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref importProgressFileCopyProgress, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringHandler temporaryDeviceHandler;
-                StringHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = importProgressFileCopyProgress;
-                    temporaryDeviceHandler = (StringHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref importProgressFileCopyProgress, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringHandler ImportProgressFileCopyProgress;
         public void FireFileCopyProgress(string fileName)
         {
-            if (importProgressFileCopyProgress == null)
+            if (ImportProgressFileCopyProgress == null)
             {
                 return;
             }
-            importProgressFileCopyProgress(fileName);
+            ImportProgressFileCopyProgress(fileName);
         }
 
         /// <summary>
         /// Byte-level progress for the current file, fed by CopyProgressCallback and
         /// Device_CopyProgressBytes.
         /// </summary>
-        private FileProgressHandler fileCopyProgress;
-        public event FileProgressHandler FileCopyProgress
-        {
-            add // Add a new handler
-            {
-                FileProgressHandler temporaryDeviceHandler;
-                FileProgressHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyProgress;
-                    temporaryDeviceHandler = (FileProgressHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyProgress, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                FileProgressHandler temporaryDeviceHandler;
-                FileProgressHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyProgress;
-                    temporaryDeviceHandler = (FileProgressHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyProgress, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event FileProgressHandler FileCopyProgress;
         /// <summary>
         /// Reports completed and total bytes of one file against this instance's DeviceId;
         /// CopyProgressCallback calls it for every chunk except the one that finishes the file.
         /// </summary>
         public void FireFileCopyProgress(string fileName, ulong completedBytes, ulong totalBytes)
         {
-            if (fileCopyProgress == null)
+            if (FileCopyProgress == null)
             {
                 return;
             }
-            fileCopyProgress(new StringBuilder(DeviceId), new StringBuilder(fileName), completedBytes, totalBytes);
+            FileCopyProgress(new StringBuilder(DeviceId), new StringBuilder(fileName), completedBytes, totalBytes);
         }
 
         /// <summary>
         /// Managed completion notice with the source file name; FireFileCopyCompleted raises it
-        /// before fileCopyCompleted.
+        /// before FileCopyCompleted.
         /// </summary>
-        private StringHandler importProgressFileCopyCompleted;
-        public event StringHandler ImportProgressFileCopyCompleted
-        {
-            add // Add a new handler
-            {
-                StringHandler temporaryDeviceHandler;
-                StringHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = importProgressFileCopyCompleted;
-                    temporaryDeviceHandler = (StringHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref importProgressFileCopyCompleted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringHandler temporaryDeviceHandler;
-                StringHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = importProgressFileCopyCompleted;
-                    temporaryDeviceHandler = (StringHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref importProgressFileCopyCompleted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringHandler ImportProgressFileCopyCompleted;
 
-        private StringBuildersHandler fileCopyCompleted;
-        public event StringBuildersHandler FileCopyCompleted
-        {
-            add // Add a new handler
-            {
-                StringBuildersHandler temporaryDeviceHandler;
-                StringBuildersHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyCompleted;
-                    temporaryDeviceHandler = (StringBuildersHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyCompleted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringBuildersHandler temporaryDeviceHandler;
-                StringBuildersHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyCompleted;
-                    temporaryDeviceHandler = (StringBuildersHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyCompleted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringBuildersHandler FileCopyCompleted;
         /// <summary>
         /// Called by CopySingleFile both after a successful copy and when the target already
         /// existed and the copy was skipped, so a completed event does not mean bytes were
@@ -609,100 +300,31 @@ namespace GarnoLor
         /// </summary>
         public void FireFileCopyCompleted(string fileName)
         {
-            if (importProgressFileCopyCompleted != null)
+            if (ImportProgressFileCopyCompleted != null)
             {
-                importProgressFileCopyCompleted(fileName);
+                ImportProgressFileCopyCompleted(fileName);
             }
 
-            if (fileCopyCompleted == null)
+            if (FileCopyCompleted == null)
             {
                 return;
             }
-            fileCopyCompleted(new StringBuilder(DeviceId), new StringBuilder(fileName));
+            FileCopyCompleted(new StringBuilder(DeviceId), new StringBuilder(fileName));
         }
 
-        private DeviceHandler copyDone;
-        public event DeviceHandler CopyDone
-        {
-            add // Add a new handler
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = copyDone;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref copyDone, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = copyDone;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref copyDone, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event DeviceHandler CopyDone;
         public void FireCopyDone(JalteTorDevice device)
         {
-            if (copyDone == null)
+            if (CopyDone == null)
             {
                 return;
             }
-            copyDone(device);
+            CopyDone(device);
         }
 
-        private DeviceHandler copyInterrupted;
-        public event DeviceHandler CopyInterrupted
-        {
-            add // Add a new handler
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = copyInterrupted;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref copyInterrupted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = copyInterrupted;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref copyInterrupted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event DeviceHandler CopyInterrupted;
 
-        private StringBuilderHandler fileCopyInterrupted;
-        public event StringBuilderHandler FileCopyInterrupted
-        {
-            add // Add a new handler
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyInterrupted;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyInterrupted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyInterrupted;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyInterrupted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringBuilderHandler FileCopyInterrupted;
 
         /// <summary>
         /// Raises the managed event with the device object, then the StringBuilder event with the
@@ -710,83 +332,37 @@ namespace GarnoLor
         /// </summary>
         public void FireCopyInterrupted(JalteTorDevice device)
         {
-            if (copyInterrupted != null)
+            if (CopyInterrupted != null)
             {
-                copyInterrupted(device);
+                CopyInterrupted(device);
             }
 
-            if (fileCopyInterrupted == null)
+            if (FileCopyInterrupted == null)
             {
                 return;
             }
-            fileCopyInterrupted(new StringBuilder(device.DeviceId));
+            FileCopyInterrupted(new StringBuilder(device.DeviceId));
         }
 
-        private DeviceHandler copyCanceled;
-        public event DeviceHandler CopyCanceled
-        {
-            add // Add a new handler
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = copyCanceled;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref copyCanceled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = copyCanceled;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref copyCanceled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event DeviceHandler CopyCanceled;
 
-        private StringBuilderHandler fileCopyCanceled;
-        public event StringBuilderHandler FileCopyCanceled
-        {
-            add // Add a new handler
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyCanceled;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyCanceled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyCanceled;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyCanceled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringBuilderHandler FileCopyCanceled;
         /// <summary>
         /// Same two-step pattern as FireCopyInterrupted: managed handlers get the device,
         /// StringBuilder handlers get its DeviceId.
         /// </summary>
         public void FireCopyCanceled(JalteTorDevice device)
         {
-            if (copyCanceled != null)
+            if (CopyCanceled != null)
             {
-                copyCanceled(device);
+                CopyCanceled(device);
             }
 
-            if (fileCopyCanceled == null)
+            if (FileCopyCanceled == null)
             {
                 return;
             }
-            fileCopyCanceled(new StringBuilder(device.DeviceId));
+            FileCopyCanceled(new StringBuilder(device.DeviceId));
         }
 
         /// <summary>
@@ -794,239 +370,78 @@ namespace GarnoLor
         /// DEVICE_COPY_TO_DESKTOP_FAILED (12031), which CopySingleFile passes when CopyFileEx
         /// returns false with no cancel requested.
         /// </summary>
-        private FileCopyFailedHandler fileCopyFailed;
-        public event FileCopyFailedHandler FileCopyFailed
-        {
-            add // Add a new handler
-            {
-                FileCopyFailedHandler temporaryDeviceHandler;
-                FileCopyFailedHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyFailed;
-                    temporaryDeviceHandler = (FileCopyFailedHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyFailed, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                FileCopyFailedHandler temporaryDeviceHandler;
-                FileCopyFailedHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileCopyFailed;
-                    temporaryDeviceHandler = (FileCopyFailedHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileCopyFailed, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event FileCopyFailedHandler FileCopyFailed;
         public void FireFileCopyFailed(string sourceFileName, int ErrCode)
         {
-            if (fileCopyFailed == null)
+            if (FileCopyFailed == null)
             {
                 return;
             }
-            fileCopyFailed(new StringBuilder(DeviceId), new StringBuilder(sourceFileName), ErrCode);
+            FileCopyFailed(new StringBuilder(DeviceId), new StringBuilder(sourceFileName), ErrCode);
             // After handlers run, State goes back to Disconnected. A copy stopped through the cancel
             // flag is not reported here, so a failure never clears a cancel. This line is reached
             // only when at least one handler is subscribed.
             ResetCancelState();
         }
 
-        private DeviceHandler copyFailed;
-        public event DeviceHandler CopyFailed
-        {
-            add // Add a new handler
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = copyFailed;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref copyFailed, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = copyFailed;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref copyFailed, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event DeviceHandler CopyFailed;
         public void FireCopyFailed(JalteTorDevice device)
         {
-            if (copyFailed == null)
+            if (CopyFailed == null)
             {
                 return;
             }
-            copyFailed(device);
+            CopyFailed(device);
         }
 
         #endregion
 
         #region File Delete Events
-        private StringBuilderHandler deleteStarted;
-        public event StringBuilderHandler DeleteStarted
-        {
-            add // Add a new handler
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = deleteStarted;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref deleteStarted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = deleteStarted;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref deleteStarted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringBuilderHandler DeleteStarted;
         /// <summary>
         /// Raised with the device id; no method in this class calls FireDeleteStarted, so
         /// DeleteFiles and DirectoryDelete begin without it.
         /// </summary>
         public void FireDeleteStarted(JalteTorDevice device)
         {
-            if (deleteStarted == null)
+            if (DeleteStarted == null)
             {
                 return;
             }
-            deleteStarted(new StringBuilder(device.DeviceId));
+            DeleteStarted(new StringBuilder(device.DeviceId));
         }
 
-        private ProgressMessageAllFilesHandler deleteProgressAllFiles;
-        public event ProgressMessageAllFilesHandler DeleteProgressAllFiles
-        {
-            add // Add a new handler
-            {
-                ProgressMessageAllFilesHandler temporaryDeviceHandler;
-                ProgressMessageAllFilesHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = deleteProgressAllFiles;
-                    temporaryDeviceHandler = (ProgressMessageAllFilesHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref deleteProgressAllFiles, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                ProgressMessageAllFilesHandler temporaryDeviceHandler;
-                ProgressMessageAllFilesHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = deleteProgressAllFiles;
-                    temporaryDeviceHandler = (ProgressMessageAllFilesHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref deleteProgressAllFiles, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event ProgressMessageAllFilesHandler DeleteProgressAllFiles;
         /// <summary>
         /// Overall delete progress; DeleteDirectoryFiles raises it after every file it visits,
         /// including files that DeleteSingleFile skipped as unsupported or missing.
         /// </summary>
         public void FireDeleteProgressAllFiles(int percentDone, int currentFile, int totalFiles)
         {
-            if (deleteProgressAllFiles == null)
+            if (DeleteProgressAllFiles == null)
             {
                 return;
             }
-            deleteProgressAllFiles(percentDone, currentFile, totalFiles);
+            DeleteProgressAllFiles(percentDone, currentFile, totalFiles);
         }
 
         /// <summary>
         /// Per-file delete byte progress, raised through Device_DeleteProgressBytes and able to
         /// carry a native handler from RegisterDeleteFilesNativeCallbacks.
         /// </summary>
-        private FileProgressHandler fileDeleteProgress;
-        public event FileProgressHandler FileDeleteProgress
-        {
-            add // Add a new handler
-            {
-                FileProgressHandler temporaryDeviceHandler;
-                FileProgressHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileDeleteProgress;
-                    temporaryDeviceHandler = (FileProgressHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileDeleteProgress, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                FileProgressHandler temporaryDeviceHandler;
-                FileProgressHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileDeleteProgress;
-                    temporaryDeviceHandler = (FileProgressHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileDeleteProgress, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event FileProgressHandler FileDeleteProgress;
         public void FireFileDeleteProgress(string fileName, ulong completedBytes, ulong totalBytes)
         {
-            if (fileDeleteProgress == null)
+            if (FileDeleteProgress == null)
             {
                 return;
             }
-            fileDeleteProgress(new StringBuilder(DeviceId), new StringBuilder(fileName), completedBytes, totalBytes);
+            FileDeleteProgress(new StringBuilder(DeviceId), new StringBuilder(fileName), completedBytes, totalBytes);
         }
 
-        private DeviceHandler deleteDone;
-        public event DeviceHandler DeleteDone
-        {
-            add // Add a new handler
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = deleteDone;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref deleteDone, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = deleteDone;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref deleteDone, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event DeviceHandler DeleteDone;
 
-        private StringBuilderHandler filesDeleteDone;
-        public event StringBuilderHandler FilesDeleteDone
-        {
-            add // Add a new handler
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = filesDeleteDone;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref filesDeleteDone, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = filesDeleteDone;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref filesDeleteDone, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringBuilderHandler FilesDeleteDone;
 
         /// <summary>
         /// DeleteFiles calls this after its loop even when deletion was cancelled or single files
@@ -1034,149 +449,57 @@ namespace GarnoLor
         /// </summary>
         public void FireDeleteDone(JalteTorDevice device)
         {
-            if (deleteDone != null)
+            if (DeleteDone != null)
             {
-                deleteDone(device);
+                DeleteDone(device);
             }
 
-            if (filesDeleteDone == null)
+            if (FilesDeleteDone == null)
             {
                 return;
             }
-            filesDeleteDone(new StringBuilder(device.DeviceId));
+            FilesDeleteDone(new StringBuilder(device.DeviceId));
         }
 
-        private StringBuildersHandler fileDeleteCompleted;
-        public event StringBuildersHandler FileDeleteCompleted
-        {
-            add // Add a new handler
-            {
-                StringBuildersHandler temporaryDeviceHandler;
-                StringBuildersHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileDeleteCompleted;
-                    temporaryDeviceHandler = (StringBuildersHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileDeleteCompleted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringBuildersHandler temporaryDeviceHandler;
-                StringBuildersHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileDeleteCompleted;
-                    temporaryDeviceHandler = (StringBuildersHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileDeleteCompleted, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringBuildersHandler FileDeleteCompleted;
         /// <summary>
         /// Raised by DeleteSingleFile with the full path of the file that started deletion; files
         /// sharing its base name are removed in the same step but are not reported separately.
         /// </summary>
         public void FireFileDeleteCompleted(string fileName)
         {
-            if (fileDeleteCompleted == null)
+            if (FileDeleteCompleted == null)
             {
                 return;
             }
-            fileDeleteCompleted(new StringBuilder(DeviceId), new StringBuilder(fileName));
+            FileDeleteCompleted(new StringBuilder(DeviceId), new StringBuilder(fileName));
         }
 
-        private DeviceHandler deleteCanceled;
-        public event DeviceHandler DeleteCanceled
-        {
-            add // Add a new handler
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = deleteCanceled;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref deleteCanceled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = deleteCanceled;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref deleteCanceled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event DeviceHandler DeleteCanceled;
         /// <summary>
         /// Raised by DeleteSingleFile for every supported file it reaches while _cancelDelete is
         /// set, so a cancelled batch can raise it many times.
         /// </summary>
         public void FireDeleteCanceled(JalteTorDevice device)
         {
-            if (deleteCanceled != null)
+            if (DeleteCanceled != null)
             {
-                deleteCanceled(device);
+                DeleteCanceled(device);
             }
             FireFileDeleteCanceled(device);
         }
 
-        private StringBuilderHandler fileDeleteCanceled;
-        public event StringBuilderHandler FileDeleteCanceled
-        {
-            add // Add a new handler
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileDeleteCanceled;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileDeleteCanceled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringBuilderHandler temporaryDeviceHandler;
-                StringBuilderHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileDeleteCanceled;
-                    temporaryDeviceHandler = (StringBuilderHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileDeleteCanceled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringBuilderHandler FileDeleteCanceled;
         public void FireFileDeleteCanceled(JalteTorDevice device)
         {
-            if (fileDeleteCanceled == null)
+            if (FileDeleteCanceled == null)
             {
                 return;
             }
-            fileDeleteCanceled(new StringBuilder(DeviceId));
+            FileDeleteCanceled(new StringBuilder(DeviceId));
         }
 
-        private StringBuildersHandler fileDeleteFailed;
-        public event StringBuildersHandler FileDeleteFailed
-        {
-            add // Add a new handler
-            {
-                StringBuildersHandler temporaryDeviceHandler;
-                StringBuildersHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileDeleteFailed;
-                    temporaryDeviceHandler = (StringBuildersHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileDeleteFailed, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                StringBuildersHandler temporaryDeviceHandler;
-                StringBuildersHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = fileDeleteFailed;
-                    temporaryDeviceHandler = (StringBuildersHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref fileDeleteFailed, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event StringBuildersHandler FileDeleteFailed;
         /// <summary>
         /// Raised from the catch in DeleteSingleFile with the path of the file whose base-name
         /// group failed to delete; siblings deleted before the failure are already gone by then.
@@ -1184,168 +507,76 @@ namespace GarnoLor
         /// </summary>
         public void FireFileDeleteFailed(string sourceFileName)
         {
-            if (fileDeleteFailed == null)
+            if (FileDeleteFailed == null)
             {
                 return;
             }
-            fileDeleteFailed(new StringBuilder(DeviceId), new StringBuilder(sourceFileName));
+            FileDeleteFailed(new StringBuilder(DeviceId), new StringBuilder(sourceFileName));
         }
         #endregion
 
         #region Device Specific Events
 
-        private DeviceHandler deviceWithNoMemoryCardConnected;
-        public event DeviceHandler DeviceWithNoMemoryCardConnected
-        {
-            add // Add a new handler
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = deviceWithNoMemoryCardConnected;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref deviceWithNoMemoryCardConnected, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                DeviceHandler temporaryDeviceHandler;
-                DeviceHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = deviceWithNoMemoryCardConnected;
-                    temporaryDeviceHandler = (DeviceHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref deviceWithNoMemoryCardConnected, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event DeviceHandler DeviceWithNoMemoryCardConnected;
         /// <summary>
         /// Raised only through this method, which this class does not call; MemCardDetected here
         /// always returns true.
         /// </summary>
         public void FireDeviceWithNoMemoryCardConnected(JalteTorDevice device)
         {
-            if (deviceWithNoMemoryCardConnected == null)
+            if (DeviceWithNoMemoryCardConnected == null)
             {
                 return;
             }
-            deviceWithNoMemoryCardConnected(device);
+            DeviceWithNoMemoryCardConnected(device);
         }
 
         #endregion
 
         #region Firmware Update Events
-        private FirmwareUpdateProgressHandler firmwareUpdateProgress;
-        public event FirmwareUpdateProgressHandler FirmwareUpdateProgress
-        {
-            add // Add a new handler
-            {
-                FirmwareUpdateProgressHandler temporaryDeviceHandler;
-                FirmwareUpdateProgressHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = firmwareUpdateProgress;
-                    temporaryDeviceHandler = (FirmwareUpdateProgressHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref firmwareUpdateProgress, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                FirmwareUpdateProgressHandler temporaryDeviceHandler;
-                FirmwareUpdateProgressHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = firmwareUpdateProgress;
-                    temporaryDeviceHandler = (FirmwareUpdateProgressHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref firmwareUpdateProgress, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event FirmwareUpdateProgressHandler FirmwareUpdateProgress;
         /// <summary>
         /// Firmware progress in percent; Device_FirmwareUpdateProgress forwards to it and
         /// RegisterFirmwareUpdateCallbacks can add a native handler.
         /// </summary>
         public void FireFirmwareUpdateProgress(int percentDone)
         {
-            if (firmwareUpdateProgress == null)
+            if (FirmwareUpdateProgress == null)
             {
                 return;
             }
             // Call the event handler method
-            firmwareUpdateProgress(percentDone);
+            FirmwareUpdateProgress(percentDone);
         }
 
         /// <summary>
         /// RegisterFirmwareUpdateCallbacks attaches no native handler to this event, so only
         /// managed subscribers hear a firmware failure.
         /// </summary>
-        private FirmwareUpdateHandler firmwareUpdateFailed;
-        public event FirmwareUpdateHandler FirmwareUpdateFailed
-        {
-            add // Add a new handler
-            {
-                FirmwareUpdateHandler temporaryDeviceHandler;
-                FirmwareUpdateHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = firmwareUpdateFailed;
-                    temporaryDeviceHandler = (FirmwareUpdateHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref firmwareUpdateFailed, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                FirmwareUpdateHandler temporaryDeviceHandler;
-                FirmwareUpdateHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = firmwareUpdateFailed;
-                    temporaryDeviceHandler = (FirmwareUpdateHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref firmwareUpdateFailed, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event FirmwareUpdateHandler FirmwareUpdateFailed;
         public void FireFirmwareUpdateFailed()
         {
-            if (firmwareUpdateFailed == null)
+            if (FirmwareUpdateFailed == null)
             {
                 return;
             }
             // Call the event handler method
-            firmwareUpdateFailed();
+            FirmwareUpdateFailed();
         }
 
         /// <summary>
         /// Raised through Device_FirmwareUpdateCancelled and able to carry a native handler from
         /// RegisterFirmwareUpdateCallbacks.
         /// </summary>
-        private FirmwareUpdateHandler firmwareUpdateCancelled;
-        public event FirmwareUpdateHandler FirmwareUpdateCancelled
-        {
-            add // Add a new handler
-            {
-                FirmwareUpdateHandler temporaryDeviceHandler;
-                FirmwareUpdateHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = firmwareUpdateCancelled;
-                    temporaryDeviceHandler = (FirmwareUpdateHandler)Delegate.Combine(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref firmwareUpdateCancelled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-            remove
-            {
-                FirmwareUpdateHandler temporaryDeviceHandler;
-                FirmwareUpdateHandler originalDeviceHandler;
-                do
-                {
-                    originalDeviceHandler = firmwareUpdateCancelled;
-                    temporaryDeviceHandler = (FirmwareUpdateHandler)Delegate.Remove(originalDeviceHandler, value);
-                } while (originalDeviceHandler != System.Threading.Interlocked.CompareExchange(ref firmwareUpdateCancelled, temporaryDeviceHandler, originalDeviceHandler));
-            }
-        }
+        public event FirmwareUpdateHandler FirmwareUpdateCancelled;
         public void FireFirmwareUpdateCancelled()
         {
-            if (firmwareUpdateCancelled == null)
+            if (FirmwareUpdateCancelled == null)
             {
                 return;
             }
             // Call the event handler method
-            firmwareUpdateCancelled();
+            FirmwareUpdateCancelled();
         }
         #endregion
         #endregion
