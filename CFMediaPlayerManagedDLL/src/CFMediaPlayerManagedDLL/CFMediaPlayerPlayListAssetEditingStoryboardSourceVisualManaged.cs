@@ -2,6 +2,54 @@ using System;
 
 namespace CFMediaPlayerManagedDLL
 {
+public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualManaged : CFMediaPlayerPlayListAssetEditingStoryboardManaged
+{
+	/// <summary>
+	/// Visual sources follow the same pattern as audible ones: uo starts null and failure disposes
+	/// the base.
+	/// </summary>
+	public CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualManaged()
+	{
+		bool isManaged = false;
+		try
+		{
+			uo = null;
+
+			isManaged = true;
+		}
+		finally
+		{
+			if(!isManaged) base.Dispose(true);
+		}
+	}
+
+	protected override void Dispose(bool disposing)
+	{
+		if(disposing)
+		{
+			try
+			{
+				DestroyNative();
+			}
+			finally
+			{
+				base.Dispose(true);
+			}
+		}
+		else
+		{
+			try
+			{
+				FinalizeNative();
+			}
+			finally
+			{
+				base.Dispose(false);
+			}
+		}
+	}
+}
+
 	public partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualFixedLengthManaged: CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualManaged
 	{
 		/// <summary>

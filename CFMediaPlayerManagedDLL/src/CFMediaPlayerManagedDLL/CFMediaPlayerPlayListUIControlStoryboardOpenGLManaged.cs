@@ -1,0 +1,275 @@
+using System;
+
+namespace CFMediaPlayerManagedDLL
+{
+	public unsafe partial class CFMediaPlayerPlayListUIControlStoryboardOpenGLManaged : IDisposable
+	{
+		/// <summary>
+		/// Byte offset of a bool flag inside the native storyboard object; RefreshBackPlate writes
+		/// true there directly, so it must match the native layout exactly or unrelated memory is
+		/// overwritten.
+		/// </summary>
+		private const int BackPlateRefreshFlagOffset = 1853;
+		/// <summary>
+		/// Byte offset of the suspend-playback-update bool inside the native object; written
+		/// directly by SetSuspendPlaybackUpdate, with the same layout dependency.
+		/// </summary>
+		private const int SuspendPlaybackUpdateFlagOffset = 97;
+
+		/// <summary>
+		/// Starts null, and every method returns 1 while it stays null; nothing shown here assigns
+		/// it.
+		/// </summary>
+		private CFMediaPlayerPlayListUIControlStoryboardOpenGLWin* nativeHandle;
+
+		public CFMediaPlayerPlayListUIControlStoryboardOpenGLManaged()
+		{
+			nativeHandle = null;
+		}
+
+		/// <summary>
+		/// Hands out the raw native pointer without transferring ownership. Returns 1 when there is
+		/// no native object, 2 when the out pointer is null, otherwise 0.
+		/// </summary>
+		public System.Int32 GetUnmanaged(CFMediaPlayerPlayListUIControlStoryboardOpenGLWin** og)
+		{
+			if(nativeHandle == null) return 1;
+			if(og == null) return 2;
+
+			*og = nativeHandle;
+
+			return 0;
+		}
+
+		public System.Int32 SetPlayListFrameAspectRatio(System.UInt32 numerator, System.UInt32 denominator)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardSize((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, numerator, denominator);
+		}
+
+		public System.Int32 GetPlayListFrameAspectRatio
+			(
+			System.UInt32* numerator,
+			System.UInt32* denominator
+			)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.GetOpenGLStoryboardPosition((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, numerator, denominator);
+		}
+
+		public System.Int32 SetEntryVisualVideoSize(System.UInt32 width, System.UInt32 height)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardPosition((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height);
+		}
+
+		public System.Int32 SetEntryVisualVideoWidth(System.UInt32 width)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardZoom((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
+		}
+
+		public System.Int32 SetSecondaryEntryHeight(System.UInt32 height)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardScroll((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, height);
+		}
+
+		public System.Int32 SetTransitionHeight(System.UInt32 height)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardRowHeight((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, height);
+		}
+
+		public System.Int32 SetTrackSeparation(System.UInt32 s)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardTrackHeight((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, s);
+		}
+
+		public System.Int32 SetTrackHeaderTrayWidth(System.UInt32 width)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardTimeScale((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
+		}
+
+		public System.Int32 GetTrackHeaderTrayWidth(System.UInt32* width)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.GetOpenGLStoryboardTimeScale((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
+		}
+
+		/// <summary>
+		/// The float pointers go straight to native code; they must point at as many floats as the
+		/// native side reads.
+		/// </summary>
+		public System.Int32 SetBackgroundColors(float* normedFillTop, float* normedFillBottom)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.GetOpenGLStoryboardRange((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFillTop, normedFillBottom);
+		}
+
+		public System.Int32 SetStandaloneAudioColors(float* normedFill, float* normedStroke)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.GetOpenGLStoryboardViewport((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill, normedStroke);
+		}
+
+		public System.Int32 SetTitleColors(float* normedFill, float* normedStroke)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardViewport((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill, normedStroke);
+		}
+
+		public System.Int32 SetTrackColor(float* normedFill)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardScale((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill);
+		}
+
+		public System.Int32 SetPlayHeadColor(float* normedFill)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.GetOpenGLStoryboardScale((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill);
+		}
+
+		public System.Int32 GetFullPlayListVisualizationSize(System.UInt32* width, System.UInt32* height)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.GetOpenGLStoryboardSelection((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height, true);
+		}
+
+		public System.Int32 GetFullPlayListVisualizationSizeForScroll(System.UInt32* width, System.UInt32* height)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardSelection((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height, true);
+		}
+
+		public System.Int32 SetMonitorState(System.Int32 monitorState)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLMonitorState((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, (CFMediaPlayerEnums.MonitorState)(monitorState));
+		}
+
+		public System.Int32 VisualizeSync()
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardOptions((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, false, true);
+		}
+
+		public System.Int32 VisualizeSyncWithBackPlateRefresh()
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardFlags((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, true, true);
+		}
+
+		public System.Int32 SetModifierKeyFlags(System.Int32 flagField)
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.SetOpenGLStoryboardIndex((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, flagField);
+		}
+
+		public System.Int32 RemoveAllPlayListChangedNotificationRequests()
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.RefreshOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+		}
+
+		public System.Int32 LockVisualization()
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.ShowOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+		}
+
+		public System.Int32 UnlockVisualization()
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.HideOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+		}
+
+		/// <summary>
+		/// Sets the flag by raw memory write instead of a native call, so it only marks a refresh
+		/// and returns 0 without any native result.
+		/// </summary>
+		public System.Int32 RefreshBackPlate()
+		{
+			if(nativeHandle == null) return 1;
+			*(bool*)((byte*)nativeHandle + BackPlateRefreshFlagOffset) = true;
+			return 0;
+		}
+
+		/// <summary>
+		/// Same raw write as RefreshBackPlate; the value stays set until called again with false.
+		/// </summary>
+		public System.Int32 SetSuspendPlaybackUpdate(bool b)
+		{
+			if(nativeHandle == null) return 1;
+			*(bool*)((byte*)nativeHandle + SuspendPlaybackUpdateFlagOffset) = b;
+			return 0;
+		}
+
+		public System.Int32 RemoveAllPlayListBoundingBoxChangedNotificationRequests()
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.HideOpenGLWindow(nativeHandle);
+		}
+
+		public System.Int32 RemoveAllCursorChangedNotificationRequests()
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.ClearOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+		}
+
+		public System.Int32 ClearExtractAssetEditingPlayListNotificationRequest()
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.DisposeOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+		}
+
+		public System.Int32 ClearReleaseAssetEditingPlayListNotificationRequest()
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.ResetOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+		}
+
+		public System.Int32 ClearRalneRioMetadataToDefaultNotificationRequest()
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.StartOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+		}
+
+		public System.Int32 RemoveAllAutoscrollNotificationRequests()
+		{
+			if(nativeHandle == null) return 1;
+			return (int)Module1.ShowOpenGLWindow(nativeHandle);
+		}
+
+		/// <summary>
+		/// disposing true comes from Dispose(), false from the finalizer; both paths release the
+		/// native object.
+		/// </summary>
+		protected virtual void Dispose(bool disposing)
+		{
+			if(disposing)
+			{
+				DestroyNative();
+			}
+			else
+			{
+				FinalizeNative();
+			}
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			// Native memory is already released, so the finalizer must not run a second time.
+			GC.SuppressFinalize(this);
+		}
+
+		~CFMediaPlayerPlayListUIControlStoryboardOpenGLManaged()
+		{
+			Dispose(false);
+		}
+	}
+}
