@@ -115,7 +115,7 @@ internal unsafe partial class Module1
     internal static bool DllMainStarted, VcclritStarted, NativeStartupOwned, StartupCompleted, IsProgressActive;
     internal static int ModuleInitCount, ProgressCounter, ProgressStepIndex, ScratchBufferSize;
     internal static void* ScratchBuffer;
-    internal static j.Progress.State PendingProgressState, PreviousProgressState, FinalProgressState, CurrentProgressState;
+    internal static CrtImplementationDetails.Progress.State PendingProgressState, PreviousProgressState, FinalProgressState, CurrentProgressState;
     internal static _Fac_node* FacetListHead;
     internal static delegate*<void>* ExitListBegin, ExitListEnd, __onexitbegin_app_domain, __onexitend_app_domain;
     internal static uint ExitListSize, __exit_list_size_app_domain;
@@ -187,7 +187,7 @@ internal unsafe partial class Module1
     /// <summary>The module already runs in the default application domain.</summary>
     internal static void InitializeDefaultDomain() { }
 
-    internal static void InitializeModuleCore(j.LanguageSupport* self) {
+    internal static void InitializeModuleCore(CrtImplementationDetails.LanguageSupport* self) {
         ReportDefaultDomainFailure(self);
         RegisterUnloadEvents(self);
         StartupCompleted = true;

@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 
 // The native callback wrappers (a procedure object inside its delegate wrapper) and the Win32 and
-// C++ runtime shells the decompiled helpers point at. Sizes are the ones the helpers allocate.
+// C++ runtime shells the inlined helpers point at. Sizes are the ones the helpers allocate.
 
 [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct GlobalCallerCallTypeDelegateBase { }
 internal enum GlobalCallerCallSpecifier { }
@@ -67,20 +67,3 @@ internal struct HandleAllocatorBlock { } internal struct PoolAllocatorBlock { }
 internal struct AllocationArgs { } internal struct StateAllocationArgs { }
 [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct RangeValue { }
 internal struct GcHandleHolder { }
-
-namespace ATL
-{
-    internal struct CAtlException { } internal struct CComBSTR { } internal struct CComVariant { }
-    internal struct CHandle { } internal struct CRegKey { }
-    [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct CStringData { }
-    internal struct SimpleStringBase { } internal struct LoadableString { } internal struct ATLSTRINGRESOURCEIMAGE { }
-    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct CComCriticalSection { }
-    internal struct CAtlReleaseManagedClassFactories { }
-}
-
-namespace j
-{
-    internal struct LanguageSupport { }
-    internal struct ThisModule { }
-    internal struct Progress { internal enum State { NotStarted = 0 } }
-}
