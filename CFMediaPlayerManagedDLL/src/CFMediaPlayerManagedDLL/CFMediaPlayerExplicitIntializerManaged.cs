@@ -1,0 +1,11 @@
+using System;
+
+namespace CFMediaPlayerManagedDLL;
+
+public class CFMediaPlayerExplicitIntializerManaged
+{
+   public CFMediaPlayerExplicitIntializerManaged()
+   {
+
+   }
+}
