@@ -9,9 +9,9 @@ namespace CFMediaPlayerManagedDLL
     {
         public int InitManaged(CFMediaPlayerPlayListEntryTransitionVisual** t)
         {
-            if (this.uo != null) return (int)CFMediaPlayerError.CFMediaPlayerErrorAlreadyInitialized;
+            if (this.nativeHandle != null) return (int)CFMediaPlayerError.CFMediaPlayerErrorAlreadyInitialized;
             if (t == null) return (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
-            this.uo = *t;
+            this.nativeHandle = *t;
             *t = null;
             return (int)CFMediaPlayerError.CFMediaPlayerNoError;
         }
@@ -21,9 +21,9 @@ namespace CFMediaPlayerManagedDLL
     {
         public int InitManaged(CFMediaPlayerPlayListEntryTransitionAudible** t)
         {
-            if (this.uo != null) return (int)CFMediaPlayerError.CFMediaPlayerErrorAlreadyInitialized;
+            if (this.nativeHandle != null) return (int)CFMediaPlayerError.CFMediaPlayerErrorAlreadyInitialized;
             if (t == null) return (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
-            this.uo = *t;
+            this.nativeHandle = *t;
             *t = null;
             return (int)CFMediaPlayerError.CFMediaPlayerNoError;
         }

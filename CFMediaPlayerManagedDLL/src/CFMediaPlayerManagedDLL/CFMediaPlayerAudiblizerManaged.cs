@@ -10,85 +10,61 @@ namespace CFMediaPlayerManagedDLL
     /// </summary>
     public unsafe CFMediaPlayerAudiblizerManaged()
     {
-      uo = null;
+      nativeHandle = null;
     }
     
     public unsafe int InitManagedToOpenAL(uint numInternalAudioBuffers)
     {
-      CFMediaPlayerAudiblizerOpenAL* pAud;
+      CFMediaPlayerAudiblizerOpenAL* openAL;
       int result;
-      // Returns 8 when an audiblizer already exists, so a second init never replaces the existing
-      // native pointer.
-      if(uo != null) {
-        {
-          result = 8;
-          return result;
-        }
+      // Returns AlreadyCreated when an audiblizer already exists, so a second init never replaces
+      // the existing native pointer.
+      if(nativeHandle != null) {
+        return (int)CFMediaPlayerError.Type.AlreadyCreated;
       }
-      // Returns 5 when creation yields null; uo is set to that null too, so a later call may try
-      // again.
-      pAud = Module1.CreateAudiblizerOpenAL(numInternalAudioBuffers);
-      uo = (CFMediaPlayerAudiblizer*)pAud;
-      if(pAud != null) {
-        {
-          result = 0;
-        }
+      // Returns CreationFailed when creation yields null; nativeHandle is set to that null too, so
+      // a later call may try again.
+      openAL = Module1.CreateAudiblizerOpenAL(numInternalAudioBuffers);
+      nativeHandle = (CFMediaPlayerAudiblizer*)openAL;
+      if(openAL != null) {
+        result = (int)CFMediaPlayerError.Type.NoError;
       } else {
-        {
-          result = 5;
-        }
+        result = (int)CFMediaPlayerError.Type.CreationFailed;
       }
       return result;
     }
     
     public unsafe int InitManagedToOpenAL()
     {
-      CFMediaPlayerAudiblizerOpenAL* pAud;
+      CFMediaPlayerAudiblizerOpenAL* openAL;
       int result;
-      if(uo != null) {
-        {
-          result = 8;
-          return result;
-        }
+      if(nativeHandle != null) {
+        return (int)CFMediaPlayerError.Type.AlreadyCreated;
       }
       // The parameterless overload behaves like InitManagedToOpenAL(1000) and uses the same return
-      // codes: 0, 5 or 8.
-      pAud = Module1.CreateAudiblizerOpenAL(1000u);
-      uo = (CFMediaPlayerAudiblizer*)pAud;
-      if(pAud != null) {
-        {
-          result = 0;
-        }
+      // codes: NoError, CreationFailed or AlreadyCreated.
+      openAL = Module1.CreateAudiblizerOpenAL(1000u);
+      nativeHandle = (CFMediaPlayerAudiblizer*)openAL;
+      if(openAL != null) {
+        result = (int)CFMediaPlayerError.Type.NoError;
       } else {
-        {
-          result = 5;
-        }
+        result = (int)CFMediaPlayerError.Type.CreationFailed;
       }
       return result;
     }
     
     public unsafe int GetUnmanaged(CFMediaPlayerAudiblizer** audiblizer)
     {
-      CFMediaPlayerAudiblizer* uol;
-      int result;
-      uol = uo;
-      // Checks run in a fixed order: 1 means nothing has been created yet, 2 means the output
-      // pointer is null, 0 means success.
-      if(uol == null) {
-        {
-          result = 1;
-          return result;
-        }
+      // Checks run in a fixed order: NullUnmanagedObject means nothing has been created yet,
+      // ArgBadOrNull means the output pointer is null, NoError means success.
+      if(nativeHandle == null) {
+        return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
       }
       if(audiblizer == null) {
-        {
-          result = 2;
-          return result;
-        }
+        return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
-      *audiblizer = uol;
-      result = 0;
-      return result;
+      *audiblizer = nativeHandle;
+      return (int)CFMediaPlayerError.Type.NoError;
     }
     
     public void Dispose()
@@ -97,7 +73,7 @@ namespace CFMediaPlayerManagedDLL
       GC.SuppressFinalize(this);
     }
     
-    private unsafe CFMediaPlayerAudiblizer* uo = null;
+    private unsafe CFMediaPlayerAudiblizer* nativeHandle = null;
   }
   
 }

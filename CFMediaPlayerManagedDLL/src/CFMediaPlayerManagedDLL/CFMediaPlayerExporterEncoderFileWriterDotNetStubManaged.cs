@@ -11,7 +11,7 @@ namespace CFMediaPlayerManagedDLL
         /// Native writer stub this wrapper owns once InitManaged succeeds; null means not
         /// initialized, and every Call method checks it first.
         /// </summary>
-        private unsafe CFMediaPlayerExporterEncoderFileWriterDotNetStub* uo;
+        private unsafe CFMediaPlayerExporterEncoderFileWriterDotNetStub* nativeHandle;
         /// <summary>
         /// Normal handle that keeps this managed object alive while native code may still call back
         /// into it; the constructor allocates it unconditionally.
@@ -63,7 +63,7 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged()
         {
-            this.uo = null;
+            this.nativeHandle = null;
             // Allocated before anything else, so the handle exists even when lock allocation stops
             // early.
             this.gcHandle = GCHandle.Alloc(this, GCHandleType.Normal);
@@ -183,33 +183,33 @@ namespace CFMediaPlayerManagedDLL
 
         /// <summary>
         /// Creates the native writer stub once. A second call returns AlreadyInitialized and leaves
-        /// the existing stub untouched. Failure returns 5, a raw code rather than an enum member.
+        /// the existing stub untouched. Failure returns AllocationError.
         /// </summary>
         public unsafe int InitManaged()
         {
             int code;
-            if (this.uo != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAlreadyInitialized;
+            if (this.nativeHandle != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAlreadyInitialized;
             else
             {
                 // 408 bytes is the raw storage passed to CreateFileWriterStub; the stub is built
                 // in place inside it.
                 var ptr = Module1.AllocateMemory(408u);
-                CFMediaPlayerExporterEncoderFileWriterDotNetStub* c = null;
+                CFMediaPlayerExporterEncoderFileWriterDotNetStub* stub = null;
                 try
                 {
-                    if (ptr != null) c = Module1.CreateFileWriterStub((CFMediaPlayerExporterEncoderFileWriterDotNetStub*)ptr);
+                    if (ptr != null) stub = Module1.CreateFileWriterStub((CFMediaPlayerExporterEncoderFileWriterDotNetStub*)ptr);
                 }
                 finally
                 {
                     // When creation returns null or throws, the raw block is freed here, so no
-                    // memory leaks and uo stays null. On success the block belongs to the stub.
-                    if (c == null) Module1.delete((void*)ptr);
+                    // memory leaks and nativeHandle stays null. On success the block belongs to the stub.
+                    if (stub == null) Module1.delete(ptr);
                 }
-                this.uo = c;
+                this.nativeHandle = stub;
                 // The native stub calls back through the relays with this handle as their target.
-                if (c != null) Module1.SetFileWriterStubTarget(c, GCHandle.ToIntPtr(this.gcHandle).ToPointer());
-                if (c != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
-                else code = 5;
+                if (stub != null) Module1.SetFileWriterStubTarget(stub, GCHandle.ToIntPtr(this.gcHandle).ToPointer());
+                if (stub != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
+                else code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAllocationError;
             }
             return code;
         }
@@ -221,7 +221,7 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallStart()
         {
             int code;
-            if (this.uo == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 // Does not check stubObjectLock for null; when its allocation failed in the
@@ -229,8 +229,7 @@ namespace CFMediaPlayerManagedDLL
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
-                    if (so != null) so.Start();
+                    if (this.stubObject != null) this.stubObject.Start();
                 }
                 finally
                 {
@@ -246,14 +245,13 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallStop()
         {
             int code;
-            if (this.uo == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
-                    if (so != null) so.Stop();
+                    if (this.stubObject != null) this.stubObject.Stop();
                 }
                 finally
                 {
@@ -267,14 +265,13 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallCancel()
         {
             int code;
-            if (this.uo == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
-                    if (so != null) so.Cancel();
+                    if (this.stubObject != null) this.stubObject.Cancel();
                 }
                 finally
                 {
@@ -288,14 +285,13 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallErrorOut(int arg0)
         {
             int code;
-            if (this.uo == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
-                    if (so != null) so.ErrorOut(arg0);
+                    if (this.stubObject != null) this.stubObject.ErrorOut(arg0);
                 }
                 finally
                 {
@@ -313,7 +309,7 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallEncodeAndWrite(void* arg0, uint arg1, uint arg2, int arg3, int arg4, uint arg5, ulong arg6, void* arg7, uint arg8, uint arg9, uint arg10, int arg11, int arg12, long arg13)
         {
             int code;
-            if (this.uo == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 // Takes the lock through AcquireLock while every other Call method uses
@@ -322,8 +318,7 @@ namespace CFMediaPlayerManagedDLL
                 Module1.AcquireLock(this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
-                    if (so != null) so.EncodeAndWrite(arg0, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9, arg10, arg11, arg12, arg13);
+                    if (this.stubObject != null) this.stubObject.EncodeAndWrite(arg0, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9, arg10, arg11, arg12, arg13);
                 }
                 finally
                 {
@@ -341,14 +336,13 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallGetColorSpace(int* arg0)
         {
             int code;
-            if (this.uo == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
-                    if (so != null) so.GetColorSpace(arg0);
+                    if (this.stubObject != null) this.stubObject.GetColorSpace(arg0);
                 }
                 finally
                 {
@@ -362,14 +356,13 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallGetBitDepth(int* arg0)
         {
             int code;
-            if (this.uo == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
-                    if (so != null) so.GetBitDepth(arg0);
+                    if (this.stubObject != null) this.stubObject.GetBitDepth(arg0);
                 }
                 finally
                 {
@@ -383,14 +376,13 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallGetAudioBitDepth(int* arg0)
         {
             int code;
-            if (this.uo == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
-                    if (so != null) so.GetAudioBitDepth(arg0);
+                    if (this.stubObject != null) this.stubObject.GetAudioBitDepth(arg0);
                 }
                 finally
                 {
@@ -404,14 +396,13 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallGetAudioNumTracks(uint* arg0)
         {
             int code;
-            if (this.uo == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
-                    if (so != null) so.GetAudioNumTracks(arg0);
+                    if (this.stubObject != null) this.stubObject.GetAudioNumTracks(arg0);
                 }
                 finally
                 {
@@ -425,14 +416,13 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallGetAudioNumChannels(uint* arg0)
         {
             int code;
-            if (this.uo == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
-                    if (so != null) so.GetAudioNumChannels(arg0);
+                    if (this.stubObject != null) this.stubObject.GetAudioNumChannels(arg0);
                 }
                 finally
                 {
@@ -446,14 +436,13 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallGetAudioEndian(int* arg0)
         {
             int code;
-            if (this.uo == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
-                    if (so != null) so.GetAudioEndian(arg0);
+                    if (this.stubObject != null) this.stubObject.GetAudioEndian(arg0);
                 }
                 finally
                 {
@@ -471,16 +460,15 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int CallSupportsAudio(bool* arg0)
         {
             int code;
-            if (this.uo == null || arg0 == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null || arg0 == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    var so = this.stubObject;
                     // When no stubObject is set, *arg0 is left unchanged yet NoError is still
                     // returned, so callers should preset the value.
-                    if (so != null) *arg0 = so.SupportsAudio();
+                    if (this.stubObject != null) *arg0 = this.stubObject.SupportsAudio();
                 }
                 finally
                 {
@@ -498,12 +486,11 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetUnmanaged(CFMediaPlayerExporterEncoderFileWriter** eefw)
         {
             int code;
-            var u = this.uo;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else if (eefw == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
             else
             {
-                *eefw = (CFMediaPlayerExporterEncoderFileWriter*)u; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
+                *eefw = (CFMediaPlayerExporterEncoderFileWriter*)this.nativeHandle; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
             }
             return code;
         }
@@ -511,27 +498,25 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int SetResolution(int res)
         {
             int code;
-            var u = this.uo;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
                 // The int is cast to the Resolution enum without range checking, so values outside
                 // the enum go straight to native code.
-                code = (int)Module1.SetWriterResolution((CFMediaPlayerExporterEncoderFileWriter*)u, (CFMediaPlayerEnums.Resolution)res);
+                code = (int)Module1.SetWriterResolution((CFMediaPlayerExporterEncoderFileWriter*)this.nativeHandle, (CFMediaPlayerEnums.Resolution)res);
             }
             return code;
         }
 
-        public unsafe int SetSwapChannels([MarshalAs(UnmanagedType.U1)] bool b)
+        public unsafe int SetSwapChannels([MarshalAs(UnmanagedType.U1)] bool swapChannels)
         {
             int code;
-            var u = this.uo;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
                 // The swap flag is passed to SetWriterSwapChannels and its native result is
                 // returned as the error code.
-                code = (int)Module1.SetWriterSwapChannels((CFMediaPlayerExporterEncoderFileWriter*)u, b);
+                code = (int)Module1.SetWriterSwapChannels((CFMediaPlayerExporterEncoderFileWriter*)this.nativeHandle, swapChannels);
             }
             return code;
         }
@@ -540,9 +525,9 @@ namespace CFMediaPlayerManagedDLL
         /// A true argument means an explicit Dispose and runs AfterDestruct; false runs the
         /// finalizer path AfterDestructFinalDelete.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (a) this.AfterDestruct();
+            if (disposing) this.AfterDestruct();
             else this.AfterDestructFinalDelete();
         }
 

@@ -11,11 +11,11 @@ namespace CFMediaPlayerManagedDLL
         /// Points to whichever writer an Init method created, held through its base type; null
         /// until one of them succeeds.
         /// </summary>
-        private unsafe CFMediaPlayerExporterEncoderFileWriter* uo;
+        private unsafe CFMediaPlayerExporterEncoderFileWriter* nativeHandle;
 
         public unsafe CFMediaPlayerExporterEncoderFileWriterManaged()
         {
-            this.uo = null;
+            this.nativeHandle = null;
         }
 
         /// <summary>
@@ -26,27 +26,25 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int InitManagedToCFHDIntermediateMOV(int pixelFormat, int encodedFormat, int encodingFlags, int encodingQuality, int bitDepthAudio, uint numChannelsAudio, uint numTracksAudio, int endianAudio)
         {
             int code;
-            if (this.uo != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAlreadyInitialized;
+            if (this.nativeHandle != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAlreadyInitialized;
             else
             {
                 var ptr = Module1.AllocateMemory(88u);
-                var a1 = (CFMediaPlayerEnums.BitDepth)bitDepthAudio;
-                var a2 = (CFMediaPlayerEnums.Endian)endianAudio;
-                CFMediaPlayerExporterEncoderFileWriterCFHDIntermediateMOV* c = null;
+                CFMediaPlayerExporterEncoderFileWriterCFHDIntermediateMOV* writer = null;
                 try
                 {
-                    if (ptr != null) c = Module1.CreateCFHDIntermediateMovWriter((CFMediaPlayerExporterEncoderFileWriterCFHDIntermediateMOV*)ptr, (CFHD_PixelFormat)pixelFormat, (CFHD_EncodedFormat)encodedFormat, (uint)encodingFlags, (CFHD_EncodingQuality)encodingQuality, a1, numChannelsAudio, numTracksAudio, a2);
+                    if (ptr != null) writer = Module1.CreateCFHDIntermediateMovWriter((CFMediaPlayerExporterEncoderFileWriterCFHDIntermediateMOV*)ptr, (CFHD_PixelFormat)pixelFormat, (CFHD_EncodedFormat)encodedFormat, (uint)encodingFlags, (CFHD_EncodingQuality)encodingQuality, (CFMediaPlayerEnums.BitDepth)bitDepthAudio, numChannelsAudio, numTracksAudio, (CFMediaPlayerEnums.Endian)endianAudio);
                 }
                 finally
                 {
                     // Frees the block when the constructor returns null or throws; on success the
                     // native writer owns the memory.
-                    if (c == null) Module1.delete((void*)ptr);
+                    if (writer == null) Module1.delete(ptr);
                 }
-                // Assigned even on failure, but c is null then, so uo stays null and a retry is
-                // possible.
-                this.uo = (CFMediaPlayerExporterEncoderFileWriter*)c;
-                if (c != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
+                // Assigned even on failure, but writer is null then, so nativeHandle stays null and a
+                // retry is possible.
+                this.nativeHandle = (CFMediaPlayerExporterEncoderFileWriter*)writer;
+                if (writer != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
                 else code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAllocationError;
             }
             return code;
@@ -59,54 +57,50 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int InitManagedToCFHDIntermediateAVI(int pixelFormat, int encodedFormat, int encodingFlags, int encodingQuality, int bitDepthAudio, uint numChannelsAudio, uint numTracksAudio, int endianAudio)
         {
             int code;
-            if (this.uo != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAlreadyInitialized;
+            if (this.nativeHandle != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAlreadyInitialized;
             else
             {
                 var ptr = Module1.AllocateMemory(88u);
-                var a1 = (CFMediaPlayerEnums.BitDepth)bitDepthAudio;
-                var a2 = (CFMediaPlayerEnums.Endian)endianAudio;
-                CFMediaPlayerExporterEncoderFileWriterCFHDIntermediateAVI* c = null;
+                CFMediaPlayerExporterEncoderFileWriterCFHDIntermediateAVI* writer = null;
                 try
                 {
-                    if (ptr != null) c = Module1.CreateCFHDIntermediateAviWriter((CFMediaPlayerExporterEncoderFileWriterCFHDIntermediateAVI*)ptr, (CFHD_PixelFormat)pixelFormat, (CFHD_EncodedFormat)encodedFormat, (uint)encodingFlags, (CFHD_EncodingQuality)encodingQuality, a1, numChannelsAudio, numTracksAudio, a2);
+                    if (ptr != null) writer = Module1.CreateCFHDIntermediateAviWriter((CFMediaPlayerExporterEncoderFileWriterCFHDIntermediateAVI*)ptr, (CFHD_PixelFormat)pixelFormat, (CFHD_EncodedFormat)encodedFormat, (uint)encodingFlags, (CFHD_EncodingQuality)encodingQuality, (CFMediaPlayerEnums.BitDepth)bitDepthAudio, numChannelsAudio, numTracksAudio, (CFMediaPlayerEnums.Endian)endianAudio);
                 }
                 finally
                 {
-                    if (c == null) Module1.delete((void*)ptr);
+                    if (writer == null) Module1.delete(ptr);
                 }
-                this.uo = (CFMediaPlayerExporterEncoderFileWriter*)c;
-                if (c != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
+                this.nativeHandle = (CFMediaPlayerExporterEncoderFileWriter*)writer;
+                if (writer != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
                 else code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAllocationError;
             }
             return code;
         }
 
         /// <summary>
-        /// Builds the H.264 MP4 writer from bitrate and GOP length plus the audio layout; uo is set
-        /// only when creation succeeds.
+        /// Builds the H.264 MP4 writer from bitrate and GOP length plus the audio layout;
+        /// nativeHandle is set only when creation succeeds.
         /// </summary>
         public unsafe int InitManagedToH264MP4IntelDirect(uint bitrateArg, uint GOPLengthArg, int bitDepthAudioArg, uint numChannelsAudioArg, uint numTracksAudioArg, int endianAudioArg)
         {
             int code;
-            if (this.uo != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAlreadyInitialized;
+            if (this.nativeHandle != null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAlreadyInitialized;
             else
             {
                 var ptr = Module1.AllocateMemory(88u);
-                var a1 = (CFMediaPlayerEnums.BitDepth)bitDepthAudioArg;
-                var a2 = (CFMediaPlayerEnums.Endian)endianAudioArg;
-                CFMediaPlayerExporterEncoderFileWriterH264MP4DirectComponents* sa = null;
+                CFMediaPlayerExporterEncoderFileWriterH264MP4DirectComponents* writer = null;
                 try
                 {
-                    if (ptr != null) sa = Module1.CreateH264DirectComponentsWriter((CFMediaPlayerExporterEncoderFileWriterH264MP4DirectComponents*)ptr, bitrateArg, GOPLengthArg, a1, numChannelsAudioArg, numTracksAudioArg, a2);
+                    if (ptr != null) writer = Module1.CreateH264DirectComponentsWriter((CFMediaPlayerExporterEncoderFileWriterH264MP4DirectComponents*)ptr, bitrateArg, GOPLengthArg, (CFMediaPlayerEnums.BitDepth)bitDepthAudioArg, numChannelsAudioArg, numTracksAudioArg, (CFMediaPlayerEnums.Endian)endianAudioArg);
                 }
                 finally
                 {
-                    if (sa == null) Module1.delete((void*)ptr);
+                    if (writer == null) Module1.delete(ptr);
                 }
-                if (sa == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAllocationError;
+                if (writer == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorAllocationError;
                 else
                 {
-                    this.uo = (CFMediaPlayerExporterEncoderFileWriter*)sa;
+                    this.nativeHandle = (CFMediaPlayerExporterEncoderFileWriter*)writer;
                     code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterNoError;
                 }
             }
@@ -120,12 +114,11 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetUnmanaged(CFMediaPlayerExporterEncoderFileWriter** eefw)
         {
             int code;
-            var u = this.uo;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else if (eefw == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
             else
             {
-                *eefw = (CFMediaPlayerExporterEncoderFileWriter*)u; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
+                *eefw = this.nativeHandle; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
             }
             return code;
         }
@@ -133,23 +126,21 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int SetResolution(int res)
         {
             int code;
-            var u = this.uo;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.SetWriterResolution((CFMediaPlayerExporterEncoderFileWriter*)u, (CFMediaPlayerEnums.Resolution)res);
+                code = (int)Module1.SetWriterResolution(this.nativeHandle, (CFMediaPlayerEnums.Resolution)res);
             }
             return code;
         }
 
-        public unsafe int SetSwapChannels([MarshalAs(UnmanagedType.U1)] bool b)
+        public unsafe int SetSwapChannels([MarshalAs(UnmanagedType.U1)] bool swapChannels)
         {
             int code;
-            var u = this.uo;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.SetWriterSwapChannels((CFMediaPlayerExporterEncoderFileWriter*)u, b);
+                code = (int)Module1.SetWriterSwapChannels(this.nativeHandle, swapChannels);
             }
             return code;
         }

@@ -3,7 +3,7 @@ namespace CFMediaPlayerManagedDLL
 public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceAudibleManaged : CFMediaPlayerPlayListAssetEditingStoryboardManaged
 {
 	/// <summary>
-	/// uo is nulled in a try block; if that throws, the base is disposed in the finally so the
+	/// nativeSource is nulled in a try block; if that throws, the base is disposed in the finally so the
 	/// partly built object releases what the base holds.
 	/// </summary>
 	public CFMediaPlayerPlayListAssetEditingStoryboardSourceAudibleManaged()
@@ -11,7 +11,7 @@ public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceAud
 		bool isManaged = false;
 		try
 		{
-			uo = null;
+			nativeSource = null;
 
 			isManaged = true;
 		}
@@ -63,7 +63,7 @@ public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceAud
 		bool isManaged = false;
 		try
 		{
-			uo = null;
+			nativeSource = null;
 
 			isManaged = true;
 		}
@@ -110,7 +110,7 @@ public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceAud
 		bool isManaged = false;
 		try
 		{
-			uo = null;
+			nativeSource = null;
 
 			isManaged = true;
 		}
@@ -154,7 +154,7 @@ public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceAud
 		bool isManaged = false;
 		try
 		{
-			uo = null;
+			nativeSource = null;
 
 			isManaged = true;
 		}
@@ -209,7 +209,7 @@ public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceAud
 		bool isManaged = false;
 		try
 		{
-			uo = null;
+			nativeSource = null;
 
 			isManaged = true;
 		}

@@ -5,7 +5,7 @@ namespace CFMediaPlayerManagedDLL
 public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualManaged : CFMediaPlayerPlayListAssetEditingStoryboardManaged
 {
 	/// <summary>
-	/// Visual sources follow the same pattern as audible ones: uo starts null and failure disposes
+	/// Visual sources follow the same pattern as audible ones: nativeSource starts null and failure disposes
 	/// the base.
 	/// </summary>
 	public CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualManaged()
@@ -13,7 +13,7 @@ public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceVis
 		bool isManaged = false;
 		try
 		{
-			uo = null;
+			nativeSource = null;
 
 			isManaged = true;
 		}

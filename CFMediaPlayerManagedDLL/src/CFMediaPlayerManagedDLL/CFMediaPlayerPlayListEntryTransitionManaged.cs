@@ -9,11 +9,11 @@ namespace CFMediaPlayerManagedDLL
         /// Null until something assigns the native transition; every method returns NotInitialized
         /// while it is null.
         /// </summary>
-        private unsafe CFMediaPlayerPlayListEntryTransitionVisual* uo;
+        private unsafe CFMediaPlayerPlayListEntryTransitionVisual* nativeHandle;
 
         public unsafe CFMediaPlayerPlayListEntryTransitionVisualManaged()
         {
-            this.uo = null;
+            this.nativeHandle = null;
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetUnmanaged(CFMediaPlayerPlayListEntryTransitionVisual** t)
         {
             int code;
-            var u = this.uo;
+            var u = this.nativeHandle;
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else if (t == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
             else
@@ -36,7 +36,7 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int SetDurationSeconds(double duration)
         {
             int code;
-            var u = this.uo;
+            var u = this.nativeHandle;
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
@@ -53,7 +53,7 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetDurationSeconds(double* duration)
         {
             int code;
-            var u = this.uo;
+            var u = this.nativeHandle;
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
@@ -70,7 +70,7 @@ namespace CFMediaPlayerManagedDLL
         public unsafe bool IsValid()
         {
             uint v;
-            var u = this.uo;
+            var u = this.nativeHandle;
             if (u == null) v = 0;
             else v = 1;
             return v != 0;
@@ -91,11 +91,11 @@ namespace CFMediaPlayerManagedDLL
 
     public partial class CFMediaPlayerPlayListEntryTransitionAudibleManaged : IDisposable
     {
-        private unsafe CFMediaPlayerPlayListEntryTransitionAudible* uo;
+        private unsafe CFMediaPlayerPlayListEntryTransitionAudible* nativeHandle;
 
         public unsafe CFMediaPlayerPlayListEntryTransitionAudibleManaged()
         {
-            this.uo = null;
+            this.nativeHandle = null;
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetUnmanaged(CFMediaPlayerPlayListEntryTransitionAudible** t)
         {
             int code;
-            var u = this.uo;
+            var u = this.nativeHandle;
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else if (t == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
             else
@@ -117,7 +117,7 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int SetDurationSeconds(double duration)
         {
             int code;
-            var u = this.uo;
+            var u = this.nativeHandle;
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
@@ -130,7 +130,7 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetDurationSeconds(double* duration)
         {
             int code;
-            var u = this.uo;
+            var u = this.nativeHandle;
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
@@ -143,7 +143,7 @@ namespace CFMediaPlayerManagedDLL
         public unsafe bool IsValid()
         {
             uint v;
-            var u = this.uo;
+            var u = this.nativeHandle;
             if (u == null) v = 0;
             else v = 1;
             return v != 0;

@@ -16,11 +16,11 @@ namespace CFMediaPlayerManagedDLL
     }
     public unsafe partial class CFMediaPlayerAudiblizerManaged
     {
-        protected virtual void Dispose(bool disposing) { Module1.ReleaseNativeObject(uo); uo = null; }
+        protected virtual void Dispose(bool disposing) { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerExporterEncoderFileWriterManaged
     {
-        protected virtual void Dispose(bool disposing) { Module1.ReleaseNativeObject(uo); uo = null; }
+        protected virtual void Dispose(bool disposing) { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListEntryVisualManaged
     {
@@ -59,13 +59,13 @@ namespace CFMediaPlayerManagedDLL
     }
     public unsafe partial class CFMediaPlayerPlayListEntryTransitionVisualManaged
     {
-        private void AfterDestruct() { Module1.ReleaseNativeObject(uo); uo = null; }
-        private void AfterDestructFinalDelete() { Module1.ReleaseNativeObject(uo); uo = null; }
+        private void AfterDestruct() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void AfterDestructFinalDelete() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListEntryTransitionAudibleManaged
     {
-        private void AfterDestruct() { Module1.ReleaseNativeObject(uo); uo = null; }
-        private void AfterDestructFinalDelete() { Module1.ReleaseNativeObject(uo); uo = null; }
+        private void AfterDestruct() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
+        private void AfterDestructFinalDelete() { Module1.ReleaseNativeObject(nativeHandle); nativeHandle = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListEntryAudibleManaged
     {
@@ -80,36 +80,36 @@ namespace CFMediaPlayerManagedDLL
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceAudibleManaged
     {
         /// <summary>The source's native object; this level and the levels below release it.</summary>
-        protected void* uo;
-        private void DestroyNative() { Module1.ReleaseNativeObject(uo); uo = null; }
-        private void FinalizeNative() { Module1.ReleaseNativeObject(uo); uo = null; }
+        protected void* nativeSource;
+        private void DestroyNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
+        private void FinalizeNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceAudibleFixedLengthManaged
     {
-        private void DestroyNative() { Module1.ReleaseNativeObject(uo); uo = null; }
-        private void FinalizeNative() { Module1.ReleaseNativeObject(uo); uo = null; }
+        private void DestroyNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
+        private void FinalizeNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceAudibleAudioManaged
     {
-        private void DestroyNative() { Module1.ReleaseNativeObject(uo); uo = null; }
-        private void FinalizeNative() { Module1.ReleaseNativeObject(uo); uo = null; }
+        private void DestroyNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
+        private void FinalizeNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceAudibleVariableLengthManaged
     {
-        private void DestroyNative() { Module1.ReleaseNativeObject(uo); uo = null; }
-        private void FinalizeNative() { Module1.ReleaseNativeObject(uo); uo = null; }
+        private void DestroyNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
+        private void FinalizeNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceAudibleSilenceManaged
     {
-        private void DestroyNative() { Module1.ReleaseNativeObject(uo); uo = null; }
-        private void FinalizeNative() { Module1.ReleaseNativeObject(uo); uo = null; }
+        private void DestroyNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
+        private void FinalizeNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListAssetEditingStoryboardSourceVisualManaged
     {
         /// <summary>The source's native object; this level releases it.</summary>
-        protected void* uo;
-        private void DestroyNative() { Module1.ReleaseNativeObject(uo); uo = null; }
-        private void FinalizeNative() { Module1.ReleaseNativeObject(uo); uo = null; }
+        protected void* nativeSource;
+        private void DestroyNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
+        private void FinalizeNative() { Module1.ReleaseNativeObject(nativeSource); nativeSource = null; }
     }
     public unsafe partial class CFMediaPlayerPlayListEntryAudibleAudioManaged
     {
@@ -181,8 +181,8 @@ namespace CFMediaPlayerManagedDLL
         // Releases the native stub, the locks the constructor made and the handle that kept this
         // object reachable from native code.
         private void AfterDestruct() {
-            Module1.ReleaseNativeObject(uo);
-            uo = null;
+            Module1.ReleaseNativeObject(nativeHandle);
+            nativeHandle = null;
             stubObjectLock = ReleaseLock(stubObjectLock);
             startLock = ReleaseLock(startLock);
             stopLock = ReleaseLock(stopLock);
