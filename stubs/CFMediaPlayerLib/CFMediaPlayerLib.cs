@@ -3,9 +3,8 @@
 // unmanaged memory (the block a wrapper allocates, or one allocated here for the objects the library
 // hands out), setters store, getters return what was stored or what follows from it, create and
 // destroy pair up, counts follow adds and removes. Status codes are CFMediaPlayerError.Type values:
-// 0 ok, 2 a bad argument, 6 nothing to work on. The native names do not always say what the wrapper
-// method means (SetPlaySpeed calls SetPlayerVolume, for instance); each function here does what the
-// wrapper method that calls it does.
+// 0 ok, 2 a bad argument, 6 nothing to work on. Each function here does what the wrapper method that
+// calls it does, and is named for it (SetPlaySpeed calls SetPlayerPlaySpeed, for instance).
 using System;
 using System.Collections;
 using System.IO;
@@ -96,53 +95,53 @@ internal unsafe partial class Module1
 
     private static PlayerState* P(CFMediaPlayer* p) { return (PlayerState*)p; }
 
-    internal static CFMediaPlayerError.Type SetPlayerVolume(CFMediaPlayer* p, int speed) { P(p)->PlaySpeed = speed; return Ok; }
-    internal static CFMediaPlayerError.Type GetPlayerVolume(CFMediaPlayer* p, int* speed) { if (speed == null) return BadArgument; *speed = P(p)->PlaySpeed; return Ok; }
+    internal static CFMediaPlayerError.Type SetPlayerPlaySpeed(CFMediaPlayer* p, int speed) { P(p)->PlaySpeed = speed; return Ok; }
+    internal static CFMediaPlayerError.Type GetPlayerPlaySpeed(CFMediaPlayer* p, int* speed) { if (speed == null) return BadArgument; *speed = P(p)->PlaySpeed; return Ok; }
 
     // The player has no play list attached, so there is no rate, size or frame to report.
-    internal static CFMediaPlayerError.Type GetPlayerDuration(CFMediaPlayer* p, uint* rate, uint* scale) { return Nothing; }
-    internal static CFMediaPlayerError.Type GetPlayerRange(CFMediaPlayer* p, uint* width, uint* height) { return Nothing; }
+    internal static CFMediaPlayerError.Type GetPlayerPlayListRateAndScale(CFMediaPlayer* p, uint* rate, uint* scale) { return Nothing; }
+    internal static CFMediaPlayerError.Type GetPlayerPlayListFrameDimensions(CFMediaPlayer* p, uint* width, uint* height) { return Nothing; }
     internal static CFMediaPlayerError.Type RenderPlayerFrame(CFMediaPlayer* p, double x, double y, uint side, CFMediaPlayerEnums.RenderRequirements rr, double* r, double* g, double* b, bool linear) { return Nothing; }
 
-    internal static CFMediaPlayerError.Type SetPlayerSpeed(CFMediaPlayer* p, double location, bool notify) {
+    internal static CFMediaPlayerError.Type SetPlayerNormalizedPlayHeadLocation(CFMediaPlayer* p, double location, bool notify) {
         if (!(location >= 0.0 && location <= 1.0)) return BadArgument;
         P(p)->PlayHead = location;
         return Ok;
     }
 
-    internal static CFMediaPlayerError.Type GetPlayerSpeed(CFMediaPlayer* p, double* location) { if (location == null) return BadArgument; *location = P(p)->PlayHead; return Ok; }
-    internal static CFMediaPlayerError.Type SetPlayerLoop(CFMediaPlayer* p, uint frameIndex, bool notify) { P(p)->FrameIndex = frameIndex; return Ok; }
+    internal static CFMediaPlayerError.Type GetPlayerNormalizedPlayHeadLocation(CFMediaPlayer* p, double* location) { if (location == null) return BadArgument; *location = P(p)->PlayHead; return Ok; }
+    internal static CFMediaPlayerError.Type SetPlayerFrameIndexPlayHeadLocation(CFMediaPlayer* p, uint frameIndex, bool notify) { P(p)->FrameIndex = frameIndex; return Ok; }
     internal static CFMediaPlayerError.Type SetPlayerLoopType(CFMediaPlayer* p, CFMediaPlayer.CFMediaPlayerLoopType loopType) { P(p)->LoopType = (int)loopType; return Ok; }
     internal static CFMediaPlayerError.Type SetPlayerResolution(CFMediaPlayer* p, CFMediaPlayerEnums.Resolution resolution) { P(p)->Resolution = (int)resolution; return Ok; }
-    internal static CFMediaPlayerError.Type SetPlayerStartFrame(CFMediaPlayer* p, uint queueDepth) { P(p)->QueueDepth = queueDepth; return Ok; }
-    internal static CFMediaPlayerError.Type SeekPlayerFrame(CFMediaPlayer* p, uint threshold) { P(p)->CancelThreshold = threshold; return Ok; }
-    internal static CFMediaPlayerError.Type SetPlayerEndFrame(CFMediaPlayer* p, uint quantity) { P(p)->TargetImages = quantity; return Ok; }
+    internal static CFMediaPlayerError.Type SetPlayerAsyncRenderPipelineQueueDepth(CFMediaPlayer* p, uint queueDepth) { P(p)->QueueDepth = queueDepth; return Ok; }
+    internal static CFMediaPlayerError.Type SetPlayerAsyncFailureCancelThreshold(CFMediaPlayer* p, uint threshold) { P(p)->CancelThreshold = threshold; return Ok; }
+    internal static CFMediaPlayerError.Type SetPlayerTargetImageQuantity(CFMediaPlayer* p, uint quantity) { P(p)->TargetImages = quantity; return Ok; }
 
     /// <summary>Nothing is decoded, so no images are held to flush.</summary>
-    internal static CFMediaPlayerError.Type ResumePlayer(CFMediaPlayer* p) { return Ok; }
+    internal static CFMediaPlayerError.Type FlushPlayerAvailableImages(CFMediaPlayer* p) { return Ok; }
 
     /// <summary>The image manager should hold one image for each render the pipeline has in flight, plus the one shown.</summary>
-    internal static CFMediaPlayerError.Type GetPlayerFrameCount(CFMediaPlayer* p, uint* quantity) { if (quantity == null) return BadArgument; *quantity = P(p)->QueueDepth + 1; return Ok; }
+    internal static CFMediaPlayerError.Type GetPlayerRecommendedTargetImageQuantity(CFMediaPlayer* p, uint* quantity) { if (quantity == null) return BadArgument; *quantity = P(p)->QueueDepth + 1; return Ok; }
 
-    internal static CFMediaPlayerError.Type PlayPlayer(CFMediaPlayer* p) { P(p)->PreparedTitles = P(p)->MaxTitles; return Ok; }
-    internal static CFMediaPlayerError.Type StopPlayer(CFMediaPlayer* p) { P(p)->PreparedTitles = 0; return Ok; }
-    internal static CFMediaPlayerError.Type SetPlayerPosition(CFMediaPlayer* p, uint maxTitles) {
+    internal static CFMediaPlayerError.Type PreparePlayerTitles(CFMediaPlayer* p) { P(p)->PreparedTitles = P(p)->MaxTitles; return Ok; }
+    internal static CFMediaPlayerError.Type ClearPlayerTitles(CFMediaPlayer* p) { P(p)->PreparedTitles = 0; return Ok; }
+    internal static CFMediaPlayerError.Type SetPlayerMaxPrerenderedTitles(CFMediaPlayer* p, uint maxTitles) {
         P(p)->MaxTitles = maxTitles;
         if (P(p)->PreparedTitles > maxTitles) P(p)->PreparedTitles = maxTitles;
         return Ok;
     }
-    internal static CFMediaPlayerError.Type GetPlayerPosition(CFMediaPlayer* p, uint* maxTitles) { if (maxTitles == null) return BadArgument; *maxTitles = P(p)->MaxTitles; return Ok; }
-    internal static CFMediaPlayerError.Type SetPlayerMuted(CFMediaPlayer* p, bool refresh) { P(p)->VideoRefreshes++; return Ok; }
-    internal static CFMediaPlayerError.Type SetPlayerAutoPlay(CFMediaPlayer* p, bool refresh) { P(p)->AudioRefreshes++; return Ok; }
-    internal static CFMediaPlayerError.Type ClosePlayer(CFMediaPlayer* p) { P(p)->VideoRefreshes = 0; return Ok; }
-    internal static CFMediaPlayerError.Type PausePlayer(CFMediaPlayer* p) { return Ok; }
+    internal static CFMediaPlayerError.Type GetPlayerMaxPrerenderedTitles(CFMediaPlayer* p, uint* maxTitles) { if (maxTitles == null) return BadArgument; *maxTitles = P(p)->MaxTitles; return Ok; }
+    internal static CFMediaPlayerError.Type RefreshPlayerVideo(CFMediaPlayer* p, bool refresh) { P(p)->VideoRefreshes++; return Ok; }
+    internal static CFMediaPlayerError.Type RefreshPlayerAudio(CFMediaPlayer* p, bool refresh) { P(p)->AudioRefreshes++; return Ok; }
+    internal static CFMediaPlayerError.Type ClearPlayerVideo(CFMediaPlayer* p) { P(p)->VideoRefreshes = 0; return Ok; }
+    internal static CFMediaPlayerError.Type ClosePlayerFiles(CFMediaPlayer* p) { return Ok; }
 
     // No notification request can be added through the wrappers, so removing them all leaves none.
-    internal static CFMediaPlayerError.Type ResetPlayer(CFMediaPlayer* p) { return Ok; }
-    internal static CFMediaPlayerError.Type StartPlayer(CFMediaPlayer* p) { return Ok; }
-    internal static CFMediaPlayerError.Type FlushPlayer(CFMediaPlayer* p) { return Ok; }
-    internal static CFMediaPlayerError.Type DisposePlayer(CFMediaPlayer* p) { return Ok; }
-    internal static CFMediaPlayerError.Type ApplyPlayerSettings(CFMediaPlayer* p) { return Ok; }
+    internal static CFMediaPlayerError.Type RemoveAllPlayerNormalizedPlayHeadLocationNotificationRequests(CFMediaPlayer* p) { return Ok; }
+    internal static CFMediaPlayerError.Type RemoveAllPlayerFrameIndexPlayHeadLocationNotificationRequests(CFMediaPlayer* p) { return Ok; }
+    internal static CFMediaPlayerError.Type RemoveAllPlayerPlaybackStoppedInternallyNotificationRequests(CFMediaPlayer* p) { return Ok; }
+    internal static CFMediaPlayerError.Type RemoveAllPlayerPlayListUIControls(CFMediaPlayer* p) { return Ok; }
+    internal static CFMediaPlayerError.Type CallPlayerPlayHeadLocationCallbacks(CFMediaPlayer* p) { return Ok; }
 
     internal static CFMediaPlayerError.Type InitializeRenderer() { System.Threading.Interlocked.Increment(ref rendererUsers); return Ok; }
     internal static CFMediaPlayerError.Type ShutdownRenderer() {
@@ -161,12 +160,12 @@ internal unsafe partial class Module1
     // ---- Platform support ------------------------------------------------------------------------
     private static bool playbackReady, openGLReady;
 
-    internal static void InitializePlayback() { playbackReady = true; }
-    internal static void ShutdownPlayback() { playbackReady = false; }
-    internal static bool IsPlaybackReady() { return playbackReady; }
-    internal static void InitializeOpenGLContext() { openGLReady = true; }
-    internal static void ShutdownOpenGLContext() { openGLReady = false; }
-    internal static bool IsOpenGLContextReady() { return openGLReady; }
+    internal static void InitializeMediaFoundationSupport() { playbackReady = true; }
+    internal static void TerminateMediaFoundationSupport() { playbackReady = false; }
+    internal static bool IsMediaFoundationSupportPresentAndInitialized() { return playbackReady; }
+    internal static void InitializeQuickTimeSupport() { openGLReady = true; }
+    internal static void TerminateQuickTimeSupport() { openGLReady = false; }
+    internal static bool IsQuickTimeSupportPresentAndInitialized() { return openGLReady; }
 
     // ---- Images and play lists ---------------------------------------------------------------------
     internal static CFMediaPlayerImage* CreateImage(CFMediaPlayerImage* block) { return (CFMediaPlayerImage*)Construct<byte>(block, 136, KindImage); }
@@ -288,63 +287,63 @@ internal unsafe partial class Module1
     private static CFMediaPlayerError.Type ClearFades(EntryState* e) { e->FadeIn = 0.0; e->FadeOut = 0.0; return Ok; }
 
     // Visual entry.
-    internal static CFMediaPlayerError.Type SetVisualEntryRange(CFMediaPlayerPlayListEntryVisual* e, double x, double y) { E(e)->X = x; E(e)->Y = y; return Ok; }
-    internal static CFMediaPlayerError.Type GetVisualEntryTimeRange(CFMediaPlayerPlayListEntryVisual* e, double* x, double* y) { if (x == null || y == null) return BadArgument; *x = E(e)->X; *y = E(e)->Y; return Ok; }
+    internal static CFMediaPlayerError.Type SetVisualEntryOrigin(CFMediaPlayerPlayListEntryVisual* e, double x, double y) { E(e)->X = x; E(e)->Y = y; return Ok; }
+    internal static CFMediaPlayerError.Type GetVisualEntryOrigin(CFMediaPlayerPlayListEntryVisual* e, double* x, double* y) { if (x == null || y == null) return BadArgument; *x = E(e)->X; *y = E(e)->Y; return Ok; }
     internal static CFMediaPlayerError.Type SetVisualEntryOpacity(CFMediaPlayerPlayListEntryVisual* e, double opacity) { if (!IsUnit(opacity)) return BadArgument; E(e)->Opacity = opacity; return Ok; }
     internal static CFMediaPlayerError.Type GetVisualEntryOpacity(CFMediaPlayerPlayListEntryVisual* e, double* opacity) { if (opacity == null) return BadArgument; *opacity = E(e)->Opacity; return Ok; }
     internal static CFMediaPlayerError.Type SetVisualEntryAutoFit(CFMediaPlayerPlayListEntryVisual* e, CFMediaPlayerPlayListEntryVisual.AutoFit autoFit) { E(e)->AutoFit = (int)autoFit; return Ok; }
-    internal static CFMediaPlayerError.Type SetVisualEntryOffset(CFMediaPlayerPlayListEntryVisual* e, double position, double value) { return AddNode(E(e), position, value); }
-    internal static CFMediaPlayerError.Type SetVisualEntryTrackRange(CFMediaPlayerPlayListEntryVisual* e, uint index, double position, double value, bool move) { return SetNode(E(e), index, position, value, true); }
-    internal static CFMediaPlayerError.Type SetVisualEntryTrackDuration(CFMediaPlayerPlayListEntryVisual* e, uint index, double value) { return SetNode(E(e), index, 0.0, value, false); }
-    internal static CFMediaPlayerError.Type GetVisualEntryTrackRange(CFMediaPlayerPlayListEntryVisual* e, uint index, double* position, double* value) { return GetNode(E(e), index, position, value); }
-    internal static CFMediaPlayerError.Type ClearVisualEntryTrack(CFMediaPlayerPlayListEntryVisual* e, uint index) { return RemoveNode(E(e), index); }
-    internal static CFMediaPlayerError.Type GetVisualEntryTrackTotal(CFMediaPlayerPlayListEntryVisual* e, uint* count) { return NodeCount(E(e), count); }
-    internal static CFMediaPlayerError.Type GetVisualEntryTimeOffset(CFMediaPlayerPlayListEntryVisual* e, double position, double* value) { return RampValue(E(e), position, value); }
-    internal static CFMediaPlayerError.Type ResetVisualEntry(CFMediaPlayerPlayListEntryVisual* e) { return ClearNodes(E(e)); }
-    internal static CFMediaPlayerError.Type SetVisualEntryDuration(CFMediaPlayerPlayListEntryVisual* e, double fadeIn, double fadeOut) { return SetFades(E(e), fadeIn, fadeOut); }
-    internal static CFMediaPlayerError.Type GetVisualEntryDuration(CFMediaPlayerPlayListEntryVisual* e, double* fadeIn, double* fadeOut) { return GetFades(E(e), fadeIn, fadeOut); }
-    internal static CFMediaPlayerError.Type ClearVisualEntry(CFMediaPlayerPlayListEntryVisual* e) { return ClearFades(E(e)); }
+    internal static CFMediaPlayerError.Type AddVisualEntryRampedOpacityNodeValue(CFMediaPlayerPlayListEntryVisual* e, double position, double value) { return AddNode(E(e), position, value); }
+    internal static CFMediaPlayerError.Type SetVisualEntryRampedOpacityNodeValue(CFMediaPlayerPlayListEntryVisual* e, uint index, double position, double value, bool move) { return SetNode(E(e), index, position, value, true); }
+    internal static CFMediaPlayerError.Type SetVisualEntryRampedOpacityNodeValue(CFMediaPlayerPlayListEntryVisual* e, uint index, double value) { return SetNode(E(e), index, 0.0, value, false); }
+    internal static CFMediaPlayerError.Type GetVisualEntryRampedOpacityNodeValue(CFMediaPlayerPlayListEntryVisual* e, uint index, double* position, double* value) { return GetNode(E(e), index, position, value); }
+    internal static CFMediaPlayerError.Type RemoveVisualEntryRampedOpacityNode(CFMediaPlayerPlayListEntryVisual* e, uint index) { return RemoveNode(E(e), index); }
+    internal static CFMediaPlayerError.Type GetVisualEntryRampedOpacityNodeCount(CFMediaPlayerPlayListEntryVisual* e, uint* count) { return NodeCount(E(e), count); }
+    internal static CFMediaPlayerError.Type GetVisualEntryRampedOpacityValue(CFMediaPlayerPlayListEntryVisual* e, double position, double* value) { return RampValue(E(e), position, value); }
+    internal static CFMediaPlayerError.Type ClearVisualEntryRampedOpacity(CFMediaPlayerPlayListEntryVisual* e) { return ClearNodes(E(e)); }
+    internal static CFMediaPlayerError.Type SetVisualEntryFadeDuration(CFMediaPlayerPlayListEntryVisual* e, double fadeIn, double fadeOut) { return SetFades(E(e), fadeIn, fadeOut); }
+    internal static CFMediaPlayerError.Type GetVisualEntryFadeDuration(CFMediaPlayerPlayListEntryVisual* e, double* fadeIn, double* fadeOut) { return GetFades(E(e), fadeIn, fadeOut); }
+    internal static CFMediaPlayerError.Type ClearVisualEntryFade(CFMediaPlayerPlayListEntryVisual* e) { return ClearFades(E(e)); }
 
     /// <summary>The fade at a position; the entry lasts its frame count at the given play rate and scale.</summary>
-    internal static CFMediaPlayerError.Type GetVisualEntrySample(CFMediaPlayerPlayListEntryVisual* e, uint playRate, uint playScale, double position, double* fade) {
+    internal static CFMediaPlayerError.Type GetVisualEntryFadeValue(CFMediaPlayerPlayListEntryVisual* e, uint playRate, uint playScale, double position, double* fade) {
         if (playRate == 0) return BadArgument;
         return FadeValue(E(e), (double)E(e)->Frames * playScale / playRate, position, fade);
     }
 
-    internal static CFMediaPlayerError.Type SetVisualEntryStart(CFMediaPlayerPlayListEntryVisual* e, double parallax) { E(e)->Parallax = parallax; return Ok; }
-    internal static CFMediaPlayerError.Type GetVisualEntryPosition(CFMediaPlayerPlayListEntryVisual* e, double* parallax) { if (parallax == null) return BadArgument; *parallax = E(e)->Parallax; return Ok; }
+    internal static CFMediaPlayerError.Type SetVisualEntryParallax(CFMediaPlayerPlayListEntryVisual* e, double parallax) { E(e)->Parallax = parallax; return Ok; }
+    internal static CFMediaPlayerError.Type GetVisualEntryParallax(CFMediaPlayerPlayListEntryVisual* e, double* parallax) { if (parallax == null) return BadArgument; *parallax = E(e)->Parallax; return Ok; }
     internal static CFMediaPlayerError.Type SetVisualEntryScale(CFMediaPlayerPlayListEntryVisual* e, double h, double v) { if (!(h > 0.0) || !(v > 0.0)) return BadArgument; E(e)->ScaleH = h; E(e)->ScaleV = v; return Ok; }
     internal static CFMediaPlayerError.Type GetVisualEntryScale(CFMediaPlayerPlayListEntryVisual* e, double* h, double* v) { if (h == null || v == null) return BadArgument; *h = E(e)->ScaleH; *v = E(e)->ScaleV; return Ok; }
     internal static CFMediaPlayerError.Type GetVisualEntryFrameCount(CFMediaPlayerPlayListEntryVisual* e, uint* frames) { if (frames == null) return BadArgument; *frames = E(e)->Frames; return Ok; }
-    internal static CFMediaPlayerError.Type GetVisualEntryRange(CFMediaPlayerPlayListEntryVisual* e, uint* rate, uint* scale) { if (rate == null || scale == null) return BadArgument; *rate = E(e)->Rate; *scale = E(e)->Scale; return Ok; }
-    internal static CFMediaPlayerError.Type GetVisualEntryStart(CFMediaPlayerPlayListEntryVisual* e, double* frameRate) {
+    internal static CFMediaPlayerError.Type GetVisualEntryFrameRateAndScale(CFMediaPlayerPlayListEntryVisual* e, uint* rate, uint* scale) { if (rate == null || scale == null) return BadArgument; *rate = E(e)->Rate; *scale = E(e)->Scale; return Ok; }
+    internal static CFMediaPlayerError.Type GetVisualEntryFrameRate(CFMediaPlayerPlayListEntryVisual* e, double* frameRate) {
         if (frameRate == null || E(e)->Scale == 0) return BadArgument;
         *frameRate = (double)E(e)->Rate / E(e)->Scale;
         return Ok;
     }
-    internal static CFMediaPlayerError.Type GetVisualEntryTrack(CFMediaPlayerPlayListEntryVisual* e, uint* streams) { if (streams == null) return BadArgument; *streams = E(e)->Streams; return Ok; }
+    internal static CFMediaPlayerError.Type GetVisualEntryNumberOfStreams(CFMediaPlayerPlayListEntryVisual* e, uint* streams) { if (streams == null) return BadArgument; *streams = E(e)->Streams; return Ok; }
 
     // Audible entry.
-    internal static CFMediaPlayerError.Type SetAudibleEntryRange(CFMediaPlayerPlayListEntryAudible* e, double position, double value) { return AddNode(E(e), position, value); }
-    internal static CFMediaPlayerError.Type SetAudibleEntryTrackRange(CFMediaPlayerPlayListEntryAudible* e, uint index, double position, double value, bool move) { return SetNode(E(e), index, position, value, true); }
-    internal static CFMediaPlayerError.Type SetAudibleEntryTrackDuration(CFMediaPlayerPlayListEntryAudible* e, uint index, double value) { return SetNode(E(e), index, 0.0, value, false); }
-    internal static CFMediaPlayerError.Type GetAudibleEntryTrackRange(CFMediaPlayerPlayListEntryAudible* e, uint index, double* position, double* value) { return GetNode(E(e), index, position, value); }
-    internal static CFMediaPlayerError.Type ClearAudibleEntryTrack(CFMediaPlayerPlayListEntryAudible* e, uint index) { return RemoveNode(E(e), index); }
-    internal static CFMediaPlayerError.Type GetAudibleEntryTrackCount(CFMediaPlayerPlayListEntryAudible* e, uint* count) { return NodeCount(E(e), count); }
-    internal static CFMediaPlayerError.Type GetAudibleEntryTimeOffset(CFMediaPlayerPlayListEntryAudible* e, double position, double* value) { return RampValue(E(e), position, value); }
-    internal static CFMediaPlayerError.Type ResetAudibleEntry(CFMediaPlayerPlayListEntryAudible* e) { return ClearNodes(E(e)); }
-    internal static CFMediaPlayerError.Type SetAudibleEntryVolume(CFMediaPlayerPlayListEntryAudible* e, double fadeIn, double fadeOut) { return SetFades(E(e), fadeIn, fadeOut); }
-    internal static CFMediaPlayerError.Type GetAudibleEntryVolume(CFMediaPlayerPlayListEntryAudible* e, double* fadeIn, double* fadeOut) { return GetFades(E(e), fadeIn, fadeOut); }
-    internal static CFMediaPlayerError.Type ClearAudibleEntry(CFMediaPlayerPlayListEntryAudible* e) { return ClearFades(E(e)); }
+    internal static CFMediaPlayerError.Type AddAudibleEntryRampedGainNodeValue(CFMediaPlayerPlayListEntryAudible* e, double position, double value) { return AddNode(E(e), position, value); }
+    internal static CFMediaPlayerError.Type SetAudibleEntryRampedGainNodeValue(CFMediaPlayerPlayListEntryAudible* e, uint index, double position, double value, bool move) { return SetNode(E(e), index, position, value, true); }
+    internal static CFMediaPlayerError.Type SetAudibleEntryRampedGainNodeValue(CFMediaPlayerPlayListEntryAudible* e, uint index, double value) { return SetNode(E(e), index, 0.0, value, false); }
+    internal static CFMediaPlayerError.Type GetAudibleEntryRampedGainNodeValue(CFMediaPlayerPlayListEntryAudible* e, uint index, double* position, double* value) { return GetNode(E(e), index, position, value); }
+    internal static CFMediaPlayerError.Type RemoveAudibleEntryRampedGainNode(CFMediaPlayerPlayListEntryAudible* e, uint index) { return RemoveNode(E(e), index); }
+    internal static CFMediaPlayerError.Type GetAudibleEntryRampedGainNodeCount(CFMediaPlayerPlayListEntryAudible* e, uint* count) { return NodeCount(E(e), count); }
+    internal static CFMediaPlayerError.Type GetAudibleEntryRampedGainValue(CFMediaPlayerPlayListEntryAudible* e, double position, double* value) { return RampValue(E(e), position, value); }
+    internal static CFMediaPlayerError.Type ClearAudibleEntryRampedGain(CFMediaPlayerPlayListEntryAudible* e) { return ClearNodes(E(e)); }
+    internal static CFMediaPlayerError.Type SetAudibleEntryFadeDuration(CFMediaPlayerPlayListEntryAudible* e, double fadeIn, double fadeOut) { return SetFades(E(e), fadeIn, fadeOut); }
+    internal static CFMediaPlayerError.Type GetAudibleEntryFadeDuration(CFMediaPlayerPlayListEntryAudible* e, double* fadeIn, double* fadeOut) { return GetFades(E(e), fadeIn, fadeOut); }
+    internal static CFMediaPlayerError.Type ClearAudibleEntryFade(CFMediaPlayerPlayListEntryAudible* e) { return ClearFades(E(e)); }
 
     /// <summary>The fade at a position; the entry lasts its duration in samples at its sample rate.</summary>
-    internal static CFMediaPlayerError.Type GetAudibleEntrySample(CFMediaPlayerPlayListEntryAudible* e, uint playRate, uint playScale, double position, double* fade) {
+    internal static CFMediaPlayerError.Type GetAudibleEntryFadeValue(CFMediaPlayerPlayListEntryAudible* e, uint playRate, uint playScale, double position, double* fade) {
         if (E(e)->SampleRate == 0) return BadArgument;
         return FadeValue(E(e), (double)E(e)->Duration / E(e)->SampleRate, position, fade);
     }
 
-    internal static CFMediaPlayerError.Type GetAudibleEntryStart(CFMediaPlayerPlayListEntryAudible* e, uint* sampleRate) { if (sampleRate == null) return BadArgument; *sampleRate = E(e)->SampleRate; return Ok; }
-    internal static CFMediaPlayerError.Type GetAudibleEntryEnd(CFMediaPlayerPlayListEntryAudible* e, uint* duration) { if (duration == null) return BadArgument; *duration = E(e)->Duration; return Ok; }
+    internal static CFMediaPlayerError.Type GetAudibleEntryAudioSampleRate(CFMediaPlayerPlayListEntryAudible* e, uint* sampleRate) { if (sampleRate == null) return BadArgument; *sampleRate = E(e)->SampleRate; return Ok; }
+    internal static CFMediaPlayerError.Type GetAudibleEntryAudioDuration(CFMediaPlayerPlayListEntryAudible* e, uint* duration) { if (duration == null) return BadArgument; *duration = E(e)->Duration; return Ok; }
 
     // Transitions: a duration in seconds.
     internal static CFMediaPlayerError.Type SetTransitionDuration(CFMediaPlayerPlayListEntryTransition* t, double seconds) { if (!(seconds >= 0.0)) return BadArgument; *(double*)((byte*)t + 8) = seconds; return Ok; }
@@ -353,19 +352,19 @@ internal unsafe partial class Module1
     // ---- Title text style --------------------------------------------------------------------------
     private static StringAttributeState* S(CFMediaPlayerStringAttribute* a) { return (StringAttributeState*)a; }
 
-    internal static CFMediaPlayerError.Type SetStringAttributeSize(CFMediaPlayerStringAttribute* a, float height) { if (!(height > 0f)) return BadArgument; S(a)->Height = height; return Ok; }
-    internal static CFMediaPlayerError.Type GetStringAttributeSize(CFMediaPlayerStringAttribute* a, float* height) { if (height == null) return BadArgument; *height = S(a)->Height; return Ok; }
-    internal static CFMediaPlayerError.Type SetStringAttributeSpacing(CFMediaPlayerStringAttribute* a, float width) { if (!(width >= 0f)) return BadArgument; S(a)->OutlineWidth = width; return Ok; }
-    internal static CFMediaPlayerError.Type GetStringAttributeSpacing(CFMediaPlayerStringAttribute* a, float* width) { if (width == null) return BadArgument; *width = S(a)->OutlineWidth; return Ok; }
-    internal static CFMediaPlayerError.Type SetStringAttributeOutline(CFMediaPlayerStringAttribute* a, float kerning) { S(a)->Kerning = kerning; return Ok; }
-    internal static CFMediaPlayerError.Type GetStringAttributeOutline(CFMediaPlayerStringAttribute* a, float* kerning) { if (kerning == null) return BadArgument; *kerning = S(a)->Kerning; return Ok; }
-    internal static CFMediaPlayerError.Type SetStringAttributeShadow(CFMediaPlayerStringAttribute* a, float baseline) { S(a)->Baseline = baseline; return Ok; }
-    internal static CFMediaPlayerError.Type GetStringAttributeShadow(CFMediaPlayerStringAttribute* a, float* baseline) { if (baseline == null) return BadArgument; *baseline = S(a)->Baseline; return Ok; }
+    internal static CFMediaPlayerError.Type SetStringAttributePixelHeight(CFMediaPlayerStringAttribute* a, float height) { if (!(height > 0f)) return BadArgument; S(a)->Height = height; return Ok; }
+    internal static CFMediaPlayerError.Type GetStringAttributePixelHeight(CFMediaPlayerStringAttribute* a, float* height) { if (height == null) return BadArgument; *height = S(a)->Height; return Ok; }
+    internal static CFMediaPlayerError.Type SetStringAttributePixelWidthOutline(CFMediaPlayerStringAttribute* a, float width) { if (!(width >= 0f)) return BadArgument; S(a)->OutlineWidth = width; return Ok; }
+    internal static CFMediaPlayerError.Type GetStringAttributePixelWidthOutline(CFMediaPlayerStringAttribute* a, float* width) { if (width == null) return BadArgument; *width = S(a)->OutlineWidth; return Ok; }
+    internal static CFMediaPlayerError.Type SetStringAttributeKerning(CFMediaPlayerStringAttribute* a, float kerning) { S(a)->Kerning = kerning; return Ok; }
+    internal static CFMediaPlayerError.Type GetStringAttributeKerning(CFMediaPlayerStringAttribute* a, float* kerning) { if (kerning == null) return BadArgument; *kerning = S(a)->Kerning; return Ok; }
+    internal static CFMediaPlayerError.Type SetStringAttributeBaselineOffset(CFMediaPlayerStringAttribute* a, float baseline) { S(a)->Baseline = baseline; return Ok; }
+    internal static CFMediaPlayerError.Type GetStringAttributeBaselineOffset(CFMediaPlayerStringAttribute* a, float* baseline) { if (baseline == null) return BadArgument; *baseline = S(a)->Baseline; return Ok; }
 
     /// <summary>The default baseline offset puts the baseline at the bottom of the text's pixel height.</summary>
-    internal static CFMediaPlayerError.Type ResetStringAttribute(CFMediaPlayerStringAttribute* a) { S(a)->Baseline = S(a)->Height; return Ok; }
-    internal static CFMediaPlayerError.Type SetStringAttributeBold(CFMediaPlayerStringAttribute* a, bool outlined) { S(a)->Outlined = outlined ? 1 : 0; return Ok; }
-    internal static CFMediaPlayerError.Type GetStringAttributeBold(CFMediaPlayerStringAttribute* a, bool* outlined) { if (outlined == null) return BadArgument; *outlined = S(a)->Outlined != 0; return Ok; }
+    internal static CFMediaPlayerError.Type SetStringAttributeBaselineOffsetToDefault(CFMediaPlayerStringAttribute* a) { S(a)->Baseline = S(a)->Height; return Ok; }
+    internal static CFMediaPlayerError.Type SetStringAttributeIsIndividuallyOutlined(CFMediaPlayerStringAttribute* a, bool outlined) { S(a)->Outlined = outlined ? 1 : 0; return Ok; }
+    internal static CFMediaPlayerError.Type GetStringAttributeIsIndividuallyOutlined(CFMediaPlayerStringAttribute* a, bool* outlined) { if (outlined == null) return BadArgument; *outlined = S(a)->Outlined != 0; return Ok; }
 
     // ---- Audio output, importer user data, serialization -------------------------------------------
     internal static CFMediaPlayerAudiblizerOpenAL* CreateAudiblizerOpenAL(uint buffers) {
@@ -419,7 +418,7 @@ internal unsafe partial class Module1
 
     // ---- Exporter and file writers -------------------------------------------------------------------
     // Exporter: state +4 (0 idle, 1 exporting, 2 cancelled), queue depth +8, export-audio flag at +1146.
-    internal static CFMediaPlayerExporter* GetExporter(CFMediaPlayerExporter* block) { return (CFMediaPlayerExporter*)Construct<byte>(block, 1152, KindExporter); }
+    internal static CFMediaPlayerExporter* CreateExporter(CFMediaPlayerExporter* block) { return (CFMediaPlayerExporter*)Construct<byte>(block, 1152, KindExporter); }
 
     internal static CFMediaPlayerError.Type StartExport(CFMediaPlayerExporter* x) {
         if (*(int*)((byte*)x + 4) == 1) return CFMediaPlayerError.Type.AlreadyCreated;
@@ -427,17 +426,17 @@ internal unsafe partial class Module1
         return Ok;
     }
 
-    internal static CFMediaPlayerError.Type StopExport(CFMediaPlayerExporter* x) {
+    internal static CFMediaPlayerError.Type CancelExport(CFMediaPlayerExporter* x) {
         if (*(int*)((byte*)x + 4) != 1) return Nothing;
         *(int*)((byte*)x + 4) = 2;
         return Ok;
     }
 
-    internal static CFMediaPlayerError.Type SetExporterEnabled(CFMediaPlayerExporter* x, bool exportAudio) { *((byte*)x + ExporterExportAudioOffset) = exportAudio ? (byte)1 : (byte)0; return Ok; }
-    internal static CFMediaPlayerError.Type SetExporterFrameRate(CFMediaPlayerExporter* x, uint queueDepth) { *(uint*)((byte*)x + 8) = queueDepth; return Ok; }
-    internal static CFMediaPlayerError.Type ResetExporter(CFMediaPlayerExporter* x) { return Ok; }
-    internal static CFMediaPlayerError.Type PauseExporter(CFMediaPlayerExporter* x) { return Ok; }
-    internal static CFMediaPlayerError.Type ResumeExporter(CFMediaPlayerExporter* x) { return Ok; }
+    internal static CFMediaPlayerError.Type SetExporterExportAudio(CFMediaPlayerExporter* x, bool exportAudio) { *((byte*)x + ExporterExportAudioOffset) = exportAudio ? (byte)1 : (byte)0; return Ok; }
+    internal static CFMediaPlayerError.Type SetExporterAsyncRenderPipelineQueueDepth(CFMediaPlayerExporter* x, uint queueDepth) { *(uint*)((byte*)x + 8) = queueDepth; return Ok; }
+    internal static CFMediaPlayerError.Type RemoveAllExporterNormalizedExportProgressNotificationRequests(CFMediaPlayerExporter* x) { return Ok; }
+    internal static CFMediaPlayerError.Type RemoveAllExporterFrameIndexExportProgressNotificationRequests(CFMediaPlayerExporter* x) { return Ok; }
+    internal static CFMediaPlayerError.Type RemoveAllExporterExportFinishedNotificationRequests(CFMediaPlayerExporter* x) { return Ok; }
 
     private static WriterState* ConstructWriter(void* block, int format, int audioBitDepth, uint channels, uint tracks, int endian) {
         if (block == null || channels == 0 || tracks == 0) return null;
@@ -484,41 +483,41 @@ internal unsafe partial class Module1
     // float colours from slot 16, four components each.
     private static float* Colour(void* c, int n) { return (float*)(G(c) + 16 + 4 * n); }
 
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardSize(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint num, uint den) { return den == 0 ? BadArgument : Store2(G(c), num, den); }
-    internal static CFMediaPlayerError.Type GetOpenGLStoryboardPosition(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* num, uint* den) { return Load2(G(c), num, den); }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardPosition(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint w, uint h) { return Store2(G(c) + 2, w, h); }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardZoom(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint w) { G(c)[4] = w; return Ok; }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardScroll(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint h) { G(c)[5] = h; return Ok; }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardRowHeight(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint h) { G(c)[6] = h; return Ok; }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardTrackHeight(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint s) { G(c)[7] = s; return Ok; }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardTimeScale(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint w) { G(c)[8] = w; return Ok; }
-    internal static CFMediaPlayerError.Type GetOpenGLStoryboardTimeScale(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* w) { if (w == null) return BadArgument; *w = G(c)[8]; return Ok; }
-    internal static CFMediaPlayerError.Type GetOpenGLStoryboardRange(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* top, float* bottom) { CFMediaPlayerError.Type r = StoreColor(Colour(c, 0), top); return r != Ok ? r : StoreColor(Colour(c, 1), bottom); }
-    internal static CFMediaPlayerError.Type GetOpenGLStoryboardViewport(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* fill, float* stroke) { CFMediaPlayerError.Type r = StoreColor(Colour(c, 2), fill); return r != Ok ? r : StoreColor(Colour(c, 3), stroke); }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardViewport(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* fill, float* stroke) { CFMediaPlayerError.Type r = StoreColor(Colour(c, 4), fill); return r != Ok ? r : StoreColor(Colour(c, 5), stroke); }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardScale(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* fill) { return StoreColor(Colour(c, 6), fill); }
-    internal static CFMediaPlayerError.Type GetOpenGLStoryboardScale(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* fill) { return StoreColor(Colour(c, 7), fill); }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardPlayListFrameAspectRatio(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint num, uint den) { return den == 0 ? BadArgument : Store2(G(c), num, den); }
+    internal static CFMediaPlayerError.Type GetOpenGLStoryboardPlayListFrameAspectRatio(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* num, uint* den) { return Load2(G(c), num, den); }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardEntryVisualVideoSize(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint w, uint h) { return Store2(G(c) + 2, w, h); }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardEntryVisualVideoWidth(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint w) { G(c)[4] = w; return Ok; }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardSecondaryEntryHeight(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint h) { G(c)[5] = h; return Ok; }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardTransitionHeight(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint h) { G(c)[6] = h; return Ok; }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardTrackSeparation(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint s) { G(c)[7] = s; return Ok; }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardTrackHeaderTrayWidth(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint w) { G(c)[8] = w; return Ok; }
+    internal static CFMediaPlayerError.Type GetOpenGLStoryboardTrackHeaderTrayWidth(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* w) { if (w == null) return BadArgument; *w = G(c)[8]; return Ok; }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardBackgroundColors(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* top, float* bottom) { CFMediaPlayerError.Type r = StoreColor(Colour(c, 0), top); return r != Ok ? r : StoreColor(Colour(c, 1), bottom); }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardStandaloneAudioColors(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* fill, float* stroke) { CFMediaPlayerError.Type r = StoreColor(Colour(c, 2), fill); return r != Ok ? r : StoreColor(Colour(c, 3), stroke); }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardTitleColors(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* fill, float* stroke) { CFMediaPlayerError.Type r = StoreColor(Colour(c, 4), fill); return r != Ok ? r : StoreColor(Colour(c, 5), stroke); }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardTrackColor(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* fill) { return StoreColor(Colour(c, 6), fill); }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardPlayHeadColor(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, float* fill) { return StoreColor(Colour(c, 7), fill); }
 
     /// <summary>The full visualization's size follows from the play list shown, and the control is given none.</summary>
     private static CFMediaPlayerError.Type VisualizationSize(uint* w, uint* h) { return w == null || h == null ? BadArgument : Nothing; }
 
-    internal static CFMediaPlayerError.Type GetOpenGLStoryboardSelection(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* w, uint* h, bool b) { return VisualizationSize(w, h); }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardSelection(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* w, uint* h, bool b) { return VisualizationSize(w, h); }
-    internal static CFMediaPlayerError.Type SetOpenGLMonitorState(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, CFMediaPlayerEnums.MonitorState state) { G(c)[9] = (uint)state; return Ok; }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardOptions(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, bool a, bool b) { G(c)[10]++; return Ok; }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardFlags(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, bool a, bool b) { G(c)[10]++; G(c)[13]++; return Ok; }
-    internal static CFMediaPlayerError.Type SetOpenGLStoryboardIndex(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, int flags) { G(c)[11] = (uint)flags; return Ok; }
-    internal static CFMediaPlayerError.Type ShowOpenGLStoryboard(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { if (G(c)[12] != 0) return BadArgument; G(c)[12] = 1; return Ok; }
-    internal static CFMediaPlayerError.Type HideOpenGLStoryboard(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { if (G(c)[12] == 0) return BadArgument; G(c)[12] = 0; return Ok; }
+    internal static CFMediaPlayerError.Type GetOpenGLStoryboardFullPlayListVisualizationSize(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* w, uint* h, bool b) { return VisualizationSize(w, h); }
+    internal static CFMediaPlayerError.Type GetOpenGLStoryboardFullPlayListVisualizationSizeForScroll(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, uint* w, uint* h, bool b) { return VisualizationSize(w, h); }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardMonitorState(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, CFMediaPlayerEnums.MonitorState state) { G(c)[9] = (uint)state; return Ok; }
+    internal static CFMediaPlayerError.Type VisualizeOpenGLStoryboardSync(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, bool a, bool b) { G(c)[10]++; return Ok; }
+    internal static CFMediaPlayerError.Type VisualizeOpenGLStoryboardSyncWithBackPlateRefresh(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, bool a, bool b) { G(c)[10]++; G(c)[13]++; return Ok; }
+    internal static CFMediaPlayerError.Type SetOpenGLStoryboardModifierKeyFlags(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c, int flags) { G(c)[11] = (uint)flags; return Ok; }
+    internal static CFMediaPlayerError.Type LockOpenGLStoryboardVisualization(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { if (G(c)[12] != 0) return BadArgument; G(c)[12] = 1; return Ok; }
+    internal static CFMediaPlayerError.Type UnlockOpenGLStoryboardVisualization(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { if (G(c)[12] == 0) return BadArgument; G(c)[12] = 0; return Ok; }
 
     // Notification requests cannot be added through the wrappers; clearing them leaves none.
-    internal static CFMediaPlayerError.Type RefreshOpenGLStoryboard(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { return Ok; }
-    internal static CFMediaPlayerError.Type ClearOpenGLStoryboard(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { return Ok; }
-    internal static CFMediaPlayerError.Type DisposeOpenGLStoryboard(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { return Ok; }
-    internal static CFMediaPlayerError.Type ResetOpenGLStoryboard(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { return Ok; }
-    internal static CFMediaPlayerError.Type StartOpenGLStoryboard(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { return Ok; }
-    internal static CFMediaPlayerError.Type ShowOpenGLWindow(CFMediaPlayerPlayListUIControlStoryboardOpenGLWin* c) { return Ok; }
-    internal static CFMediaPlayerError.Type HideOpenGLWindow(CFMediaPlayerPlayListUIControlStoryboardOpenGLWin* c) { return Ok; }
+    internal static CFMediaPlayerError.Type RemoveAllOpenGLStoryboardPlayListChangedNotificationRequests(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { return Ok; }
+    internal static CFMediaPlayerError.Type RemoveAllOpenGLStoryboardCursorChangedNotificationRequests(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { return Ok; }
+    internal static CFMediaPlayerError.Type ClearOpenGLStoryboardExtractAssetEditingPlayListNotificationRequest(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { return Ok; }
+    internal static CFMediaPlayerError.Type ClearOpenGLStoryboardReleaseAssetEditingPlayListNotificationRequest(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { return Ok; }
+    internal static CFMediaPlayerError.Type ClearOpenGLStoryboardRalneRioMetadataToDefaultNotificationRequest(CFMediaPlayerPlayListUIControlStoryboardOpenGL* c) { return Ok; }
+    internal static CFMediaPlayerError.Type RemoveAllOpenGLStoryboardAutoscrollNotificationRequests(CFMediaPlayerPlayListUIControlStoryboardOpenGLWin* c) { return Ok; }
+    internal static CFMediaPlayerError.Type RemoveAllOpenGLStoryboardPlayListBoundingBoxChangedNotificationRequests(CFMediaPlayerPlayListUIControlStoryboardOpenGLWin* c) { return Ok; }
 
     // ---- Callback wrappers: copied whole, as the copy constructor of each wrapper kind would ---------
     private static T* CopyWrapper<T>(T* dest, T* src, int size) where T : unmanaged {

@@ -31,7 +31,7 @@ namespace CFMediaPlayerManagedDLL
             {
                 // A null allocation leaves the handle null, and the method then reports
                 // NotInitialized rather than throwing.
-                ex = (mem != null) ? Module1.GetExporter(mem) : null;
+                ex = (mem != null) ? Module1.CreateExporter(mem) : null;
             }
             catch
             {
@@ -89,7 +89,7 @@ namespace CFMediaPlayerManagedDLL
             }
             else
             {
-                return (int)Module1.StopExport(u);
+                return (int)Module1.CancelExport(u);
             }
         }
 
@@ -103,7 +103,7 @@ namespace CFMediaPlayerManagedDLL
             }
             else
             {
-                return (int)Module1.SetExporterEnabled(u, b);
+                return (int)Module1.SetExporterExportAudio(u, b);
             }
         }
 
@@ -121,7 +121,7 @@ namespace CFMediaPlayerManagedDLL
             }
             else
             {
-                return (int)Module1.ResetExporter(u);
+                return (int)Module1.RemoveAllExporterNormalizedExportProgressNotificationRequests(u);
             }
         }
 
@@ -136,7 +136,7 @@ namespace CFMediaPlayerManagedDLL
             }
             else
             {
-                return (int)Module1.PauseExporter(u);
+                return (int)Module1.RemoveAllExporterFrameIndexExportProgressNotificationRequests(u);
             }
         }
 
@@ -151,7 +151,7 @@ namespace CFMediaPlayerManagedDLL
             }
             else
             {
-                return (int)Module1.ResumeExporter(u);
+                return (int)Module1.RemoveAllExporterExportFinishedNotificationRequests(u);
             }
         }
 
@@ -170,7 +170,7 @@ namespace CFMediaPlayerManagedDLL
             }
             else
             {
-                return (int)Module1.SetExporterFrameRate(u, queueDepth);
+                return (int)Module1.SetExporterAsyncRenderPipelineQueueDepth(u, queueDepth);
             }
         }
 

@@ -57,43 +57,43 @@ namespace CFMediaPlayerManagedDLL
 		public System.Int32 SetPlaySpeed(int ps)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetPlayerVolume(nativeHandle, ps);
+			return (int)Module1.SetPlayerPlaySpeed(nativeHandle, ps);
 		}
 
 		public System.Int32 GetPlaySpeed(int* ps)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetPlayerVolume(nativeHandle, ps);
+			return (int)Module1.GetPlayerPlaySpeed(nativeHandle, ps);
 		}
 
 		public System.Int32 GetPlayListRateAndScale(UInt32* rate, UInt32* scale)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetPlayerDuration(nativeHandle, rate, scale);
+			return (int)Module1.GetPlayerPlayListRateAndScale(nativeHandle, rate, scale);
 		}
 
 		public System.Int32 GetPlayListFrameDimensions(UInt32* width, UInt32* height)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetPlayerRange(nativeHandle, width, height);
+			return (int)Module1.GetPlayerPlayListFrameDimensions(nativeHandle, width, height);
 		}
 
 		public System.Int32 SetNormalizedPlayHeadLocation(double phl)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetPlayerSpeed(nativeHandle, phl, true);
+			return (int)Module1.SetPlayerNormalizedPlayHeadLocation(nativeHandle, phl, true);
 		}
 
 		public System.Int32 GetNormalizedPlayHeadLocation(double* phl)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetPlayerSpeed(nativeHandle, phl);
+			return (int)Module1.GetPlayerNormalizedPlayHeadLocation(nativeHandle, phl);
 		}
 
 		public System.Int32 SetFrameIndexPlayHeadLocation(System.UInt32 phl)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetPlayerLoop(nativeHandle, phl, true);
+			return (int)Module1.SetPlayerFrameIndexPlayHeadLocation(nativeHandle, phl, true);
 		}
 
 		public System.Int32 SetLoopType(CFMediaPlayer.CFMediaPlayerLoopType lt)
@@ -113,79 +113,79 @@ namespace CFMediaPlayerManagedDLL
 		public System.Int32 SetAsyncRenderPipelineQueueDepth(System.UInt32 queueDepth)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetPlayerStartFrame(nativeHandle, queueDepth);
+			return (int)Module1.SetPlayerAsyncRenderPipelineQueueDepth(nativeHandle, queueDepth);
 		}
 
 		public System.Int32 SetAsyncFailureCancelThreshold(System.UInt32 afct)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SeekPlayerFrame(nativeHandle, afct);
+			return (int)Module1.SetPlayerAsyncFailureCancelThreshold(nativeHandle, afct);
 		}
 
 		public System.Int32 SetImageManagerTargetImageQuantity(System.UInt32 tiq)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetPlayerEndFrame(nativeHandle, tiq);
+			return (int)Module1.SetPlayerTargetImageQuantity(nativeHandle, tiq);
 		}
 
 		public System.Int32 FlushAvailableImages()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.ResumePlayer(nativeHandle);
+			return (int)Module1.FlushPlayerAvailableImages(nativeHandle);
 		}
 
 		public System.Int32 GetRecommendedImageManagerTargetImageQuantity(System.UInt32* rtiq)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetPlayerFrameCount(nativeHandle, rtiq);
+			return (int)Module1.GetPlayerRecommendedTargetImageQuantity(nativeHandle, rtiq);
 		}
 
 		public System.Int32 PrepareTitles()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.PlayPlayer(nativeHandle);
+			return (int)Module1.PreparePlayerTitles(nativeHandle);
 		}
 
 		public System.Int32 ClearTitles()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.StopPlayer(nativeHandle);
+			return (int)Module1.ClearPlayerTitles(nativeHandle);
 		}
 
 		public System.Int32 SetMaxPrerenderedTitles(System.UInt32 num)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetPlayerPosition(nativeHandle, num);
+			return (int)Module1.SetPlayerMaxPrerenderedTitles(nativeHandle, num);
 		}
 
 		public System.Int32 GetMaxPrerenderedTitles(System.UInt32* num)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetPlayerPosition(nativeHandle, num);
+			return (int)Module1.GetPlayerMaxPrerenderedTitles(nativeHandle, num);
 		}
 
 		public System.Int32 RefreshVideo()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetPlayerMuted(nativeHandle, true);
+			return (int)Module1.RefreshPlayerVideo(nativeHandle, true);
 		}
 
 		public System.Int32 RefreshAudio()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetPlayerAutoPlay(nativeHandle, true);
+			return (int)Module1.RefreshPlayerAudio(nativeHandle, true);
 		}
 
 		public System.Int32 ClearVideo()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.ClosePlayer(nativeHandle);
+			return (int)Module1.ClearPlayerVideo(nativeHandle);
 		}
 
 		public System.Int32 CloseAllFiles()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.PausePlayer(nativeHandle);
+			return (int)Module1.ClosePlayerFiles(nativeHandle);
 		}
 
 		/// <summary>
@@ -210,31 +210,31 @@ namespace CFMediaPlayerManagedDLL
 		public System.Int32 RemoveAllNormalizedPlayHeadLocationNotificationRequests()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.ResetPlayer(nativeHandle);
+			return (int)Module1.RemoveAllPlayerNormalizedPlayHeadLocationNotificationRequests(nativeHandle);
 		}
 
 		public System.Int32 RemoveAllFrameIndexPlayHeadLocationNotificationRequests()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.StartPlayer(nativeHandle);
+			return (int)Module1.RemoveAllPlayerFrameIndexPlayHeadLocationNotificationRequests(nativeHandle);
 		}
 
 		public System.Int32 RemoveAllPlaybackStoppedInternallyNotificationRequests()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.FlushPlayer(nativeHandle);
+			return (int)Module1.RemoveAllPlayerPlaybackStoppedInternallyNotificationRequests(nativeHandle);
 		}
 
 		public System.Int32 RemoveAllPlayListUIControls()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.DisposePlayer(nativeHandle);
+			return (int)Module1.RemoveAllPlayerPlayListUIControls(nativeHandle);
 		}
 
 		public System.Int32 CallPlayHeadLocationCallbacks()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.ApplyPlayerSettings(nativeHandle);
+			return (int)Module1.CallPlayerPlayHeadLocationCallbacks(nativeHandle);
 		}
 
 		/// <summary>

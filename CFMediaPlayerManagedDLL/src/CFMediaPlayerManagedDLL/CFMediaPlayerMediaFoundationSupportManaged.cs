@@ -12,17 +12,17 @@ namespace CFMediaPlayerManagedDLL
 
 		public static void Initialize()
 		{
-			Module1.InitializePlayback();
+			Module1.InitializeMediaFoundationSupport();
 		}
 
 		public static void Terminate()
 		{
-			Module1.ShutdownPlayback();
+			Module1.TerminateMediaFoundationSupport();
 		}
 
 		public static bool IsPresentAndInitialized()
 		{
-			return Module1.IsPlaybackReady();
+			return Module1.IsMediaFoundationSupportPresentAndInitialized();
 		}
 
 		protected virtual void Dispose(bool disposing)

@@ -53,7 +53,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.SetAudibleEntryRange((CFMediaPlayerPlayListEntryAudible*)u, normedPosition, normedValue);
+                code = (int)Module1.AddAudibleEntryRampedGainNodeValue((CFMediaPlayerPlayListEntryAudible*)u, normedPosition, normedValue);
             }
             return code;
         }
@@ -68,7 +68,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.SetAudibleEntryTrackRange((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedPosition, normedValue, true);
+                code = (int)Module1.SetAudibleEntryRampedGainNodeValue((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedPosition, normedValue, true);
             }
             return code;
         }
@@ -84,7 +84,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.SetAudibleEntryTrackDuration((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedValue);
+                code = (int)Module1.SetAudibleEntryRampedGainNodeValue((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedValue);
             }
             return code;
         }
@@ -100,7 +100,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryTrackRange((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedPosition, normedValue);
+                code = (int)Module1.GetAudibleEntryRampedGainNodeValue((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedPosition, normedValue);
             }
             return code;
         }
@@ -112,7 +112,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.ClearAudibleEntryTrack((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex);
+                code = (int)Module1.RemoveAudibleEntryRampedGainNode((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex);
             }
             return code;
         }
@@ -124,7 +124,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryTrackCount((CFMediaPlayerPlayListEntryAudible*)u, count);
+                code = (int)Module1.GetAudibleEntryRampedGainNodeCount((CFMediaPlayerPlayListEntryAudible*)u, count);
             }
             return code;
         }
@@ -140,7 +140,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryTimeOffset((CFMediaPlayerPlayListEntryAudible*)u, normedPosition, normedValue);
+                code = (int)Module1.GetAudibleEntryRampedGainValue((CFMediaPlayerPlayListEntryAudible*)u, normedPosition, normedValue);
             }
             return code;
         }
@@ -152,7 +152,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.ResetAudibleEntry((CFMediaPlayerPlayListEntryAudible*)u);
+                code = (int)Module1.ClearAudibleEntryRampedGain((CFMediaPlayerPlayListEntryAudible*)u);
             }
             return code;
         }
@@ -168,7 +168,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.SetAudibleEntryVolume((CFMediaPlayerPlayListEntryAudible*)u, fadeInDurationSeconds, fadeOutDurationSeconds);
+                code = (int)Module1.SetAudibleEntryFadeDuration((CFMediaPlayerPlayListEntryAudible*)u, fadeInDurationSeconds, fadeOutDurationSeconds);
             }
             return code;
         }
@@ -180,7 +180,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryVolume((CFMediaPlayerPlayListEntryAudible*)u, fadeInDurationSeconds, fadeOutDurationSeconds);
+                code = (int)Module1.GetAudibleEntryFadeDuration((CFMediaPlayerPlayListEntryAudible*)u, fadeInDurationSeconds, fadeOutDurationSeconds);
             }
             return code;
         }
@@ -196,7 +196,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntrySample((CFMediaPlayerPlayListEntryAudible*)u, playRate, playScale, normedPosition, normedFade);
+                code = (int)Module1.GetAudibleEntryFadeValue((CFMediaPlayerPlayListEntryAudible*)u, playRate, playScale, normedPosition, normedFade);
             }
             return code;
         }
@@ -208,7 +208,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.ClearAudibleEntry((CFMediaPlayerPlayListEntryAudible*)u);
+                code = (int)Module1.ClearAudibleEntryFade((CFMediaPlayerPlayListEntryAudible*)u);
             }
             return code;
         }
@@ -223,7 +223,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryStart((CFMediaPlayerPlayListEntryAudible*)u, audioSampleRateOut);
+                code = (int)Module1.GetAudibleEntryAudioSampleRate((CFMediaPlayerPlayListEntryAudible*)u, audioSampleRateOut);
             }
             return code;
         }
@@ -235,7 +235,7 @@ namespace CFMediaPlayerManagedDLL
             if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryEnd((CFMediaPlayerPlayListEntryAudible*)u, audioDurationOut);
+                code = (int)Module1.GetAudibleEntryAudioDuration((CFMediaPlayerPlayListEntryAudible*)u, audioDurationOut);
             }
             return code;
         }

@@ -70,7 +70,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetVisualEntryRange (u, x, y);
+            return (int)Module1.SetVisualEntryOrigin (u, x, y);
         }
 
         public unsafe int GetOrigin (double *x, double *y)
@@ -82,7 +82,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryTimeRange (u, x, y);
+            return (int)Module1.GetVisualEntryOrigin (u, x, y);
         }
 
         public unsafe virtual int SetOpacity(double o)
@@ -134,7 +134,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetVisualEntryOffset(u, normedPosition, normedValue);
+            return (int)Module1.AddVisualEntryRampedOpacityNodeValue(u, normedPosition, normedValue);
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace CFMediaPlayerManagedDLL
 
             // The trailing true is a fixed flag, which this overload always sends and callers
             // cannot change.
-            return (int)Module1.SetVisualEntryTrackRange(u, nodeIndex, normedPosition, normedValue, true);
+            return (int)Module1.SetVisualEntryRampedOpacityNodeValue(u, nodeIndex, normedPosition, normedValue, true);
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetVisualEntryTrackDuration(u, nodeIndex, normedValue);
+            return (int)Module1.SetVisualEntryRampedOpacityNodeValue(u, nodeIndex, normedValue);
         }
 
         public unsafe virtual int GetRampedOpacityNodeValue(UInt32 nodeIndex, double* normedPosition, double* normedValue)
@@ -179,7 +179,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryTrackRange(u, nodeIndex, normedPosition, normedValue);
+            return (int)Module1.GetVisualEntryRampedOpacityNodeValue(u, nodeIndex, normedPosition, normedValue);
         }
 
         public unsafe virtual int RemoveRampedOpacityNode(UInt32 nodeIndex)
@@ -191,7 +191,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.ClearVisualEntryTrack(u, nodeIndex);
+            return (int)Module1.RemoveVisualEntryRampedOpacityNode(u, nodeIndex);
         }
 
         public unsafe virtual int GetRampedOpacityNodeCount(UInt32* count)
@@ -203,7 +203,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryTrackTotal(u, count);
+            return (int)Module1.GetVisualEntryRampedOpacityNodeCount(u, count);
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryTimeOffset(u, normedPosition, normedValue);
+            return (int)Module1.GetVisualEntryRampedOpacityValue(u, normedPosition, normedValue);
         }
 
         public unsafe virtual int ClearRampedOpacity()
@@ -231,7 +231,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.ResetVisualEntry(u);
+            return (int)Module1.ClearVisualEntryRampedOpacity(u);
         }
 
         public unsafe virtual int SetFadeDuration(double fadeInDurationSeconds, double fadeOutDurationSeconds)
@@ -243,7 +243,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetVisualEntryDuration(u, fadeInDurationSeconds, fadeOutDurationSeconds);
+            return (int)Module1.SetVisualEntryFadeDuration(u, fadeInDurationSeconds, fadeOutDurationSeconds);
         }
 
         public unsafe virtual int GetFadeDuration(double* fadeInDurationSeconds, double* fadeOutDurationSeconds)
@@ -255,7 +255,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryDuration(u, fadeInDurationSeconds, fadeOutDurationSeconds);
+            return (int)Module1.GetVisualEntryFadeDuration(u, fadeInDurationSeconds, fadeOutDurationSeconds);
         }
 
 
@@ -272,7 +272,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntrySample(u, playRate, playScale, normedPosition, normedFade);
+            return (int)Module1.GetVisualEntryFadeValue(u, playRate, playScale, normedPosition, normedFade);
         }
 
         public unsafe virtual int ClearFade()
@@ -284,7 +284,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.ClearVisualEntry(u);
+            return (int)Module1.ClearVisualEntryFade(u);
         }
 
         public unsafe int SetParallax (double p)
@@ -296,7 +296,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int) Module1.SetVisualEntryStart(u, p);
+            return (int) Module1.SetVisualEntryParallax(u, p);
         }
 
         public unsafe int GetParallax (double *p)
@@ -308,7 +308,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryPosition(u, p);
+            return (int)Module1.GetVisualEntryParallax(u, p);
         }
 
         public unsafe int SetScalingFactors(double h, double v)
@@ -391,7 +391,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             
-            return (int)Module1.GetVisualEntryRange (u, frameRateOut, frameScaleOut);
+            return (int)Module1.GetVisualEntryFrameRateAndScale (u, frameRateOut, frameScaleOut);
         }
 
         public unsafe int GetFrameRate (double *frameRateOut)
@@ -403,7 +403,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             
-            return (int)Module1.GetVisualEntryStart (u, frameRateOut);
+            return (int)Module1.GetVisualEntryFrameRate (u, frameRateOut);
         }
 
         public unsafe int GetNumberOfStreams (UInt32 *numStreams)
@@ -415,7 +415,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             
-            return (int)Module1.GetVisualEntryTrack (u, numStreams);
+            return (int)Module1.GetVisualEntryNumberOfStreams (u, numStreams);
         }
 
         public unsafe bool IsValid()

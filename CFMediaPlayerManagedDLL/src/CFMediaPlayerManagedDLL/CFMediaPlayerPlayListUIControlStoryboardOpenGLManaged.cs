@@ -44,7 +44,7 @@ namespace CFMediaPlayerManagedDLL
 		public System.Int32 SetPlayListFrameAspectRatio(System.UInt32 numerator, System.UInt32 denominator)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardSize((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, numerator, denominator);
+			return (int)Module1.SetOpenGLStoryboardPlayListFrameAspectRatio((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, numerator, denominator);
 		}
 
 		public System.Int32 GetPlayListFrameAspectRatio
@@ -54,49 +54,49 @@ namespace CFMediaPlayerManagedDLL
 			)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetOpenGLStoryboardPosition((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, numerator, denominator);
+			return (int)Module1.GetOpenGLStoryboardPlayListFrameAspectRatio((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, numerator, denominator);
 		}
 
 		public System.Int32 SetEntryVisualVideoSize(System.UInt32 width, System.UInt32 height)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardPosition((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height);
+			return (int)Module1.SetOpenGLStoryboardEntryVisualVideoSize((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height);
 		}
 
 		public System.Int32 SetEntryVisualVideoWidth(System.UInt32 width)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardZoom((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
+			return (int)Module1.SetOpenGLStoryboardEntryVisualVideoWidth((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
 		}
 
 		public System.Int32 SetSecondaryEntryHeight(System.UInt32 height)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardScroll((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, height);
+			return (int)Module1.SetOpenGLStoryboardSecondaryEntryHeight((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, height);
 		}
 
 		public System.Int32 SetTransitionHeight(System.UInt32 height)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardRowHeight((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, height);
+			return (int)Module1.SetOpenGLStoryboardTransitionHeight((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, height);
 		}
 
 		public System.Int32 SetTrackSeparation(System.UInt32 s)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardTrackHeight((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, s);
+			return (int)Module1.SetOpenGLStoryboardTrackSeparation((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, s);
 		}
 
 		public System.Int32 SetTrackHeaderTrayWidth(System.UInt32 width)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardTimeScale((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
+			return (int)Module1.SetOpenGLStoryboardTrackHeaderTrayWidth((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
 		}
 
 		public System.Int32 GetTrackHeaderTrayWidth(System.UInt32* width)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetOpenGLStoryboardTimeScale((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
+			return (int)Module1.GetOpenGLStoryboardTrackHeaderTrayWidth((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
 		}
 
 		/// <summary>
@@ -106,85 +106,85 @@ namespace CFMediaPlayerManagedDLL
 		public System.Int32 SetBackgroundColors(float* normedFillTop, float* normedFillBottom)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetOpenGLStoryboardRange((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFillTop, normedFillBottom);
+			return (int)Module1.SetOpenGLStoryboardBackgroundColors((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFillTop, normedFillBottom);
 		}
 
 		public System.Int32 SetStandaloneAudioColors(float* normedFill, float* normedStroke)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetOpenGLStoryboardViewport((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill, normedStroke);
+			return (int)Module1.SetOpenGLStoryboardStandaloneAudioColors((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill, normedStroke);
 		}
 
 		public System.Int32 SetTitleColors(float* normedFill, float* normedStroke)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardViewport((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill, normedStroke);
+			return (int)Module1.SetOpenGLStoryboardTitleColors((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill, normedStroke);
 		}
 
 		public System.Int32 SetTrackColor(float* normedFill)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardScale((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill);
+			return (int)Module1.SetOpenGLStoryboardTrackColor((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill);
 		}
 
 		public System.Int32 SetPlayHeadColor(float* normedFill)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetOpenGLStoryboardScale((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill);
+			return (int)Module1.SetOpenGLStoryboardPlayHeadColor((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill);
 		}
 
 		public System.Int32 GetFullPlayListVisualizationSize(System.UInt32* width, System.UInt32* height)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.GetOpenGLStoryboardSelection((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height, true);
+			return (int)Module1.GetOpenGLStoryboardFullPlayListVisualizationSize((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height, true);
 		}
 
 		public System.Int32 GetFullPlayListVisualizationSizeForScroll(System.UInt32* width, System.UInt32* height)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardSelection((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height, true);
+			return (int)Module1.GetOpenGLStoryboardFullPlayListVisualizationSizeForScroll((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height, true);
 		}
 
 		public System.Int32 SetMonitorState(System.Int32 monitorState)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLMonitorState((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, (CFMediaPlayerEnums.MonitorState)(monitorState));
+			return (int)Module1.SetOpenGLStoryboardMonitorState((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, (CFMediaPlayerEnums.MonitorState)(monitorState));
 		}
 
 		public System.Int32 VisualizeSync()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardOptions((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, false, true);
+			return (int)Module1.VisualizeOpenGLStoryboardSync((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, false, true);
 		}
 
 		public System.Int32 VisualizeSyncWithBackPlateRefresh()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardFlags((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, true, true);
+			return (int)Module1.VisualizeOpenGLStoryboardSyncWithBackPlateRefresh((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, true, true);
 		}
 
 		public System.Int32 SetModifierKeyFlags(System.Int32 flagField)
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.SetOpenGLStoryboardIndex((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, flagField);
+			return (int)Module1.SetOpenGLStoryboardModifierKeyFlags((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, flagField);
 		}
 
 		public System.Int32 RemoveAllPlayListChangedNotificationRequests()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.RefreshOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+			return (int)Module1.RemoveAllOpenGLStoryboardPlayListChangedNotificationRequests((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 LockVisualization()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.ShowOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+			return (int)Module1.LockOpenGLStoryboardVisualization((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 UnlockVisualization()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.HideOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+			return (int)Module1.UnlockOpenGLStoryboardVisualization((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		/// <summary>
@@ -211,37 +211,37 @@ namespace CFMediaPlayerManagedDLL
 		public System.Int32 RemoveAllPlayListBoundingBoxChangedNotificationRequests()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.HideOpenGLWindow(nativeHandle);
+			return (int)Module1.RemoveAllOpenGLStoryboardPlayListBoundingBoxChangedNotificationRequests(nativeHandle);
 		}
 
 		public System.Int32 RemoveAllCursorChangedNotificationRequests()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.ClearOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+			return (int)Module1.RemoveAllOpenGLStoryboardCursorChangedNotificationRequests((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 ClearExtractAssetEditingPlayListNotificationRequest()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.DisposeOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+			return (int)Module1.ClearOpenGLStoryboardExtractAssetEditingPlayListNotificationRequest((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 ClearReleaseAssetEditingPlayListNotificationRequest()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.ResetOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+			return (int)Module1.ClearOpenGLStoryboardReleaseAssetEditingPlayListNotificationRequest((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 ClearRalneRioMetadataToDefaultNotificationRequest()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.StartOpenGLStoryboard((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
+			return (int)Module1.ClearOpenGLStoryboardRalneRioMetadataToDefaultNotificationRequest((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 RemoveAllAutoscrollNotificationRequests()
 		{
 			if(nativeHandle == null) return 1;
-			return (int)Module1.ShowOpenGLWindow(nativeHandle);
+			return (int)Module1.RemoveAllOpenGLStoryboardAutoscrollNotificationRequests(nativeHandle);
 		}
 
 		/// <summary>

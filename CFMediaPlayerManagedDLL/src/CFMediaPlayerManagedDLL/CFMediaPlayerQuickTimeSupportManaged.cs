@@ -14,12 +14,12 @@ namespace CFMediaPlayerManagedDLL
 		/// </summary>
 		public static void Initialize ()
 		{
-			Module1.InitializeOpenGLContext();
+			Module1.InitializeQuickTimeSupport();
 		}
 		
 		public static void Terminate ()
 		{
-			Module1.ShutdownOpenGLContext();
+			Module1.TerminateQuickTimeSupport();
 		}
 		
 		/// <summary>
@@ -28,7 +28,7 @@ namespace CFMediaPlayerManagedDLL
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 		public static Boolean IsPresentAndInitialized ()
 		{
-			return Module1.IsOpenGLContextReady();
+			return Module1.IsQuickTimeSupportPresentAndInitialized();
 		}
 		
 		/// <summary>

@@ -96,7 +96,7 @@ namespace CFMediaPlayerManagedDLL
 
             // Each accessor passes the native status through as an int; these wrappers add no
             // range checks of their own.
-            return (int)Module1.SetStringAttributeSize (v, pixelHeight);
+            return (int)Module1.SetStringAttributePixelHeight (v, pixelHeight);
         }
 
         public unsafe int GetPixelHeight (float *pixelHeight)
@@ -110,7 +110,7 @@ namespace CFMediaPlayerManagedDLL
 
             // The output pointer goes to native code unchecked, so a null pixelHeight is handled
             // only as far as the native getter handles it.
-            return (int)Module1.GetStringAttributeSize (v, pixelHeight);
+            return (int)Module1.GetStringAttributePixelHeight (v, pixelHeight);
         }
 
         public unsafe int SetPixelWidthOutline (float pixelWidthOutline)
@@ -122,7 +122,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetStringAttributeSpacing (v, pixelWidthOutline);
+            return (int)Module1.SetStringAttributePixelWidthOutline (v, pixelWidthOutline);
         }
 
         public unsafe int GetPixelWidthOutline (float *pixelWidthOutline)
@@ -134,7 +134,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetStringAttributeSpacing (v, pixelWidthOutline);
+            return (int)Module1.GetStringAttributePixelWidthOutline (v, pixelWidthOutline);
         }
 
         public unsafe int SetKerning (float kerningInPixels)
@@ -146,7 +146,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetStringAttributeOutline (v, kerningInPixels);
+            return (int)Module1.SetStringAttributeKerning (v, kerningInPixels);
         }
 
         public unsafe int GetKerning (float *kerningInPixels)
@@ -158,7 +158,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetStringAttributeOutline (v, kerningInPixels);
+            return (int)Module1.GetStringAttributeKerning (v, kerningInPixels);
         }
 
         public unsafe int SetBaselineOffset (float baselineOffset)
@@ -170,7 +170,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetStringAttributeShadow (v, baselineOffset);
+            return (int)Module1.SetStringAttributeBaselineOffset (v, baselineOffset);
         }
 
         public unsafe int GetBaselineOffset (float *baselineOffset)
@@ -182,7 +182,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetStringAttributeShadow (v, baselineOffset);
+            return (int)Module1.GetStringAttributeBaselineOffset (v, baselineOffset);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.ResetStringAttribute (v);
+            return (int)Module1.SetStringAttributeBaselineOffsetToDefault (v);
         }
 
         public unsafe int SetIsIndividuallyOutlined (bool b)
@@ -209,7 +209,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetStringAttributeBold (v, b);
+            return (int)Module1.SetStringAttributeIsIndividuallyOutlined (v, b);
         }
 
         public unsafe int GetIsIndividuallyOutlined (bool *b)
@@ -221,7 +221,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetStringAttributeBold (v, b);
+            return (int)Module1.GetStringAttributeIsIndividuallyOutlined (v, b);
         }
 
         /// <summary>
