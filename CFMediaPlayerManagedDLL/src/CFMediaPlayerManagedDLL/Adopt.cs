@@ -33,11 +33,11 @@ namespace CFMediaPlayerManagedDLL
     {
         public int InitManaged(CFMediaPlayerPlayListUIControlStoryboardOpenGLWin** og)
         {
-            if (nativeHandle != null) return 8;
-            if (og == null) return 2;
+            if (nativeHandle != null) return (int)CFMediaPlayerError.Type.AlreadyCreated;
+            if (og == null) return (int)CFMediaPlayerError.Type.ArgBadOrNull;
             nativeHandle = *og;
             *og = null;
-            return 0;
+            return (int)CFMediaPlayerError.Type.NoError;
         }
     }
 

@@ -68,14 +68,14 @@ public class CFMediaPlayerClipboardRepresentationRalneRioMetadataManaged : CFMed
    {
       if (m_clipboard == null)
       {
-         return 1;
+         return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
       }
       if (clipboard == null)
       {
-         return 2;
+         return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
       *clipboard = m_clipboard;
-      return 0;
+      return (int)CFMediaPlayerError.Type.NoError;
    }
 
    private unsafe void ReleaseOnFinalize()
@@ -149,30 +149,30 @@ public class CFMediaPlayerClipboardRepresentationPlayListEntryManaged : CFMediaP
    {
       if (m_clipboard != null)
       {
-         return 8;
+         return (int)CFMediaPlayerError.Type.AlreadyCreated;
       }
       if (clipboard == null)
       {
-         return 2;
+         return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
       // Ownership moves to this wrapper.
       m_clipboard = *clipboard;
       *clipboard = null;
-      return 0;
+      return (int)CFMediaPlayerError.Type.NoError;
    }
 
    public unsafe int GetUnmanaged(CFMediaPlayerClipboardRepresentationPlayListEntry** clipboard)
    {
       if (m_clipboard == null)
       {
-         return 1;
+         return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
       }
       if (clipboard == null)
       {
-         return 2;
+         return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
       *clipboard = m_clipboard;
-      return 0;
+      return (int)CFMediaPlayerError.Type.NoError;
    }
 
    private unsafe void ReleaseOnFinalize()
@@ -240,30 +240,30 @@ public class CFMediaPlayerClipboardRepresentationPlayListEntryTransitionManaged 
    {
       if (m_clipboard != null)
       {
-         return 8;
+         return (int)CFMediaPlayerError.Type.AlreadyCreated;
       }
       if (clipboard == null)
       {
-         return 2;
+         return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
       // Ownership moves to this wrapper.
       m_clipboard = *clipboard;
       *clipboard = null;
-      return 0;
+      return (int)CFMediaPlayerError.Type.NoError;
    }
 
    public unsafe int GetUnmanaged(CFMediaPlayerClipboardRepresentationPlayListEntryTransition** clipboard)
    {
       if (m_clipboard == null)
       {
-         return 1;
+         return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
       }
       if (clipboard == null)
       {
-         return 2;
+         return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
       *clipboard = m_clipboard;
-      return 0;
+      return (int)CFMediaPlayerError.Type.NoError;
    }
 
    private unsafe void ReleaseOnFinalize()

@@ -48,9 +48,7 @@ namespace CFMediaPlayerManagedDLL
 
         public unsafe int GetUnmanaged (CFMediaPlayerExporter **e)
         {
-            CFMediaPlayerExporter *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
@@ -60,50 +58,44 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_ArgBadOrNull;
             }
 
-            *e = u;
+            *e = this.nativeHandle;
 
             return (int)CFMediaPlayerError.kCFMediaPlayerError_NoError;
         }
 
         public unsafe int Export ()
         {
-            CFMediaPlayerExporter *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             else
             {
-                return (int)Module1.StartExport(u);
+                return (int)Module1.StartExport(this.nativeHandle);
             }
         }
 
         public unsafe int CancelExport ()
         {
-            CFMediaPlayerExporter *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             else
             {
-                return (int)Module1.CancelExport(u);
+                return (int)Module1.CancelExport(this.nativeHandle);
             }
         }
 
         public unsafe int ExportAudio (bool b)
         {
-            CFMediaPlayerExporter *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             else
             {
-                return (int)Module1.SetExporterExportAudio(u, b);
+                return (int)Module1.SetExporterExportAudio(this.nativeHandle, b);
             }
         }
 
@@ -113,45 +105,39 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe int RemoveAllNormalizedExportProgressNotificationRequests ()
         {
-            CFMediaPlayerExporter *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             else
             {
-                return (int)Module1.RemoveAllExporterNormalizedExportProgressNotificationRequests(u);
+                return (int)Module1.RemoveAllExporterNormalizedExportProgressNotificationRequests(this.nativeHandle);
             }
         }
 
 
         public unsafe int RemoveAllFrameIndexExportProgressNotificationRequests ()
         {
-            CFMediaPlayerExporter *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             else
             {
-                return (int)Module1.RemoveAllExporterFrameIndexExportProgressNotificationRequests(u);
+                return (int)Module1.RemoveAllExporterFrameIndexExportProgressNotificationRequests(this.nativeHandle);
             }
         }
 
 
         public unsafe int RemoveAllExportFinishedNotificationRequests ()
         {
-            CFMediaPlayerExporter *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             else
             {
-                return (int)Module1.RemoveAllExporterExportFinishedNotificationRequests(u);
+                return (int)Module1.RemoveAllExporterExportFinishedNotificationRequests(this.nativeHandle);
             }
         }
 
@@ -162,15 +148,13 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe int SetAsyncRenderPipelineQueueDepth (uint queueDepth)
         {
-            CFMediaPlayerExporter *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             else
             {
-                return (int)Module1.SetExporterAsyncRenderPipelineQueueDepth(u, queueDepth);
+                return (int)Module1.SetExporterAsyncRenderPipelineQueueDepth(this.nativeHandle, queueDepth);
             }
         }
 

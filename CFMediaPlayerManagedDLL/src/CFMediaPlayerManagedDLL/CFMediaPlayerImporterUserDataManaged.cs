@@ -19,31 +19,31 @@ public partial class CFMediaPlayerImporterUserDataManaged : System.IDisposable
    {
       if (m_importerUserData != null)
       {
-         return 8;
+         return (int)CFMediaPlayerError.Type.AlreadyCreated;
       }
       // The new object is stored through its base pointer type. A null result leaves the wrapper
       // empty, and the method returns 5.
       CFMediaPlayerImporterUserDataCFHD* userData = Module1.CreateImporterUserData((void*)data, size);
       m_importerUserData = (CFMediaPlayerImporterUserData*)userData;
-      return userData != null ? 0 : 5;
+      return userData != null ? (int)CFMediaPlayerError.Type.NoError : (int)CFMediaPlayerError.Type.CreationFailed;
    }
 
    public unsafe int InitManaged(CFMediaPlayerImporterUserData** iu)
    {
       if (m_importerUserData != null)
       {
-         return 8;
+         return (int)CFMediaPlayerError.Type.AlreadyCreated;
       }
       if (iu == null)
       {
          // A null out-pointer is rejected before anything is read, so a call that returns 2 takes
          // nothing over.
-         return 2;
+         return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
       // Ownership moves to this wrapper.
       m_importerUserData = *iu;
       *iu = null;
-      return 0;
+      return (int)CFMediaPlayerError.Type.NoError;
    }
 
    /// <summary>
@@ -54,14 +54,14 @@ public partial class CFMediaPlayerImporterUserDataManaged : System.IDisposable
    {
       if (m_importerUserData == null)
       {
-         return 1;
+         return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
       }
       if (iu == null)
       {
-         return 2;
+         return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
       *iu = m_importerUserData;
-      return 0;
+      return (int)CFMediaPlayerError.Type.NoError;
    }
 
    [return: MarshalAs(UnmanagedType.U1)]

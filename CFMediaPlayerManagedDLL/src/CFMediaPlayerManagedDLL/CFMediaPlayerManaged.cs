@@ -20,7 +20,7 @@ namespace CFMediaPlayerManagedDLL
 		/// </summary>
 		public int InitManaged()
 		{
-			if(nativeHandle != null) return 8;
+			if(nativeHandle != null) return (int)CFMediaPlayerError.Type.AlreadyCreated;
 			// 1424 bytes is the size the native player is constructed into; it must not be smaller
 			// than the native object.
 			CFMediaPlayer* memory = (CFMediaPlayer*)Module1.AllocateMemory(1424u);
@@ -40,71 +40,71 @@ namespace CFMediaPlayerManagedDLL
 				if(!constructed) Module1.delete((void*)memory);
 			}
 			nativeHandle = player;
-			if(nativeHandle == null) return 6;
-			return 0;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NotInitialized;
+			return (int)CFMediaPlayerError.Type.NoError;
 		}
 
 		public System.Int32 GetUnmanaged(CFMediaPlayer** pl)
 		{
-			if(nativeHandle == null) return 1;
-			if(pl == null) return 2;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
+			if(pl == null) return (int)CFMediaPlayerError.Type.ArgBadOrNull;
 
 			*pl = nativeHandle;
 
-			return 0;
+			return (int)CFMediaPlayerError.Type.NoError;
 		}
 
 		public System.Int32 SetPlaySpeed(int ps)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetPlayerPlaySpeed(nativeHandle, ps);
 		}
 
 		public System.Int32 GetPlaySpeed(int* ps)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.GetPlayerPlaySpeed(nativeHandle, ps);
 		}
 
 		public System.Int32 GetPlayListRateAndScale(UInt32* rate, UInt32* scale)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.GetPlayerPlayListRateAndScale(nativeHandle, rate, scale);
 		}
 
 		public System.Int32 GetPlayListFrameDimensions(UInt32* width, UInt32* height)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.GetPlayerPlayListFrameDimensions(nativeHandle, width, height);
 		}
 
 		public System.Int32 SetNormalizedPlayHeadLocation(double phl)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetPlayerNormalizedPlayHeadLocation(nativeHandle, phl, true);
 		}
 
 		public System.Int32 GetNormalizedPlayHeadLocation(double* phl)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.GetPlayerNormalizedPlayHeadLocation(nativeHandle, phl);
 		}
 
 		public System.Int32 SetFrameIndexPlayHeadLocation(System.UInt32 phl)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetPlayerFrameIndexPlayHeadLocation(nativeHandle, phl, true);
 		}
 
 		public System.Int32 SetLoopType(CFMediaPlayer.CFMediaPlayerLoopType lt)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetPlayerLoopType(nativeHandle, lt);
 		}
 
 		public System.Int32 SetResolution(System.UInt32 res)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			// The unsigned value is reinterpreted as the enum through int, so values above
 			// int.MaxValue become negative.
 			return (int)Module1.SetPlayerResolution(nativeHandle, (CFMediaPlayerEnums.Resolution)(int)(res));
@@ -112,79 +112,79 @@ namespace CFMediaPlayerManagedDLL
 
 		public System.Int32 SetAsyncRenderPipelineQueueDepth(System.UInt32 queueDepth)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetPlayerAsyncRenderPipelineQueueDepth(nativeHandle, queueDepth);
 		}
 
 		public System.Int32 SetAsyncFailureCancelThreshold(System.UInt32 afct)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetPlayerAsyncFailureCancelThreshold(nativeHandle, afct);
 		}
 
 		public System.Int32 SetImageManagerTargetImageQuantity(System.UInt32 tiq)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetPlayerTargetImageQuantity(nativeHandle, tiq);
 		}
 
 		public System.Int32 FlushAvailableImages()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.FlushPlayerAvailableImages(nativeHandle);
 		}
 
 		public System.Int32 GetRecommendedImageManagerTargetImageQuantity(System.UInt32* rtiq)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.GetPlayerRecommendedTargetImageQuantity(nativeHandle, rtiq);
 		}
 
 		public System.Int32 PrepareTitles()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.PreparePlayerTitles(nativeHandle);
 		}
 
 		public System.Int32 ClearTitles()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.ClearPlayerTitles(nativeHandle);
 		}
 
 		public System.Int32 SetMaxPrerenderedTitles(System.UInt32 num)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetPlayerMaxPrerenderedTitles(nativeHandle, num);
 		}
 
 		public System.Int32 GetMaxPrerenderedTitles(System.UInt32* num)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.GetPlayerMaxPrerenderedTitles(nativeHandle, num);
 		}
 
 		public System.Int32 RefreshVideo()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.RefreshPlayerVideo(nativeHandle, true);
 		}
 
 		public System.Int32 RefreshAudio()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.RefreshPlayerAudio(nativeHandle, true);
 		}
 
 		public System.Int32 ClearVideo()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.ClearPlayerVideo(nativeHandle);
 		}
 
 		public System.Int32 CloseAllFiles()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.ClosePlayerFiles(nativeHandle);
 		}
 
@@ -203,37 +203,37 @@ namespace CFMediaPlayerManagedDLL
 			bool linearDecodeHint
 			)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.RenderPlayerFrame(nativeHandle, frameLocationNormX, frameLocationNormY, sampleCubeSidePixelLength, (CFMediaPlayerEnums.RenderRequirements)renderType, r, g, b, linearDecodeHint);
 		}
 
 		public System.Int32 RemoveAllNormalizedPlayHeadLocationNotificationRequests()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.RemoveAllPlayerNormalizedPlayHeadLocationNotificationRequests(nativeHandle);
 		}
 
 		public System.Int32 RemoveAllFrameIndexPlayHeadLocationNotificationRequests()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.RemoveAllPlayerFrameIndexPlayHeadLocationNotificationRequests(nativeHandle);
 		}
 
 		public System.Int32 RemoveAllPlaybackStoppedInternallyNotificationRequests()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.RemoveAllPlayerPlaybackStoppedInternallyNotificationRequests(nativeHandle);
 		}
 
 		public System.Int32 RemoveAllPlayListUIControls()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.RemoveAllPlayerPlayListUIControls(nativeHandle);
 		}
 
 		public System.Int32 CallPlayHeadLocationCallbacks()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.CallPlayerPlayHeadLocationCallbacks(nativeHandle);
 		}
 

@@ -33,12 +33,11 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetUnmanaged(CFMediaPlayerPlayListEntryAudible** pl)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else if (pl == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
             else
             {
-                *pl = (CFMediaPlayerPlayListEntryAudible*)u; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
+                *pl = this.nativeEntry; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
             }
             return code;
         }
@@ -49,11 +48,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int AddRampedGainNodeValue(double normedPosition, double normedValue)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.AddAudibleEntryRampedGainNodeValue((CFMediaPlayerPlayListEntryAudible*)u, normedPosition, normedValue);
+                code = (int)Module1.AddAudibleEntryRampedGainNodeValue(this.nativeEntry, normedPosition, normedValue);
             }
             return code;
         }
@@ -64,11 +62,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int SetRampedGainNodeValue(uint nodeIndex, double normedPosition, double normedValue)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.SetAudibleEntryRampedGainNodeValue((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedPosition, normedValue, true);
+                code = (int)Module1.SetAudibleEntryRampedGainNodeValue(this.nativeEntry, nodeIndex, normedPosition, normedValue, true);
             }
             return code;
         }
@@ -80,11 +77,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int SetRampedGainNodeValue(uint nodeIndex, double normedValue)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.SetAudibleEntryRampedGainNodeValue((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedValue);
+                code = (int)Module1.SetAudibleEntryRampedGainNodeValue(this.nativeEntry, nodeIndex, normedValue);
             }
             return code;
         }
@@ -96,11 +92,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int GetRampedGainNodeValue(uint nodeIndex, double* normedPosition, double* normedValue)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryRampedGainNodeValue((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex, normedPosition, normedValue);
+                code = (int)Module1.GetAudibleEntryRampedGainNodeValue(this.nativeEntry, nodeIndex, normedPosition, normedValue);
             }
             return code;
         }
@@ -108,11 +103,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int RemoveRampedGainNode(uint nodeIndex)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.RemoveAudibleEntryRampedGainNode((CFMediaPlayerPlayListEntryAudible*)u, nodeIndex);
+                code = (int)Module1.RemoveAudibleEntryRampedGainNode(this.nativeEntry, nodeIndex);
             }
             return code;
         }
@@ -120,11 +114,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int GetRampedGainNodeCount(uint* count)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryRampedGainNodeCount((CFMediaPlayerPlayListEntryAudible*)u, count);
+                code = (int)Module1.GetAudibleEntryRampedGainNodeCount(this.nativeEntry, count);
             }
             return code;
         }
@@ -136,11 +129,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int GetRampedGainValue(double normedPosition, double* normedValue)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryRampedGainValue((CFMediaPlayerPlayListEntryAudible*)u, normedPosition, normedValue);
+                code = (int)Module1.GetAudibleEntryRampedGainValue(this.nativeEntry, normedPosition, normedValue);
             }
             return code;
         }
@@ -148,11 +140,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int ClearRampedGain()
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.ClearAudibleEntryRampedGain((CFMediaPlayerPlayListEntryAudible*)u);
+                code = (int)Module1.ClearAudibleEntryRampedGain(this.nativeEntry);
             }
             return code;
         }
@@ -164,11 +155,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int SetFadeDuration(double fadeInDurationSeconds, double fadeOutDurationSeconds)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.SetAudibleEntryFadeDuration((CFMediaPlayerPlayListEntryAudible*)u, fadeInDurationSeconds, fadeOutDurationSeconds);
+                code = (int)Module1.SetAudibleEntryFadeDuration(this.nativeEntry, fadeInDurationSeconds, fadeOutDurationSeconds);
             }
             return code;
         }
@@ -176,11 +166,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int GetFadeDuration(double* fadeInDurationSeconds, double* fadeOutDurationSeconds)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryFadeDuration((CFMediaPlayerPlayListEntryAudible*)u, fadeInDurationSeconds, fadeOutDurationSeconds);
+                code = (int)Module1.GetAudibleEntryFadeDuration(this.nativeEntry, fadeInDurationSeconds, fadeOutDurationSeconds);
             }
             return code;
         }
@@ -192,11 +181,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int GetFadeValue(uint playRate, uint playScale, double normedPosition, double* normedFade)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryFadeValue((CFMediaPlayerPlayListEntryAudible*)u, playRate, playScale, normedPosition, normedFade);
+                code = (int)Module1.GetAudibleEntryFadeValue(this.nativeEntry, playRate, playScale, normedPosition, normedFade);
             }
             return code;
         }
@@ -204,11 +192,10 @@ namespace CFMediaPlayerManagedDLL
         public virtual unsafe int ClearFade()
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.ClearAudibleEntryFade((CFMediaPlayerPlayListEntryAudible*)u);
+                code = (int)Module1.ClearAudibleEntryFade(this.nativeEntry);
             }
             return code;
         }
@@ -219,11 +206,10 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetAudioSampleRate(uint* audioSampleRateOut)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryAudioSampleRate((CFMediaPlayerPlayListEntryAudible*)u, audioSampleRateOut);
+                code = (int)Module1.GetAudibleEntryAudioSampleRate(this.nativeEntry, audioSampleRateOut);
             }
             return code;
         }
@@ -231,11 +217,10 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetAudioDuration(uint* audioDurationOut)
         {
             int code;
-            var u = this.nativeEntry;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeEntry == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetAudibleEntryAudioDuration((CFMediaPlayerPlayListEntryAudible*)u, audioDurationOut);
+                code = (int)Module1.GetAudibleEntryAudioDuration(this.nativeEntry, audioDurationOut);
             }
             return code;
         }
@@ -243,11 +228,7 @@ namespace CFMediaPlayerManagedDLL
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool IsValid()
         {
-            uint v;
-            var u = this.nativeEntry;
-            if (u == null) v = 0;
-            else v = 1;
-            return v != 0;
+            return this.nativeEntry != null;
         }
 
         /// <summary>

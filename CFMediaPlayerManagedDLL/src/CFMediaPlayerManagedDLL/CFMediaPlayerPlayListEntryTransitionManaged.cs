@@ -23,12 +23,11 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetUnmanaged(CFMediaPlayerPlayListEntryTransitionVisual** t)
         {
             int code;
-            var u = this.nativeHandle;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else if (t == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
             else
             {
-                *t = (CFMediaPlayerPlayListEntryTransitionVisual*)u; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
+                *t = this.nativeHandle; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
             }
             return code;
         }
@@ -36,13 +35,12 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int SetDurationSeconds(double duration)
         {
             int code;
-            var u = this.nativeHandle;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
                 // The visual transition is cast to the common transition base so the audible and
                 // visual wrappers share one native duration setter.
-                code = (int)Module1.SetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)u, duration);
+                code = (int)Module1.SetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)this.nativeHandle, duration);
             }
             return code;
         }
@@ -53,11 +51,10 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetDurationSeconds(double* duration)
         {
             int code;
-            var u = this.nativeHandle;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)u, duration);
+                code = (int)Module1.GetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)this.nativeHandle, duration);
             }
             return code;
         }
@@ -69,11 +66,7 @@ namespace CFMediaPlayerManagedDLL
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool IsValid()
         {
-            uint v;
-            var u = this.nativeHandle;
-            if (u == null) v = 0;
-            else v = 1;
-            return v != 0;
+            return this.nativeHandle != null;
         }
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
@@ -104,12 +97,11 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetUnmanaged(CFMediaPlayerPlayListEntryTransitionAudible** t)
         {
             int code;
-            var u = this.nativeHandle;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else if (t == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
             else
             {
-                *t = (CFMediaPlayerPlayListEntryTransitionAudible*)u; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
+                *t = this.nativeHandle; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
             }
             return code;
         }
@@ -117,12 +109,11 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int SetDurationSeconds(double duration)
         {
             int code;
-            var u = this.nativeHandle;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
                 // Casts to the shared transition base, like the visual wrapper does.
-                code = (int)Module1.SetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)u, duration);
+                code = (int)Module1.SetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)this.nativeHandle, duration);
             }
             return code;
         }
@@ -130,11 +121,10 @@ namespace CFMediaPlayerManagedDLL
         public unsafe int GetDurationSeconds(double* duration)
         {
             int code;
-            var u = this.nativeHandle;
-            if (u == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
+            if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
             else
             {
-                code = (int)Module1.GetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)u, duration);
+                code = (int)Module1.GetTransitionDuration((CFMediaPlayerPlayListEntryTransition*)this.nativeHandle, duration);
             }
             return code;
         }
@@ -142,11 +132,7 @@ namespace CFMediaPlayerManagedDLL
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool IsValid()
         {
-            uint v;
-            var u = this.nativeHandle;
-            if (u == null) v = 0;
-            else v = 1;
-            return v != 0;
+            return this.nativeHandle != null;
         }
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)

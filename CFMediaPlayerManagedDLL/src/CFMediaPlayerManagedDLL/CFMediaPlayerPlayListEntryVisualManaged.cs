@@ -44,9 +44,7 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe int GetUnmanaged (CFMediaPlayerPlayListEntryVisual **pl)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
@@ -56,69 +54,59 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_ArgBadOrNull;
             }
 
-            *pl = u;
+            *pl = nativeHandle;
 
             return (int)CFMediaPlayerError.kCFMediaPlayerError_NoError;
         }
 
         public unsafe int SetOrigin (double x, double y)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetVisualEntryOrigin (u, x, y);
+            return (int)Module1.SetVisualEntryOrigin (nativeHandle, x, y);
         }
 
         public unsafe int GetOrigin (double *x, double *y)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryOrigin (u, x, y);
+            return (int)Module1.GetVisualEntryOrigin (nativeHandle, x, y);
         }
 
         public unsafe virtual int SetOpacity(double o)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetVisualEntryOpacity(u, o);
+            return (int)Module1.SetVisualEntryOpacity(this.nativeHandle, o);
         }
 
         public unsafe virtual int GetOpacity(double* o)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryOpacity(u, o);
+            return (int)Module1.GetVisualEntryOpacity(this.nativeHandle, o);
         }
 
         public unsafe virtual int SetAutoFit(int autoFit)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetVisualEntryAutoFit(u, (CFMediaPlayerPlayListEntryVisual.AutoFit)autoFit);
+            return (int)Module1.SetVisualEntryAutoFit(this.nativeHandle, (CFMediaPlayerPlayListEntryVisual.AutoFit)autoFit);
         }
 
         /// <summary>
@@ -127,14 +115,12 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe virtual int AddRampedOpacityNodeValue(double normedPosition, double normedValue)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.AddVisualEntryRampedOpacityNodeValue(u, normedPosition, normedValue);
+            return (int)Module1.AddVisualEntryRampedOpacityNodeValue(this.nativeHandle, normedPosition, normedValue);
         }
 
         /// <summary>
@@ -143,16 +129,14 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe virtual int SetRampedOpacityNodeValue(UInt32 nodeIndex, double normedPosition, double normedValue)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
             // The trailing true is a fixed flag, which this overload always sends and callers
             // cannot change.
-            return (int)Module1.SetVisualEntryRampedOpacityNodeValue(u, nodeIndex, normedPosition, normedValue, true);
+            return (int)Module1.SetVisualEntryRampedOpacityNodeValue(this.nativeHandle, nodeIndex, normedPosition, normedValue, true);
         }
 
         /// <summary>
@@ -160,50 +144,42 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe virtual int SetRampedOpacityNodeValue (UInt32 nodeIndex, double normedValue)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetVisualEntryRampedOpacityNodeValue(u, nodeIndex, normedValue);
+            return (int)Module1.SetVisualEntryRampedOpacityNodeValue(this.nativeHandle, nodeIndex, normedValue);
         }
 
         public unsafe virtual int GetRampedOpacityNodeValue(UInt32 nodeIndex, double* normedPosition, double* normedValue)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryRampedOpacityNodeValue(u, nodeIndex, normedPosition, normedValue);
+            return (int)Module1.GetVisualEntryRampedOpacityNodeValue(this.nativeHandle, nodeIndex, normedPosition, normedValue);
         }
 
         public unsafe virtual int RemoveRampedOpacityNode(UInt32 nodeIndex)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.RemoveVisualEntryRampedOpacityNode(u, nodeIndex);
+            return (int)Module1.RemoveVisualEntryRampedOpacityNode(this.nativeHandle, nodeIndex);
         }
 
         public unsafe virtual int GetRampedOpacityNodeCount(UInt32* count)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryRampedOpacityNodeCount(u, count);
+            return (int)Module1.GetVisualEntryRampedOpacityNodeCount(this.nativeHandle, count);
         }
 
         /// <summary>
@@ -212,50 +188,42 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe virtual int GetRampedOpacityValue(double normedPosition, double* normedValue)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryRampedOpacityValue(u, normedPosition, normedValue);
+            return (int)Module1.GetVisualEntryRampedOpacityValue(this.nativeHandle, normedPosition, normedValue);
         }
 
         public unsafe virtual int ClearRampedOpacity()
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.ClearVisualEntryRampedOpacity(u);
+            return (int)Module1.ClearVisualEntryRampedOpacity(this.nativeHandle);
         }
 
         public unsafe virtual int SetFadeDuration(double fadeInDurationSeconds, double fadeOutDurationSeconds)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetVisualEntryFadeDuration(u, fadeInDurationSeconds, fadeOutDurationSeconds);
+            return (int)Module1.SetVisualEntryFadeDuration(this.nativeHandle, fadeInDurationSeconds, fadeOutDurationSeconds);
         }
 
         public unsafe virtual int GetFadeDuration(double* fadeInDurationSeconds, double* fadeOutDurationSeconds)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryFadeDuration(u, fadeInDurationSeconds, fadeOutDurationSeconds);
+            return (int)Module1.GetVisualEntryFadeDuration(this.nativeHandle, fadeInDurationSeconds, fadeOutDurationSeconds);
         }
 
 
@@ -265,74 +233,62 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe virtual int GetFadeValue(UInt32 playRate, UInt32 playScale, double normedPosition, double* normedFade)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryFadeValue(u, playRate, playScale, normedPosition, normedFade);
+            return (int)Module1.GetVisualEntryFadeValue(this.nativeHandle, playRate, playScale, normedPosition, normedFade);
         }
 
         public unsafe virtual int ClearFade()
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.ClearVisualEntryFade(u);
+            return (int)Module1.ClearVisualEntryFade(this.nativeHandle);
         }
 
         public unsafe int SetParallax (double p)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int) Module1.SetVisualEntryParallax(u, p);
+            return (int) Module1.SetVisualEntryParallax(this.nativeHandle, p);
         }
 
         public unsafe int GetParallax (double *p)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryParallax(u, p);
+            return (int)Module1.GetVisualEntryParallax(this.nativeHandle, p);
         }
 
         public unsafe int SetScalingFactors(double h, double v)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetVisualEntryScale(u, h, v);
+            return (int)Module1.SetVisualEntryScale(this.nativeHandle, h, v);
         }
 
         public unsafe int GetScalingFactors(double* h, double* v)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetVisualEntryScale(u, h, v);
+            return (int)Module1.GetVisualEntryScale(this.nativeHandle, h, v);
         }
 
         /// <summary>
@@ -341,11 +297,9 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe void UseImplicitAlphaForCompositing(bool b)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) != null)
+            if (this.nativeHandle != null)
             {
-                *(bool*)((byte*)u + 524) = b;
+                *(bool*)((byte*)this.nativeHandle + 524) = b;
             }
         }
 
@@ -356,15 +310,13 @@ namespace CFMediaPlayerManagedDLL
         public unsafe bool UsesImplicitAlphaForCompositing()
         {
             bool v;
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 v = true;
             }
             else
             {
-                v = *((byte*)u + 524) != 0;
+                v = *((byte*)this.nativeHandle + 524) != 0;
             }
 
             return v;
@@ -372,58 +324,47 @@ namespace CFMediaPlayerManagedDLL
 
         public unsafe int GetOriginalNumFrames (UInt32 *numFramesOut)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             
-            return (int)Module1.GetVisualEntryFrameCount (u, numFramesOut);
+            return (int)Module1.GetVisualEntryFrameCount (this.nativeHandle, numFramesOut);
         }
 
         public unsafe int GetFrameRateAndScale (UInt32 *frameRateOut, UInt32 *frameScaleOut)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             
-            return (int)Module1.GetVisualEntryFrameRateAndScale (u, frameRateOut, frameScaleOut);
+            return (int)Module1.GetVisualEntryFrameRateAndScale (this.nativeHandle, frameRateOut, frameScaleOut);
         }
 
         public unsafe int GetFrameRate (double *frameRateOut)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             
-            return (int)Module1.GetVisualEntryFrameRate (u, frameRateOut);
+            return (int)Module1.GetVisualEntryFrameRate (this.nativeHandle, frameRateOut);
         }
 
         public unsafe int GetNumberOfStreams (UInt32 *numStreams)
         {
-            CFMediaPlayerPlayListEntryVisual *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
             
-            return (int)Module1.GetVisualEntryNumberOfStreams (u, numStreams);
+            return (int)Module1.GetVisualEntryNumberOfStreams (this.nativeHandle, numStreams);
         }
 
         public unsafe bool IsValid()
         {
-            bool v;
-
-            v = (nativeHandle != null) ? true : false;
-            return v;
+            return nativeHandle != null;
         }
 
         protected virtual void Dispose (bool disposing)

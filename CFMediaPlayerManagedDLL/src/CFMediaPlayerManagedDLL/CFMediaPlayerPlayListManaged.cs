@@ -17,9 +17,7 @@ namespace CFMediaPlayerManagedDLL
 
         public virtual unsafe int GetUnmanaged (CFMediaPlayerPlayList **pl)
         {
-            CFMediaPlayerPlayList *u;
-
-            if ((u = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
@@ -29,17 +27,14 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_ArgBadOrNull;
             }
 
-            *pl = u;
+            *pl = nativeHandle;
 
             return (int)CFMediaPlayerError.kCFMediaPlayerError_NoError;
         }
 
         public virtual unsafe bool IsValid()
         {
-            bool v;
-
-            v = (nativeHandle != null) ? true : false;
-            return v;
+            return nativeHandle != null;
         }
 
         protected virtual void Dispose (bool disposing)

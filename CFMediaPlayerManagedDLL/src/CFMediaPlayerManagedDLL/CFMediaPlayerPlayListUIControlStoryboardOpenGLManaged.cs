@@ -33,17 +33,17 @@ namespace CFMediaPlayerManagedDLL
 		/// </summary>
 		public System.Int32 GetUnmanaged(CFMediaPlayerPlayListUIControlStoryboardOpenGLWin** og)
 		{
-			if(nativeHandle == null) return 1;
-			if(og == null) return 2;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
+			if(og == null) return (int)CFMediaPlayerError.Type.ArgBadOrNull;
 
 			*og = nativeHandle;
 
-			return 0;
+			return (int)CFMediaPlayerError.Type.NoError;
 		}
 
 		public System.Int32 SetPlayListFrameAspectRatio(System.UInt32 numerator, System.UInt32 denominator)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardPlayListFrameAspectRatio((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, numerator, denominator);
 		}
 
@@ -53,49 +53,49 @@ namespace CFMediaPlayerManagedDLL
 			System.UInt32* denominator
 			)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.GetOpenGLStoryboardPlayListFrameAspectRatio((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, numerator, denominator);
 		}
 
 		public System.Int32 SetEntryVisualVideoSize(System.UInt32 width, System.UInt32 height)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardEntryVisualVideoSize((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height);
 		}
 
 		public System.Int32 SetEntryVisualVideoWidth(System.UInt32 width)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardEntryVisualVideoWidth((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
 		}
 
 		public System.Int32 SetSecondaryEntryHeight(System.UInt32 height)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardSecondaryEntryHeight((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, height);
 		}
 
 		public System.Int32 SetTransitionHeight(System.UInt32 height)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardTransitionHeight((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, height);
 		}
 
 		public System.Int32 SetTrackSeparation(System.UInt32 s)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardTrackSeparation((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, s);
 		}
 
 		public System.Int32 SetTrackHeaderTrayWidth(System.UInt32 width)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardTrackHeaderTrayWidth((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
 		}
 
 		public System.Int32 GetTrackHeaderTrayWidth(System.UInt32* width)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.GetOpenGLStoryboardTrackHeaderTrayWidth((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width);
 		}
 
@@ -105,85 +105,85 @@ namespace CFMediaPlayerManagedDLL
 		/// </summary>
 		public System.Int32 SetBackgroundColors(float* normedFillTop, float* normedFillBottom)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardBackgroundColors((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFillTop, normedFillBottom);
 		}
 
 		public System.Int32 SetStandaloneAudioColors(float* normedFill, float* normedStroke)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardStandaloneAudioColors((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill, normedStroke);
 		}
 
 		public System.Int32 SetTitleColors(float* normedFill, float* normedStroke)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardTitleColors((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill, normedStroke);
 		}
 
 		public System.Int32 SetTrackColor(float* normedFill)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardTrackColor((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill);
 		}
 
 		public System.Int32 SetPlayHeadColor(float* normedFill)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardPlayHeadColor((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, normedFill);
 		}
 
 		public System.Int32 GetFullPlayListVisualizationSize(System.UInt32* width, System.UInt32* height)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.GetOpenGLStoryboardFullPlayListVisualizationSize((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height, true);
 		}
 
 		public System.Int32 GetFullPlayListVisualizationSizeForScroll(System.UInt32* width, System.UInt32* height)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.GetOpenGLStoryboardFullPlayListVisualizationSizeForScroll((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, width, height, true);
 		}
 
 		public System.Int32 SetMonitorState(System.Int32 monitorState)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardMonitorState((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, (CFMediaPlayerEnums.MonitorState)(monitorState));
 		}
 
 		public System.Int32 VisualizeSync()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.VisualizeOpenGLStoryboardSync((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, false, true);
 		}
 
 		public System.Int32 VisualizeSyncWithBackPlateRefresh()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.VisualizeOpenGLStoryboardSyncWithBackPlateRefresh((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, true, true);
 		}
 
 		public System.Int32 SetModifierKeyFlags(System.Int32 flagField)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.SetOpenGLStoryboardModifierKeyFlags((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle, flagField);
 		}
 
 		public System.Int32 RemoveAllPlayListChangedNotificationRequests()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.RemoveAllOpenGLStoryboardPlayListChangedNotificationRequests((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 LockVisualization()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.LockOpenGLStoryboardVisualization((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 UnlockVisualization()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.UnlockOpenGLStoryboardVisualization((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
@@ -193,9 +193,9 @@ namespace CFMediaPlayerManagedDLL
 		/// </summary>
 		public System.Int32 RefreshBackPlate()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			*(bool*)((byte*)nativeHandle + BackPlateRefreshFlagOffset) = true;
-			return 0;
+			return (int)CFMediaPlayerError.Type.NoError;
 		}
 
 		/// <summary>
@@ -203,44 +203,44 @@ namespace CFMediaPlayerManagedDLL
 		/// </summary>
 		public System.Int32 SetSuspendPlaybackUpdate(bool b)
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			*(bool*)((byte*)nativeHandle + SuspendPlaybackUpdateFlagOffset) = b;
-			return 0;
+			return (int)CFMediaPlayerError.Type.NoError;
 		}
 
 		public System.Int32 RemoveAllPlayListBoundingBoxChangedNotificationRequests()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.RemoveAllOpenGLStoryboardPlayListBoundingBoxChangedNotificationRequests(nativeHandle);
 		}
 
 		public System.Int32 RemoveAllCursorChangedNotificationRequests()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.RemoveAllOpenGLStoryboardCursorChangedNotificationRequests((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 ClearExtractAssetEditingPlayListNotificationRequest()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.ClearOpenGLStoryboardExtractAssetEditingPlayListNotificationRequest((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 ClearReleaseAssetEditingPlayListNotificationRequest()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.ClearOpenGLStoryboardReleaseAssetEditingPlayListNotificationRequest((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 ClearRalneRioMetadataToDefaultNotificationRequest()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.ClearOpenGLStoryboardRalneRioMetadataToDefaultNotificationRequest((CFMediaPlayerPlayListUIControlStoryboardOpenGL*)nativeHandle);
 		}
 
 		public System.Int32 RemoveAllAutoscrollNotificationRequests()
 		{
-			if(nativeHandle == null) return 1;
+			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
 			return (int)Module1.RemoveAllOpenGLStoryboardAutoscrollNotificationRequests(nativeHandle);
 		}
 

@@ -39,7 +39,7 @@ public class CFMediaPlayerSerializationObjectManaged : System.IDisposable
    {
       if (m_serializationObject != null)
       {
-         return 8;
+         return (int)CFMediaPlayerError.Type.AlreadyCreated;
       }
       CFMediaPlayerSerializationObject* created = Module1.CreateSerializationObject();
       // The field is set before the null check, so a failed create leaves it null and later calls
@@ -47,7 +47,7 @@ public class CFMediaPlayerSerializationObjectManaged : System.IDisposable
       m_serializationObject = created;
       if (created == null)
       {
-         return 6;
+         return (int)CFMediaPlayerError.Type.NotInitialized;
       }
       // A nonzero converter error is returned to the caller unchanged, after the half-built object
       // is destroyed below.
@@ -64,7 +64,7 @@ public class CFMediaPlayerSerializationObjectManaged : System.IDisposable
          m_serializationObject = null;
          return (int)error;
       }
-      return 0;
+      return (int)CFMediaPlayerError.Type.NoError;
    }
 
    /// <summary>
@@ -74,30 +74,30 @@ public class CFMediaPlayerSerializationObjectManaged : System.IDisposable
    {
       if (m_serializationObject != null)
       {
-         return 8;
+         return (int)CFMediaPlayerError.Type.AlreadyCreated;
       }
       if (so == null)
       {
-         return 2;
+         return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
       // Ownership moves to this wrapper.
       m_serializationObject = *so;
       *so = null;
-      return 0;
+      return (int)CFMediaPlayerError.Type.NoError;
    }
 
    public unsafe int GetUnmanaged(CFMediaPlayerSerializationObject** so)
    {
       if (m_serializationObject == null)
       {
-         return 1;
+         return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
       }
       if (so == null)
       {
-         return 2;
+         return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
       *so = m_serializationObject;
-      return 0;
+      return (int)CFMediaPlayerError.Type.NoError;
    }
 
    /// <summary>
@@ -107,25 +107,25 @@ public class CFMediaPlayerSerializationObjectManaged : System.IDisposable
    {
       if (m_serializationObject == null)
       {
-         return 1;
+         return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
       }
       System.Collections.ArrayList result = Module1.SerializationObjectToArrayList(m_serializationObject);
       // The ref argument is overwritten even when conversion yields null, and in that case 5 is
       // returned.
       arrayList = result;
-      return result != null ? 0 : 5;
+      return result != null ? (int)CFMediaPlayerError.Type.NoError : (int)CFMediaPlayerError.Type.CreationFailed;
    }
 
    public unsafe int DebugOutput()
    {
       if (m_serializationObject == null)
       {
-         return 1;
+         return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
       }
       // Sets the serialization version to 0 on the held object. Returns 1 when the wrapper holds
       // nothing.
       Module1.SetSerializationVersion(m_serializationObject, 0u);
-      return 0;
+      return (int)CFMediaPlayerError.Type.NoError;
    }
 
    private unsafe void ReleaseOnFinalize()

@@ -68,9 +68,7 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe int GetUnmanaged (CFMediaPlayerStringAttribute **sa)
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
@@ -80,109 +78,93 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_ArgBadOrNull;
             }
 
-            *sa = v;
+            *sa = nativeHandle;
 
             return (int)CFMediaPlayerError.kCFMediaPlayerError_NoError;
         }
 
         public unsafe int SetPixelHeight (float pixelHeight)
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
             // Each accessor passes the native status through as an int; these wrappers add no
             // range checks of their own.
-            return (int)Module1.SetStringAttributePixelHeight (v, pixelHeight);
+            return (int)Module1.SetStringAttributePixelHeight (nativeHandle, pixelHeight);
         }
 
         public unsafe int GetPixelHeight (float *pixelHeight)
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
             // The output pointer goes to native code unchecked, so a null pixelHeight is handled
             // only as far as the native getter handles it.
-            return (int)Module1.GetStringAttributePixelHeight (v, pixelHeight);
+            return (int)Module1.GetStringAttributePixelHeight (nativeHandle, pixelHeight);
         }
 
         public unsafe int SetPixelWidthOutline (float pixelWidthOutline)
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetStringAttributePixelWidthOutline (v, pixelWidthOutline);
+            return (int)Module1.SetStringAttributePixelWidthOutline (nativeHandle, pixelWidthOutline);
         }
 
         public unsafe int GetPixelWidthOutline (float *pixelWidthOutline)
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetStringAttributePixelWidthOutline (v, pixelWidthOutline);
+            return (int)Module1.GetStringAttributePixelWidthOutline (nativeHandle, pixelWidthOutline);
         }
 
         public unsafe int SetKerning (float kerningInPixels)
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetStringAttributeKerning (v, kerningInPixels);
+            return (int)Module1.SetStringAttributeKerning (nativeHandle, kerningInPixels);
         }
 
         public unsafe int GetKerning (float *kerningInPixels)
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetStringAttributeKerning (v, kerningInPixels);
+            return (int)Module1.GetStringAttributeKerning (nativeHandle, kerningInPixels);
         }
 
         public unsafe int SetBaselineOffset (float baselineOffset)
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetStringAttributeBaselineOffset (v, baselineOffset);
+            return (int)Module1.SetStringAttributeBaselineOffset (nativeHandle, baselineOffset);
         }
 
         public unsafe int GetBaselineOffset (float *baselineOffset)
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetStringAttributeBaselineOffset (v, baselineOffset);
+            return (int)Module1.GetStringAttributeBaselineOffset (nativeHandle, baselineOffset);
         }
 
         /// <summary>
@@ -190,38 +172,32 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe int SetBaselineOffsetToDefault ()
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetStringAttributeBaselineOffsetToDefault (v);
+            return (int)Module1.SetStringAttributeBaselineOffsetToDefault (nativeHandle);
         }
 
         public unsafe int SetIsIndividuallyOutlined (bool b)
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.SetStringAttributeIsIndividuallyOutlined (v, b);
+            return (int)Module1.SetStringAttributeIsIndividuallyOutlined (nativeHandle, b);
         }
 
         public unsafe int GetIsIndividuallyOutlined (bool *b)
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) == null)
+            if (nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
 
-            return (int)Module1.GetStringAttributeIsIndividuallyOutlined (v, b);
+            return (int)Module1.GetStringAttributeIsIndividuallyOutlined (nativeHandle, b);
         }
 
         /// <summary>
@@ -230,10 +206,7 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         public unsafe int IsValid()
         {
-            bool v;
-
-            v = (nativeHandle != null) ? true : false;
-            return v ? 1 : 0;
+            return nativeHandle != null ? 1 : 0;
         }
 
         /// <summary>
@@ -242,12 +215,10 @@ namespace CFMediaPlayerManagedDLL
         /// </summary>
         private unsafe void Dispose2()
         {
-            CFMediaPlayerStringAttribute *v;
-
-            if ((v = nativeHandle) != null)
+            if (nativeHandle != null)
             {
-                Module1.DestroyStringAttribute(v);
-                Module1.delete(v);
+                Module1.DestroyStringAttribute(nativeHandle);
+                Module1.delete(nativeHandle);
             }
 
             nativeHandle = null;

@@ -18,9 +18,7 @@ namespace CFMediaPlayerManagedDLL
 
         public unsafe int GetUnmanaged (CFMediaPlayerVisualizer **viz)
         {
-            CFMediaPlayerVisualizer *u;
-
-            if ((u = this.nativeHandle) == null)
+            if (this.nativeHandle == null)
             {
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_NullUnmanagedObject;
             }
@@ -30,7 +28,7 @@ namespace CFMediaPlayerManagedDLL
                 return (int)CFMediaPlayerError.kCFMediaPlayerError_ArgBadOrNull;
             }
 
-            *viz = u;
+            *viz = this.nativeHandle;
 
             return (int)CFMediaPlayerError.kCFMediaPlayerError_NoError;
         } 
