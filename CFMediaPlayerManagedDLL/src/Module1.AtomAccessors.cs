@@ -55,7 +55,7 @@ internal unsafe partial class Module1 {
 		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioEndian(arg0);
 	}
 	internal static unsafe void RegisterFirstExitHandler() {
-		_atexit_m((delegate*<void>)&fec);
+		_atexit_m((delegate*<void>)&CleanupOnExitF);
 	}
 	[SpecialName]
 	internal static unsafe NativeRecord* AssignNativeRecord(NativeRecord* self, NativeRecord* other) {
@@ -63,7 +63,7 @@ internal unsafe partial class Module1 {
 		return self;
 	}
 	internal static unsafe void RegisterSecondExitHandler() {
-		_atexit_m((delegate*<void>)&ffl);
+		_atexit_m((delegate*<void>)&CleanupOnExitG);
 	}
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IsExporterOptionEnabled(CFMediaPlayerExporter* self) {
@@ -104,7 +104,7 @@ internal unsafe partial class Module1 {
 		return *(void**)self != null;
 	}
 	internal static unsafe void RegisterThirdExitHandler() {
-		_atexit_m((delegate*<void>)&fhc);
+		_atexit_m((delegate*<void>)&CleanupOnExitH);
 	}
 	[SpecialName]
 	internal static unsafe GenericBuffer* MoveGenericBuffer(GenericBuffer* self, GenericBuffer* that) {
@@ -117,7 +117,7 @@ internal unsafe partial class Module1 {
 		return (self);
 	}
 	internal static unsafe void CheckGenericBuffer(GenericBuffer* self) {
-		GetGenericBufferError(self);
+		DestroyGenericBuffer(self);
 	}
 	internal static int32_t ToFixed16Dot16(float f) {
 		float magnitude = (f > 0f) ? f : -f;
@@ -179,9 +179,9 @@ internal unsafe partial class Module1 {
 	internal static unsafe RalneRioQuickTime64Atom.MediaHeaderAtom* AssignMediaHeaderAtom(RalneRioQuickTime64Atom.MediaHeaderAtom* self, RalneRioQuickTime64Atom.MediaHeaderAtom* mha) {
 		if ((self == mha))
 			return (self);
-		// The base-class fields are copied first through fhw, and then the fields specific to this
+		// The base-class fields are copied first through CopyModificationTimeAtom, and then the fields specific to this
 		// atom are copied.
-		fhw(((RalneRioQuickTime64Atom.QuickTimeAtomStandardToModificationTime*)self), ((RalneRioQuickTime64Atom.QuickTimeAtomStandardToModificationTime*)mha));
+		CopyModificationTimeAtom(((RalneRioQuickTime64Atom.QuickTimeAtomStandardToModificationTime*)self), ((RalneRioQuickTime64Atom.QuickTimeAtomStandardToModificationTime*)mha));
 		*(int32_t*)((byte*)self + 16) = *(int32_t*)((byte*)mha + 16);
 		*(int32_t*)((byte*)self + 40) = *(int32_t*)((byte*)mha + 40);
 		*(int32_t*)((byte*)self + 44) = *(int32_t*)((byte*)mha + 44);
@@ -234,7 +234,7 @@ internal unsafe partial class Module1 {
 		*(int32_t*)((byte*)self + 16) = *(int32_t*)((byte*)trta + 16);
 		// Runs on the destination's reference vector before the source references are appended one
 		// by one.
-		gai(((PointerVector*)(((byte*)self) + 24)));
+		TidyUInt32Vector(((PointerVector*)(((byte*)self) + 24)));
 		PointerVector* source = (PointerVector*)((byte*)trta + 24);
 		// The bound is read again from the source vector on each pass, so each loop index stays
 		// inside the source range.
@@ -246,7 +246,7 @@ internal unsafe partial class Module1 {
 			}
 			// Passes the address of the source element at this index, which is the begin pointer
 			// plus 4 bytes per index.
-			gah(((PointerVector*)(((byte*)self) + 24)), (int32_t)(index * 4u) + *(int32_t*)((byte*)source + 12));
+			PushBackUInt32(((PointerVector*)(((byte*)self) + 24)), (int32_t)(index * 4u) + *(int32_t*)((byte*)source + 12));
 		}
 		return (self);
 	}

@@ -14,11 +14,11 @@ internal unsafe partial class Module1
     }
 
     // Copy-assignments; an atom that owns a payload (pointer +24 or +32, length +32 or +40) gets its own copy.
-    internal static void fhw(QuickTimeAtomStandardToModificationTime* a, QuickTimeAtomStandardToModificationTime* b) { CopyBlock(a, b, 36); }
+    internal static void CopyModificationTimeAtom(QuickTimeAtomStandardToModificationTime* a, QuickTimeAtomStandardToModificationTime* b) { CopyBlock(a, b, 36); }
     /// <summary>A file buffer is assigned by moving its generic buffer: the source gives up ownership.</summary>
-    internal static void fhf(FileBuffer* a, FileBuffer* b) { if (a != b) MoveGenericBuffer((GenericBuffer*)a, (GenericBuffer*)b); }
-    internal static void fli(TrackReferenceAtom.TrackReferenceTypeAtom* a, TrackReferenceAtom.TrackReferenceTypeAtom* b) { AssignTrackReferenceTypeAtom(a, b); }
-    internal static void fyo(TrackAtom* a, TrackAtom* b) { CopyBlock(a, b, 240); }
+    internal static void MoveFileBuffer(FileBuffer* a, FileBuffer* b) { if (a != b) MoveGenericBuffer((GenericBuffer*)a, (GenericBuffer*)b); }
+    internal static void CopyTrackReferenceTypeAtom(TrackReferenceAtom.TrackReferenceTypeAtom* a, TrackReferenceAtom.TrackReferenceTypeAtom* b) { AssignTrackReferenceTypeAtom(a, b); }
+    internal static void CopyTrackAtom(TrackAtom* a, TrackAtom* b) { CopyBlock(a, b, 240); }
 
     private static void CopyPayloadAtom(byte* a, byte* b, int dataOffset, int lengthOffset, int size) {
         if (a == b) return;
@@ -31,8 +31,8 @@ internal unsafe partial class Module1
         *(int*)(a + dataOffset) = (int)(IntPtr)copy;
     }
 
-    internal static void fid(UnparsedAtom* a, UnparsedAtom* b) { CopyPayloadAtom((byte*)a, (byte*)b, 24, 32, 40); }
-    internal static void fte(DataReferenceAtom.DataReference* a, DataReferenceAtom.DataReference* b) { CopyPayloadAtom((byte*)a, (byte*)b, 32, 40, 48); }
+    internal static void CopyUnparsedAtom(UnparsedAtom* a, UnparsedAtom* b) { CopyPayloadAtom((byte*)a, (byte*)b, 24, 32, 40); }
+    internal static void CopyDataReference(DataReferenceAtom.DataReference* a, DataReferenceAtom.DataReference* b) { CopyPayloadAtom((byte*)a, (byte*)b, 32, 40, 48); }
 
     internal static void FreeBlock(void* block) { delete(block); }
 
@@ -40,7 +40,7 @@ internal unsafe partial class Module1
     /// The generic buffer's teardown (DisposeFileBuffer calls it): the data block at +0 is freed unless
     /// ownership was handed on (flag at +12, set by MoveGenericBuffer).
     /// </summary>
-    internal static void GetGenericBufferError(GenericBuffer* buffer) {
+    internal static void DestroyGenericBuffer(GenericBuffer* buffer) {
         if (*((byte*)buffer + 12) == 0 && *(int*)buffer != 0) delete((void*)(IntPtr)(*(int*)buffer));
         *(int*)buffer = 0;
     }
@@ -52,13 +52,13 @@ internal unsafe partial class Module1
         return block;
     }
 
-    internal static TimeToSampleAtom* fqx(TimeToSampleAtom* a) { return ConstructAtom(a, 0x40, "stts"); }
-    internal static SyncSampleAtom* frf(SyncSampleAtom* a) { return ConstructAtom(a, 0x48, "stss"); }
-    internal static CompositionOffsetsAtom* fsc(CompositionOffsetsAtom* a) { return ConstructAtom(a, 0x40, "ctts"); }
-    internal static SampleDependenciesAtom* fsk(SampleDependenciesAtom* a) { return ConstructAtom(a, 0x38, "sdtp"); }
+    internal static TimeToSampleAtom* ConstructTimeToSampleAtom(TimeToSampleAtom* a) { return ConstructAtom(a, 0x40, "stts"); }
+    internal static SyncSampleAtom* ConstructSyncSampleAtom(SyncSampleAtom* a) { return ConstructAtom(a, 0x48, "stss"); }
+    internal static CompositionOffsetsAtom* ConstructCompositionOffsetsAtom(CompositionOffsetsAtom* a) { return ConstructAtom(a, 0x40, "ctts"); }
+    internal static SampleDependenciesAtom* ConstructSampleDependenciesAtom(SampleDependenciesAtom* a) { return ConstructAtom(a, 0x38, "sdtp"); }
 
     /// <summary>Sets the sync-sample table (vector at +40) and its count (+64) from the given entries.</summary>
-    internal static QuickTimeAtom.Error frj(SyncSampleAtom* a, std.SoundContents* contents) {
+    internal static QuickTimeAtom.Error SetSyncSampleTable(SyncSampleAtom* a, std.SoundContents* contents) {
         if (contents == null) return QuickTimeAtom.Error.UndefinedInputValue;
         AssignUInt32Vector((std.PointerVector*)((byte*)a + 40), (std.PointerVector*)contents);
         *(uint*)((byte*)a + 64) = GetUInt32Count((std.PointerVector*)((byte*)a + 40));
@@ -73,23 +73,23 @@ internal unsafe partial class Module1
         return a == null || GetSampleDescriptionCount(list) == 0 ? null : (SampleDescriptionCF*)(IntPtr)(*(int*)GetSampleDescriptionAt(list, 0));
     }
 
-    internal static QuickTimeAtom.Error fqc(SampleDescriptionAtom* a, uint* format) {
+    internal static QuickTimeAtom.Error GetDescriptionDataFormat(SampleDescriptionAtom* a, uint* format) {
         SampleDescriptionCF* d = FirstDescription(a);
         return d == null ? QuickTimeAtom.Error.NotFound : GetDataFormat(d, format);
     }
 
-    internal static QuickTimeAtom.Error fqe(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetNumChannels((SoundSampleDescription*)d, v); }
-    internal static QuickTimeAtom.Error fqf(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetSampleRate((SoundSampleDescription*)d, v); }
-    internal static QuickTimeAtom.Error fqg(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetBytesPerSample((SoundSampleDescription*)d, v); }
-    internal static QuickTimeAtom.Error fqh(SampleDescriptionAtom* a, ushort* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetBitsPerSample((SoundSampleDescription*)d, v); }
-    internal static QuickTimeAtom.Error fqi(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetFrameSize((SoundSampleDescription*)d, v); }
-    internal static QuickTimeAtom.Error fqk(SampleDescriptionAtom* a, ushort* p, ushort* t, ushort* m) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetColorParameters((VideoSampleDescription*)d, p, t, m); }
-    internal static QuickTimeAtom.Error fqm(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetTimeScale((TimeCodeSampleDescription*)d, v); }
-    internal static QuickTimeAtom.Error fqn(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetFrameDuration((TimeCodeSampleDescription*)d, v); }
-    internal static QuickTimeAtom.Error fqo(SampleDescriptionAtom* a, byte* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetFramesPerSecond((TimeCodeSampleDescription*)d, v); }
+    internal static QuickTimeAtom.Error GetDescriptionNumChannels(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetNumChannels((SoundSampleDescription*)d, v); }
+    internal static QuickTimeAtom.Error GetDescriptionSampleRate(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetSampleRate((SoundSampleDescription*)d, v); }
+    internal static QuickTimeAtom.Error GetDescriptionBytesPerSample(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetBytesPerSample((SoundSampleDescription*)d, v); }
+    internal static QuickTimeAtom.Error GetDescriptionBitsPerSample(SampleDescriptionAtom* a, ushort* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetBitsPerSample((SoundSampleDescription*)d, v); }
+    internal static QuickTimeAtom.Error GetDescriptionFrameSize(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetFrameSize((SoundSampleDescription*)d, v); }
+    internal static QuickTimeAtom.Error GetDescriptionColorParameters(SampleDescriptionAtom* a, ushort* p, ushort* t, ushort* m) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetColorParameters((VideoSampleDescription*)d, p, t, m); }
+    internal static QuickTimeAtom.Error GetDescriptionTimeScale(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetTimeScale((TimeCodeSampleDescription*)d, v); }
+    internal static QuickTimeAtom.Error GetDescriptionFrameDuration(SampleDescriptionAtom* a, uint* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetFrameDuration((TimeCodeSampleDescription*)d, v); }
+    internal static QuickTimeAtom.Error GetDescriptionFramesPerSecond(SampleDescriptionAtom* a, byte* v) { SampleDescriptionCF* d = FirstDescription(a); return d == null ? QuickTimeAtom.Error.NotFound : GetFramesPerSecond((TimeCodeSampleDescription*)d, v); }
 
     /// <summary>The endianness from the wave atom (pointer at +80) of the first sound description; big-endian when there is none.</summary>
-    internal static QuickTimeAtom.Error fqj(SampleDescriptionAtom* a, ushort* v) {
+    internal static QuickTimeAtom.Error GetDescriptionEndian(SampleDescriptionAtom* a, ushort* v) {
         SampleDescriptionCF* d = FirstDescription(a);
         if (d == null) return QuickTimeAtom.Error.NotFound;
         SoundSampleDescription.WaveAtom* wave = (SoundSampleDescription.WaveAtom*)(IntPtr)(*(int*)((byte*)d + 80));
@@ -98,8 +98,8 @@ internal unsafe partial class Module1
     }
 
     // The video width and height and the raw description bytes sit in fields no code here shows.
-    internal static QuickTimeAtom.Error fql(SampleDescriptionAtom* a, uint* w, uint* h) { return QuickTimeAtom.Error.NotImplemented; }
-    internal static QuickTimeAtom.Error fqd(SampleDescriptionAtom* a, uint format, byte* buffer, ulong size, ulong* used) { return QuickTimeAtom.Error.NotImplemented; }
+    internal static QuickTimeAtom.Error GetDescriptionDimensions(SampleDescriptionAtom* a, uint* w, uint* h) { return QuickTimeAtom.Error.NotImplemented; }
+    internal static QuickTimeAtom.Error ReadDescriptionBytes(SampleDescriptionAtom* a, uint format, byte* buffer, ulong size, ulong* used) { return QuickTimeAtom.Error.NotImplemented; }
 
     // Sample-table look-ups (chunk offsets, sample sizes, sync samples).
     internal static QuickTimeAtom.Error GetChunkOffset(SampleTableAtom* t, ulong i, ulong* o, uint* s) { return QuickTimeAtom.Error.NotImplemented; }

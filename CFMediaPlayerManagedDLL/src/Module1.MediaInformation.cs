@@ -42,7 +42,7 @@ internal partial class Module1
 		if (sampleTable != 0)
 		{
 			// The sample description atom lives 24 bytes into the sample table.
-			return Module1.fqk((SampleDescriptionAtom*)(sampleTable + 24), primaries, transfer_function, matrix);
+			return Module1.GetDescriptionColorParameters((SampleDescriptionAtom*)(sampleTable + 24), primaries, transfer_function, matrix);
 		}
 		return QuickTimeAtom.Error.NotSupported;
 	}
@@ -52,7 +52,7 @@ internal partial class Module1
 		int sampleTable = *(int*)((IntPtr)a + 124);
 		if (sampleTable != 0)
 		{
-			return Module1.fql((SampleDescriptionAtom*)(sampleTable + 24), width, height);
+			return Module1.GetDescriptionDimensions((SampleDescriptionAtom*)(sampleTable + 24), width, height);
 		}
 		return QuickTimeAtom.Error.NotSupported;
 	}
@@ -85,7 +85,7 @@ internal partial class Module1
 		{
 			return QuickTimeAtom.Error.NotSupported;
 		}
-		return Module1.fqd((SampleDescriptionAtom*)(sampleTable + 24), fourcc, buffer, size, actual_size);
+		return Module1.ReadDescriptionBytes((SampleDescriptionAtom*)(sampleTable + 24), fourcc, buffer, size, actual_size);
 	}
 
 	/// <summary>
@@ -190,7 +190,7 @@ internal partial class Module1
 		int sampleTable = *(int*)((IntPtr)a + 124);
 		if (sampleTable != 0)
 		{
-			return Module1.fqc((SampleDescriptionAtom*)(sampleTable + 24), data_format);
+			return Module1.GetDescriptionDataFormat((SampleDescriptionAtom*)(sampleTable + 24), data_format);
 		}
 		return QuickTimeAtom.Error.NotSupported;
 	}
@@ -225,7 +225,7 @@ internal partial class Module1
 		int sampleTable = *(int*)((IntPtr)a + 124);
 		if (sampleTable != 0)
 		{
-			return Module1.fqe((SampleDescriptionAtom*)(sampleTable + 24), num_channels);
+			return Module1.GetDescriptionNumChannels((SampleDescriptionAtom*)(sampleTable + 24), num_channels);
 		}
 		return QuickTimeAtom.Error.NotSupported;
 	}
@@ -235,7 +235,7 @@ internal partial class Module1
 		int sampleTable = *(int*)((IntPtr)a + 124);
 		if (sampleTable != 0)
 		{
-			return Module1.fqf((SampleDescriptionAtom*)(sampleTable + 24), sample_rate);
+			return Module1.GetDescriptionSampleRate((SampleDescriptionAtom*)(sampleTable + 24), sample_rate);
 		}
 		return QuickTimeAtom.Error.NotSupported;
 	}
@@ -245,7 +245,7 @@ internal partial class Module1
 		int sampleTable = *(int*)((IntPtr)a + 124);
 		if (sampleTable != 0)
 		{
-			return Module1.fqg((SampleDescriptionAtom*)(sampleTable + 24), bytes_per_sample);
+			return Module1.GetDescriptionBytesPerSample((SampleDescriptionAtom*)(sampleTable + 24), bytes_per_sample);
 		}
 		return QuickTimeAtom.Error.NotSupported;
 	}
@@ -255,7 +255,7 @@ internal partial class Module1
 		int sampleTable = *(int*)((IntPtr)a + 124);
 		if (sampleTable != 0)
 		{
-			return Module1.fqh((SampleDescriptionAtom*)(sampleTable + 24), bits_per_sample);
+			return Module1.GetDescriptionBitsPerSample((SampleDescriptionAtom*)(sampleTable + 24), bits_per_sample);
 		}
 		return QuickTimeAtom.Error.NotSupported;
 	}
@@ -265,7 +265,7 @@ internal partial class Module1
 		int sampleTable = *(int*)((IntPtr)a + 124);
 		if (sampleTable != 0)
 		{
-			return Module1.fqi((SampleDescriptionAtom*)(sampleTable + 24), frame_size);
+			return Module1.GetDescriptionFrameSize((SampleDescriptionAtom*)(sampleTable + 24), frame_size);
 		}
 		return QuickTimeAtom.Error.NotSupported;
 	}
@@ -275,7 +275,7 @@ internal partial class Module1
 		int sampleTable = *(int*)((IntPtr)a + 124);
 		if (sampleTable != 0)
 		{
-			return Module1.fqj((SampleDescriptionAtom*)(sampleTable + 24), audio_endian);
+			return Module1.GetDescriptionEndian((SampleDescriptionAtom*)(sampleTable + 24), audio_endian);
 		}
 		return QuickTimeAtom.Error.NotSupported;
 	}
@@ -315,7 +315,7 @@ internal partial class Module1
 		int sampleTable = *(int*)((IntPtr)a + 112);
 		if (sampleTable != 0)
 		{
-			return Module1.fqm((SampleDescriptionAtom*)(sampleTable + 24), time_scale);
+			return Module1.GetDescriptionTimeScale((SampleDescriptionAtom*)(sampleTable + 24), time_scale);
 		}
 		// The base timing accessors report NotFound, not NotSupported, when no sample table
 		// exists, so callers can tell missing data from an unsupported query.
@@ -327,7 +327,7 @@ internal partial class Module1
 		int sampleTable = *(int*)((IntPtr)a + 112);
 		if (sampleTable != 0)
 		{
-			return Module1.fqn((SampleDescriptionAtom*)(sampleTable + 24), frame_duration);
+			return Module1.GetDescriptionFrameDuration((SampleDescriptionAtom*)(sampleTable + 24), frame_duration);
 		}
 		return QuickTimeAtom.Error.NotFound;
 	}
@@ -337,7 +337,7 @@ internal partial class Module1
 		int sampleTable = *(int*)((IntPtr)a + 112);
 		if (sampleTable != 0)
 		{
-			return Module1.fqo((SampleDescriptionAtom*)(sampleTable + 24), fps);
+			return Module1.GetDescriptionFramesPerSecond((SampleDescriptionAtom*)(sampleTable + 24), fps);
 		}
 		return QuickTimeAtom.Error.NotFound;
 	}
@@ -376,13 +376,13 @@ internal partial class Module1
 	{
 		// The sample buffer is assigned through its file buffer base; the destination is returned
 		// to allow chaining.
-		Module1.fhf((FileBuffer*)a, (FileBuffer*)buffer);
+		Module1.MoveFileBuffer((FileBuffer*)a, (FileBuffer*)buffer);
 		return a;
 	}
 
 	internal unsafe static void DisposeFileBuffer(FileBuffer* a)
 	{
-		Module1.GetGenericBufferError((GenericBuffer*)a);
+		Module1.DestroyGenericBuffer((GenericBuffer*)a);
 	}
 
 	/// <summary>
@@ -453,7 +453,7 @@ internal partial class Module1
 	{
 		*(int*)a = *(int*)_Val1;
 		// The atom is built at offset 8 of the pair, after the 32-bit key copied from _Val1.
-		Module1.fid((UnparsedAtom*)((IntPtr)a + 8), _Val2);
+		Module1.CopyUnparsedAtom((UnparsedAtom*)((IntPtr)a + 8), _Val2);
 		return a;
 	}
 
@@ -468,11 +468,11 @@ internal partial class Module1
 			// Entries are 16 bytes, so the byte distance is shifted right by 4: begin 0x1000 and
 			// end 0x1030 give 48 bytes, or 3 entries.
 			int sourceCount = sourceEnd - sourceBegin >> 4;
-			// An empty source clears the destination through gfp rather than copying zero
+			// An empty source clears the destination through TidyEditListVector rather than copying zero
 			// elements, so no allocation is touched.
 			if (sourceCount == 0)
 			{
-				Module1.gfp(a);
+				Module1.TidyEditListVector(a);
 			}
 			else
 			{
@@ -484,7 +484,7 @@ internal partial class Module1
 				{
 					// The source fits within the elements already present, so it is copied over
 					// them and the end pointer is moved back to begin plus source count times 16.
-					Module1.gve(sourceBegin, sourceEnd, destBegin);
+					Module1.CopyEditListRange(sourceBegin, sourceEnd, destBegin);
 					*(int*)((IntPtr)a + 16) = (*(int*)((IntPtr)_Right + 16) - *(int*)((IntPtr)_Right + 12) >> 4) * 16 + *(int*)((IntPtr)a + 12);
 				}
 				else
@@ -504,11 +504,11 @@ internal partial class Module1
 					{
 						int copyBegin = *(int*)((IntPtr)_Right + 12);
 						// The first destCount source entries overwrite live elements; the rest,
-						// from copyMid to the source end, go through gvf into the unused capacity
+						// from copyMid to the source end, go through UninitializedCopyEditListRange into the unused capacity
 						// and the returned pointer becomes the new end.
 						int copyMid = copyBegin + destCount * 16;
-						Module1.gve(copyBegin, copyMid, destBegin);
-						*(int*)((IntPtr)a + 16) = Module1.gvf(a, copyMid, *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 16));
+						Module1.CopyEditListRange(copyBegin, copyMid, destBegin);
+						*(int*)((IntPtr)a + 16) = Module1.UninitializedCopyEditListRange(a, copyMid, *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 16));
 					}
 					else
 					{
@@ -519,11 +519,11 @@ internal partial class Module1
 							delete((void*)destBegin);
 						}
 						uint count = (uint)(*(int*)((IntPtr)_Right + 16) - *(int*)((IntPtr)_Right + 12) >> 4);
-						// The end pointer is only updated if gfq reports that space for count
+						// The end pointer is only updated if BuyEditListVector reports that space for count
 						// entries was reserved.
-						if (Module1.gfq(a, count))
+						if (Module1.BuyEditListVector(a, count))
 						{
-							*(int*)((IntPtr)a + 16) = Module1.gvf(a, *(int*)((IntPtr)_Right + 12), *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 12));
+							*(int*)((IntPtr)a + 16) = Module1.UninitializedCopyEditListRange(a, *(int*)((IntPtr)_Right + 12), *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 12));
 						}
 					}
 				}
@@ -548,7 +548,7 @@ internal partial class Module1
 			int sourceCount = sourceEnd - sourceBegin >> 2;
 			if (sourceCount == 0)
 			{
-				Module1.gai(a);
+				Module1.TidyUInt32Vector(a);
 			}
 			else
 			{
@@ -558,7 +558,7 @@ internal partial class Module1
 				{
 					// Current size is enough; values are copied in place and the end is set to
 					// begin plus count times 4.
-					Module1.gvg(sourceBegin, sourceEnd, destBegin);
+					Module1.CopyUInt32Range(sourceBegin, sourceEnd, destBegin);
 					*(int*)((IntPtr)a + 16) = (*(int*)((IntPtr)_Right + 16) - *(int*)((IntPtr)_Right + 12) >> 2) * 4 + *(int*)((IntPtr)a + 12);
 				}
 				else
@@ -576,22 +576,22 @@ internal partial class Module1
 					{
 						int copyBegin = *(int*)((IntPtr)_Right + 12);
 						// Values up to the current size are overwritten and the remainder is
-						// appended from copyMid through gvh.
+						// appended from copyMid through UninitializedCopyUInt32Range.
 						int copyMid = copyBegin + destCount * 4;
-						Module1.gvg(copyBegin, copyMid, destBegin);
-						*(int*)((IntPtr)a + 16) = Module1.gvh(a, copyMid, *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 16));
+						Module1.CopyUInt32Range(copyBegin, copyMid, destBegin);
+						*(int*)((IntPtr)a + 16) = Module1.UninitializedCopyUInt32Range(a, copyMid, *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 16));
 					}
 					else
 					{
-						// Storage is released before ggc reserves room for the full source count.
+						// Storage is released before BuyUInt32Vector reserves room for the full source count.
 						if (destBegin != 0)
 						{
 							delete((void*)destBegin);
 						}
 						uint count = (uint)(*(int*)((IntPtr)_Right + 16) - *(int*)((IntPtr)_Right + 12) >> 2);
-						if (Module1.ggc(a, count))
+						if (Module1.BuyUInt32Vector(a, count))
 						{
-							*(int*)((IntPtr)a + 16) = Module1.gvh(a, *(int*)((IntPtr)_Right + 12), *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 12));
+							*(int*)((IntPtr)a + 16) = Module1.UninitializedCopyUInt32Range(a, *(int*)((IntPtr)_Right + 12), *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 12));
 						}
 					}
 				}
@@ -677,7 +677,7 @@ internal partial class Module1
 			int sourceCount = (sourceEnd - sourceBegin) / 12;
 			if (sourceCount == 0)
 			{
-				Module1.ghd(a);
+				Module1.TidyTimeToSampleVector(a);
 			}
 			else
 			{
@@ -686,7 +686,7 @@ internal partial class Module1
 				if ((uint)sourceCount <= (uint)destCount)
 				{
 					// Source fits in the live entries; the end becomes begin plus count times 12.
-					Module1.gvi(sourceBegin, sourceEnd, destBegin);
+					Module1.CopyTimeToSampleRange(sourceBegin, sourceEnd, destBegin);
 					*(int*)((IntPtr)a + 16) = (*(int*)((IntPtr)_Right + 16) - *(int*)((IntPtr)_Right + 12)) / 12 * 12 + *(int*)((IntPtr)a + 12);
 				}
 				else
@@ -706,8 +706,8 @@ internal partial class Module1
 						// copyMid marks where overwriting live entries stops and construction into
 						// spare capacity begins.
 						int copyMid = copyBegin + destCount * 12;
-						Module1.gvi(copyBegin, copyMid, destBegin);
-						*(int*)((IntPtr)a + 16) = Module1.gvj(a, copyMid, *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 16));
+						Module1.CopyTimeToSampleRange(copyBegin, copyMid, destBegin);
+						*(int*)((IntPtr)a + 16) = Module1.UninitializedCopyTimeToSampleRange(a, copyMid, *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 16));
 					}
 					else
 					{
@@ -719,7 +719,7 @@ internal partial class Module1
 						// The end pointer is set only when ReserveTimeToSampleEntries succeeds.
 						if (Module1.ReserveTimeToSampleEntries(a, count))
 						{
-							*(int*)((IntPtr)a + 16) = Module1.gvj(a, *(int*)((IntPtr)_Right + 12), *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 12));
+							*(int*)((IntPtr)a + 16) = Module1.UninitializedCopyTimeToSampleRange(a, *(int*)((IntPtr)_Right + 12), *(int*)((IntPtr)_Right + 16), *(int*)((IntPtr)a + 12));
 						}
 					}
 				}

@@ -211,9 +211,9 @@ internal unsafe partial class Module1
     internal static void CleanupOnExitC() { }
     internal static void CleanupOnExitD() { }
     internal static void CleanupOnExitE() { }
-    internal static void fec() { }
-    internal static void ffl() { }
-    internal static void fhc() { }
+    internal static void CleanupOnExitF() { }
+    internal static void CleanupOnExitG() { }
+    internal static void CleanupOnExitH() { }
     internal static void StaticCleanupCallback() { }
     internal static void ProcessExitCallback() { }
 }

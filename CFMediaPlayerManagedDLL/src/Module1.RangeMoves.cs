@@ -29,7 +29,7 @@ internal unsafe partial class Module1
 
    /// <summary>
    /// Copies *_Val into every 48-byte TrackReferenceTypeAtom slot in [_First, _Last) by calling
-   /// fli. The range length must be a multiple of 48 or the loop never reaches _Last.
+   /// CopyTrackReferenceTypeAtom. The range length must be a multiple of 48 or the loop never reaches _Last.
    /// </summary>
    internal static void FillTrackReferenceRange(
      RalneRioQuickTime64Atom.TrackReferenceAtom.TrackReferenceTypeAtom* @_First,
@@ -37,7 +37,7 @@ internal unsafe partial class Module1
      RalneRioQuickTime64Atom.TrackReferenceAtom.TrackReferenceTypeAtom* @_Val)
    {
       for (RalneRioQuickTime64Atom.TrackReferenceAtom.TrackReferenceTypeAtom* @_Dest = @_First; @_Dest != @_Last; @_Dest = (RalneRioQuickTime64Atom.TrackReferenceAtom.TrackReferenceTypeAtom*)((byte*)@_Dest + 48))
-          Module1.fli(@_Dest, @_Val);
+          Module1.CopyTrackReferenceTypeAtom(@_Dest, @_Val);
    }
 
 
@@ -61,7 +61,7 @@ internal unsafe partial class Module1
           // Src minus Last is zero or negative, so target sits the same distance below _Dest as
           // Src sits below _Last.
           RalneRioQuickTime64Atom.TrackReferenceAtom.TrackReferenceTypeAtom* target = (RalneRioQuickTime64Atom.TrackReferenceAtom.TrackReferenceTypeAtom*)((byte*)@_Dest + ((byte*)@_Src - (byte*)@_Last));
-          Module1.fli(target, @_Src);
+          Module1.CopyTrackReferenceTypeAtom(target, @_Src);
       }
       return result;
    }
@@ -212,7 +212,7 @@ internal unsafe partial class Module1
 
 
    /// <summary>
-   /// Copies *_Val into every 48-byte DataReference slot in [_First, _Last) by calling fte.
+   /// Copies *_Val into every 48-byte DataReference slot in [_First, _Last) by calling CopyDataReference.
    /// </summary>
    internal static void FillDataReferenceRange(
      RalneRioQuickTime64Atom.DataReferenceAtom.DataReference* @_First,
@@ -220,7 +220,7 @@ internal unsafe partial class Module1
      RalneRioQuickTime64Atom.DataReferenceAtom.DataReference* @_Val)
    {
       for (RalneRioQuickTime64Atom.DataReferenceAtom.DataReference* @_Dest = @_First; @_Dest != @_Last; @_Dest = (RalneRioQuickTime64Atom.DataReferenceAtom.DataReference*)((byte*)@_Dest + 48))
-          Module1.fte(@_Dest, @_Val);
+          Module1.CopyDataReference(@_Dest, @_Val);
    }
 
    /// <summary>
@@ -238,7 +238,7 @@ internal unsafe partial class Module1
       {
           @_Src = (RalneRioQuickTime64Atom.DataReferenceAtom.DataReference*)((byte*)@_Src - 48);
           RalneRioQuickTime64Atom.DataReferenceAtom.DataReference* target = (RalneRioQuickTime64Atom.DataReferenceAtom.DataReference*)((byte*)@_Dest + ((byte*)@_Src - (byte*)@_Last));
-          Module1.fte(target, @_Src);
+          Module1.CopyDataReference(target, @_Src);
       }
       return result;
    }
@@ -253,7 +253,7 @@ internal unsafe partial class Module1
 
 
    /// <summary>
-   /// Copies *_Val into every 240-byte TrackAtom slot in [_First, _Last) by calling fyo. The range
+   /// Copies *_Val into every 240-byte TrackAtom slot in [_First, _Last) by calling CopyTrackAtom. The range
    /// length must be a multiple of 240.
    /// </summary>
    internal static void FillTrackRange(
@@ -262,7 +262,7 @@ internal unsafe partial class Module1
      RalneRioQuickTime64Atom.TrackAtom* @_Val)
    {
       for (RalneRioQuickTime64Atom.TrackAtom* @_Dest = @_First; @_Dest != @_Last; @_Dest = (RalneRioQuickTime64Atom.TrackAtom*)((byte*)@_Dest + 240))
-          Module1.fyo(@_Dest, @_Val);
+          Module1.CopyTrackAtom(@_Dest, @_Val);
    }
 
 
@@ -281,7 +281,7 @@ internal unsafe partial class Module1
       {
           @_Src = (RalneRioQuickTime64Atom.TrackAtom*)((byte*)@_Src - 240);
           RalneRioQuickTime64Atom.TrackAtom* target = (RalneRioQuickTime64Atom.TrackAtom*)((byte*)@_Dest + ((byte*)@_Src - (byte*)@_Last));
-          Module1.fyo(target, @_Src);
+          Module1.CopyTrackAtom(target, @_Src);
       }
       return result;
    }
@@ -350,13 +350,13 @@ internal unsafe partial class Module1
 
 
    /// <summary>
-   /// Runs gys on the node first, then frees the memory only when bit 0 of _Flags is set. Without
+   /// Runs DestroyUnparsedAtomNodeValue on the node first, then frees the memory only when bit 0 of _Flags is set. Without
    /// that bit the node is cleaned up but not freed, and the caller keeps ownership of the memory.
    /// The original pointer is returned either way.
    /// </summary>
    internal static void* DeallocateNode(std.ListNodeHolder._Node* @_Pnode, uint @_Flags)
    {
-      Module1.gys(@_Pnode);
+      Module1.DestroyUnparsedAtomNodeValue(@_Pnode);
       if (((int)@_Flags & 1) != 0)
           Module1.delete((void*)@_Pnode);
       return (void*)@_Pnode;

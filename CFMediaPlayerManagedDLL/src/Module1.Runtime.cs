@@ -111,23 +111,23 @@ internal unsafe partial class Module1
         throw new InvalidOperationException("vector<T> too long");
     }
 
-    internal static void gnf() { ThrowLengthError(); }
-    internal static void goj() { ThrowLengthError(); }
-    internal static void gop() { ThrowLengthError(); }
-    internal static void gov() { ThrowLengthError(); }
-    internal static void gpc() { ThrowLengthError(); }
-    internal static void gph() { ThrowLengthError(); }
-    internal static void gpo() { ThrowLengthError(); }
-    internal static void gpw() { ThrowLengthError(); }
+    internal static void ThrowTimeToSampleLengthError() { ThrowLengthError(); }
+    internal static void ThrowSampleToChunkLengthError() { ThrowLengthError(); }
+    internal static void ThrowUInt64LengthError() { ThrowLengthError(); }
+    internal static void ThrowCompositionOffsetsLengthError() { ThrowLengthError(); }
+    internal static void ThrowByteLengthError() { ThrowLengthError(); }
+    internal static void ThrowSampleAccessLengthError() { ThrowLengthError(); }
+    internal static void ThrowDataReferenceLengthError() { ThrowLengthError(); }
+    internal static void ThrowTrackLengthError() { ThrowLengthError(); }
 
-    internal static RalneRioQuickTime64Atom.TimeToSampleAtom.TimeToSampleTableEntry* gnh(NativeSlotE* al, uint n) { return (RalneRioQuickTime64Atom.TimeToSampleAtom.TimeToSampleTableEntry*)AllocateMemory(n * 12u); }
-    internal static RalneRioQuickTime64Atom.SampleToChunkAtom.SampleToChunkTableEntry* gol(NativeSlotF* al, uint n) { return (RalneRioQuickTime64Atom.SampleToChunkAtom.SampleToChunkTableEntry*)AllocateMemory(n * 16u); }
-    internal static ulong* gls(NativeSlotG* al, uint n) { return (ulong*)AllocateMemory(n * 8u); }
-    internal static RalneRioQuickTime64Atom.CompositionOffsetsAtom.CompositionOffsetsTableEntry* gox(NativeSlotH* al, uint n) { return (RalneRioQuickTime64Atom.CompositionOffsetsAtom.CompositionOffsetsTableEntry*)AllocateMemory(n * 12u); }
-    internal static byte* gpe(NativeSlotI* al, uint n) { return (byte*)AllocateMemory(n); }
-    internal static RalneRioQuickTime64Atom.SampleTableAtom.SampleAccessOptimizationEntry* gpj(NativeSlotJ* al, uint n) { return (RalneRioQuickTime64Atom.SampleTableAtom.SampleAccessOptimizationEntry*)AllocateMemory(n * 8u); }
-    internal static RalneRioQuickTime64Atom.DataReferenceAtom.DataReference* gpr(NativeSlotK* al, uint n) { return (RalneRioQuickTime64Atom.DataReferenceAtom.DataReference*)AllocateMemory(n * 48u); }
-    internal static RalneRioQuickTime64Atom.TrackAtom* gpz(NativeSlotL* al, uint n) { return (RalneRioQuickTime64Atom.TrackAtom*)AllocateMemory(n * 240u); }
+    internal static RalneRioQuickTime64Atom.TimeToSampleAtom.TimeToSampleTableEntry* AllocateTimeToSampleEntries(NativeSlotE* al, uint n) { return (RalneRioQuickTime64Atom.TimeToSampleAtom.TimeToSampleTableEntry*)AllocateMemory(n * 12u); }
+    internal static RalneRioQuickTime64Atom.SampleToChunkAtom.SampleToChunkTableEntry* AllocateSampleToChunkEntries(NativeSlotF* al, uint n) { return (RalneRioQuickTime64Atom.SampleToChunkAtom.SampleToChunkTableEntry*)AllocateMemory(n * 16u); }
+    internal static ulong* AllocateUInt64Entries(NativeSlotG* al, uint n) { return (ulong*)AllocateMemory(n * 8u); }
+    internal static RalneRioQuickTime64Atom.CompositionOffsetsAtom.CompositionOffsetsTableEntry* AllocateCompositionOffsetsEntries(NativeSlotH* al, uint n) { return (RalneRioQuickTime64Atom.CompositionOffsetsAtom.CompositionOffsetsTableEntry*)AllocateMemory(n * 12u); }
+    internal static byte* AllocateByteEntries(NativeSlotI* al, uint n) { return (byte*)AllocateMemory(n); }
+    internal static RalneRioQuickTime64Atom.SampleTableAtom.SampleAccessOptimizationEntry* AllocateSampleAccessEntries(NativeSlotJ* al, uint n) { return (RalneRioQuickTime64Atom.SampleTableAtom.SampleAccessOptimizationEntry*)AllocateMemory(n * 8u); }
+    internal static RalneRioQuickTime64Atom.DataReferenceAtom.DataReference* AllocateDataReferenceEntries(NativeSlotK* al, uint n) { return (RalneRioQuickTime64Atom.DataReferenceAtom.DataReference*)AllocateMemory(n * 48u); }
+    internal static RalneRioQuickTime64Atom.TrackAtom* AllocateTrackEntries(NativeSlotL* al, uint n) { return (RalneRioQuickTime64Atom.TrackAtom*)AllocateMemory(n * 240u); }
 
     private static int* VectorField(void* v, int offset) { return (int*)((byte*)v + offset); }
 
@@ -137,9 +137,9 @@ internal unsafe partial class Module1
         *VectorField(v, 12) = 0; *VectorField(v, 16) = 0; *VectorField(v, 20) = 0;
     }
 
-    internal static void gfp(EditListStorage* v) { TidyVector(v); }
-    internal static void gai(PointerVector* v) { TidyVector(v); }
-    internal static void ghd(SpanView* v) { TidyVector(v); }
+    internal static void TidyEditListVector(EditListStorage* v) { TidyVector(v); }
+    internal static void TidyUInt32Vector(PointerVector* v) { TidyVector(v); }
+    internal static void TidyTimeToSampleVector(SpanView* v) { TidyVector(v); }
 
     /// <summary>_Buy: reserves room for n elements of the given size; false when n is 0.</summary>
     private static bool BuyVector(void* v, uint n, uint size) {
@@ -151,8 +151,8 @@ internal unsafe partial class Module1
         return true;
     }
 
-    internal static bool gfq(EditListStorage* v, uint n) { return BuyVector(v, n, 16u); }
-    internal static bool ggc(PointerVector* v, uint n) { return BuyVector(v, n, 4u); }
+    internal static bool BuyEditListVector(EditListStorage* v, uint n) { return BuyVector(v, n, 16u); }
+    internal static bool BuyUInt32Vector(PointerVector* v, uint n) { return BuyVector(v, n, 4u); }
 
     // Range copies between int addresses: [first, last) to dest; the uninitialized forms return the new end.
     private static int CopyRange(int first, int last, int dest) {
@@ -161,15 +161,15 @@ internal unsafe partial class Module1
         return dest + (int)bytes;
     }
 
-    internal static void gve(int first, int last, int dest) { CopyRange(first, last, dest); }
-    internal static void gvg(int first, int last, int dest) { CopyRange(first, last, dest); }
-    internal static void gvi(int first, int last, int dest) { CopyRange(first, last, dest); }
-    internal static int gvf(EditListStorage* v, int first, int last, int dest) { return CopyRange(first, last, dest); }
-    internal static int gvh(PointerVector* v, int first, int last, int dest) { return CopyRange(first, last, dest); }
-    internal static int gvj(SpanView* v, int first, int last, int dest) { return CopyRange(first, last, dest); }
+    internal static void CopyEditListRange(int first, int last, int dest) { CopyRange(first, last, dest); }
+    internal static void CopyUInt32Range(int first, int last, int dest) { CopyRange(first, last, dest); }
+    internal static void CopyTimeToSampleRange(int first, int last, int dest) { CopyRange(first, last, dest); }
+    internal static int UninitializedCopyEditListRange(EditListStorage* v, int first, int last, int dest) { return CopyRange(first, last, dest); }
+    internal static int UninitializedCopyUInt32Range(PointerVector* v, int first, int last, int dest) { return CopyRange(first, last, dest); }
+    internal static int UninitializedCopyTimeToSampleRange(SpanView* v, int first, int last, int dest) { return CopyRange(first, last, dest); }
 
     /// <summary>push_back of the uint found at the given address, growing the storage as needed.</summary>
-    internal static void gah(PointerVector* v, int valueAddress) {
+    internal static void PushBackUInt32(PointerVector* v, int valueAddress) {
         uint value = *(uint*)(IntPtr)valueAddress;
         int first = *VectorField(v, 12), last = *VectorField(v, 16), end = *VectorField(v, 20);
         if (last == end) {
@@ -196,8 +196,8 @@ internal unsafe partial class Module1
         *VectorField(dest, 20) = *VectorField(dest, 16);
     }
 
-    internal static void gby(CompositionOffsetList* a, CompositionOffsetList* b) { AssignVector(a, b); }
-    internal static void gcd(ByteSpan* a, ByteSpan* b) { AssignVector(a, b); }
+    internal static void AssignCompositionOffsetList(CompositionOffsetList* a, CompositionOffsetList* b) { AssignVector(a, b); }
+    internal static void AssignByteSpan(ByteSpan* a, ByteSpan* b) { AssignVector(a, b); }
 
     // Trees: node links left +0, parent +4, right +8; the nil flag's offset depends on the node type.
     // An iterator holds its container +0 and its node +4.
@@ -227,18 +227,18 @@ internal unsafe partial class Module1
         *node = TreeStep(*node, nilOffset, forward);
     }
 
-    internal static void grt(EntryListBase.const_iterator* it) { StepIterator(it, 17, true); }
-    internal static void grs(EntryListBase.const_iterator* it) { StepIterator(it, 17, false); }
-    internal static void grv(ElementVector.const_iterator* it) { StepIterator(it, 21, true); }
-    internal static void gru(ElementVector.const_iterator* it) { StepIterator(it, 21, false); }
-    internal static void gri(FlagVector.const_iterator* it) { StepIterator(it, 65, true); }
+    internal static void StepMapIteratorForward(EntryListBase.const_iterator* it) { StepIterator(it, 17, true); }
+    internal static void StepMapIteratorBack(EntryListBase.const_iterator* it) { StepIterator(it, 17, false); }
+    internal static void StepSetIteratorForward(ElementVector.const_iterator* it) { StepIterator(it, 21, true); }
+    internal static void StepSetIteratorBack(ElementVector.const_iterator* it) { StepIterator(it, 21, false); }
+    internal static void StepFlagListIteratorForward(FlagVector.const_iterator* it) { StepIterator(it, 65, true); }
     internal static void ListIteratorIncrement(ListContainer.const_iterator* it) { StepIterator(it, 33, true); }
     internal static void ListIteratorDecrement(ListContainer.const_iterator* it) { StepIterator(it, 33, false); }
     internal static void TreeIteratorIncrement(TreeContainer.const_iterator* it) { StepIterator(it, 45, true); }
     internal static void TreeIteratorDecrement(TreeContainer.const_iterator* it) { StepIterator(it, 45, false); }
 
     /// <summary>Map lower_bound: the first node whose uint key (at +12) is not less than the key; the head when none.</summary>
-    internal static ListNode._Node* gnp(EntryListBase* map, uint* key) {
+    internal static ListNode._Node* MapLowerBound(EntryListBase* map, uint* key) {
         int head = *(int*)((byte*)map + 24);
         int node = *(int*)(IntPtr)(head + 4), result = head;
         while (*(sbyte*)(IntPtr)(node + 17) == 0) {
@@ -249,7 +249,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Map operator=: the target's nodes are erased, then the source's keys and values copied in order.</summary>
-    internal static void gbb(EntryListBase* a, EntryListBase* b) {
+    internal static void AssignMap(EntryListBase* a, EntryListBase* b) {
         if (a == b) return;
         int headA = *(int*)((byte*)a + 24);
         EraseMapSubtree(a, (ListNode._Node*)(IntPtr)(*(int*)(IntPtr)(headA + 4)));
@@ -272,7 +272,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Destroys a node's value: the unparsed atom's payload is freed.</summary>
-    internal static void gys(ListNodeHolder._Node* node) {
+    internal static void DestroyUnparsedAtomNodeValue(ListNodeHolder._Node* node) {
         void** data = (void**)((byte*)node + 16 + 8 + 24);
         if (*data != null) delete(*data);
         *data = null;

@@ -31,7 +31,7 @@ internal unsafe partial class Module1
 
     internal static std.EntryList* AssignEntryList(std.EntryList* target, std.EntryList* source)
     {
-        gbb((std.EntryListBase*)target, (std.EntryListBase*)source);
+        AssignMap((std.EntryListBase*)target, (std.EntryListBase*)source);
         return target;
     }
 
@@ -113,7 +113,7 @@ internal unsafe partial class Module1
         if (contents == null)
             return QuickTimeAtom.Error.UndefinedInputValue;
         table = (std.CompositionOffsetList*)((byte*)coa + 36);
-        gby(table, contents);
+        AssignCompositionOffsetList(table, contents);
         *(int*)((byte*)coa + 32) = (*(int*)((byte*)table + 16) - *(int*)((byte*)table + 12)) / 12;
         return QuickTimeAtom.Error.Success;
     }
@@ -141,7 +141,7 @@ internal unsafe partial class Module1
     {
         if (contents == null)
             return QuickTimeAtom.Error.UndefinedInputValue;
-        gcd((std.ByteSpan*)((byte*)sda + 32), contents);
+        AssignByteSpan((std.ByteSpan*)((byte*)sda + 32), contents);
         return QuickTimeAtom.Error.Success;
     }
 
@@ -163,7 +163,7 @@ internal unsafe partial class Module1
             {
                 if (memory != null)
                 {
-                    created = frf(memory);
+                    created = ConstructSyncSampleAtom(memory);
                     constructed = true;
                 }
                 else
@@ -189,7 +189,7 @@ internal unsafe partial class Module1
         // instead of parsing into nothing.
         if (syncSampleAtom == 0u)
             return QuickTimeAtom.Error.NoMemory;
-        return frj((SyncSampleAtom*)syncSampleAtom, contents);
+        return SetSyncSampleTable((SyncSampleAtom*)syncSampleAtom, contents);
     }
 
     internal static QuickTimeAtom.Error ParseSampleTableCompositionOffsets(
@@ -213,7 +213,7 @@ internal unsafe partial class Module1
 
                 if (memory != null)
                 {
-                    created = fsc(memory);
+                    created = ConstructCompositionOffsetsAtom(memory);
                     constructed = true;
                 }
                 else
@@ -244,7 +244,7 @@ internal unsafe partial class Module1
         else
         {
             table = (std.CompositionOffsetList*)((byte*)coa + 36);
-            gby(table, contents);
+            AssignCompositionOffsetList(table, contents);
 
             *(int*)((byte*)coa + 32) = (*(int*)((byte*)table + 16) - *(int*)((byte*)table + 12)) / 12;
             return QuickTimeAtom.Error.Success;
@@ -269,7 +269,7 @@ internal unsafe partial class Module1
 
                 if (memory != null)
                 {
-                    created = fsk(memory);
+                    created = ConstructSampleDependenciesAtom(memory);
                     constructed = true;
                 }
                 else
@@ -299,7 +299,7 @@ internal unsafe partial class Module1
         {
             // The byte span sits at +32 inside the dependencies atom; the same offset is used by
             // ParseSampleDependencies.
-            gcd((std.ByteSpan*)(sdaAddress + 32u), contents);
+            AssignByteSpan((std.ByteSpan*)(sdaAddress + 32u), contents);
             return QuickTimeAtom.Error.Success;
         }
     }
@@ -324,7 +324,7 @@ internal unsafe partial class Module1
             {
                 if (memory != null)
                 {
-                    created = fqx(memory);
+                    created = ConstructTimeToSampleAtom(memory);
                     constructed = true;
                 }
                 else
@@ -770,7 +770,7 @@ internal unsafe partial class Module1
 
         sampleTable = (uint)*(int*)((byte*)vmia64 + 124);
         if (sampleTable != 0)
-            result = fqc((SampleDescriptionAtom*)(sampleTable + 24u), data_format);
+            result = GetDescriptionDataFormat((SampleDescriptionAtom*)(sampleTable + 24u), data_format);
         else
             result = QuickTimeAtom.Error.UnsupportedAtom;
         return result;

@@ -24,11 +24,11 @@ internal partial class Module1
 		// bytes is 4294967292 bytes, while one more entry would wrap the end pointer.
 		if (357913941U < _Capacity)
 		{
-			Module1.gnf();
+			Module1.ThrowTimeToSampleLengthError();
 		}
 		// The allocator lives at offset 8. First (offset 12) and last (offset 16) both start at
 		// the buffer, so the table holds zero used entries. End (offset 20) marks the capacity.
-		RalneRioQuickTime64Atom.TimeToSampleAtom.TimeToSampleTableEntry* buffer = Module1.gnh((std.NativeSlotE*)((nint)((void*)self) + 8), _Capacity);
+		RalneRioQuickTime64Atom.TimeToSampleAtom.TimeToSampleTableEntry* buffer = Module1.AllocateTimeToSampleEntries((std.NativeSlotE*)((nint)((void*)self) + 8), _Capacity);
 		*(int*)((nint)((void*)self) + 12) = (int)buffer;
 		*(int*)((nint)((void*)self) + 16) = (int)buffer;
 		*(int*)((nint)((void*)self) + 20) = (int)(_Capacity * 12U + (uint)buffer);
@@ -172,7 +172,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static std.EntryListBase.iterator* CreateMapIteratorAt(std.EntryListBase* self, std.EntryListBase.iterator* result, uint* _Keyval)
 	{
-		std.ListNode._Node* pNode = Module1.gnp(self, _Keyval);
+		std.ListNode._Node* pNode = Module1.MapLowerBound(self, _Keyval);
 		*(int*)((void*)result) = 0;
 		*(int*)((nint)((void*)result) + 4) = (int)pNode;
 		if (self == null)
@@ -252,13 +252,13 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static std.EntryListBase.iterator* IncrementMapIterator(std.EntryListBase.iterator* self)
 	{
-		Module1.grt((std.EntryListBase.const_iterator*)self);
+		Module1.StepMapIteratorForward((std.EntryListBase.const_iterator*)self);
 		return self;
 	}
 
 	internal unsafe static std.EntryListBase.iterator* DecrementMapIterator(std.EntryListBase.iterator* self)
 	{
-		Module1.grs((std.EntryListBase.const_iterator*)self);
+		Module1.StepMapIteratorBack((std.EntryListBase.const_iterator*)self);
 		return self;
 	}
 
@@ -306,13 +306,13 @@ internal partial class Module1
 
 	internal unsafe static std.ElementVector.iterator* IncrementSetIterator(std.ElementVector.iterator* self)
 	{
-		Module1.grv((std.ElementVector.const_iterator*)self);
+		Module1.StepSetIteratorForward((std.ElementVector.const_iterator*)self);
 		return self;
 	}
 
 	internal unsafe static std.ElementVector.iterator* DecrementSetIterator(std.ElementVector.iterator* self)
 	{
-		Module1.gru((std.ElementVector.const_iterator*)self);
+		Module1.StepSetIteratorBack((std.ElementVector.const_iterator*)self);
 		return self;
 	}
 
@@ -375,9 +375,9 @@ internal partial class Module1
 		// bits.
 		if (268435455U < _Capacity)
 		{
-			Module1.goj();
+			Module1.ThrowSampleToChunkLengthError();
 		}
-		RalneRioQuickTime64Atom.SampleToChunkAtom.SampleToChunkTableEntry* buffer = Module1.gol((std.NativeSlotF*)((nint)((void*)self) + 8), _Capacity);
+		RalneRioQuickTime64Atom.SampleToChunkAtom.SampleToChunkTableEntry* buffer = Module1.AllocateSampleToChunkEntries((std.NativeSlotF*)((nint)((void*)self) + 8), _Capacity);
 		*(int*)((nint)((void*)self) + 12) = (int)buffer;
 		*(int*)((nint)((void*)self) + 16) = (int)buffer;
 		*(int*)((nint)((void*)self) + 20) = (int)(_Capacity * 16U + (uint)buffer);
@@ -501,9 +501,9 @@ internal partial class Module1
 		// 536870911 entries of 8 bytes is 4294967288 bytes, just under the 32-bit limit.
 		if (536870911U < _Capacity)
 		{
-			Module1.gop();
+			Module1.ThrowUInt64LengthError();
 		}
-		ulong* buffer = Module1.gls((std.NativeSlotG*)((nint)((void*)self) + 8), _Capacity);
+		ulong* buffer = Module1.AllocateUInt64Entries((std.NativeSlotG*)((nint)((void*)self) + 8), _Capacity);
 		*(int*)((nint)((void*)self) + 12) = (int)buffer;
 		*(int*)((nint)((void*)self) + 16) = (int)buffer;
 		*(int*)((nint)((void*)self) + 20) = (int)(_Capacity * 8U + (uint)buffer);
@@ -593,9 +593,9 @@ internal partial class Module1
 		}
 		if (357913941U < _Capacity)
 		{
-			Module1.gov();
+			Module1.ThrowCompositionOffsetsLengthError();
 		}
-		RalneRioQuickTime64Atom.CompositionOffsetsAtom.CompositionOffsetsTableEntry* buffer = Module1.gox((std.NativeSlotH*)((nint)((void*)self) + 8), _Capacity);
+		RalneRioQuickTime64Atom.CompositionOffsetsAtom.CompositionOffsetsTableEntry* buffer = Module1.AllocateCompositionOffsetsEntries((std.NativeSlotH*)((nint)((void*)self) + 8), _Capacity);
 		*(int*)((nint)((void*)self) + 12) = (int)buffer;
 		*(int*)((nint)((void*)self) + 16) = (int)buffer;
 		*(int*)((nint)((void*)self) + 20) = (int)(_Capacity * 12U + (uint)buffer);
@@ -702,9 +702,9 @@ internal partial class Module1
 		// limited only by the allocator.
 		if (uint.MaxValue < _Capacity)
 		{
-			Module1.gpc();
+			Module1.ThrowByteLengthError();
 		}
-		byte* buffer = Module1.gpe((std.NativeSlotI*)((nint)((void*)self) + 8), _Capacity);
+		byte* buffer = Module1.AllocateByteEntries((std.NativeSlotI*)((nint)((void*)self) + 8), _Capacity);
 		*(int*)((nint)((void*)self) + 12) = (int)buffer;
 		*(int*)((nint)((void*)self) + 16) = (int)buffer;
 		*(int*)((nint)((void*)self) + 20) = (int)((uint)buffer + _Capacity);
@@ -846,9 +846,9 @@ internal partial class Module1
 		}
 		if (536870911U < _Capacity)
 		{
-			Module1.gph();
+			Module1.ThrowSampleAccessLengthError();
 		}
-		RalneRioQuickTime64Atom.SampleTableAtom.SampleAccessOptimizationEntry* buffer = Module1.gpj((std.NativeSlotJ*)((nint)((void*)self) + 8), _Capacity);
+		RalneRioQuickTime64Atom.SampleTableAtom.SampleAccessOptimizationEntry* buffer = Module1.AllocateSampleAccessEntries((std.NativeSlotJ*)((nint)((void*)self) + 8), _Capacity);
 		*(int*)((nint)((void*)self) + 12) = (int)buffer;
 		*(int*)((nint)((void*)self) + 16) = (int)buffer;
 		*(int*)((nint)((void*)self) + 20) = (int)(_Capacity * 8U + (uint)buffer);
@@ -980,9 +980,9 @@ internal partial class Module1
 		// 89478485 × 48 is 4294967280 bytes, the largest multiple of 48 that fits in 32 bits.
 		if (89478485U < _Capacity)
 		{
-			Module1.gpo();
+			Module1.ThrowDataReferenceLengthError();
 		}
-		RalneRioQuickTime64Atom.DataReferenceAtom.DataReference* buffer = Module1.gpr((std.NativeSlotK*)((nint)((void*)self) + 8), _Capacity);
+		RalneRioQuickTime64Atom.DataReferenceAtom.DataReference* buffer = Module1.AllocateDataReferenceEntries((std.NativeSlotK*)((nint)((void*)self) + 8), _Capacity);
 		*(int*)((nint)((void*)self) + 12) = (int)buffer;
 		*(int*)((nint)((void*)self) + 16) = (int)buffer;
 		*(int*)((nint)((void*)self) + 20) = (int)(48U * _Capacity + (uint)buffer);
@@ -1093,9 +1093,9 @@ internal partial class Module1
 		// 17895697 × 240 is 4294967280 bytes, keeping the end-pointer arithmetic within 32 bits.
 		if (17895697U < _Capacity)
 		{
-			Module1.gpw();
+			Module1.ThrowTrackLengthError();
 		}
-		RalneRioQuickTime64Atom.TrackAtom* buffer = Module1.gpz((std.NativeSlotL*)((nint)((void*)self) + 8), _Capacity);
+		RalneRioQuickTime64Atom.TrackAtom* buffer = Module1.AllocateTrackEntries((std.NativeSlotL*)((nint)((void*)self) + 8), _Capacity);
 		*(int*)((nint)((void*)self) + 12) = (int)buffer;
 		*(int*)((nint)((void*)self) + 16) = (int)buffer;
 		*(int*)((nint)((void*)self) + 20) = (int)(_Capacity * 240U + (uint)buffer);
@@ -1278,7 +1278,7 @@ internal partial class Module1
 
 	internal unsafe static std.FlagVector.const_iterator* IncrementListConstIterator(std.FlagVector.const_iterator* self)
 	{
-		Module1.gri(self);
+		Module1.StepFlagListIteratorForward(self);
 		return self;
 	}
 
