@@ -282,7 +282,7 @@ internal partial class Module1 {
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeExchangeOps* AssignSuBase(NativeExchangeOps* a, NativeExchangeOps* b) {
+    internal static unsafe NativeExchangeOps* AssignExchangeOps(NativeExchangeOps* a, NativeExchangeOps* b) {
         return a;
     }
 
@@ -304,32 +304,32 @@ internal partial class Module1 {
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeCompareOps* AssignSyBase(NativeCompareOps* a, NativeCompareOps* b) {
+    internal static unsafe NativeCompareOps* AssignCompareOps(NativeCompareOps* a, NativeCompareOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeHashOps* AssignTiBase(NativeHashOps* a, NativeHashOps* b) {
+    internal static unsafe NativeHashOps* AssignHashOps(NativeHashOps* a, NativeHashOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeLessOps* AssignTnBase(NativeLessOps* a, NativeLessOps* b) {
+    internal static unsafe NativeLessOps* AssignLessOps(NativeLessOps* a, NativeLessOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeSwapOps* AssignTrBase(NativeSwapOps* a, NativeSwapOps* b) {
+    internal static unsafe NativeSwapOps* AssignSwapOps(NativeSwapOps* a, NativeSwapOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeResetOps* AssignTwBase(NativeResetOps* a, NativeResetOps* b) {
+    internal static unsafe NativeResetOps* AssignResetOps(NativeResetOps* a, NativeResetOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeDestroyOps* AssignUcBase(NativeDestroyOps* a, NativeDestroyOps* b) {
+    internal static unsafe NativeDestroyOps* AssignDestroyOps(NativeDestroyOps* a, NativeDestroyOps* b) {
         return a;
     }
 
@@ -364,37 +364,37 @@ internal partial class Module1 {
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeRelocateOps* AssignWcBase(NativeRelocateOps* a, NativeRelocateOps* b) {
+    internal static unsafe NativeRelocateOps* AssignRelocateOps(NativeRelocateOps* a, NativeRelocateOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeConstructOps* AssignWsBase(NativeConstructOps* a, NativeConstructOps* b) {
+    internal static unsafe NativeConstructOps* AssignConstructOps(NativeConstructOps* a, NativeConstructOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeEqualOps* AssignXeBase(NativeEqualOps* a, NativeEqualOps* b) {
+    internal static unsafe NativeEqualOps* AssignEqualOps(NativeEqualOps* a, NativeEqualOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeOrderOps* AssignXmBase(NativeOrderOps* a, NativeOrderOps* b) {
+    internal static unsafe NativeOrderOps* AssignOrderOps(NativeOrderOps* a, NativeOrderOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeBufferOps* AssignXuBase(NativeBufferOps* a, NativeBufferOps* b) {
+    internal static unsafe NativeBufferOps* AssignBufferOps(NativeBufferOps* a, NativeBufferOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeRangeOps* AssignYcBase(NativeRangeOps* a, NativeRangeOps* b) {
+    internal static unsafe NativeRangeOps* AssignRangeOps(NativeRangeOps* a, NativeRangeOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeSpanOps* AssignYkBase(NativeSpanOps* a, NativeSpanOps* b) {
+    internal static unsafe NativeSpanOps* AssignSpanOps(NativeSpanOps* a, NativeSpanOps* b) {
         return a;
     }
 
@@ -419,12 +419,12 @@ internal partial class Module1 {
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeIterOps* AssignZuBase(NativeIterOps* a, NativeIterOps* b) {
+    internal static unsafe NativeIterOps* AssignIterOps(NativeIterOps* a, NativeIterOps* b) {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe NativeAllocOps* AssignAabBase(NativeAllocOps* a, NativeAllocOps* b) {
+    internal static unsafe NativeAllocOps* AssignAllocOps(NativeAllocOps* a, NativeAllocOps* b) {
         return a;
     }
 
@@ -473,7 +473,7 @@ internal partial class Module1 {
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe std.IndexedString* AssignAavBase(std.IndexedString* a, std.IndexedString* b) {
+    internal static unsafe std.IndexedString* AssignIndexedString(std.IndexedString* a, std.IndexedString* b) {
         *(int*)a = *(int*)b;
         AssignString((ContainerBase*)((byte*)a + 4), (ContainerBase*)((byte*)b + 4));
         return a;

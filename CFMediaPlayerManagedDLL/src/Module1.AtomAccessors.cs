@@ -24,35 +24,35 @@ internal unsafe partial class Module1 {
 	[SuppressUnmanagedCodeSecurity, DllImport(@"CFMediaPlayerLibCS.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void delete(void* pointer);
-	internal static unsafe void InvokeEncodeAndWrite(void* targetOfInvocation, void* arg0, uint32_t arg1, uint32_t arg2, int32_t arg3, int32_t arg4, uint32_t arg5, uint64_t arg6, void* arg7, uint32_t arg8, uint32_t arg9, uint32_t arg10, int32_t arg11, int32_t arg12, int64_t arg13) {
+	internal static unsafe void InvokeEncodeAndWrite(void* targetOfInvocation, void* pixelBuffer, uint32_t width, uint32_t height, int32_t cSpcEnum, int32_t bdEnum, uint32_t numAC, uint64_t pixelBufferSize, void* audioBuffer, uint32_t numFrames, uint32_t numChannels, uint32_t sampleRate, int32_t audioBdEnum, int32_t audioEndianEnum, int64_t audioBufferSize) {
 		// The pointer passed in must be a GCHandle that was allocated for the stub object. The
 		// cast to the stub type throws if the handle targets any other type.
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallEncodeAndWrite(arg0, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9, arg10, arg11, arg12, arg13);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallEncodeAndWrite(pixelBuffer, width, height, cSpcEnum, bdEnum, numAC, pixelBufferSize, audioBuffer, numFrames, numChannels, sampleRate, audioBdEnum, audioEndianEnum, audioBufferSize);
 	}
-	internal static unsafe void InvokeGetColorSpace(void* targetOfInvocation, int32_t* arg0) {
+	internal static unsafe void InvokeGetColorSpace(void* targetOfInvocation, int32_t* cSpc) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetColorSpace(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetColorSpace(cSpc);
 	}
-	internal static unsafe void InvokeGetBitDepth(void* targetOfInvocation, int32_t* arg0) {
+	internal static unsafe void InvokeGetBitDepth(void* targetOfInvocation, int32_t* bd) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetBitDepth(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetBitDepth(bd);
 	}
-	internal static unsafe void InvokeGetAudioBitDepth(void* targetOfInvocation, int32_t* arg0) {
+	internal static unsafe void InvokeGetAudioBitDepth(void* targetOfInvocation, int32_t* bd) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioBitDepth(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioBitDepth(bd);
 	}
-	internal static unsafe void InvokeGetAudioNumTracks(void* targetOfInvocation, uint32_t* arg0) {
+	internal static unsafe void InvokeGetAudioNumTracks(void* targetOfInvocation, uint32_t* numTracks) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioNumTracks(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioNumTracks(numTracks);
 	}
-	internal static unsafe void InvokeGetAudioNumChannels(void* targetOfInvocation, uint32_t* arg0) {
+	internal static unsafe void InvokeGetAudioNumChannels(void* targetOfInvocation, uint32_t* numChannels) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioNumChannels(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioNumChannels(numChannels);
 	}
-	internal static unsafe void InvokeGetAudioEndian(void* targetOfInvocation, int32_t* arg0) {
+	internal static unsafe void InvokeGetAudioEndian(void* targetOfInvocation, int32_t* endian) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioEndian(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioEndian(endian);
 	}
 	internal static unsafe void RegisterFirstExitHandler() {
 		_atexit_m((delegate*<void>)&CleanupOnExitF);

@@ -267,9 +267,9 @@ internal partial class Module1 {
     /// The native unsigned error code is passed through as a signed int; values above int.MaxValue
     /// become negative.
     /// </summary>
-    internal static unsafe void InvokeFileWriterErrorOut(void* targetOfInvocation, uint arg0) {
+    internal static unsafe void InvokeFileWriterErrorOut(void* targetOfInvocation, uint explicitError) {
         System.IntPtr pointer = new System.IntPtr(targetOfInvocation);
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
-        ((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallErrorOut((int)arg0);
+        ((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallErrorOut((int)explicitError);
     }
 }

@@ -10,8 +10,8 @@ internal unsafe partial class Module1
     }
 
     /// <summary>The SupportsAudio half of the file-writer relays: the target is the stub's GCHandle, as for the others.</summary>
-    internal static void InvokeFileWriterSupportsAudio(void* targetOfInvocation, bool* arg0) {
+    internal static void InvokeFileWriterSupportsAudio(void* targetOfInvocation, bool* supportsAudio) {
         var handle = (GCHandle)new System.IntPtr(targetOfInvocation);
-        ((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallSupportsAudio(arg0);
+        ((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallSupportsAudio(supportsAudio);
     }
 }

@@ -31,12 +31,12 @@ namespace CFMediaPlayerManagedDLL
 
     public unsafe partial class CFMediaPlayerPlayListUIControlStoryboardOpenGLManaged
     {
-        public int InitManaged(CFMediaPlayerPlayListUIControlStoryboardOpenGLWin** og)
+        public int InitManaged(CFMediaPlayerPlayListUIControlStoryboardOpenGLWin** storyboardControl)
         {
             if (nativeHandle != null) return (int)CFMediaPlayerError.Type.AlreadyCreated;
-            if (og == null) return (int)CFMediaPlayerError.Type.ArgBadOrNull;
-            nativeHandle = *og;
-            *og = null;
+            if (storyboardControl == null) return (int)CFMediaPlayerError.Type.ArgBadOrNull;
+            nativeHandle = *storyboardControl;
+            *storyboardControl = null;
             return (int)CFMediaPlayerError.Type.NoError;
         }
     }

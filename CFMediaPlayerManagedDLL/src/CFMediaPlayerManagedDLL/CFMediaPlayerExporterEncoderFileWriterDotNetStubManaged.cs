@@ -282,7 +282,7 @@ namespace CFMediaPlayerManagedDLL
             return code;
         }
 
-        public virtual unsafe int CallErrorOut(int arg0)
+        public virtual unsafe int CallErrorOut(int explicitError)
         {
             int code;
             if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
@@ -291,7 +291,7 @@ namespace CFMediaPlayerManagedDLL
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    if (this.stubObject != null) this.stubObject.ErrorOut(arg0);
+                    if (this.stubObject != null) this.stubObject.ErrorOut(explicitError);
                 }
                 finally
                 {
@@ -306,7 +306,7 @@ namespace CFMediaPlayerManagedDLL
         /// Passes all fourteen encoder arguments through unchanged; their meaning belongs to the
         /// stub object's EncodeAndWrite.
         /// </summary>
-        public virtual unsafe int CallEncodeAndWrite(void* arg0, uint arg1, uint arg2, int arg3, int arg4, uint arg5, ulong arg6, void* arg7, uint arg8, uint arg9, uint arg10, int arg11, int arg12, long arg13)
+        public virtual unsafe int CallEncodeAndWrite(void* pixelBuffer, uint width, uint height, int cSpcEnum, int bdEnum, uint numAC, ulong pixelBufferSize, void* audioBuffer, uint numFrames, uint numChannels, uint sampleRate, int audioBdEnum, int audioEndianEnum, long audioBufferSize)
         {
             int code;
             if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
@@ -318,7 +318,7 @@ namespace CFMediaPlayerManagedDLL
                 Module1.AcquireLock(this.stubObjectLock);
                 try
                 {
-                    if (this.stubObject != null) this.stubObject.EncodeAndWrite(arg0, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9, arg10, arg11, arg12, arg13);
+                    if (this.stubObject != null) this.stubObject.EncodeAndWrite(pixelBuffer, width, height, cSpcEnum, bdEnum, numAC, pixelBufferSize, audioBuffer, numFrames, numChannels, sampleRate, audioBdEnum, audioEndianEnum, audioBufferSize);
                 }
                 finally
                 {
@@ -333,7 +333,7 @@ namespace CFMediaPlayerManagedDLL
         /// The pointer argument goes to the stub object unchecked, so the callee must handle a null
         /// output pointer.
         /// </summary>
-        public virtual unsafe int CallGetColorSpace(int* arg0)
+        public virtual unsafe int CallGetColorSpace(int* cSpc)
         {
             int code;
             if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
@@ -342,7 +342,7 @@ namespace CFMediaPlayerManagedDLL
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    if (this.stubObject != null) this.stubObject.GetColorSpace(arg0);
+                    if (this.stubObject != null) this.stubObject.GetColorSpace(cSpc);
                 }
                 finally
                 {
@@ -353,7 +353,7 @@ namespace CFMediaPlayerManagedDLL
             return code;
         }
 
-        public virtual unsafe int CallGetBitDepth(int* arg0)
+        public virtual unsafe int CallGetBitDepth(int* bd)
         {
             int code;
             if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
@@ -362,7 +362,7 @@ namespace CFMediaPlayerManagedDLL
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    if (this.stubObject != null) this.stubObject.GetBitDepth(arg0);
+                    if (this.stubObject != null) this.stubObject.GetBitDepth(bd);
                 }
                 finally
                 {
@@ -373,7 +373,7 @@ namespace CFMediaPlayerManagedDLL
             return code;
         }
 
-        public virtual unsafe int CallGetAudioBitDepth(int* arg0)
+        public virtual unsafe int CallGetAudioBitDepth(int* bd)
         {
             int code;
             if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
@@ -382,7 +382,7 @@ namespace CFMediaPlayerManagedDLL
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    if (this.stubObject != null) this.stubObject.GetAudioBitDepth(arg0);
+                    if (this.stubObject != null) this.stubObject.GetAudioBitDepth(bd);
                 }
                 finally
                 {
@@ -393,7 +393,7 @@ namespace CFMediaPlayerManagedDLL
             return code;
         }
 
-        public virtual unsafe int CallGetAudioNumTracks(uint* arg0)
+        public virtual unsafe int CallGetAudioNumTracks(uint* numTracks)
         {
             int code;
             if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
@@ -402,7 +402,7 @@ namespace CFMediaPlayerManagedDLL
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    if (this.stubObject != null) this.stubObject.GetAudioNumTracks(arg0);
+                    if (this.stubObject != null) this.stubObject.GetAudioNumTracks(numTracks);
                 }
                 finally
                 {
@@ -413,7 +413,7 @@ namespace CFMediaPlayerManagedDLL
             return code;
         }
 
-        public virtual unsafe int CallGetAudioNumChannels(uint* arg0)
+        public virtual unsafe int CallGetAudioNumChannels(uint* numChannels)
         {
             int code;
             if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
@@ -422,7 +422,7 @@ namespace CFMediaPlayerManagedDLL
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    if (this.stubObject != null) this.stubObject.GetAudioNumChannels(arg0);
+                    if (this.stubObject != null) this.stubObject.GetAudioNumChannels(numChannels);
                 }
                 finally
                 {
@@ -433,7 +433,7 @@ namespace CFMediaPlayerManagedDLL
             return code;
         }
 
-        public virtual unsafe int CallGetAudioEndian(int* arg0)
+        public virtual unsafe int CallGetAudioEndian(int* endian)
         {
             int code;
             if (this.nativeHandle == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
@@ -442,7 +442,7 @@ namespace CFMediaPlayerManagedDLL
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    if (this.stubObject != null) this.stubObject.GetAudioEndian(arg0);
+                    if (this.stubObject != null) this.stubObject.GetAudioEndian(endian);
                 }
                 finally
                 {
@@ -457,18 +457,18 @@ namespace CFMediaPlayerManagedDLL
         /// Unlike the other Call methods, a null output pointer is rejected here, and it is
         /// reported as NotInitialized rather than a separate null-pointer code.
         /// </summary>
-        public virtual unsafe int CallSupportsAudio(bool* arg0)
+        public virtual unsafe int CallSupportsAudio(bool* supportsAudio)
         {
             int code;
-            if (this.nativeHandle == null || arg0 == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
+            if (this.nativeHandle == null || supportsAudio == null) code = (int)CFMediaPlayerExporterEncoderFileWriterError.CFMediaPlayerExporterEncoderFileWriterErrorNotInitialized;
             else
             {
                 Module1.EnterCriticalSection((_RTL_CRITICAL_SECTION*)this.stubObjectLock);
                 try
                 {
-                    // When no stubObject is set, *arg0 is left unchanged yet NoError is still
+                    // When no stubObject is set, *supportsAudio is left unchanged yet NoError is still
                     // returned, so callers should preset the value.
-                    if (this.stubObject != null) *arg0 = this.stubObject.SupportsAudio();
+                    if (this.stubObject != null) *supportsAudio = this.stubObject.SupportsAudio();
                 }
                 finally
                 {
@@ -483,14 +483,14 @@ namespace CFMediaPlayerManagedDLL
         /// Exposes the stub as its base writer type without passing ownership; the pointer stays
         /// valid only while this wrapper holds it.
         /// </summary>
-        public unsafe int GetUnmanaged(CFMediaPlayerExporterEncoderFileWriter** eefw)
+        public unsafe int GetUnmanaged(CFMediaPlayerExporterEncoderFileWriter** writer)
         {
             int code;
             if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
-            else if (eefw == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
+            else if (writer == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
             else
             {
-                *eefw = (CFMediaPlayerExporterEncoderFileWriter*)this.nativeHandle; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
+                *writer = (CFMediaPlayerExporterEncoderFileWriter*)this.nativeHandle; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
             }
             return code;
         }

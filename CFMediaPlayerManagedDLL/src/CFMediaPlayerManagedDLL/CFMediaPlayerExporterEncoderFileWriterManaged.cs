@@ -111,14 +111,14 @@ namespace CFMediaPlayerManagedDLL
         /// Returns the raw writer without passing ownership; the pointer becomes invalid once this
         /// wrapper is disposed.
         /// </summary>
-        public unsafe int GetUnmanaged(CFMediaPlayerExporterEncoderFileWriter** eefw)
+        public unsafe int GetUnmanaged(CFMediaPlayerExporterEncoderFileWriter** writer)
         {
             int code;
             if (this.nativeHandle == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNotInitialized;
-            else if (eefw == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
+            else if (writer == null) code = (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
             else
             {
-                *eefw = this.nativeHandle; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
+                *writer = this.nativeHandle; code = (int)CFMediaPlayerError.CFMediaPlayerNoError;
             }
             return code;
         }

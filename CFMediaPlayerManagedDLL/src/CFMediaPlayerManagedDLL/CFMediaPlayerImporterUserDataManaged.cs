@@ -28,21 +28,21 @@ public partial class CFMediaPlayerImporterUserDataManaged : System.IDisposable
       return userData != null ? (int)CFMediaPlayerError.Type.NoError : (int)CFMediaPlayerError.Type.CreationFailed;
    }
 
-   public unsafe int InitManaged(CFMediaPlayerImporterUserData** iu)
+   public unsafe int InitManaged(CFMediaPlayerImporterUserData** userData)
    {
       if (m_importerUserData != null)
       {
          return (int)CFMediaPlayerError.Type.AlreadyCreated;
       }
-      if (iu == null)
+      if (userData == null)
       {
          // A null out-pointer is rejected before anything is read, so a call that returns 2 takes
          // nothing over.
          return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
       // Ownership moves to this wrapper.
-      m_importerUserData = *iu;
-      *iu = null;
+      m_importerUserData = *userData;
+      *userData = null;
       return (int)CFMediaPlayerError.Type.NoError;
    }
 
@@ -50,17 +50,17 @@ public partial class CFMediaPlayerImporterUserDataManaged : System.IDisposable
    /// Lends the owned pointer. The wrapper keeps ownership and frees the object on disposal, so the
    /// caller must not destroy it or use it afterwards.
    /// </summary>
-   public unsafe int GetUnmanaged(CFMediaPlayerImporterUserData** iu)
+   public unsafe int GetUnmanaged(CFMediaPlayerImporterUserData** userData)
    {
       if (m_importerUserData == null)
       {
          return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
       }
-      if (iu == null)
+      if (userData == null)
       {
          return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
-      *iu = m_importerUserData;
+      *userData = m_importerUserData;
       return (int)CFMediaPlayerError.Type.NoError;
    }
 

@@ -44,26 +44,26 @@ namespace CFMediaPlayerManagedDLL
 			return (int)CFMediaPlayerError.Type.NoError;
 		}
 
-		public System.Int32 GetUnmanaged(CFMediaPlayer** pl)
+		public System.Int32 GetUnmanaged(CFMediaPlayer** player)
 		{
 			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
-			if(pl == null) return (int)CFMediaPlayerError.Type.ArgBadOrNull;
+			if(player == null) return (int)CFMediaPlayerError.Type.ArgBadOrNull;
 
-			*pl = nativeHandle;
+			*player = nativeHandle;
 
 			return (int)CFMediaPlayerError.Type.NoError;
 		}
 
-		public System.Int32 SetPlaySpeed(int ps)
+		public System.Int32 SetPlaySpeed(int playSpeed)
 		{
 			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
-			return (int)Module1.SetPlayerPlaySpeed(nativeHandle, ps);
+			return (int)Module1.SetPlayerPlaySpeed(nativeHandle, playSpeed);
 		}
 
-		public System.Int32 GetPlaySpeed(int* ps)
+		public System.Int32 GetPlaySpeed(int* playSpeed)
 		{
 			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
-			return (int)Module1.GetPlayerPlaySpeed(nativeHandle, ps);
+			return (int)Module1.GetPlayerPlaySpeed(nativeHandle, playSpeed);
 		}
 
 		public System.Int32 GetPlayListRateAndScale(UInt32* rate, UInt32* scale)
@@ -78,28 +78,28 @@ namespace CFMediaPlayerManagedDLL
 			return (int)Module1.GetPlayerPlayListFrameDimensions(nativeHandle, width, height);
 		}
 
-		public System.Int32 SetNormalizedPlayHeadLocation(double phl)
+		public System.Int32 SetNormalizedPlayHeadLocation(double location)
 		{
 			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
-			return (int)Module1.SetPlayerNormalizedPlayHeadLocation(nativeHandle, phl, true);
+			return (int)Module1.SetPlayerNormalizedPlayHeadLocation(nativeHandle, location, true);
 		}
 
-		public System.Int32 GetNormalizedPlayHeadLocation(double* phl)
+		public System.Int32 GetNormalizedPlayHeadLocation(double* location)
 		{
 			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
-			return (int)Module1.GetPlayerNormalizedPlayHeadLocation(nativeHandle, phl);
+			return (int)Module1.GetPlayerNormalizedPlayHeadLocation(nativeHandle, location);
 		}
 
-		public System.Int32 SetFrameIndexPlayHeadLocation(System.UInt32 phl)
+		public System.Int32 SetFrameIndexPlayHeadLocation(System.UInt32 frameIndex)
 		{
 			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
-			return (int)Module1.SetPlayerFrameIndexPlayHeadLocation(nativeHandle, phl, true);
+			return (int)Module1.SetPlayerFrameIndexPlayHeadLocation(nativeHandle, frameIndex, true);
 		}
 
-		public System.Int32 SetLoopType(CFMediaPlayer.CFMediaPlayerLoopType lt)
+		public System.Int32 SetLoopType(CFMediaPlayer.CFMediaPlayerLoopType loopType)
 		{
 			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
-			return (int)Module1.SetPlayerLoopType(nativeHandle, lt);
+			return (int)Module1.SetPlayerLoopType(nativeHandle, loopType);
 		}
 
 		public System.Int32 SetResolution(System.UInt32 res)
@@ -116,10 +116,10 @@ namespace CFMediaPlayerManagedDLL
 			return (int)Module1.SetPlayerAsyncRenderPipelineQueueDepth(nativeHandle, queueDepth);
 		}
 
-		public System.Int32 SetAsyncFailureCancelThreshold(System.UInt32 afct)
+		public System.Int32 SetAsyncFailureCancelThreshold(System.UInt32 threshold)
 		{
 			if(nativeHandle == null) return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
-			return (int)Module1.SetPlayerAsyncFailureCancelThreshold(nativeHandle, afct);
+			return (int)Module1.SetPlayerAsyncFailureCancelThreshold(nativeHandle, threshold);
 		}
 
 		public System.Int32 SetImageManagerTargetImageQuantity(System.UInt32 tiq)

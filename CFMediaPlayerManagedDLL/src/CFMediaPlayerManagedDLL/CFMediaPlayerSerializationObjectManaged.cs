@@ -70,33 +70,33 @@ public class CFMediaPlayerSerializationObjectManaged : System.IDisposable
    /// <summary>
    /// Takes over the caller's pointer and nulls it, so the caller keeps no owning copy.
    /// </summary>
-   public unsafe int InitManaged(CFMediaPlayerSerializationObject** so)
+   public unsafe int InitManaged(CFMediaPlayerSerializationObject** serializationObject)
    {
       if (m_serializationObject != null)
       {
          return (int)CFMediaPlayerError.Type.AlreadyCreated;
       }
-      if (so == null)
+      if (serializationObject == null)
       {
          return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
       // Ownership moves to this wrapper.
-      m_serializationObject = *so;
-      *so = null;
+      m_serializationObject = *serializationObject;
+      *serializationObject = null;
       return (int)CFMediaPlayerError.Type.NoError;
    }
 
-   public unsafe int GetUnmanaged(CFMediaPlayerSerializationObject** so)
+   public unsafe int GetUnmanaged(CFMediaPlayerSerializationObject** serializationObject)
    {
       if (m_serializationObject == null)
       {
          return (int)CFMediaPlayerError.Type.NullUnmanagedObject;
       }
-      if (so == null)
+      if (serializationObject == null)
       {
          return (int)CFMediaPlayerError.Type.ArgBadOrNull;
       }
-      *so = m_serializationObject;
+      *serializationObject = m_serializationObject;
       return (int)CFMediaPlayerError.Type.NoError;
    }
 
