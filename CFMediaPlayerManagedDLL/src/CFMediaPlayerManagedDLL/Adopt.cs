@@ -9,9 +9,9 @@ namespace CFMediaPlayerManagedDLL
     {
         public int InitManaged(CFMediaPlayerPlayListEntryTransitionVisual** t)
         {
-            if (this.uo != null) return (int)CFMediaPlayerError.CFMediaPlayerErrorAlreadyInitialized;
+            if (this.nativeHandle != null) return (int)CFMediaPlayerError.CFMediaPlayerErrorAlreadyInitialized;
             if (t == null) return (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
-            this.uo = *t;
+            this.nativeHandle = *t;
             *t = null;
             return (int)CFMediaPlayerError.CFMediaPlayerNoError;
         }
@@ -21,9 +21,9 @@ namespace CFMediaPlayerManagedDLL
     {
         public int InitManaged(CFMediaPlayerPlayListEntryTransitionAudible** t)
         {
-            if (this.uo != null) return (int)CFMediaPlayerError.CFMediaPlayerErrorAlreadyInitialized;
+            if (this.nativeHandle != null) return (int)CFMediaPlayerError.CFMediaPlayerErrorAlreadyInitialized;
             if (t == null) return (int)CFMediaPlayerError.CFMediaPlayerErrorNullPointer;
-            this.uo = *t;
+            this.nativeHandle = *t;
             *t = null;
             return (int)CFMediaPlayerError.CFMediaPlayerNoError;
         }
@@ -31,13 +31,13 @@ namespace CFMediaPlayerManagedDLL
 
     public unsafe partial class CFMediaPlayerPlayListUIControlStoryboardOpenGLManaged
     {
-        public int InitManaged(CFMediaPlayerPlayListUIControlStoryboardOpenGLWin** og)
+        public int InitManaged(CFMediaPlayerPlayListUIControlStoryboardOpenGLWin** storyboardControl)
         {
-            if (nativeHandle != null) return 8;
-            if (og == null) return 2;
-            nativeHandle = *og;
-            *og = null;
-            return 0;
+            if (nativeHandle != null) return (int)CFMediaPlayerError.Type.AlreadyCreated;
+            if (storyboardControl == null) return (int)CFMediaPlayerError.Type.ArgBadOrNull;
+            nativeHandle = *storyboardControl;
+            *storyboardControl = null;
+            return (int)CFMediaPlayerError.Type.NoError;
         }
     }
 

@@ -24,38 +24,38 @@ internal unsafe partial class Module1 {
 	[SuppressUnmanagedCodeSecurity, DllImport(@"CFMediaPlayerLibCS.dll", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public static extern void delete(void* pointer);
-	internal static unsafe void InvokeEncodeAndWrite(void* targetOfInvocation, void* arg0, uint32_t arg1, uint32_t arg2, int32_t arg3, int32_t arg4, uint32_t arg5, uint64_t arg6, void* arg7, uint32_t arg8, uint32_t arg9, uint32_t arg10, int32_t arg11, int32_t arg12, int64_t arg13) {
+	internal static unsafe void InvokeEncodeAndWrite(void* targetOfInvocation, void* pixelBuffer, uint32_t width, uint32_t height, int32_t cSpcEnum, int32_t bdEnum, uint32_t numAC, uint64_t pixelBufferSize, void* audioBuffer, uint32_t numFrames, uint32_t numChannels, uint32_t sampleRate, int32_t audioBdEnum, int32_t audioEndianEnum, int64_t audioBufferSize) {
 		// The pointer passed in must be a GCHandle that was allocated for the stub object. The
 		// cast to the stub type throws if the handle targets any other type.
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallEncodeAndWrite(arg0, arg1, arg2, arg3, arg4, arg5, arg6, arg7, arg8, arg9, arg10, arg11, arg12, arg13);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallEncodeAndWrite(pixelBuffer, width, height, cSpcEnum, bdEnum, numAC, pixelBufferSize, audioBuffer, numFrames, numChannels, sampleRate, audioBdEnum, audioEndianEnum, audioBufferSize);
 	}
-	internal static unsafe void InvokeGetColorSpace(void* targetOfInvocation, int32_t* arg0) {
+	internal static unsafe void InvokeGetColorSpace(void* targetOfInvocation, int32_t* cSpc) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetColorSpace(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetColorSpace(cSpc);
 	}
-	internal static unsafe void InvokeGetBitDepth(void* targetOfInvocation, int32_t* arg0) {
+	internal static unsafe void InvokeGetBitDepth(void* targetOfInvocation, int32_t* bd) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetBitDepth(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetBitDepth(bd);
 	}
-	internal static unsafe void InvokeGetAudioBitDepth(void* targetOfInvocation, int32_t* arg0) {
+	internal static unsafe void InvokeGetAudioBitDepth(void* targetOfInvocation, int32_t* bd) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioBitDepth(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioBitDepth(bd);
 	}
-	internal static unsafe void InvokeGetAudioNumTracks(void* targetOfInvocation, uint32_t* arg0) {
+	internal static unsafe void InvokeGetAudioNumTracks(void* targetOfInvocation, uint32_t* numTracks) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioNumTracks(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioNumTracks(numTracks);
 	}
-	internal static unsafe void InvokeGetAudioNumChannels(void* targetOfInvocation, uint32_t* arg0) {
+	internal static unsafe void InvokeGetAudioNumChannels(void* targetOfInvocation, uint32_t* numChannels) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioNumChannels(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioNumChannels(numChannels);
 	}
-	internal static unsafe void InvokeGetAudioEndian(void* targetOfInvocation, int32_t* arg0) {
+	internal static unsafe void InvokeGetAudioEndian(void* targetOfInvocation, int32_t* endian) {
 		var handle = (GCHandle)new IntPtr(targetOfInvocation);
-		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioEndian(arg0);
+		((CFMediaPlayerManagedDLL.CFMediaPlayerExporterEncoderFileWriterDotNetStubManaged)handle.Target).CallGetAudioEndian(endian);
 	}
 	internal static unsafe void RegisterFirstExitHandler() {
-		_atexit_m((delegate*<void>)&fec);
+		_atexit_m((delegate*<void>)&CleanupOnExitF);
 	}
 	[SpecialName]
 	internal static unsafe NativeRecord* AssignNativeRecord(NativeRecord* self, NativeRecord* other) {
@@ -63,7 +63,7 @@ internal unsafe partial class Module1 {
 		return self;
 	}
 	internal static unsafe void RegisterSecondExitHandler() {
-		_atexit_m((delegate*<void>)&ffl);
+		_atexit_m((delegate*<void>)&CleanupOnExitG);
 	}
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IsExporterOptionEnabled(CFMediaPlayerExporter* self) {
@@ -104,7 +104,7 @@ internal unsafe partial class Module1 {
 		return *(void**)self != null;
 	}
 	internal static unsafe void RegisterThirdExitHandler() {
-		_atexit_m((delegate*<void>)&fhc);
+		_atexit_m((delegate*<void>)&CleanupOnExitH);
 	}
 	[SpecialName]
 	internal static unsafe GenericBuffer* MoveGenericBuffer(GenericBuffer* self, GenericBuffer* that) {
@@ -117,7 +117,7 @@ internal unsafe partial class Module1 {
 		return (self);
 	}
 	internal static unsafe void CheckGenericBuffer(GenericBuffer* self) {
-		GetGenericBufferError(self);
+		DestroyGenericBuffer(self);
 	}
 	internal static int32_t ToFixed16Dot16(float f) {
 		float magnitude = (f > 0f) ? f : -f;
@@ -179,9 +179,9 @@ internal unsafe partial class Module1 {
 	internal static unsafe RalneRioQuickTime64Atom.MediaHeaderAtom* AssignMediaHeaderAtom(RalneRioQuickTime64Atom.MediaHeaderAtom* self, RalneRioQuickTime64Atom.MediaHeaderAtom* mha) {
 		if ((self == mha))
 			return (self);
-		// The base-class fields are copied first through fhw, and then the fields specific to this
+		// The base-class fields are copied first through CopyModificationTimeAtom, and then the fields specific to this
 		// atom are copied.
-		fhw(((RalneRioQuickTime64Atom.QuickTimeAtomStandardToModificationTime*)self), ((RalneRioQuickTime64Atom.QuickTimeAtomStandardToModificationTime*)mha));
+		CopyModificationTimeAtom(((RalneRioQuickTime64Atom.QuickTimeAtomStandardToModificationTime*)self), ((RalneRioQuickTime64Atom.QuickTimeAtomStandardToModificationTime*)mha));
 		*(int32_t*)((byte*)self + 16) = *(int32_t*)((byte*)mha + 16);
 		*(int32_t*)((byte*)self + 40) = *(int32_t*)((byte*)mha + 40);
 		*(int32_t*)((byte*)self + 44) = *(int32_t*)((byte*)mha + 44);
@@ -234,7 +234,7 @@ internal unsafe partial class Module1 {
 		*(int32_t*)((byte*)self + 16) = *(int32_t*)((byte*)trta + 16);
 		// Runs on the destination's reference vector before the source references are appended one
 		// by one.
-		gai(((PointerVector*)(((byte*)self) + 24)));
+		TidyUInt32Vector(((PointerVector*)(((byte*)self) + 24)));
 		PointerVector* source = (PointerVector*)((byte*)trta + 24);
 		// The bound is read again from the source vector on each pass, so each loop index stays
 		// inside the source range.
@@ -246,7 +246,7 @@ internal unsafe partial class Module1 {
 			}
 			// Passes the address of the source element at this index, which is the begin pointer
 			// plus 4 bytes per index.
-			gah(((PointerVector*)(((byte*)self) + 24)), (int32_t)(index * 4u) + *(int32_t*)((byte*)source + 12));
+			PushBackUInt32(((PointerVector*)(((byte*)self) + 24)), (int32_t)(index * 4u) + *(int32_t*)((byte*)source + 12));
 		}
 		return (self);
 	}
