@@ -262,8 +262,19 @@ namespace Tests.BriraDor
 
         static List<EventLogEntry> Entries()
         {
-            using (var log = new EventLog(LogName))
-                return EventLog.Exists(LogName) ? log.Entries.Cast<EventLogEntry>().ToList() : new List<EventLogEntry>();
+            // Mono's file event log throws on an entry that the service is still writing: read again.
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    using (var log = new EventLog(LogName))
+                        return EventLog.Exists(LogName) ? log.Entries.Cast<EventLogEntry>().ToList() : new List<EventLogEntry>();
+                }
+                catch (Exception) when (attempt < 10)
+                {
+                    Thread.Sleep(50);
+                }
+            }
         }
     }
 }
