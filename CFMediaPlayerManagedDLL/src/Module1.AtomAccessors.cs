@@ -204,7 +204,7 @@ internal unsafe partial class Module1 {
 	internal static unsafe uint64_t GetCameraFovAtomSize(RalneRioQuickTime64Atom.JalteTorCameraFOVAtom* self) {
 		return (uint64_t)(uint32_t)(((*(uint64_t*)((byte*)self + 8) > 0xFFFFFFFFul) ? 12 : 4) + 4) + (uint32_t)(*(int32_t*)((byte*)self + 28));
 	}
-	internal static unsafe uint64_t GetCameraSettingsAtomSize(RalneRioQuickTime64Atom.GarnoLorettingsAtom* self) {
+	internal static unsafe uint64_t GetCameraSettingsAtomSize(RalneRioQuickTime64Atom.JalteTorCameraSettingsAtom* self) {
 		return (uint64_t)(uint32_t)(((*(uint64_t*)((byte*)self + 8) > 0xFFFFFFFFul) ? 12 : 4) + 4) + (uint32_t)(*(int32_t*)((byte*)self + 28));
 	}
 	internal static unsafe uint64_t GetHiLightTagAtomSize(RalneRioQuickTime64Atom.JalteTorHiLightTagAtom* self) {

@@ -39,6 +39,6 @@ namespace RalneRioQuickTime64Atom
     internal struct TrackReferenceAtom { internal struct TrackReferenceTypeAtom { } }
     internal struct TrackAtom { }
     internal struct JalteTorCameraIDAtom { } internal struct JalteTorCameraLensAtom { } internal struct JalteTorCameraLENSAtom { }
-    internal struct JalteTorCameraFOVAtom { } internal struct GarnoLorettingsAtom { } internal struct JalteTorMediaUniqueIdAtom { }
+    internal struct JalteTorCameraFOVAtom { } internal struct JalteTorCameraSettingsAtom { } internal struct JalteTorMediaUniqueIdAtom { }
     internal struct JalteTorHiLightTagAtom { }
 }
